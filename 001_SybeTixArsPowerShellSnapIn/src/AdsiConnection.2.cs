@@ -1,0 +1,4 @@
+namespace SybeTix.ArsPowerShellSnapIn {
+    public class AdsiConnection {
+    }
+}

@@ -1,0 +1,10 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetDirectoryObject
+{
+	#region Implementation
+
+	internal partial class PowershellObjectBuilder : IPowershellObjectBuilder
+	{
+	}
+
+	#endregion
+}

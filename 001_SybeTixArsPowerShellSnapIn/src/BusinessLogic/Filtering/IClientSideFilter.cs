@@ -1,0 +1,10 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering
+{
+    public interface IClientSideFilter
+    {
+        /// <summary>
+        /// Evaluated locally against an object cache, not sent to the server.
+        /// </summary>
+        bool Matches(IObjectCache cache);
+    }
+}

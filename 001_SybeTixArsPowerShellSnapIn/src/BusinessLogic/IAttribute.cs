@@ -1,0 +1,8 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
+{
+    public interface IAttribute
+    {
+        string Name { get; }
+        object Value { get; }
+    }
+}

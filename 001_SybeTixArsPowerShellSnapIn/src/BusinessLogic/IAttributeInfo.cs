@@ -1,0 +1,9 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
+{
+    using Schema;
+
+    public interface IAttributeInfo
+    {
+        ISyntax Syntax { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
+{
+    public interface IObjectCacheFactory
+    {
+        IObjectCache Create(string dn);
+    }
+}

@@ -1,0 +1,10 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI.Store
+{
+    public interface ICertificateStoreFactory
+    {
+        /// <summary>
+        /// Creates the store implementation matching the StoreConfig.
+        /// </summary>
+        ICertificateStore Create(StoreConfig storeConfig);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Security.Principal;
+
+using SybeTix.ArsPowerShellSnapIn.Data;
+
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
+{
+    public interface IIdentitySidResolver
+    {
+        /// <summary>
+        /// Resolves an identity parameter to the object SID.
+        /// </summary>
+        SecurityIdentifier GetSID(IIdentityParameter identityParameter);
+    }
+}

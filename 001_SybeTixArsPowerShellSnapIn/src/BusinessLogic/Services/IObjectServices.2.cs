@@ -1,0 +1,7 @@
+namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
+{
+    public interface IObjectServices
+    {
+        string GetObjectDomainDN(IObjectCache cache);
+    }
+}

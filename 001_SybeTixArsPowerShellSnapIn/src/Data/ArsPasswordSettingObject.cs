@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
+using SybeTix.ArsPowerShellSnapIn.UI;
+
+namespace SybeTix.ArsPowerShellSnapIn.Data
+{
+    /// <summary>
+    /// Read-only view of a password settings object; every property reads through the Pso class.
+    /// </summary>
+    public class ArsPasswordSettingObject : ArsDirectoryObject
+    {
+        private readonly IPsoClass _pso;
+
+        public ArsPasswordSettingObject(IObjectCache objectCache, IObjectCache domainCache, IClassFactory classFactory, IOutputObjectBuilder objectBuilder)
+            : base(objectCache, domainCache, classFactory, objectBuilder)
+        {
+            _pso = classFactory.GetPso(objectCache);
+        }
+
+        protected IPsoClass Pso
+        {
+            get { return _pso; }
+        }
+
+        public string[] AppliesTo
+        {
+            get { return Pso.AppliesTo.ToArray(); }
+        }
+
+        /// <summary>
+        /// Null TimeSpan values pass through from the Pso class unchanged.
+        /// </summary>
+        public TimeSpan? LockoutDuration
+        {
+            get { return Pso.LockoutDuration; }
+        }
+
+        public int LockoutThreshold
+        {
+            get { return Pso.LockoutTreshold; }
+        }
+
+        public TimeSpan? MaximumPasswordAge
+        {
+            get { return Pso.MaximumPasswordAge; }
+        }
+
+        public TimeSpan? MinimumPasswordAge
+        {
+            get { return Pso.MinimumPasswordAge; }
+        }
+
+        public int MinimumPasswordLength
+        {
+            get { return Pso.MinimumPasswordLength; }
+        }
+
+        public bool PasswordComplexityEnabled
+        {
+            get { return Pso.PasswordComplexityEnabled; }
+        }
+
+        public int PasswordHistoryLength
+        {
+            get { return Pso.PasswordHistoryLength; }
+        }
+
+        public int Precedence
+        {
+            get { return Pso.Precedence; }
+        }
+
+        /// <summary>
+        /// Exposes the lockout observation window under the same name DomainDNSObject uses for its
+        /// setting.
+        /// </summary>
+        public TimeSpan? ResetLockoutCounterAfter
+        {
+            get { return Pso.LockoutObservationWindow; }
+        }
+
+        public bool ReversibleEncryptionEnabled
+        {
+            get { return Pso.ReversibleEncriptionEnabled; }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SybeTixServer.Workflow.Configuration
+{
+    /// <summary>
+    /// Unlike the attribute-name filter, the object class is settable through this interface.
+    /// </summary>
+    public interface IOperationFilterObjectClass
+    {
+        string ObjectClass { get; set; }
+    }
+}

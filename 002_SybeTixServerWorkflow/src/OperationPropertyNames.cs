@@ -1,0 +1,41 @@
+namespace SybeTixServer.Workflow
+{
+	/// <summary>
+	/// Names of operation properties, each spelled the same as its field. Changing a value changes
+	/// the name sent wherever these names are matched.
+	/// </summary>
+	public static class OperationPropertyNames
+	{
+		public static string AttestationReviewGuid = "AttestationReviewGuid";
+
+		public static string AttrValue = "AttrValue";
+
+		public static string Completed = "Completed";
+
+		public static string Created = "Created";
+
+		public static string InitiatorGuid = "InitiatorGuid";
+
+		public static string InitiatorSid = "InitiatorSid";
+
+		public static string LinkTargetGuids = "LinkTargetGuids";
+
+		public static string Modified = "Modified";
+
+		public static string OperationID = "OperationID";
+
+		public static string OperationStatus = "OperationStatus";
+
+		public static string OperationTag = "OperationTag";
+
+		public static string OperationType = "OperationType";
+
+		public static string TargetClass = "TargetClass";
+
+		public static string TargetDN = "TargetDN";
+
+		public static string TargetGuid = "TargetGuid";
+
+		public static string TaskCount = "TaskCount";
+	}
+}

@@ -1,0 +1,18 @@
+namespace SybeTixServer.Workflow
+{
+	/// <summary>
+	/// Defines sort direction for workflow object search results.
+	/// </summary>
+	public enum WorkflowObjectSortDirection
+	{
+        /// <summary>
+        /// Ascending order.
+        /// </summary>
+		Ascending,
+
+        /// <summary>
+        /// Descending order.
+        /// </summary>
+		Descending
+	}
+}

@@ -1,0 +1,18 @@
+namespace SybeTixServer
+{
+	/// <summary>
+	/// Specifies status of deprovision performed by ARS when it receives the corresponding request.
+	/// </summary>
+	public enum DeprovisionStatus
+	{
+		/// <summary>
+		/// Specifies an unspecified value.
+		/// </summary>
+		Undefined,
+		/// <summary>
+		/// Values are implicit (Ok 1, WithErrors 2), so reordering changes them.
+		/// </summary>
+		Ok,
+		WithErrors,
+	}
+}

@@ -1,0 +1,54 @@
+namespace SybeTixServer.Requests
+{
+    /// <summary>
+    /// Represents a response to a <see cref="SimpleDeleteObjectRequest"/> command to delete an object or container object.
+    /// </summary>
+    class SimpleDeleteObjectResponse : DeleteObjectResponse
+    {
+        #region Private members
+        /// <summary>
+        /// Controls are the only state here, so CopyTo has nothing else to transfer.
+        /// </summary>
+        private readonly SimpleArsControlCollection _controls = new SimpleArsControlCollection();
+
+        #endregion
+        #region Initialization
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SimpleDeleteObjectResponse"/> class.
+        /// </summary>
+        public SimpleDeleteObjectResponse()
+        {
+        }
+
+        #endregion
+        #region Properties
+
+        /// <summary>
+        /// Specifies the collection of controls for the operation.
+        /// </summary>
+        public override ArsControlCollection Controls
+        {
+            get { return _controls; }
+        }
+
+        #endregion
+        #region Methods
+
+        /// <summary>
+        /// Copies the value of the specified instance to the current instance.
+        /// </summary>
+        /// <param name="response">
+        /// <see cref="SimpleDeleteObjectResponse"/> whose value is copied to the current instance.
+        /// </param>
+        public override void CopyTo(Response response)
+        {
+            // The target must be a SimpleDeleteObjectResponse. Any other Response type makes this
+            // cast throw InvalidCastException.
+            var typedResponse = (SimpleDeleteObjectResponse)response;
+            Controls.CopyTo(typedResponse.Controls);
+        }
+
+        #endregion
+        }
+}

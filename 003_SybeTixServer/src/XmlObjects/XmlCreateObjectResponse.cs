@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+
+namespace SybeTixServer.XmlObjects
+{
+    [XmlRootAttribute("CreateResponse",
+        Namespace = "urn:schemas-quest-com:ActiveRolesServer")]
+    public class XmlCreateObjectResponse
+    {
+        [XmlArray("Controls")]
+        [XmlArrayItem("Control", typeof(XmlArsControl))]
+        public XmlArsControl[] Controls;
+
+        /// <summary>
+        /// Omitted when null. ArsExceptionSerializer converts it to and from an Exception.
+        /// </summary>
+        [XmlElementAttribute("Error")]
+        public XmlError Error;
+    }
+}

@@ -1,0 +1,27 @@
+namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Adsi
+{
+	/// <summary>
+	/// Immutable result. The translators shown set DN to null when no directory object was found.
+	/// </summary>
+	internal class NameTranslateInfo : INameTranslateInfo
+	{
+		private readonly string _displayName;
+		private readonly string _dn;
+
+		public NameTranslateInfo(string displayName, string dn)
+		{
+			_displayName = displayName;
+			_dn = dn;
+		}
+
+		public string NTAccountName
+		{
+			get { return _displayName; }
+		}
+
+		public string DN
+		{
+			get { return _dn; }
+		}
+	}
+}

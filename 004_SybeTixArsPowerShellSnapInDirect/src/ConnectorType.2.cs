@@ -1,0 +1,13 @@
+namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
+{
+    /// <summary>
+    /// Sets which endpoint a connection targets. The names match the path prefixes LDAP and GC. ARS
+    /// is the third option.
+    /// </summary>
+    public enum ConnectorType
+    {
+        LDAP,
+        GC,
+        ARS,
+    }
+}
