@@ -1,0 +1,28 @@
+// Stand-in plumbing: how the stand-ins of this assembly (System.DirectoryServices, the ADSI namespaces, SID and
+// account-name translation) reach the directory stand-in of stubs/Directory, which fills these in when it loads.
+using System;
+using System.Runtime.CompilerServices;
+
+namespace SybeTix.Stubs
+{
+    public static class DirectoryHook
+    {
+        /// <summary>Binds an ADSI path ("LDAP://…", "GC://…", "EDMS://…") with a user name, a password and ADS_AUTHENTICATION_ENUM flags; returns the IADs object.</summary>
+        public static Func<string, string, string, int, object> Bind;
+
+        /// <summary>An account name ("DOMAIN\name", a UPN or a DN) to its binary SID; null where the directory has none.</summary>
+        public static Func<string, byte[]> NameToSid;
+
+        /// <summary>A binary SID to its account name "DOMAIN\name"; null where the directory has none.</summary>
+        public static Func<byte[], string> SidToName;
+
+        /// <summary>Loads the directory stand-in, whose static constructor fills in the members above.</summary>
+        public static void EnsureLoaded()
+        {
+            if (Bind == null)
+            {
+                RuntimeHelpers.RunClassConstructor(Type.GetType("SybeTix.Stubs.Directory.DirectoryServer, SybeTix.Stubs.Directory", true).TypeHandle);
+            }
+        }
+    }
+}
