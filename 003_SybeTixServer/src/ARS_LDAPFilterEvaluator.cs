@@ -61,7 +61,7 @@ namespace SybeTixServer
 
             // objectCategory needs its own rule because a filter may give either a full DN or a
             // bare class name.
-            if (String.Equals(name, ArsAttributeName.ObjectCategory, StringComparison.OrdinalIgnoreCase))
+            if (String.Equals(name, AttributeNames.objectCategory, StringComparison.OrdinalIgnoreCase))
                 return EvaluateObjectCategoryEqualityMatch(filter, attribute);
 
             switch (attribute.Type)
@@ -582,7 +582,7 @@ namespace SybeTixServer
                 {
                     // An unknown class name cannot be judged, so the result is Undefined rather
                     // than False.
-                    Trace.TraceWarning("[schemaClass == null : {0}]", ArsAttributeName.ObjectCategory);
+                    Trace.TraceWarning("[schemaClass == null : {0}]", AttributeNames.objectCategory);
                     return LdapFilterResult.Undefined;
                 }
                 string rdnType, rdnValue, domainName;

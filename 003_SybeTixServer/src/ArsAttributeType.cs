@@ -40,6 +40,26 @@ namespace SybeTixServer
         /// <summary>
         /// Attribute type is a byte[]
         /// </summary>
-        OctetString
+        OctetString,
+
+        /// <summary>
+        /// Attribute holds an object class name
+        /// </summary>
+        ObjectClass,
+
+        /// <summary>
+        /// Attribute type is a numeric string
+        /// </summary>
+        Numeric,
+
+        /// <summary>
+        /// Attribute type is a generalized time string
+        /// </summary>
+        GeneralizedTime,
+
+        /// <summary>
+        /// Attribute type is a case-insensitive string
+        /// </summary>
+        CaseIgnoreString
     }
 }

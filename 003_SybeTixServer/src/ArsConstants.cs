@@ -99,6 +99,8 @@ namespace SybeTixServer {
         public const string ExcludedWorkflows = "ExcludedWorkflows";
         public const string DisableSyncToMsExchCoManagedByLink = "DisableSyncToMsExchCoManagedByLink";
         public const string OwnershipExpansionMask = "OwnershipExpansion-Mask";
+        public const string AttestationReviewGuid = "AttestationReviewGuid";
+        public const string GetAttestationReviewTasksByStatus = "GetAttestationReviewTasksByStatus";
     }
 
     /// <summary>

@@ -4,13 +4,6 @@ namespace SybeTixServer {
     /// <summary>
     /// Numbering starts at 1, so a zero-initialized Type matches no member.
     /// </summary>
-    public enum ArsEffectivePolicyInformationType {
-        Multivalue = 1,
-        Range,
-        String,
-        Title,
-        Upn
-    }
 
     public abstract class ArsEffectivePolicyInformation: IDisposable, ICloneable {
         /// <summary>

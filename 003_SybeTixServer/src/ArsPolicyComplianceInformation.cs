@@ -3,13 +3,6 @@ namespace SybeTixServer {
     /// <summary>
     /// Numbering starts at 1, so the default value 0 names no member.
     /// </summary>
-    public enum ArsPolicyComplianceInformationType {
-        Multivalue = 1,
-        Range,
-        String,
-        Title,
-        Upn
-    }
 
     public abstract class ArsPolicyComplianceInformation: IDisposable, ICloneable {
         /// <summary>

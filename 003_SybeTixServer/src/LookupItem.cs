@@ -1,7 +1,7 @@
 using System;
 using System.Security.Principal;
 
-namespace SybeTixServer
+namespace SybeTixServer.Requests
 {
 	/// <summary>
 	/// One account lookup entry: the input identifiers together with the resolved values and the

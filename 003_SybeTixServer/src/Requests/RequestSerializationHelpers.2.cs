@@ -14,59 +14,8 @@ namespace SybeTixServer.Requests
 	/// attributes, controls and effective policy info pass through the shared encryption hook when
 	/// it is set, and incoming ones are decrypted before they are read.
 	/// </summary>
-	public static class RequestSerializationHelpers
+	public static partial class RequestSerializationHelpers
 	{
-		#region Private Fields
-		/// <summary>
-		/// Shared by every caller in the process; when null, objects are written and read
-		/// unencrypted.
-		/// </summary>
-		private static IXmlObjectEncryption _encryption;
-		#endregion
-
-		#region Helpers
-		/// <summary>
-		/// Writes each UTF-16 code unit as two bytes, low byte first, so any char, including ones
-		/// XML cannot carry, round-trips. For example "A" (0x0041) becomes bytes 41 00, which is
-		/// "QQA=". Line breaks are inserted every 76 output characters.
-		/// </summary>
-		public static string Base64EncodeString(string s)
-		{
-			// Two bytes per char; a null string throws here.
-			byte[] data = new byte[s.Length << 1];
-			int j = 0;
-			foreach (char c in s)
-			{
-				data[j++] = (byte)(c & 0x00ff);
-				data[j++] = (byte)((c & 0xff00) >> 8);
-			}
-
-			return Convert.ToBase64String(data, Base64FormattingOptions.InsertLineBreaks);
-		}
-
-		/// <summary>
-		/// Inverse of Base64EncodeString: pairs of bytes are rebuilt low byte first into chars.
-		/// </summary>
-		public static string Base64DecodeString(string s)
-		{
-			byte[] data = Convert.FromBase64String(s);
-			// An odd byte count cannot come from Base64EncodeString, so it is rejected.
-			if ((data.Length & 1) != 0)
-				throw new ArgumentException();
-
-			char[] chars = new char[data.Length >> 1];
-			int j = 0;
-            
-			for (int i = 0; i < chars.Length; i++)
-			{
-				byte b1 = data[j++];
-				byte b2 = data[j++];
-				chars[i] = (char)(b1 | b2 << 8);
-			}
-            
-			return new string(chars);
-		}
-		#endregion
 		#region Validation Helpers
 		// Check if specified string does not contain invalid XML characters,
 		// that being (for XML 1.0) any character except the following:
@@ -83,52 +32,6 @@ namespace SybeTixServer.Requests
 		// Note that this logic does not check for the presence of invalid surrogates
 		// pairs in a string - internal .NET System.Xml.XmlTextEncoder class
 		// will do that when writing an XML text node.
-		public static bool IsValidXmlString(string s)
-		{
-			// Surrogates fall outside every accepted range, so they reach the pair check below;
-			// the pair check consumes two chars.
-			for (int i = 0; i < s.Length; i++)
-			{
-				char ch = s[i];
-				if (ch >= 0x20 && ch <= 0xD7FF)
-				{
-					continue;
-				}
-
-				if (ch == '\t' || ch == '\n' || ch == '\r')
-				{
-					continue;
-				}
-
-				if (ch >= 0xE000 && ch <= 0xFFFD)
-				{
-					continue;
-				}
-
-				// Check for Unicode surrogate pair now
-				i++;
-				// A high surrogate at the end of the string has no partner and fails.
-				if (i >= s.Length)
-				{
-					return false;
-				}
-				char ch2 = s[i];
-				if (!char.IsSurrogatePair(ch, ch2))
-				{
-					return false;
-				}
-				// s is a valid UTF-16 string of 2 characters; convert it to UTF-32 value
-				int chNumeric = char.ConvertToUtf32(ch, ch2);
-				// ConvertToUtf32 on a valid pair always gives 0x10000 to 0x10FFFF, so this range
-				// test cannot fail after the pair check.
-				if (chNumeric < 0x10000 || chNumeric > 0x10FFFF)
-				{
-					return false;
-				}
-			}
-
-			return true;
-		}
 		#endregion
 		#region Multi-Purpose Structure Conversion Helpers
 		/// <summary>
@@ -293,33 +196,7 @@ namespace SybeTixServer.Requests
 		}
 		#endregion
 		#region ArsAttributeName / XmlArsAttributeName
-		public static XmlArsAttributeName ConvertArsAttributeNameToXmlObject(string source)
-		{
-			return new XmlArsAttributeName { Name = source };
-		}
 
-		public static XmlArsAttributeName[] ConvertArsAttributeNameCollectionToXmlObjectArray(ArsAttributeNameCollection attributeNames)
-		{
-			XmlArsAttributeName[] result = new XmlArsAttributeName[attributeNames.Count];
-			int i = 0;
-			foreach (string attributeName in attributeNames)
-			{
-				result[i++] = ConvertArsAttributeNameToXmlObject(attributeName);
-			}
-			return result;
-		}
-
-		public static void ConvertXmlObjectArrayToArsAttributeNameCollection(XmlArsAttributeName[] source, ArsAttributeNameCollection destination)
-		{
-			destination.Clear();
-			if (source == null) return;
-			foreach (XmlArsAttributeName attributeName in source)
-			{
-				// Entries without a name are skipped silently.
-				if (attributeName.Name != null)
-					destination.Add(attributeName.Name);
-			}
-		}
 		#endregion
 
 		#region ArsControl / XmlArsControl
@@ -531,14 +408,6 @@ namespace SybeTixServer.Requests
 		#endregion
 
 		#region Encryption
-		/// <summary>
-		/// Setting this switches encryption for all later conversions in the process.
-		/// </summary>
-		public static IXmlObjectEncryption Encryption
-		{
-			get { return _encryption; }
-			set { _encryption = value; }
-		}
 		#endregion
 
 		#region UnifiedProperty/XmlUnifiedProperty

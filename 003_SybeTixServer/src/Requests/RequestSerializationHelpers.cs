@@ -10,7 +10,7 @@ namespace SybeTixServer.Requests
     /// Static helpers that turn directory request data into XML data objects and back. The
     /// _encryption field is shared by every caller in the process.
     /// </summary>
-    public static class RequestSerializationHelpers
+    public static partial class RequestSerializationHelpers
     {
         /// <summary>
         /// When set, every attribute, control and effective policy entry passes through it on the
