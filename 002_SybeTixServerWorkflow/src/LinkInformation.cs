@@ -1,7 +1,7 @@
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	/// <summary>
 	/// Adds the link attribute names and the operation on them to the object details. All three are

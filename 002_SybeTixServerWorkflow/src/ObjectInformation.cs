@@ -3,7 +3,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Security.Principal;
 
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	public class ObjectInformation
 	{
@@ -13,8 +13,49 @@ namespace SybeTixServer.Workflow
 		private Guid? _objectGuid;
 		private NTAccount _ntAccount;
 
+		public ObjectInformation()
+		{
+		}
+
+		/// <summary>
+		/// Copies the identifiers of another object.
+		/// </summary>
+		public ObjectInformation(ObjectInformation source)
+		{
+			_dn = source._dn;
+			_objectClass = source._objectClass;
+			_objectSid = source._objectSid;
+			_objectGuid = source._objectGuid;
+			_ntAccount = source._ntAccount;
+			DisplayName = source.DisplayName;
+		}
+
+		/// <summary>
+		/// An object that no identifier names.
+		/// </summary>
+		public bool IsEmpty()
+		{
+			return string.IsNullOrEmpty(_dn) && _objectGuid == null && _objectSid == null && _ntAccount == null;
+		}
+
+		/// <summary>
+		/// The name of the object a DN names, followed by the canonical name of its container:
+		/// "John Smith (corp.com/Sales)".
+		/// </summary>
+		public static string GetFriendlyNamebyDN(string dn)
+		{
+			if (string.IsNullOrEmpty(dn))
+				return string.Empty;
+			string objName = DNUtils.GetChildName(dn);
+			string parentDN = DNUtils.GetParentDN(dn);
+			if (string.IsNullOrEmpty(parentDN))
+				return objName;
+
+			return string.Format("{0} ({1})", objName, DNUtils.GetCanonicalName(parentDN));
+		}
+
 		[XmlAttribute("dn")]
-		public string DN
+		public virtual string DN
 		{
 			get { return _dn; }
 			set { _dn = value; }
@@ -35,6 +76,9 @@ namespace SybeTixServer.Workflow
 				return DNUtils.GetCanonicalName(DNUtils.GetADNamingContext(_dn));
 			}
 		}
+
+		[XmlAttribute("displayName")]
+		public string DisplayName { get; set; }
 
 		[XmlAttribute("objectClass")]
 		public string ObjectClass
@@ -176,6 +220,23 @@ namespace SybeTixServer.Workflow
 		}
 
 		/// <summary>
+		/// The object's own name, without its container.
+		/// </summary>
+		public string FriendlyNameShort
+		{
+			get
+			{
+				if (false == string.IsNullOrEmpty(_dn))
+					return DNUtils.GetChildName(_dn);
+				if (null != _ntAccount)
+					return _ntAccount.ToString();
+				if (null != _objectSid)
+					return _objectSid.ToString();
+				return string.Empty;
+			}
+		}
+
+		/// <summary>
 		/// Uses the first available value in this order: the DN, then the NT account, then the SID,
 		/// otherwise an empty string. A DN with no parent gives only the object name. Otherwise the
 		/// parent's canonical name follows in parentheses.
@@ -186,12 +247,7 @@ namespace SybeTixServer.Workflow
 			{
 				if (false == string.IsNullOrEmpty(_dn))
 				{
-					string objName = DNUtils.GetChildName(_dn);
-					string parentDN = DNUtils.GetParentDN(_dn);
-					if (string.IsNullOrEmpty(parentDN))
-						return objName;
-
-					return string.Format("{0} ({1})", objName, DNUtils.GetCanonicalName(parentDN));
+					return GetFriendlyNamebyDN(_dn);
 				}
 
 				if (null != _ntAccount)

@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	/// <summary>
 	/// Defines the filter comparison operator to search for a workflow object.

@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	/// <summary>
 	/// Defines search direction for workflow object requests.

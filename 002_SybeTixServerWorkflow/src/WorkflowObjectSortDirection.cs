@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	/// <summary>
 	/// Defines sort direction for workflow object search results.

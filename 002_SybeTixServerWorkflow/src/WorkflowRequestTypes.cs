@@ -1,12 +1,12 @@
 using System;
 
-namespace SybeTixServer.Workflow
+namespace SybeTixServer.Common.Services
 {
 	/// <summary>
 	/// Defines values for request type, which is a call attribute specified
 	/// in a call to the Workflow Service Web API.
 	/// </summary>
-	public static class WorkflowRequestTypes
+	public static class RequestTypes
 	{
 		/// <summary>
 		/// Values travel as the request type call attribute, so changing a string breaks callers

@@ -7,6 +7,7 @@ namespace SybeTixServer
     {
         Add,
         Delete,
-        Replace
+        Replace,
+        ServerDefault
     }
 }

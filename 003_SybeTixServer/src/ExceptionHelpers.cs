@@ -26,5 +26,40 @@ namespace SybeTixServer
                 throw new ArgumentNullException("value");
             }
         }
+
+        /// <summary>
+        /// Rejects a null string with ArgumentNullException and an empty one with ArgumentException.
+        /// </summary>
+        public static void ThrowIfNullOrEmpty(string value)
+        {
+            if (value == null) {
+                throw new ArgumentNullException("value");
+            }
+            if (value.Length == 0) {
+                throw new ArgumentException("The value is empty.", "value");
+            }
+        }
+
+        public static void ThrowIfNegative(long value)
+        {
+            if (value < 0) {
+                throw new ArgumentOutOfRangeException("value");
+            }
+        }
+
+        public static void ThrowIfEnumNotDefined(Type enumType, object value)
+        {
+            if (!Enum.IsDefined(enumType, value)) {
+                throw new ArgumentOutOfRangeException("value");
+            }
+        }
+
+        /// <summary>
+        /// For the changing members of a collection that is read-only.
+        /// </summary>
+        public static void ThrowReadOnlyCollection()
+        {
+            throw new NotSupportedException("The collection is read-only.");
+        }
     }
 }

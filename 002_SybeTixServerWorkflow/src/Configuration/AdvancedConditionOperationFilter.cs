@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	/// <summary>
 	/// A filter whose whole test is a single condition tree.

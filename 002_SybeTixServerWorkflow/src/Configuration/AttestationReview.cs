@@ -5,7 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Text;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	/// <summary>
 	/// One run of an attestation. It holds the copied settings plus the run's dates, status string
@@ -261,6 +261,33 @@ namespace SybeTixServer.Workflow.Configuration
 			}
 		}
 
+		/// <summary>
+		/// The settings a review takes over from its attestation (see Attestation).
+		/// </summary>
+		[XmlAttribute("isAutomaticDeprovisioningEnabled")]
+		public bool IsAutomaticDeprovisioningEnabled { get; set; }
+
+		[XmlAttribute("useCase")]
+		public AttestationUseCases UseCase { get; set; }
+
+		[XmlElement("Version")]
+		public AttestationVersion Version { get; set; } = new AttestationVersion();
+
+		[XmlElement("Target")]
+		public AttestationTarget Target { get; set; } = new AttestationTarget();
+
+		[XmlElement("Attestors")]
+		public AttestationReviewers Attestors { get; set; } = new AttestationReviewers();
+
+		[XmlElement("GroupScope")]
+		public AttestationGroupScope GroupScope { get; set; } = new AttestationGroupScope();
+
+		[XmlElement("Remediation")]
+		public AttestationRemediation Remediation { get; set; } = new AttestationRemediation();
+
+		[XmlElement("UICustomization")]
+		public AttestationUICustomization UICustomization { get; set; } = new AttestationUICustomization();
+
 		[XmlAttribute("isPending")]
 		public bool IsPending
 		{
@@ -321,6 +348,14 @@ namespace SybeTixServer.Workflow.Configuration
 			this.WebInterfaceUrl = attestation.WebInterfaceUrl;
 			this.Agreement = attestation.Agreement;
 			this.OriginatorGuid = attestation.OriginatorGuid;
+			this.IsAutomaticDeprovisioningEnabled = attestation.IsAutomaticDeprovisioningEnabled;
+			this.UseCase = attestation.UseCase;
+			this.Version = attestation.Version;
+			this.Target = attestation.Target;
+			this.Attestors = attestation.Attestors;
+			this.GroupScope = attestation.GroupScope;
+			this.Remediation = attestation.Remediation;
+			this.UICustomization = attestation.UICustomization;
 
 			// A positive duration starts the run now, in UTC. For example, 7 days at 10:00 UTC
 			// gives an EndDate 7 days later at 10:00 UTC. A zero or negative duration takes the
@@ -333,8 +368,8 @@ namespace SybeTixServer.Workflow.Configuration
 			else
 			{
 				// On this path attestation.Schedule must not be null, or this line throws.
-				if (attestation.Schedule.PreviousRunTime != null) {
-					StartDate = attestation.Schedule.PreviousRunTime.Value;
+				if (attestation.Schedule.GetPreviousRunTime(null) != null) {
+					StartDate = attestation.Schedule.GetPreviousRunTime(null).Value;
 					EndDate = StartDate + attestation.Schedule.Duration;
 				} else {
 					Trace.TraceError("SetPropertiesFromAttestation: PreviousRunTime is null");

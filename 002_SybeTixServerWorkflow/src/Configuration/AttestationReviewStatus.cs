@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	/// <summary>
 	/// Status values are matched as exact strings; IsActive treats only Ongoing as running.

@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// Getter only: implementers supply the collection and callers cannot replace it.

@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// Unlike the attribute-name filter, the object class is settable through this interface.

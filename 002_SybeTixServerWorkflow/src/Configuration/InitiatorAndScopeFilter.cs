@@ -1,11 +1,11 @@
 using System;
 using System.Security.Principal;
 using System.Xml.Serialization;
-using SybeTixServer.Workflow;
+using SybeTixServer.Common.Services;
 using System.Collections.ObjectModel;
 
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	// Represents a combination of filters to match a user that either initiates or acts as if he
 	// or she initiated an operation, and an object of a scope from which the operation stems.

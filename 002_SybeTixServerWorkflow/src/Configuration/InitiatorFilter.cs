@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	/// <summary>
 	/// The listed subclasses are the only ones XmlSerializer can handle as InitiatorFilter.

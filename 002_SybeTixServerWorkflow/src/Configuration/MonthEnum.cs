@@ -1,9 +1,9 @@
 using System;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     [Flags]
-    public enum MonthEnum
+    public enum ArsMonthEnum
     {
         Undefined = 0,
         January = 1,

@@ -1,9 +1,10 @@
 using System;
 using System.Xml;
 using System.Xml.Serialization;
+using SybeTixServer.Common.Services.Configuration.Notifications;
 using System.Collections.ObjectModel;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// Describes one notification: the event that triggers it, who receives it, the message
@@ -96,6 +97,23 @@ namespace SybeTixServer.Workflow.Configuration
         }
 
         #endregion
+
+        /// <summary>
+        /// A copy with its own recipient list; the recipients, template and schedule are shared.
+        /// </summary>
+        public NotificationConfiguration Clone()
+        {
+            NotificationConfiguration clone = new NotificationConfiguration();
+            clone._guid = _guid;
+            clone._event = _event;
+            foreach (NotificationRecipient recipient in _recipients)
+                clone._recipients.Add(recipient);
+            clone._template = _template;
+            clone._mode = _mode;
+            clone._schedule = _schedule;
+            clone._delay = _delay;
+            return clone;
+        }
 
         #region Additional public XML serialization members
         /// <summary>

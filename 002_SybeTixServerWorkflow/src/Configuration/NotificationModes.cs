@@ -1,6 +1,6 @@
 using System;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     [Flags]
     public enum NotificationModes

@@ -1,10 +1,10 @@
 using System.Net.Mail;
 using System.Xml.Serialization;
-using SybeTixServer.Workflow;
+using SybeTixServer.Common.Services;
 using System.Collections.ObjectModel;
 using SybeTixServer.XmlObjects;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// The recipient subtypes must be listed here to be (de)serialized through the base type.

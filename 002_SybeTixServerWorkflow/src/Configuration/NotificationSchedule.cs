@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
 	/// <summary>
 	/// Holds when and how often a notification goes out. The TimeSpan values are stored as ISO 8601

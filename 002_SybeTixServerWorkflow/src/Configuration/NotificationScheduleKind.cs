@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     public enum NotificationScheduleKind
     {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Security.Principal;
 using System.Xml.Serialization;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// These XmlInclude attributes let the serializer handle the derived rules. A new rule type

@@ -1,6 +1,6 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
-    public enum ScheduleDayType
+    public enum ArsMonthDayType
     {
         /// <summary>
         /// Undefined is the zero value, so an unset field selects neither day kind.

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using SybeTixServer.Common;
 
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
     /// <summary>
     /// Defines the base type for all scope filters.

@@ -1,6 +1,6 @@
-namespace SybeTixServer.Workflow.Configuration
+namespace SybeTixServer.Common.Services.Configuration
 {
-    public enum WeekDayInMonthEnum
+    public enum ArsMonthWeekNumberEnum
     {
         Undefined = 0,
         First = 1,

@@ -46,7 +46,7 @@ namespace SybeTixServer.Extensions
 			return pu;
 		}
 
-		public static DateTime GetDateTimeValue(UnifiedProperty property)
+		public static DateTime GetDateTimeValue(this UnifiedProperty property)
 		{
 			// Each getter returns its type's default for a null property, a mismatched Type or no
 			// values, so a missing value looks the same as a stored default.
@@ -57,7 +57,7 @@ namespace SybeTixServer.Extensions
 			return (DateTime)property.Value;
 		}
 
-		public static int GetIntegerValue(UnifiedProperty property)
+		public static int GetIntegerValue(this UnifiedProperty property)
 		{
 			if (property == null) return 0;
 			if (property.Type != UnifiedPropertyType.Integer) return 0;
@@ -65,7 +65,7 @@ namespace SybeTixServer.Extensions
 			return (int)property.Value;
 		}
 
-		public static long GetLargeIntegerValue(UnifiedProperty property)
+		public static long GetLargeIntegerValue(this UnifiedProperty property)
 		{
 			if (property == null) return 0;
 			if (property.Type != UnifiedPropertyType.LargeInteger) return 0;
@@ -73,7 +73,7 @@ namespace SybeTixServer.Extensions
 			return (long)property.Value;
 		}
 
-		public static bool GetBooleanValue(UnifiedProperty property)
+		public static bool GetBooleanValue(this UnifiedProperty property)
 		{
 			if (property == null) return false;
 			if (property.Type != UnifiedPropertyType.Boolean) return false;
@@ -81,7 +81,7 @@ namespace SybeTixServer.Extensions
 			return (bool)property.Value;
 		}
 
-		public static string GetStringValue(UnifiedProperty property)
+		public static string GetStringValue(this UnifiedProperty property)
 		{
 			if (property == null) return null;
 			if (property.Type != UnifiedPropertyType.String) return null;
@@ -89,7 +89,7 @@ namespace SybeTixServer.Extensions
 			return (string)property.Value;
 		}
 
-		public static byte[] GetBinaryValue(UnifiedProperty property)
+		public static byte[] GetBinaryValue(this UnifiedProperty property)
 		{
 			if (property == null) return null;
 			if (property.Type != UnifiedPropertyType.Binary) return null;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SybeTixServer.XmlObjects;
+using RequestType = SybeTixServer.Requests.CommonRequestTypes;
 
 namespace SybeTixServer.Requests
 {

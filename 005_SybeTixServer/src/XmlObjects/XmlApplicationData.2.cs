@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using SybeTixServer.Common.Services;
-using SybeTixServer.Common.Services.Messages;
 using Schemas = SybeTixServer.Common.Services.Schemas;
 
 namespace SybeTixServer.XmlObjects

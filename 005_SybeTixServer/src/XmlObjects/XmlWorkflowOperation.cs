@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using SybeTixServer.Common.Services;
 using Schemas = SybeTixServer.Common.Services.Schemas;
+using SybeTixServer.ARSAdministration;
 
 namespace SybeTixServer.XmlObjects
 {

@@ -1,4 +1,4 @@
-namespace SybeTixServer.Workflow.Configuration.Notifications
+namespace SybeTixServer.Common.Services.Configuration.Notifications
 {
 	/// <summary>
 	///   A strongly-typed resource class, for looking up localized strings, etc.
@@ -27,7 +27,7 @@ namespace SybeTixServer.Workflow.Configuration.Notifications
 		internal static global::System.Resources.ResourceManager ResourceManager {
 			get {
 				if (object.ReferenceEquals(resourceMan, null)) {
-					global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SybeTixServer.Workflow.Configuration.Notifications.MailNotificationTem" +
+					global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SybeTixServer.Common.Services.Configuration.Notifications.MailNotificationTem" +
 							"plates", typeof(MailNotificationTemplates).Assembly);
 					resourceMan = temp;
 				}

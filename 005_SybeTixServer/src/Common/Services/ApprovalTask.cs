@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
-using SybeTixServer.Properties;
 using SybeTixServer.Requests;
 using SybeTixServer.XmlObjects;
 using SybeTixServer.Common.Services.Configuration;

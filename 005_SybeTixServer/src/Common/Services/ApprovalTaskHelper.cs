@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using SybeTixServer.Common.Exceptions;
 using SybeTixServer.Common.Services.Configuration;
 using SybeTixServer.XmlObjects;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using System.Web.UI;
-using System.Web.UI.HtmlControls;
 
 using SybeTixServer.Common;
 using SybeTixServer.XmlObjects;
@@ -628,7 +626,7 @@ namespace SybeTixServer.Common.Services
             }
             if (attributeDefaultTable != null)
             {
-                var attributeItem = ((IEDSReportAttributeTableItem)attributeDefaultTable).AddAttributeItem(attributeLdapName, type);
+                var attributeItem = ((ExecutionReportAttributeTableItem)attributeDefaultTable).AddAttributeItem(attributeLdapName, type);
                 if (attributeItem != null)
                 {
                     attributeItem.OldValues.Add(oldValue);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using SybeTixServer.Requests;
 using SybeTixServer.XmlObjects;
+using SybeTixServer.ARSAdministration;
 
 namespace SybeTixServer.Common.Services
 {

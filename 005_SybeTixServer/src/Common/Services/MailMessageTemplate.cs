@@ -14,7 +14,7 @@ namespace SybeTixServer.Common.Services
     /// rendering throws. Properties fall back to defaults when no host context is set: null,
     /// "HTML", SingleMessage true, TasksCount 0.
     /// </summary>
-    public class MailMessageTemplate : System.Web.UI.Page
+    public partial class MailMessageTemplate : System.Web.UI.Page
     {
         private MailMessageTemplateContext _context;
 
@@ -207,30 +207,12 @@ namespace SybeTixServer.Common.Services
             }
         }
 
-        /// <summary>
-        /// A null input gives an empty string instead of throwing; other values are encoded through
-        /// ToString.
-        /// </summary>
-        public static string Encode(object o)
-        {
-            if (o == null)
-                return string.Empty;
-
-            return HttpUtility.HtmlEncode(o.ToString());
-        }
 
         public string HtmlEncode(object o)
         {
             return Encode(o);
         }
 
-        public static string Decode(object o)
-        {
-            if (o == null)
-                return string.Empty;
-
-            return HttpUtility.HtmlDecode(o.ToString());
-        }
 
         public string HtmlDecode(object o)
         {
@@ -248,13 +230,6 @@ namespace SybeTixServer.Common.Services
             return HttpUtility.HtmlAttributeEncode(o.ToString());
         }
 
-        public static string UrlEncode(object o)
-        {
-            if (o == null)
-                return string.Empty;
-
-            return HttpUtility.UrlEncode(o.ToString());
-        }
 
         /// <summary>
         /// Passes the page error to the host through the context before the default handling runs.

@@ -47,7 +47,7 @@ namespace SybeTixServer.Common.Services {
         public static WorkflowObjectFilter ConvertFromLdapFilter(LdapFilter ldapFilter) {
             var result = new WorkflowObjectFilter();
             result.Name = ldapFilter.Name;
-            result.Operator = ldapFilter.Operator;
+            result.Operator = (WorkflowObjectFilterOperator)ldapFilter.Operator;
             result.Value = ldapFilter.Value;
             if (ldapFilter.Subfilters != null) {
                 result.Subfilters = new WorkflowObjectFilter[ldapFilter.Subfilters.Count];

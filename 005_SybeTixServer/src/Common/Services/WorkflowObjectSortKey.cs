@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 
-using SybeTixServer.Properties;
 
 namespace SybeTixServer.Common.Services
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SybeTixServer.Common.Services.Configuration;
 using SybeTixServer.Common.Services.Configuration.Activities;
-using SybeTixServer.Interop.CrudConfiguration;
 using SybeTixServer.Requests;
 using SybeTixServer.XmlObjects;
 

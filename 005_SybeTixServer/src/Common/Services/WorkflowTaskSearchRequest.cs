@@ -1,5 +1,4 @@
 using SybeTixServer.Requests;
-using SybeTixServer.Properties;
 
 namespace SybeTixServer.Common.Services
 {

@@ -102,4 +102,7 @@ namespace SybeTixServer.Common.Services.Configuration {
 
 	public class NotOrAdvancedCondition : AdvancedCondition {
 	}
+
+	public class TokenCondition : AdvancedCondition {
+	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 
-using Quest.ApplicationConfigurationFramework.BaseSchemaItems;
 using SybeTixServer.Requests;
 
 namespace SybeTixServer.Common.Services.Configuration
@@ -612,7 +611,7 @@ namespace SybeTixServer.Common.Services.Configuration
           }
           else
           {
-            foreach (Operations.Task task in _operation.Tasks)
+            foreach (Task task in _operation.Tasks)
             {
               ApprovalTask approvalTask = task as ApprovalTask;
               // Only tasks completed with approval count. Pending or rejected tasks are left out.
@@ -648,7 +647,7 @@ namespace SybeTixServer.Common.Services.Configuration
           else
           {
             ObjectInformationList objList = new ObjectInformationList();
-            foreach (Operations.Task task in _operation.Tasks)
+            foreach (Task task in _operation.Tasks)
             {
               ApprovalTask approvalTask = task as ApprovalTask;
               if (approvalTask != null && (approvalTask.Status == "Completed-Approved"))
