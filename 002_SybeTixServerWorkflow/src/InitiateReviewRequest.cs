@@ -3,6 +3,7 @@ namespace SybeTixServer.Workflow
    using System;
 
    using SybeTixServer.Requests;
+   using SybeTixServer.Common.Services;
 
    /// <summary>
    /// This request initiates an attestation review. A Task object is returned if the requested review has been started.

@@ -1,6 +1,7 @@
 using System.Net.Mail;
 using SybeTixServer.XmlObjects;
 using SybeTixServer.Requests;
+using SybeTixServer.Common.Services;
 
 namespace SybeTixServer.Workflow
 {

@@ -58,15 +58,4 @@ namespace SybeTixServer.Workflow
       static XmlSerializer _serializer = new XmlSerializer(typeof(SelfServiceCurrentInfo));
    }
 
-   public class ReviewCurrentInfo
-   {
-      [XmlAttribute("groupCount")]
-      public int GroupCount = 0;
-
-      [XmlAttribute("startDate")]
-      public DateTime StartDate;
-
-      [XmlAttribute("endDate")]
-      public DateTime EndDate;
-   }
 }

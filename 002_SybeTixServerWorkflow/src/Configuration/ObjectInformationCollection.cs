@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.Text;
 using System.IO;
 using System.Xml;
+using SybeTixServer.Common.Services;
 
 namespace SybeTixServer.Workflow.Configuration
 {

@@ -1,0 +1,21 @@
+namespace SybeTixServer.Workflow
+{
+   using System;
+   using System.IO;
+   using System.Text;
+   using System.Xml;
+   using System.Xml.Serialization;
+
+   // The review part of the current self-service information; SelfServiceCurrentInfo builds from 005.
+   public class ReviewCurrentInfo
+   {
+      [XmlAttribute("groupCount")]
+      public int GroupCount = 0;
+
+      [XmlAttribute("startDate")]
+      public DateTime StartDate;
+
+      [XmlAttribute("endDate")]
+      public DateTime EndDate;
+   }
+}
