@@ -1,0 +1,300 @@
+// Stand-in for Microsoft.Win32's Registry, RegistryKey and RegistryValueKind (Windows only in .NET): keys and values kept in ~/.sybetix/registry.xml.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+
+namespace Microsoft.Win32
+{
+    public enum RegistryValueKind
+    {
+        None = -1,
+        Unknown = 0,
+        String = 1,
+        ExpandString = 2,
+        Binary = 3,
+        DWord = 4,
+        MultiString = 7,
+        QWord = 11,
+    }
+
+    public static class Registry
+    {
+        public static readonly RegistryKey CurrentUser = new RegistryKey("HKEY_CURRENT_USER", false);
+        public static readonly RegistryKey LocalMachine = new RegistryKey("HKEY_LOCAL_MACHINE", false);
+
+        private static RegistryKey Root(string keyName, out string subKey)
+        {
+            if (keyName == null)
+                throw new ArgumentNullException(nameof(keyName));
+            int slash = keyName.IndexOf('\\');
+            string root = slash < 0 ? keyName : keyName.Substring(0, slash);
+            subKey = slash < 0 ? string.Empty : keyName.Substring(slash + 1);
+            foreach (RegistryKey key in new[] { CurrentUser, LocalMachine })
+                if (string.Equals(key.Name, root, StringComparison.OrdinalIgnoreCase))
+                    return key;
+            throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "Registry key name must start with a valid base key name: '{0}'.", keyName), nameof(keyName));
+        }
+
+        /// <summary>The value under the full key name; null when the key does not exist, defaultValue when the value does not.</summary>
+        public static object GetValue(string keyName, string valueName, object defaultValue)
+        {
+            string subKey;
+            using (RegistryKey key = Root(keyName, out subKey).OpenSubKey(subKey))
+                return key == null ? null : key.GetValue(valueName, defaultValue);
+        }
+
+        public static void SetValue(string keyName, string valueName, object value)
+        {
+            SetValue(keyName, valueName, value, RegistryValueKind.Unknown);
+        }
+
+        /// <summary>Sets the value under the full key name, making the key where it is missing.</summary>
+        public static void SetValue(string keyName, string valueName, object value, RegistryValueKind valueKind)
+        {
+            string subKey;
+            using (RegistryKey key = Root(keyName, out subKey).CreateSubKey(subKey))
+                key.SetValue(valueName, value, valueKind);
+        }
+    }
+
+    /// <summary>
+    /// A key of the file-backed registry. Every call reads the file afresh and every change writes it back, so a value set in
+    /// one process is read in the next. The certificate stores (HKEY_CURRENT_USER\Software\Microsoft\SystemCertificates\name)
+    /// are the X509Store directories of .NET on this system, as on Windows they are these keys.
+    /// </summary>
+    public sealed class RegistryKey : IDisposable
+    {
+        private const string CertificateStoresKey = @"HKEY_CURRENT_USER\Software\Microsoft\SystemCertificates";
+        private static readonly object FileLock = new object();
+        private readonly bool _writable;
+
+        internal RegistryKey(string name, bool writable)
+        {
+            Name = name;
+            _writable = writable;
+        }
+
+        public string Name { get; }
+
+        private static string FilePath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".sybetix", "registry.xml"); }
+        }
+
+        private static string CertificateStoresDirectory
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".dotnet", "corefx", "cryptography", "x509stores"); }
+        }
+
+        private static XElement Load()
+        {
+            string path = FilePath;
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return File.Exists(path) ? XElement.Load(path) : new XElement("registry");
+                }
+                catch (IOException) when (attempt < 20)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        /// <summary>Writes the whole tree to a temporary file and moves it over the old one, so a reader never sees half a file.</summary>
+        private static void Save(XElement root)
+        {
+            string path = FilePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            string temp = path + "." + Environment.ProcessId.ToString(CultureInfo.InvariantCulture) + ".tmp";
+            root.Save(temp);
+            File.Move(temp, path, true);
+        }
+
+        private static XElement Find(XElement root, string name, bool create)
+        {
+            XElement node = root;
+            foreach (string part in name.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                XElement child = node.Elements("key").FirstOrDefault(e => string.Equals((string)e.Attribute("name"), part, StringComparison.OrdinalIgnoreCase));
+                if (child == null)
+                {
+                    if (!create)
+                        return null;
+                    child = new XElement("key", new XAttribute("name", part));
+                    node.Add(child);
+                }
+                node = child;
+            }
+            return node;
+        }
+
+        private string Child(string subKey)
+        {
+            if (subKey == null)
+                throw new ArgumentNullException("name");
+            subKey = subKey.Trim('\\');
+            return subKey.Length == 0 ? Name : Name + "\\" + subKey;
+        }
+
+        private bool IsCertificateStore(string name, out string directory)
+        {
+            directory = null;
+            if (!name.StartsWith(CertificateStoresKey + "\\", StringComparison.OrdinalIgnoreCase))
+                return false;
+            string store = name.Substring(CertificateStoresKey.Length + 1);
+            directory = store.IndexOf('\\') < 0 ? Path.Combine(CertificateStoresDirectory, store.ToLowerInvariant()) : null;
+            return directory != null;
+        }
+
+        /// <summary>The subkey, or null where it does not exist.</summary>
+        public RegistryKey OpenSubKey(string name)
+        {
+            return OpenSubKey(name, false);
+        }
+
+        public RegistryKey OpenSubKey(string name, bool writable)
+        {
+            string full = Child(name);
+            string store;
+            bool exists;
+            lock (FileLock)
+                exists = Find(Load(), full, false) != null ||
+                         (IsCertificateStore(full, out store) ? Directory.Exists(store) : string.Equals(full, CertificateStoresKey, StringComparison.OrdinalIgnoreCase) && Directory.Exists(CertificateStoresDirectory));
+            return exists ? new RegistryKey(full, writable) : null;
+        }
+
+        internal RegistryKey CreateSubKey(string name)
+        {
+            string full = Child(name);
+            lock (FileLock)
+            {
+                XElement root = Load();
+                if (Find(root, full, false) == null)
+                {
+                    Find(root, full, true);
+                    Save(root);
+                }
+            }
+            return new RegistryKey(full, true);
+        }
+
+        public string[] GetSubKeyNames()
+        {
+            var names = new List<string>();
+            lock (FileLock)
+            {
+                XElement node = Find(Load(), Name, false);
+                if (node != null)
+                    names.AddRange(node.Elements("key").Select(e => (string)e.Attribute("name")));
+            }
+            if (string.Equals(Name, CertificateStoresKey, StringComparison.OrdinalIgnoreCase) && Directory.Exists(CertificateStoresDirectory))
+            {
+                foreach (string store in Directory.GetDirectories(CertificateStoresDirectory).Select(Path.GetFileName))
+                    if (!names.Contains(store, StringComparer.OrdinalIgnoreCase))
+                        names.Add(store);
+            }
+            return names.ToArray();
+        }
+
+        /// <summary>Deletes the subkey and all below it; throws where it does not exist.</summary>
+        public void DeleteSubKeyTree(string subkey)
+        {
+            if (!_writable)
+                throw new UnauthorizedAccessException("Cannot write to the registry key.");
+            string full = Child(subkey);
+            bool deleted = false;
+            lock (FileLock)
+            {
+                XElement root = Load();
+                XElement node = Find(root, full, false);
+                if (node != null && node != root)
+                {
+                    node.Remove();
+                    Save(root);
+                    deleted = true;
+                }
+            }
+            string store;
+            if (IsCertificateStore(full, out store) && Directory.Exists(store))
+            {
+                Directory.Delete(store, true);
+                deleted = true;
+            }
+            if (!deleted)
+                throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "Cannot delete a subkey tree because the subkey does not exist: '{0}'.", subkey), nameof(subkey));
+        }
+
+        internal object GetValue(string name, object defaultValue)
+        {
+            XElement value;
+            lock (FileLock)
+            {
+                XElement node = Find(Load(), Name, false);
+                value = node == null ? null : node.Elements("value").FirstOrDefault(e => string.Equals((string)e.Attribute("name"), name ?? string.Empty, StringComparison.OrdinalIgnoreCase));
+            }
+            if (value == null)
+                return defaultValue;
+            switch ((RegistryValueKind)Enum.Parse(typeof(RegistryValueKind), (string)value.Attribute("kind")))
+            {
+                case RegistryValueKind.DWord:
+                    return int.Parse(value.Value, CultureInfo.InvariantCulture);
+                case RegistryValueKind.QWord:
+                    return long.Parse(value.Value, CultureInfo.InvariantCulture);
+                case RegistryValueKind.Binary:
+                    return Convert.FromBase64String(value.Value);
+                case RegistryValueKind.MultiString:
+                    return value.Elements("string").Select(e => e.Value).ToArray();
+                default:
+                    return value.Value;
+            }
+        }
+
+        /// <summary>Sets a value; with kind Unknown an int is a DWord, a byte[] Binary, a string[] MultiString and anything else its string.</summary>
+        internal void SetValue(string name, object value, RegistryValueKind kind)
+        {
+            if (value == null)
+                throw new ArgumentNullException(nameof(value));
+            if (!_writable)
+                throw new UnauthorizedAccessException("Cannot write to the registry key.");
+            if (kind == RegistryValueKind.Unknown)
+                kind = value is int ? RegistryValueKind.DWord : value is byte[] ? RegistryValueKind.Binary : value is string[] ? RegistryValueKind.MultiString : RegistryValueKind.String;
+            var element = new XElement("value", new XAttribute("name", name ?? string.Empty), new XAttribute("kind", kind.ToString()));
+            switch (kind)
+            {
+                case RegistryValueKind.DWord:
+                    element.Value = Convert.ToInt32(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                    break;
+                case RegistryValueKind.QWord:
+                    element.Value = Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                    break;
+                case RegistryValueKind.Binary:
+                    element.Value = Convert.ToBase64String((byte[])value);
+                    break;
+                case RegistryValueKind.MultiString:
+                    element.Add(((string[])value).Select(s => new XElement("string", s)));
+                    break;
+                default:
+                    element.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
+                    break;
+            }
+            lock (FileLock)
+            {
+                XElement root = Load();
+                XElement node = Find(root, Name, true);
+                node.Elements("value").Where(e => string.Equals((string)e.Attribute("name"), name ?? string.Empty, StringComparison.OrdinalIgnoreCase)).Remove();
+                node.Add(element);
+                Save(root);
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
