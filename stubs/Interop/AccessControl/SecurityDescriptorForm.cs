@@ -288,17 +288,16 @@ namespace System.Security.AccessControl
         };
 
         private static SecurityIdentifier domainSid;
-        private static bool domainSidLooked;
 
         /// <summary>
         /// The domain whose accounts the domain aliases (DA, DU, …) name: on Windows the computer's domain, here the directory
-        /// stand-in's, found by translating the account name "Domain Admins" as LookupAccountName does. Null when there is none.
+        /// stand-in's, found by translating the account name "Domain Admins" as LookupAccountName does. Null while there is none.
         /// </summary>
         private static SecurityIdentifier DomainSid
         {
             get
             {
-                if (!domainSidLooked)
+                if (domainSid == null)
                 {
                     try
                     {
@@ -308,9 +307,8 @@ namespace System.Security.AccessControl
                     }
                     catch (Exception)
                     {
-                        domainSid = null;
+                        // No directory stand-in, or it knows no such account: the domain aliases stay unresolved.
                     }
-                    domainSidLooked = true;
                 }
                 return domainSid;
             }

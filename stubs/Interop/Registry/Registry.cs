@@ -106,14 +106,38 @@ namespace Microsoft.Win32
             }
         }
 
-        /// <summary>Writes the whole tree to a temporary file and moves it over the old one, so a reader never sees half a file.</summary>
-        private static void Save(XElement root)
+        /// <summary>
+        /// Changes the tree under a lock file that other processes respect too, then writes it to a temporary file moved over
+        /// the old one, so a reader never sees half a file. The change returns whether it changed anything.
+        /// </summary>
+        private static void Update(Func<XElement, bool> change)
         {
             string path = FilePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string temp = path + "." + Environment.ProcessId.ToString(CultureInfo.InvariantCulture) + ".tmp";
-            root.Save(temp);
-            File.Move(temp, path, true);
+            lock (FileLock)
+            {
+                for (int attempt = 0; ; attempt++)
+                {
+                    try
+                    {
+                        using (new FileStream(path + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
+                        {
+                            XElement root = Load();
+                            if (change(root))
+                            {
+                                string temp = path + "." + Environment.ProcessId.ToString(CultureInfo.InvariantCulture) + ".tmp";
+                                root.Save(temp);
+                                File.Move(temp, path, true);
+                            }
+                            return;
+                        }
+                    }
+                    catch (IOException) when (attempt < 100)
+                    {
+                        Thread.Sleep(20);
+                    }
+                }
+            }
         }
 
         private static XElement Find(XElement root, string name, bool create)
@@ -172,15 +196,7 @@ namespace Microsoft.Win32
         internal RegistryKey CreateSubKey(string name)
         {
             string full = Child(name);
-            lock (FileLock)
-            {
-                XElement root = Load();
-                if (Find(root, full, false) == null)
-                {
-                    Find(root, full, true);
-                    Save(root);
-                }
-            }
+            Update(root => Find(root, full, false) == null && Find(root, full, true) != null);
             return new RegistryKey(full, true);
         }
 
@@ -209,17 +225,14 @@ namespace Microsoft.Win32
                 throw new UnauthorizedAccessException("Cannot write to the registry key.");
             string full = Child(subkey);
             bool deleted = false;
-            lock (FileLock)
+            Update(root =>
             {
-                XElement root = Load();
                 XElement node = Find(root, full, false);
-                if (node != null && node != root)
-                {
-                    node.Remove();
-                    Save(root);
-                    deleted = true;
-                }
-            }
+                if (node == null || node == root)
+                    return false;
+                node.Remove();
+                return deleted = true;
+            });
             string store;
             if (IsCertificateStore(full, out store) && Directory.Exists(store))
             {
@@ -283,14 +296,13 @@ namespace Microsoft.Win32
                     element.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
             }
-            lock (FileLock)
+            Update(root =>
             {
-                XElement root = Load();
                 XElement node = Find(root, Name, true);
                 node.Elements("value").Where(e => string.Equals((string)e.Attribute("name"), name ?? string.Empty, StringComparison.OrdinalIgnoreCase)).Remove();
                 node.Add(element);
-                Save(root);
-            }
+                return true;
+            });
         }
 
         public void Dispose()
