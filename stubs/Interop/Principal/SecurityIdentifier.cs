@@ -165,8 +165,12 @@ namespace System.Security.Principal
                 return this;
             if (targetType != typeof(NTAccount))
                 throw new ArgumentException("Only NTAccount and SecurityIdentifier are valid target types.", nameof(targetType));
-            DirectoryHook.EnsureLoaded();
-            string name = DirectoryHook.SidToName == null ? null : DirectoryHook.SidToName(GetBytes());
+            string name = WellKnownAccounts.NameOf(_value);
+            if (name == null)
+            {
+                DirectoryHook.EnsureLoaded();
+                name = DirectoryHook.SidToName == null ? null : DirectoryHook.SidToName(GetBytes());
+            }
             if (name == null)
                 throw new IdentityNotMappedException("Some or all identity references could not be translated.");
             return new NTAccount(name);
@@ -253,6 +257,9 @@ namespace System.Security.Principal
                 return this;
             if (targetType != typeof(SecurityIdentifier))
                 throw new ArgumentException("Only NTAccount and SecurityIdentifier are valid target types.", nameof(targetType));
+            string wellKnown = WellKnownAccounts.SidOf(_name);
+            if (wellKnown != null)
+                return new SecurityIdentifier(wellKnown);
             DirectoryHook.EnsureLoaded();
             byte[] sid = DirectoryHook.NameToSid == null ? null : DirectoryHook.NameToSid(_name);
             if (sid == null)
@@ -274,6 +281,44 @@ namespace System.Security.Principal
         public override string ToString()
         {
             return _name;
+        }
+    }
+
+    /// <summary>The accounts Windows names itself, without asking a domain controller: the well-known and builtin SIDs.</summary>
+    internal static class WellKnownAccounts
+    {
+        private static readonly string[,] Accounts =
+        {
+            { "S-1-1-0", "Everyone" }, { "S-1-3-0", "CREATOR OWNER" }, { "S-1-3-1", "CREATOR GROUP" }, { "S-1-3-4", "OWNER RIGHTS" },
+            { "S-1-5-2", @"NT AUTHORITY\NETWORK" }, { "S-1-5-4", @"NT AUTHORITY\INTERACTIVE" }, { "S-1-5-6", @"NT AUTHORITY\SERVICE" },
+            { "S-1-5-7", @"NT AUTHORITY\ANONYMOUS LOGON" }, { "S-1-5-9", @"NT AUTHORITY\ENTERPRISE DOMAIN CONTROLLERS" }, { "S-1-5-10", @"NT AUTHORITY\SELF" },
+            { "S-1-5-11", @"NT AUTHORITY\Authenticated Users" }, { "S-1-5-12", @"NT AUTHORITY\RESTRICTED" }, { "S-1-5-18", @"NT AUTHORITY\SYSTEM" },
+            { "S-1-5-19", @"NT AUTHORITY\LOCAL SERVICE" }, { "S-1-5-20", @"NT AUTHORITY\NETWORK SERVICE" }, { "S-1-5-32-544", @"BUILTIN\Administrators" },
+            { "S-1-5-32-545", @"BUILTIN\Users" }, { "S-1-5-32-546", @"BUILTIN\Guests" }, { "S-1-5-32-548", @"BUILTIN\Account Operators" },
+            { "S-1-5-32-549", @"BUILTIN\Server Operators" }, { "S-1-5-32-550", @"BUILTIN\Print Operators" }, { "S-1-5-32-551", @"BUILTIN\Backup Operators" },
+            { "S-1-5-32-554", @"BUILTIN\Pre-Windows 2000 Compatible Access" }, { "S-1-5-32-560", @"BUILTIN\Windows Authorization Access Group" },
+            { "S-1-5-32-561", @"BUILTIN\Terminal Server License Servers" },
+        };
+
+        public static string NameOf(string sid)
+        {
+            for (int i = 0; i < Accounts.GetLength(0); i++)
+                if (Accounts[i, 0] == sid)
+                    return Accounts[i, 1];
+            return null;
+        }
+
+        /// <summary>By the full name or, as LookupAccountName allows, by the name without its authority.</summary>
+        public static string SidOf(string name)
+        {
+            for (int i = 0; i < Accounts.GetLength(0); i++)
+            {
+                string full = Accounts[i, 1];
+                if (string.Equals(full, name, StringComparison.OrdinalIgnoreCase) ||
+                    string.Equals(full.Substring(full.IndexOf('\\') + 1), name, StringComparison.OrdinalIgnoreCase))
+                    return Accounts[i, 0];
+            }
+            return null;
         }
     }
 
