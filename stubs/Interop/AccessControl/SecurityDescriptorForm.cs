@@ -160,7 +160,7 @@ namespace System.Security.AccessControl
         {
             int length = 20 + (Owner == null ? 0 : Owner.BinaryLength) + (Group == null ? 0 : Group.BinaryLength) + AclLength(Sacl) + AclLength(Dacl);
             var bytes = new byte[length];
-            int control = (Control | SelfRelative) & ~(SaclPresent | DaclPresent);
+            int control = Control | SelfRelative;
             if (Sacl != null)
                 control |= SaclPresent;
             if (Dacl != null)
@@ -331,7 +331,7 @@ namespace System.Security.AccessControl
         {
             if (sddl == null)
                 throw new ArgumentNullException("sddlForm");
-            var sd = new SecurityDescriptorForm { Dacl = null };
+            var sd = new SecurityDescriptorForm { Control = SelfRelative, Dacl = null };
             string s = string.Concat(sddl.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
             int p = 0;
             while (p < s.Length)
@@ -363,9 +363,11 @@ namespace System.Security.AccessControl
                         sd.Group = ParseSid(body, sddl);
                         break;
                     case 'D':
+                        sd.Control |= DaclPresent;
                         sd.Dacl = ParseAcl(body, sddl, ref sd.Control, DaclProtected, DaclAutoInheritRequired, DaclAutoInherited);
                         break;
                     case 'S':
+                        sd.Control |= SaclPresent;
                         sd.Sacl = ParseAcl(body, sddl, ref sd.Control, SaclProtected, SaclAutoInheritRequired, SaclAutoInherited);
                         break;
                     default:
@@ -481,7 +483,7 @@ namespace System.Security.AccessControl
                 sb.Append("G:").Append(FormatSid(Group));
             if ((sections & AccessControlSections.Access) != 0 && (Control & DaclPresent) != 0)
                 AppendAcl(sb, 'D', Dacl, DaclProtected, DaclAutoInheritRequired, DaclAutoInherited);
-            if ((sections & AccessControlSections.Audit) != 0 && Sacl != null)
+            if ((sections & AccessControlSections.Audit) != 0 && (Control & SaclPresent) != 0)
                 AppendAcl(sb, 'S', Sacl, SaclProtected, SaclAutoInheritRequired, SaclAutoInherited);
             return sb.ToString();
         }
