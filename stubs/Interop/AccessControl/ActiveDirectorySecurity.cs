@@ -23,7 +23,7 @@ namespace System.Security.AccessControl
 
         protected bool AuditRulesModified { get; set; }
 
-        /// <summary>Whether anything was changed since the descriptor was made or last read from a binary or SDDL form.</summary>
+        /// <summary>Whether anything was changed (or set from a binary or SDDL form) since the descriptor was read from its object.</summary>
         internal bool IsModified()
         {
             return OwnerModified || GroupModified || AccessRulesModified || AuditRulesModified;
@@ -32,7 +32,7 @@ namespace System.Security.AccessControl
         private void Replace(SecurityDescriptorForm descriptor)
         {
             Descriptor = descriptor;
-            OwnerModified = GroupModified = AccessRulesModified = AuditRulesModified = false;
+            OwnerModified = GroupModified = AccessRulesModified = AuditRulesModified = true;
         }
 
         public byte[] GetSecurityDescriptorBinaryForm()
@@ -125,6 +125,12 @@ namespace System.DirectoryServices
     {
         public ActiveDirectorySecurity()
         {
+        }
+
+        /// <summary>The descriptor of a directory object as read from it (DirectoryEntry.ObjectSecurity): not modified yet.</summary>
+        internal ActiveDirectorySecurity(byte[] binaryForm)
+        {
+            Descriptor = SecurityDescriptorForm.FromBinary(binaryForm);
         }
 
         public virtual AccessRule AccessRuleFactory(IdentityReference identityReference, int accessMask, bool isInherited,
