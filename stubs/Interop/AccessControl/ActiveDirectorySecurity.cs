@@ -29,6 +29,11 @@ namespace System.Security.AccessControl
             return OwnerModified || GroupModified || AccessRulesModified || AuditRulesModified;
         }
 
+        internal void ResetModified()
+        {
+            OwnerModified = GroupModified = AccessRulesModified = AuditRulesModified = false;
+        }
+
         private void Replace(SecurityDescriptorForm descriptor)
         {
             Descriptor = descriptor;
@@ -127,10 +132,23 @@ namespace System.DirectoryServices
         {
         }
 
-        /// <summary>The descriptor of a directory object as read from it (DirectoryEntry.ObjectSecurity): not modified yet.</summary>
-        internal ActiveDirectorySecurity(byte[] binaryForm)
+        /// <summary>
+        /// The descriptor of a directory object as read from it with SecurityMasks (owner 1, group 2, DACL 4, SACL 8), which
+        /// leave out the other parts, as the directory does: not modified yet.
+        /// </summary>
+        internal ActiveDirectorySecurity(byte[] binaryForm, int securityMasks)
         {
-            Descriptor = SecurityDescriptorForm.FromBinary(binaryForm);
+            Descriptor = new SecurityDescriptorForm { Control = SecurityDescriptorForm.SelfRelative, Dacl = null };
+            if (binaryForm != null)
+                Descriptor.TakeFrom(SecurityDescriptorForm.FromBinary(binaryForm), securityMasks);
+        }
+
+        /// <summary>The object's stored descriptor with the parts SecurityMasks name taken from this one, as the directory writes a descriptor sent with them.</summary>
+        internal byte[] MergeInto(byte[] stored, int securityMasks)
+        {
+            SecurityDescriptorForm result = stored == null ? new SecurityDescriptorForm() : SecurityDescriptorForm.FromBinary(stored);
+            result.TakeFrom(Descriptor, securityMasks);
+            return result.ToBinary();
         }
 
         public virtual AccessRule AccessRuleFactory(IdentityReference identityReference, int accessMask, bool isInherited,

@@ -88,6 +88,28 @@ namespace System.Security.AccessControl
         public List<Ace> Dacl = new List<Ace>();
         public byte SaclRevision = 2, DaclRevision = 2;
 
+        private const int DaclParts = DaclPresent | 0x8 | DaclAutoInheritRequired | DaclAutoInherited | DaclProtected;
+        private const int SaclParts = SaclPresent | 0x20 | SaclAutoInheritRequired | SaclAutoInherited | SaclProtected;
+
+        /// <summary>Takes over the parts that SecurityMasks name (owner 1, group 2, DACL 4, SACL 8) from another descriptor.</summary>
+        public void TakeFrom(SecurityDescriptorForm other, int securityMasks)
+        {
+            if ((securityMasks & 1) != 0)
+                Owner = other.Owner;
+            if ((securityMasks & 2) != 0)
+                Group = other.Group;
+            if ((securityMasks & 4) != 0)
+            {
+                Dacl = other.Dacl;
+                Control = (Control & ~DaclParts) | (other.Control & DaclParts);
+            }
+            if ((securityMasks & 8) != 0)
+            {
+                Sacl = other.Sacl;
+                Control = (Control & ~SaclParts) | (other.Control & SaclParts);
+            }
+        }
+
         #region Binary form
 
         public static SecurityDescriptorForm FromBinary(byte[] bytes)
