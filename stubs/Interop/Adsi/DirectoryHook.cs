@@ -16,6 +16,9 @@ namespace SybeTix.Stubs
         /// <summary>A binary SID to its account name "DOMAIN\name"; null where the directory has none.</summary>
         public static Func<byte[], string> SidToName;
 
+        /// <summary>A name in one ADS_NAME_TYPE_ENUM form (8: any form) to another; null where the directory has none.</summary>
+        public static Func<int, string, int, string> TranslateName;
+
         /// <summary>Loads the directory stand-in, whose static constructor fills in the members above.</summary>
         public static void EnsureLoaded()
         {
