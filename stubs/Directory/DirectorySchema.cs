@@ -1,0 +1,233 @@
+// Stand-in for the domain controller's schema and constructed attributes: syntaxes, class chains, back-links (memberOf…), the values ADSI and DirectorySearcher hand out.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Interop.ActiveDs;
+
+namespace SybeTix.Stubs.Directory
+{
+    public partial class DirectoryStore
+    {
+        private Dictionary<string, Entry> _attributeSchema;
+        private Dictionary<string, Entry> _classSchema;
+
+        private void LoadSchema()
+        {
+            if (_attributeSchema != null) return;
+            _attributeSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            _classSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            foreach (var e in _entries.Where(e => IsUnder(e.DN, SchemaDN, false)))
+            {
+                string name = e.First("lDAPDisplayName");
+                if (name == null) continue;
+                if (e.Is("attributeSchema")) _attributeSchema[name] = e;
+                else if (e.Is("classSchema")) _classSchema[name] = e;
+            }
+        }
+
+        /// <summary>A change below the schema container reloads the schema.</summary>
+        internal void SchemaChanged(string dn)
+        {
+            if (SchemaDN != null && IsUnder(dn, SchemaDN, false)) _attributeSchema = null;
+        }
+
+        public Entry AttributeSchema(string name)
+        {
+            LoadSchema();
+            return name != null && _attributeSchema.TryGetValue(name, out var e) ? e : null;
+        }
+
+        public Entry ClassSchema(string name)
+        {
+            if (DomainDN == null) return null;
+            LoadSchema();
+            return name != null && _classSchema.TryGetValue(name, out var e) ? e : null;
+        }
+
+        /// <summary>A class with its superclasses, top first.</summary>
+        public List<string> ClassChain(string cls)
+        {
+            var chain = new List<string>();
+            for (string c = cls; c != null && !chain.Contains(c, StringComparer.OrdinalIgnoreCase); )
+            {
+                var schema = ClassSchema(c);
+                chain.Insert(0, schema?.First("lDAPDisplayName") ?? c);
+                string super = schema?.First("subClassOf");
+                c = super == null || super.Equals(c, StringComparison.OrdinalIgnoreCase) ? null : super;
+            }
+            if (!chain[0].Equals("top", StringComparison.OrdinalIgnoreCase)) chain.Insert(0, "top");
+            return chain;
+        }
+
+        /// <summary>The syntax name as IADsProperty.Syntax gives it, from attributeSyntax and oMSyntax.</summary>
+        public string Syntax(string attribute)
+        {
+            var schema = AttributeSchema(Bare(attribute));
+            if (schema == null) return "DirectoryString";
+            string om = schema.First("oMSyntax");
+            switch (schema.First("attributeSyntax"))
+            {
+                case "2.5.5.1": return "DN";
+                case "2.5.5.2": return "OID";
+                case "2.5.5.3": return "CaseExactString";
+                case "2.5.5.4": return "CaseIgnoreString";
+                case "2.5.5.5": return "IA5String";
+                case "2.5.5.6": return "NumericString";
+                case "2.5.5.7": return "DNWithBinary";
+                case "2.5.5.8": return "Boolean";
+                case "2.5.5.9": return om == "10" ? "Enumeration" : "Integer";
+                case "2.5.5.10": return "OctetString";
+                case "2.5.5.11": return om == "23" ? "UTCTime" : "GeneralizedTime";
+                case "2.5.5.13": return "PresentationAddress";
+                case "2.5.5.14": return "DNWithString";
+                case "2.5.5.15": return "NTSecurityDescriptor";
+                case "2.5.5.16": return "INTEGER8";
+                case "2.5.5.17": return "Sid";
+                default: return "DirectoryString";
+            }
+        }
+
+        public static string Bare(string attribute)
+        {
+            int semicolon = attribute.IndexOf(';');
+            return semicolon < 0 ? attribute : attribute.Substring(0, semicolon);
+        }
+
+        public bool IsKnown(string attribute) => AttributeSchema(Bare(attribute)) != null || Constructed.Contains(Bare(attribute));
+
+        public bool IsDnSyntax(string attribute) => Syntax(attribute) == "DN";
+
+        public bool IsSingleValued(string attribute) => AttributeSchema(Bare(attribute))?.First("isSingleValued") == "TRUE";
+
+        public bool IsBinary(string attribute) => Syntax(attribute) is "OctetString" or "Sid" or "NTSecurityDescriptor";
+
+        public bool IsLinked(string attribute) => AttributeSchema(attribute)?.First("linkID") != null;
+
+        /// <summary>The forward link whose back-link this attribute is (memberOf gives member), or null.</summary>
+        private string ForwardLinkOf(string attribute)
+        {
+            string id = AttributeSchema(attribute)?.First("linkID");
+            if (id == null || int.Parse(id) % 2 == 0) return null;
+            string forward = (int.Parse(id) - 1).ToString(CultureInfo.InvariantCulture);
+            return _attributeSchema.Values.FirstOrDefault(a => a.First("linkID") == forward)?.First("lDAPDisplayName");
+        }
+
+        private static readonly HashSet<string> Constructed = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
+            "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
+            "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
+        };
+
+        /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
+        public IEnumerable<string> Names(Entry entry)
+        {
+            LoadSchema();
+            var names = entry.Attributes.Where(a => a.Value.Count > 0).Select(a => a.Key).ToList();
+            foreach (var back in _attributeSchema.Keys.Where(k => ForwardLinkOf(k) != null))
+                if (Values(entry, back) != null) names.Add(back);
+            return names;
+        }
+
+        /// <summary>The values of an attribute as on the wire, the constructed and back-linked ones included; null where none.</summary>
+        public List<object> Values(Entry entry, string attribute)
+        {
+            string name = Bare(attribute);
+            var stored = entry.Get(name);
+            if (stored != null) return stored;
+            string forward = ForwardLinkOf(name);
+            if (forward != null)
+            {
+                var back = _entries.Where(e => !e.IsDeleted && e.Get(forward)?.Any(v => v is string s && SameDN(s, entry.DN)) == true).Select(e => (object)e.DN).ToList();
+                return back.Count > 0 ? back : null;
+            }
+            long uac = long.Parse(entry.First("userAccountControl") ?? "0", CultureInfo.InvariantCulture);
+            List<object> one(object v) => v == null ? null : new List<object> { v };
+            switch (name.ToLowerInvariant())
+            {
+                case "canonicalname": return one(CanonicalName(entry.DN));
+                case "edsvaparentcanonicalname": return one(CanonicalName(ParentDN(entry.DN)));
+                case "createtimestamp": return one(entry.First("whenCreated"));
+                case "modifytimestamp": return one(entry.First("whenChanged"));
+                case "primarygrouptoken": return entry.Is("group") ? one(BitConverter.ToUInt32((byte[])entry.Get("objectSid")[0], ((byte[])entry.Get("objectSid")[0]).Length - 4).ToString(CultureInfo.InvariantCulture)) : null;
+                case "msds-user-account-control-computed": return entry.Is("user") ? one("0") : null;
+                case "edsamember": return Values(entry, "member");
+                case "edsamemberof": return Values(entry, "memberOf");
+                case "edsamemberindirect": return Closure(entry, "member");
+                case "edsamemberofindirect": return Closure(entry, "memberOf");
+                case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
+                case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
+                case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
+                case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
+            }
+            return null;
+        }
+
+        /// <summary>The objects reached through a DN-valued attribute, directly and in turn (nested membership).</summary>
+        public List<object> Closure(Entry entry, string attribute)
+        {
+            var seen = new List<Entry>();
+            var queue = new Queue<Entry>(new[] { entry });
+            while (queue.Count > 0)
+                foreach (string dn in Values(queue.Dequeue(), attribute)?.Cast<string>() ?? Enumerable.Empty<string>())
+                {
+                    var next = Find(dn);
+                    if (next != null && next != entry && !seen.Contains(next)) { seen.Add(next); queue.Enqueue(next); }
+                }
+            return seen.Count > 0 ? seen.Select(e => (object)e.DN).ToList() : null;
+        }
+
+        public string CanonicalName(string dn)
+        {
+            var rdns = SplitDN(dn);
+            var dcs = rdns.Where(r => RdnType(r).Equals("DC", StringComparison.OrdinalIgnoreCase)).Select(RdnValue).ToList();
+            var rest = rdns.Where(r => !RdnType(r).Equals("DC", StringComparison.OrdinalIgnoreCase)).Select(r => RdnValue(r).Replace("/", "\\/")).Reverse();
+            return string.Join(".", dcs) + "/" + string.Join("/", rest);
+        }
+
+        // ---- typed values ----
+
+        /// <summary>A wire value as ADSI gives it (Integer8 as IADsLargeInteger), or as DirectorySearcher gives it (Integer8 as long).</summary>
+        public object Typed(string attribute, object wire, bool forSearcher)
+        {
+            if (wire is byte[]) return wire;
+            string s = (string)wire;
+            switch (Syntax(attribute))
+            {
+                case "Boolean": return string.Equals(s, "TRUE", StringComparison.OrdinalIgnoreCase);
+                case "Integer":
+                case "Enumeration": return int.Parse(s, CultureInfo.InvariantCulture);
+                case "INTEGER8":
+                    long l = long.Parse(s, CultureInfo.InvariantCulture);
+                    return forSearcher ? l : (object)new LargeIntegerClass { HighPart = (int)(l >> 32), LowPart = (int)(l & 0xFFFFFFFF) };
+                case "GeneralizedTime":
+                case "UTCTime": return ParseTime(s);
+                default: return s;
+            }
+        }
+
+        /// <summary>A value as a caller hands it to ADSI or LDAP, in its wire form for this attribute.</summary>
+        public object Wire(string attribute, object value)
+        {
+            switch (value)
+            {
+                case null: return null;
+                case byte[] b: return b;
+                case bool b: return b ? "TRUE" : "FALSE";
+                case DateTime t: return Time(t);
+                case Guid g: return g.ToByteArray();
+                case IADsLargeInteger li: return (((long)li.HighPart << 32) | (uint)li.LowPart).ToString(CultureInfo.InvariantCulture);
+                case IFormattable f when !(value is string): return f.ToString(null, CultureInfo.InvariantCulture);
+            }
+            string s = value.ToString();
+            switch (Syntax(attribute))
+            {
+                case "Boolean": return s.ToUpperInvariant();
+                case "Sid": return s.StartsWith("S-", StringComparison.OrdinalIgnoreCase) ? ParseSid(s) : (object)s;
+                case "OctetString" when attribute.Equals("objectGUID", StringComparison.OrdinalIgnoreCase) && Guid.TryParse(s, out var guid): return guid.ToByteArray();
+                default: return s;
+            }
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.DirectoryServices;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Xunit;
+using Ldap = System.DirectoryServices.Protocols;
+
+namespace SybeTix.Tests
+{
+    /// <summary>The search and change rules the cmdlets rest on, through System.DirectoryServices and .Protocols as the module calls them.</summary>
+    public class DirectoryStandInTests
+    {
+        private const string Domain = "DC=sybetix,DC=test";
+
+        private static string[] Names(DirectoryEntry root, string filter, SearchScope scope = SearchScope.Subtree, bool tombstone = false)
+        {
+            using var searcher = new DirectorySearcher(root, filter) { SearchScope = scope, Tombstone = tombstone };
+            searcher.PropertiesToLoad.Add("name");
+            return searcher.FindAll().Cast<SearchResult>().Select(r => (string)r.Properties["name"][0]).OrderBy(n => n).ToArray();
+        }
+
+        [Fact]
+        public void FiltersCombineAndNotSubstringsBitwiseAndScopes()
+        {
+            var domain = new DirectoryEntry("LDAP://localhost/" + Domain);
+            Assert.Equal(new[] { "Bob White", "John Doe" },
+                Names(domain, "(&(objectCategory=person)(objectClass=user)(!(userAccountControl:1.2.840.113556.1.4.803:=2))(|(sn=D*)(sn=Wh*)))"));
+            Assert.Equal(new[] { "Sales News" }, Names(domain, "(&(objectClass=group)(!(groupType:1.2.840.113556.1.4.804:=2147483648)))"));
+            Assert.Equal(new[] { "Alice Smith" }, Names(domain, "(anr=ali)"));
+            Assert.Equal(new[] { "Alice Smith", "Bob White", "Carol Green", "John Doe" },
+                Names(domain, "(&(objectCategory=person)(memberOf:1.2.840.113556.1.4.1941:=CN=All Staff,OU=Engineering," + Domain + "))"));
+
+            var engineering = new DirectoryEntry("LDAP://localhost/OU=Engineering," + Domain);
+            Assert.Equal(new[] { "Bob White" }, Names(engineering, "(objectCategory=person)", SearchScope.OneLevel));
+            Assert.Equal(new[] { "Bob White", "Carol Green" }, Names(engineering, "(objectCategory=person)"));
+            Assert.ThrowsAny<COMException>(() => Names(domain, "(&(sn=Doe)"));
+        }
+
+        [Fact]
+        public void MembershipFollowsMoveAndDeleteLeavesATombstone()
+        {
+            var sales = new DirectoryEntry("LDAP://localhost/OU=Sales," + Domain);
+            var group = sales.Children.Add("CN=Test Movers", "group");
+            group.CommitChanges();
+            var user = sales.Children.Add("CN=Mo Ver", "user");
+            user.InvokeSet("sAMAccountName", "mover");
+            user.CommitChanges();
+            ((Interop.ActiveDs.IADsGroup)group.NativeObject).Add(user.Path);
+
+            user.RefreshCache(new[] { "memberOf" });
+            Assert.Equal("CN=Test Movers,OU=Sales," + Domain, (string)user.InvokeGet("memberOf"));
+
+            user.MoveTo(new DirectoryEntry("LDAP://localhost/OU=Engineering," + Domain));
+            group.RefreshCache();
+            Assert.Equal("CN=Mo Ver,OU=Engineering," + Domain, (string)group.InvokeGet("member"));
+
+            user.DeleteTree();
+            group.RefreshCache();
+            Assert.False(group.Properties.Contains("member"));
+            var deleted = new DirectoryEntry("LDAP://localhost/CN=Deleted Objects," + Domain);
+            Assert.Empty(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(sAMAccountName=mover)"));
+            Assert.Contains(Names(deleted, "(sAMAccountName=mover)", tombstone: true), n => n.StartsWith("Mo Ver\nDEL:"));
+            Assert.ThrowsAny<COMException>(() => new DirectoryEntry("LDAP://localhost/" + Domain).Children.Remove(sales));
+        }
+
+        [Fact]
+        public void LdapPagesThroughResultsAndRestoresADeletedObject()
+        {
+            using var connection = new Ldap.LdapConnection(new Ldap.LdapDirectoryIdentifier("localhost", 389), null, Ldap.AuthType.Negotiate);
+            connection.Bind();
+            var request = new Ldap.SearchRequest(Domain, "(objectCategory=person)", Ldap.SearchScope.Subtree, "sAMAccountName");
+            var page = new Ldap.PageResultRequestControl(2);
+            request.Controls.Add(page);
+            int total = 0, pages = 0;
+            while (true)
+            {
+                var response = (Ldap.SearchResponse)connection.SendRequest(request);
+                total += response.Entries.Count;
+                pages++;
+                var cookie = response.Controls.OfType<Ldap.PageResultResponseControl>().Single().Cookie;
+                if (cookie.Length == 0) break;
+                page.Cookie = cookie;
+            }
+            Assert.True(pages > 1);
+            Assert.Equal(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(objectCategory=person)").Length, total);
+
+            string dn = "CN=Re Store,OU=Sales," + Domain;
+            connection.SendRequest(new Ldap.AddRequest(dn, new Ldap.DirectoryAttribute("objectClass", "user"), new Ldap.DirectoryAttribute("sAMAccountName", "restore")));
+            connection.SendRequest(new Ldap.DeleteRequest(dn));
+            var find = new Ldap.SearchRequest("CN=Deleted Objects," + Domain, "(sAMAccountName=restore)", Ldap.SearchScope.OneLevel);
+            Assert.Throws<Ldap.DirectoryOperationException>(() => connection.SendRequest(find));
+            find.Controls.Add(new Ldap.ShowDeletedControl());
+            string deletedDN = ((Ldap.SearchResponse)connection.SendRequest(find)).Entries[0].DistinguishedName;
+            var restore = new Ldap.ModifyRequest(deletedDN,
+                new Ldap.DirectoryAttributeModification { Name = "isDeleted", Operation = Ldap.DirectoryAttributeOperation.Delete },
+                new Ldap.DirectoryAttributeModification { Name = "distinguishedName", Operation = Ldap.DirectoryAttributeOperation.Replace });
+            restore.Modifications[1].Add(dn);
+            restore.Controls.Add(new Ldap.ShowDeletedControl());
+            connection.SendRequest(restore);
+            Assert.Equal(new[] { "Re Store" }, Names(new DirectoryEntry("LDAP://localhost/OU=Sales," + Domain), "(sAMAccountName=restore)"));
+        }
+    }
+}
