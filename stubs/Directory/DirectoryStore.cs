@@ -292,12 +292,39 @@ namespace SybeTix.Stubs.Directory
             if (principal && entry.Get("sAMAccountName") == null) entry.Set("sAMAccountName", RdnValue(rdn));
             if (entry.Is("user") && entry.Get("pwdLastSet") == null) entry.Set("pwdLastSet", "0");
             if (entry.Get("instanceType") == null) entry.Set("instanceType", "4");
+            if (entry.Get("nTSecurityDescriptor") == null && DomainSid != null) entry.Set("nTSecurityDescriptor", DefaultSecurityDescriptor());
             string now = Time(DateTime.UtcNow);
             if (entry.Get("whenCreated") == null) entry.Set("whenCreated", now);
             entry.Set("whenChanged", entry.First("whenCreated"));
             string usn = (++_usn).ToString(CultureInfo.InvariantCulture);
             entry.Set("uSNCreated", usn);
             entry.Set("uSNChanged", usn);
+        }
+
+        /// <summary>A self-relative security descriptor: owner and group Domain Admins; full control for Domain Admins and SYSTEM, read for Authenticated Users.</summary>
+        private byte[] DefaultSecurityDescriptor()
+        {
+            byte[] admins = ParseSid(FormatSid(DomainSid) + "-512"), system = ParseSid("S-1-5-18"), users = ParseSid("S-1-5-11");
+            var aces = new List<byte>();
+            foreach (var (sid, mask) in new[] { (admins, 0xF01FFu), (system, 0xF01FFu), (users, 0x20094u) })
+            {
+                aces.AddRange(new byte[] { 0, 0 });
+                aces.AddRange(BitConverter.GetBytes((ushort)(8 + sid.Length)));
+                aces.AddRange(BitConverter.GetBytes(mask));
+                aces.AddRange(sid);
+            }
+            var sd = new List<byte> { 1, 0 };
+            sd.AddRange(BitConverter.GetBytes((ushort)0x8004));
+            int owner = 20, group = owner + admins.Length, dacl = group + admins.Length;
+            foreach (int offset in new[] { owner, group, 0, dacl }) sd.AddRange(BitConverter.GetBytes(offset));
+            sd.AddRange(admins);
+            sd.AddRange(admins);
+            sd.AddRange(new byte[] { 2, 0 });
+            sd.AddRange(BitConverter.GetBytes((ushort)(8 + aces.Count)));
+            sd.AddRange(BitConverter.GetBytes((ushort)3));
+            sd.AddRange(new byte[] { 0, 0 });
+            sd.AddRange(aces);
+            return sd.ToArray();
         }
 
         private static long GroupTypeOf(Entry entry) => (uint)int.Parse(entry.First("groupType") ?? "0", CultureInfo.InvariantCulture);

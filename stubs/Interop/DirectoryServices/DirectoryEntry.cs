@@ -90,7 +90,8 @@ namespace System.DirectoryServices
 
         public string Name => Ads.Name;
         public string SchemaClassName => Ads.Class;
-        public Guid Guid => new Guid(Ads.GUID);
+        /// <summary>NativeGuid holds the GUID's bytes in hex.</summary>
+        public Guid Guid => new Guid(Convert.FromHexString(Ads.GUID));
         public string NativeGuid => Ads.GUID;
 
         public DirectoryEntry Parent => new DirectoryEntry(Ads.Parent, Username, Password, AuthenticationType);
