@@ -337,7 +337,7 @@ namespace SybeTix.Stubs.Directory
             if (attributes.Keys.All(k => !k.Equals("objectClass", StringComparison.OrdinalIgnoreCase)))
                 throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.ObjectClassViolation, unchecked((int)0x80072014), "An object class is required. (" + dn + ")");
             var entry = new Entry(NormalizeDN(dn));
-            foreach (var pair in attributes) entry.Attributes[pair.Key] = pair.Value.ToList();
+            foreach (var pair in attributes) entry.Attributes[Known(pair.Key)] = pair.Value.ToList();
             entry.Attributes.Remove("unicodePwd");
             if (entry.Is("user") || entry.Is("group"))
             {
@@ -365,6 +365,7 @@ namespace SybeTix.Stubs.Directory
                 if (name.Equals("unicodePwd", StringComparison.OrdinalIgnoreCase)) { SetPassword(entry); continue; }
                 if (name.Equals("isDeleted", StringComparison.OrdinalIgnoreCase) || name.Equals("distinguishedName", StringComparison.OrdinalIgnoreCase))
                     throw DirectoryError.Unwilling("The attribute " + name + " is kept by the directory.");
+                Known(name);
                 var current = entry.Get(name)?.ToList() ?? new List<object>();
                 switch (op)
                 {
@@ -391,6 +392,10 @@ namespace SybeTix.Stubs.Directory
             }
             Touch(entry);
         }
+
+        /// <summary>An attribute the schema defines, as named; others are refused as on a DC.</summary>
+        private string Known(string name) => AttributeSchema(name) != null ? name
+            : throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.UndefinedAttributeType, unchecked((int)0x8007200C), "The attribute is not defined in the schema. (" + name + ")");
 
         public void SetPassword(Entry entry)
         {

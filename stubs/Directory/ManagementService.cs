@@ -1,7 +1,9 @@
 // Stand-in for the management service: changes made through it ("EDMS://" objects) are recorded as operations; a change its seeded approval rule covers waits as an approval task until it is approved (then applied) or rejected.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace SybeTix.Stubs.Directory
 {
@@ -39,6 +41,7 @@ namespace SybeTix.Stubs.Directory
 
     public partial class ManagementService
     {
+        private static readonly XNamespace Ns = "urn:schemas-quest-com:ActiveRolesServer";
         private readonly DirectoryStore _store;
         private int _nextOperation = 1;
         private int _nextTask = 1;
@@ -53,6 +56,11 @@ namespace SybeTix.Stubs.Directory
         public Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes)
         {
             var target = _store.Find(dn);
+            if (kind == "Modify" && target != null && changes != null && changes.Any(c => c.name.Equals("edsvaDeprovisionType", StringComparison.OrdinalIgnoreCase)))
+            {
+                kind = "Deprovision";
+                apply = () => Deprovision(target, actor.User);
+            }
             var operation = new OperationRecord
             {
                 Id = _nextOperation++, Type = kind, TargetDN = dn, Initiator = actor.User,
@@ -60,6 +68,7 @@ namespace SybeTix.Stubs.Directory
                 Changes = changes ?? new List<(int, string, List<object>)>(),
             };
             Operations.Add(operation);
+            actor.Controls["OperationID"] = operation.Id.ToString(CultureInfo.InvariantCulture);
             var rule = ApprovalRule(kind, dn);
             if (rule != null)
             {
@@ -99,6 +108,26 @@ namespace SybeTix.Stubs.Directory
             _store.Entries.FirstOrDefault(w => w.Is("edsWorkflowDefinition") && !w.IsDeleted
                 && (w.Get("edsaWorkflowOperationType")?.Any(o => string.Equals((string)o, kind, StringComparison.OrdinalIgnoreCase)) ?? false)
                 && w.Get("edsaWorkflowTargetContainer") is List<object> c && DirectoryStore.IsUnder(dn, (string)c[0], false));
+
+        /// <summary>Deprovisioning: the account is disabled and marked deprovisioned, and a report of what was done is kept on it.</summary>
+        private Entry Deprovision(Entry user, string initiator)
+        {
+            long uac = long.Parse(user.First("userAccountControl") ?? "512", CultureInfo.InvariantCulture);
+            var changes = new List<(int, string, List<object>)>
+            {
+                (2, "userAccountControl", new List<object> { (uac | 2).ToString(CultureInfo.InvariantCulture) }),
+                (2, "edsvaDeprovisionStatus", new List<object> { "1" }),
+                (2, "edsvaDeprovisionReportXML", new List<object> { new XElement(Ns + "REPORTS",
+                    new XElement(Ns + "REPORT",
+                        new XAttribute("object", user.DN), new XAttribute("initiator", initiator ?? ""),
+                        new XAttribute("time", DirectoryStore.Time(DateTime.UtcNow)),
+                        new XElement(Ns + "ACTION",
+                            new XAttribute("name", "DisableAccount"), new XAttribute("result", "Succeeded"))))
+                    .ToString(SaveOptions.DisableFormatting) }),
+            };
+            _store.Modify(user, changes);
+            return user;
+        }
 
         /// <summary>Approve applies the held change; reject cancels it.</summary>
         public void Act(ApprovalTaskRecord task, string action, string approver, string reason)
