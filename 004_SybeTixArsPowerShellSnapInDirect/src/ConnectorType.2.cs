@@ -9,5 +9,7 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
         LDAP,
         GC,
         ARS,
+        // The names the cmdlets give the same three targets.
+        Default = LDAP, GlobalCatalog = GC, Proxy = ARS,
     }
 }

@@ -56,7 +56,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
             // On a plain LDAP server membership is not pre-checked, so every requested member goes
             // on to the removal step.
-            if (directory.ServerType == ServerType.Ldap)
+            if (directory.ServerType == ServerType.Adam)
             {
                 return true;
             }

@@ -24,15 +24,15 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 
         public static IObjectServices Create(IDirectory directory, IDirectoryInfo directoryInfo)
         {
-            // Both kinds of domain controller use AdObjectServices; RoDeltaDomainController uses
-            // ArsObjectServices, and any other type throws.
+            // A domain controller and a lightweight directory use AdObjectServices; the management
+            // service uses ArsObjectServices, and any other type throws.
             switch (directory.ServerType)
             {
-                case ServerType.RwDomainController:
+                case ServerType.ActiveDirectory:
                     return new AdObjectServices(directory, directoryInfo);
-                case ServerType.RoDomainController:
+                case ServerType.Adam:
                     return new AdObjectServices(directory, directoryInfo);
-                case ServerType.RoDeltaDomainController:
+                case ServerType.ActiveRoles:
                     return new ArsObjectServices(directoryInfo);
                 default:
                     throw new NotSupportedException();

@@ -79,7 +79,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 
 			var connectionParameters = new ConnectionParameters(
 				directory.ServerName,
-				directory.ServerType == ServerType.Gc,
+				directory.ServerType == ServerType.ActiveRoles,
 				new NetworkCredential(
 					directory.Credential.FullUserName,
 					directory.Credential.GetNonSecurePassword()),

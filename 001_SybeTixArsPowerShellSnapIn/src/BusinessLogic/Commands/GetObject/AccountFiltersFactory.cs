@@ -17,7 +17,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
             {
                 case ServerType.ActiveDirectory:
                     return new AdAccountFiltersFactory();
-                case ServerType.ActiveRolesDirectoryService:
+                case ServerType.ActiveRoles:
                     return new ArsAccountFiltersFactory();
                 case ServerType.ActiveDirectoryLightweight:
                     return new AdamAccountFiltersFactory();

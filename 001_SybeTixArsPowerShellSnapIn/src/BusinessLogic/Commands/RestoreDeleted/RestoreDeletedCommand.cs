@@ -287,7 +287,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted
 
         public IRestoreServices Create()
         {
-            if (directory.ServerType == ServerType.ArisServer)
+            if (directory.ServerType == ServerType.ActiveRoles)
             {
                 return new RestoreServicesForArs(directory, actionFactory, cacheBuilder, host);
             }

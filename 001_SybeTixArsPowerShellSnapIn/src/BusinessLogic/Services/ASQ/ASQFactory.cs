@@ -12,7 +12,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.ASQ
         {
             var serverType = directory.ServerType;
             
-            if (serverType != ServerType.ActiveRolesServer)
+            if (serverType != ServerType.ActiveRoles)
             {
                 return new AdAttributeScopeQuery(attributeReader);
             }
