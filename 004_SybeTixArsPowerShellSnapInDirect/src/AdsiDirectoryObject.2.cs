@@ -130,18 +130,18 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess {
 		/// </summary>
 		public void AddAttributeValues(string attribute, object[] values) {
 			IADs adsiObj = (IADs)directoryEntry.NativeObject;
-			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION.ADS_PROPERTY_APPEND, attribute, values);
+			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND, attribute, values);
 		}
 
 		public void DeleteAttributeValues(string attribute, object[] values) {
 			IADs adsiObj = (IADs)directoryEntry.NativeObject;
-			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION.ADS_PROPERTY_DELETE, attribute, values);
+			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE, attribute, values);
 		}
 
 		public void ClearAttributeValue(string attribute) {
 			IADs adsiObj = (IADs)directoryEntry.NativeObject;
 			// Clearing removes every value, so no value list is passed.
-			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION.ADS_PROPERTY_CLEAR, attribute, null);
+			adsiObj.PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR, attribute, null);
 		}
 
 		/// <summary>

@@ -144,7 +144,7 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
         /// The returned sequence owns the SearchResultCollection and disposes it when enumeration
         /// finishes. Each call runs a new search.
         /// </summary>
-        public virtual IEnumerable<ISearchResult> FindAll()
+        public virtual ISearchResultCollection FindAll()
         {
             return new AdsiSearchResultCollection(searcher.FindAll());
         }

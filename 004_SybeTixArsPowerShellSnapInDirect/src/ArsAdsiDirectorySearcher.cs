@@ -21,7 +21,7 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
 
         #region Overrides of AdsiDirectorySearcher
 
-        public override IEnumerable<ISearchResult> FindAll()
+        public override ISearchResultCollection FindAll()
         {
             if(this.Tombstone)
                 this.RawSearcher.SearchRoot.Path = this.searchRoot + "//ShowRecycledObjects=1";

@@ -111,7 +111,7 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Ldap
         /// <devdoc>
         /// Wrapper for FindAll. See the ADSI IDirectorySearch::FindAll API docs.
         /// </devdoc>
-        public IEnumerable<ISearchResult> FindAll()
+        public ISearchResultCollection FindAll()
         {
             // This only creates a lazy collection. No request is sent until it is enumerated, and
             // each enumeration runs the search again.

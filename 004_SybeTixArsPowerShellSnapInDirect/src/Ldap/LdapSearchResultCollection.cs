@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
 using System.Linq;
-using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.ADSI;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Adsi;
 
 namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Ldap
 {
-    class LdapSearchResultCollection : IEnumerable<ISearchResult>
+    class LdapSearchResultCollection : ISearchResultCollection
     {
         private readonly IDirectory directory;
         private readonly LdapSearchPreferences searchPref;
@@ -18,6 +18,13 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Ldap
             this.directory = directory;
             this.searchPref = searchPref;
             attributeReader = new LdapAttributeValueReader(directory);
+        }
+
+        /// <summary>
+        /// Holds nothing to release: each enumeration sends its own requests over the directory's connection.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         #region IEnumerable Members
