@@ -53,6 +53,13 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
 
 		public abstract string CN { get; }
 
+		/// <summary>
+		/// The values are copied at Create and the schema object is released there, so nothing is left to release.
+		/// </summary>
+		public void Dispose()
+		{
+		}
+
 		#region IClassSchema Members
 
 		public string Name
