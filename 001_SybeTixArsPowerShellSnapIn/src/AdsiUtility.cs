@@ -33,7 +33,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// </param>
     public static void UpdateUsingPutEx(
       DirectoryEntry dirEntry, string attributeName, object values
-      , Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM controlCode
+      , global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM controlCode
       )
     {
       // A null entry is rejected before NativeObject is read, since that property needs a bound
@@ -43,21 +43,21 @@ namespace SybeTix.ArsPowerShellSnapIn
 
       // PutEx through the native ADSI object changes only the property cache; nothing reaches the
       // directory until CommitChanges is called on the entry.
-      Interop.ActiveDs.IADs adsObject = (Interop.ActiveDs.IADs)dirEntry.NativeObject;
+      global::Interop.ActiveDs.IADs adsObject = (global::Interop.ActiveDs.IADs)dirEntry.NativeObject;
 
       // Only these four operations are accepted; any other numeric value, including one cast from
       // an unrelated enum, goes to the default branch.
       switch (controlCode)
       {
         // For CLEAR, UPDATE, DELETE
-        case Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR:
-        case Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE:
-        case Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE:
+        case global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR:
+        case global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE:
+        case global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE:
           adsObject.PutEx((int)controlCode, attributeName, values);
           GC.KeepAlive(dirEntry); // to avoid dispose of the directory entry before PutEx returns
           break;
         // For APPEND
-        case Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND:
+        case global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND:
           // APPEND adds the given values to the ones already stored instead of replacing them,
           // which is what the add-member cmdlet needs.
           adsObject.PutEx((int)controlCode, attributeName, values);
@@ -73,14 +73,14 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// as the ADSI code, so the two enums must keep matching numeric values. An unknown name makes
     /// Enum.Parse throw ArgumentException.
     /// </summary>
-    private static Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM GetControlCode(object input)
+    private static global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM GetControlCode(object input)
     {
       if (input is string)
-        return (Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM)(int)Enum.Parse(typeof(ModificationType), (string)input, true);
+        return (global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM)(int)Enum.Parse(typeof(ModificationType), (string)input, true);
 
       // A non-string key must be a boxed Int32; any other boxed type makes the unbox throw
       // InvalidCastException.
-      return (Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM)(int)input;
+      return (global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM)(int)input;
     }
 
     /// <summary>
@@ -100,7 +100,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     {
       // With no operation supplied, the given values replace whatever the attribute currently
       // holds.
-      Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM controlCode = Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE;
+      global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM controlCode = global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE;
 
       // An object wrapper provided by PowerShell includes the object reference
       // into PowerShell-specific container; unwrap the object as required.
@@ -148,7 +148,7 @@ namespace SybeTix.ArsPowerShellSnapIn
 
         // Whatever operation was requested is overridden here. For example, {Append = ''} still
         // clears the attribute.
-        controlCode = Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR;
+        controlCode = global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR;
         // CLEAR takes no values.
         value = null;
       }
@@ -200,7 +200,7 @@ namespace SybeTix.ArsPowerShellSnapIn
           return null;
         }
 
-        Interop.ArsAdsi.IEDM iedm = (Interop.ArsAdsi.IEDM)dirEntry.NativeObject;
+        global::Interop.ArsAdsi.IEDM iedm = (global::Interop.ArsAdsi.IEDM)dirEntry.NativeObject;
         // The approval control has to be set on the native object before the commit. The operation
         // status is read from the same object only after the commit returns.
         InitiateApproval(iedm);
@@ -292,9 +292,9 @@ namespace SybeTix.ArsPowerShellSnapIn
         {
           // The approval control goes on the object that performs the delete: the entry itself for
           // DeleteTree, or the parent container for Children.Remove.
-          Interop.ArsAdsi.IEDM adsObject = deleteTree
-            ? (Interop.ArsAdsi.IEDM)dirEntry.NativeObject
-            : (Interop.ArsAdsi.IEDM)dirEntryParent.NativeObject;
+          global::Interop.ArsAdsi.IEDM adsObject = deleteTree
+            ? (global::Interop.ArsAdsi.IEDM)dirEntry.NativeObject
+            : (global::Interop.ArsAdsi.IEDM)dirEntryParent.NativeObject;
 
           InitiateApproval(adsObject);
           DeleteObject(dirEntry, dirEntryParent);
@@ -354,13 +354,13 @@ namespace SybeTix.ArsPowerShellSnapIn
 
       // The move is performed by the target container, so the approval control is set on the new
       // parent's native object.
-      Interop.ArsAdsi.IEDM iedm = (Interop.ArsAdsi.IEDM)dirEntryNewParent.NativeObject;
+      global::Interop.ArsAdsi.IEDM iedm = (global::Interop.ArsAdsi.IEDM)dirEntryNewParent.NativeObject;
       InitiateApproval(iedm);
 
-      Interop.ActiveDs.IADsContainer adsContainer = (Interop.ActiveDs.IADsContainer)dirEntryNewParent.NativeObject;
+      global::Interop.ActiveDs.IADsContainer adsContainer = (global::Interop.ActiveDs.IADsContainer)dirEntryNewParent.NativeObject;
       // MoveHere runs on the same native object that carries the approval control. A null new name
       // keeps the object's current RDN.
-      var movedObj = (Interop.ActiveDs.IADs)adsContainer.MoveHere(dirEntryObjectToMove.Path, null);
+      var movedObj = (global::Interop.ActiveDs.IADs)adsContainer.MoveHere(dirEntryObjectToMove.Path, null);
 
       // The old path is passed because it only names the object in the message.
       string warningMessage = GetWarningForApproval(iedm, dirEntryObjectToMove.Path);
@@ -406,11 +406,11 @@ namespace SybeTix.ArsPowerShellSnapIn
       // A rename is done as a MoveHere within the same parent under the new RDN, so the approval
       // control goes on the parent.
       DirectoryEntry objParent = dirEntryObjectToRename.Parent;
-      Interop.ArsAdsi.IEDM iedm = (Interop.ArsAdsi.IEDM)objParent.NativeObject;
+      global::Interop.ArsAdsi.IEDM iedm = (global::Interop.ArsAdsi.IEDM)objParent.NativeObject;
       InitiateApproval(iedm);
 
-      Interop.ActiveDs.IADsContainer adsContainer = (Interop.ActiveDs.IADsContainer)objParent.NativeObject;
-      var movedObj = (Interop.ActiveDs.IADs)adsContainer.MoveHere(dirEntryObjectToRename.Path, newRdn);
+      global::Interop.ActiveDs.IADsContainer adsContainer = (global::Interop.ActiveDs.IADsContainer)objParent.NativeObject;
+      var movedObj = (global::Interop.ActiveDs.IADs)adsContainer.MoveHere(dirEntryObjectToRename.Path, newRdn);
 
       // The old path is passed because it only names the object in the message.
       string warningMessage = GetWarningForApproval(iedm, dirEntryObjectToRename.Path);
@@ -427,7 +427,7 @@ namespace SybeTix.ArsPowerShellSnapIn
       return warningMessage;
     }
 
-    private static string GetWarningForApproval(Interop.ArsAdsi.IEDM iedm, string adsPath)
+    private static string GetWarningForApproval(global::Interop.ArsAdsi.IEDM iedm, string adsPath)
     {
       CommonExceptionHelpers.CheckArgForNull("iedm", iedm);
       string warningMessage = null;
@@ -448,7 +448,7 @@ namespace SybeTix.ArsPowerShellSnapIn
       return warningMessage;
     }
 
-    private static void InitiateApproval(Interop.ArsAdsi.IEDM iedm)
+    private static void InitiateApproval(global::Interop.ArsAdsi.IEDM iedm)
     {
       CommonExceptionHelpers.CheckArgForNull("iedm", iedm);
       // Every Active Roles path calls this before its directory operation and reads

@@ -3,10 +3,8 @@ using System.Linq;
 using System.DirectoryServices;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
-using SybeTix.ArsPowerShellSnapIn.SnapinSettingsManagement;
 using SybeTix.ArsPowerShellSnapIn.Progress;
 
-using SST = SybeTix.ArsPowerShellSnapIn.SnapinSettingsManagement.SettingsTypes;
 using PolicyManager = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.InactiveAccountsManager;
 
 namespace SybeTix.ArsPowerShellSnapIn

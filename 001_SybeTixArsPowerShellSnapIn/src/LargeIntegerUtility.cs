@@ -5,7 +5,7 @@ namespace SybeTix.ArsPowerShellSnapIn
   using System;
   using System.Globalization;
   using System.Management.Automation;
-  using ActiveDs = Interop.ActiveDs;
+  using ActiveDs = global::Interop.ActiveDs;
 
   #endregion
 

@@ -8,7 +8,6 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.ASQ;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using DirectorySchema = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Schema.DirectorySchema;
-using DirectoryServerDTO = SybeTix.ArsPowerShellSnapIn.BusinessLogic.DirectoryServerDTO;
 using IIdentityDNResolver = SybeTix.ArsPowerShellSnapIn.BusinessLogic.IIdentityDNResolver;
 
 namespace SybeTix.ArsPowerShellSnapIn

@@ -8,6 +8,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.Common;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;
+using IHostServices = SybeTix.ArsPowerShellSnapIn.Common.IHostServices;
 
 namespace SybeTix.ArsPowerShellSnapIn.Data
 {

@@ -5,7 +5,6 @@ using System.Security.AccessControl;
 using Microsoft.Practices.Unity;
 
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.DataTransformation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.Utility;

@@ -1,5 +1,4 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.DataTransformation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic; 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.DataTransformation; 
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services; 
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes; 
 

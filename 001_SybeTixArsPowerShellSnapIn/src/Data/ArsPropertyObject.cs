@@ -67,7 +67,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
                     {
                         // The as-cast gives null when the native object is not an IADsProperty,
                         // and the catch below then absorbs the dereference.
-                        string syntax = ( PropertyEntry.DirectoryEntry.NativeObject as Interop.ActiveDs.IADsProperty ).Syntax;
+                        string syntax = ( PropertyEntry.DirectoryEntry.NativeObject as global::Interop.ActiveDs.IADsProperty ).Syntax;
 
                         _syntax = BusinessLogic.Schema.ArsAttributeSyntax.Create( syntax );
                     }

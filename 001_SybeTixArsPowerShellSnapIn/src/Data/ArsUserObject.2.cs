@@ -1,5 +1,5 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.DataTransformation; 
+using SybeTix.ArsPowerShellSnapIn.UI;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services; 
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes; 
 

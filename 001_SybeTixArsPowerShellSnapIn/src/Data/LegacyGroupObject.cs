@@ -261,14 +261,14 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         {
             // A PutEx append adds this DN to the multi-valued member attribute without rewriting
             // the existing values.
-            AdsiUtility.UpdateUsingPutEx( DirectoryEntry, "member", new object[] { member.DN }, Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND );
+            AdsiUtility.UpdateUsingPutEx( DirectoryEntry, "member", new object[] { member.DN }, global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND );
         }
 
         public void RemoveMember( LegacyDirectoryObject member )
         {
             // A PutEx delete removes only this DN from member and leaves the other values in
             // place.
-            AdsiUtility.UpdateUsingPutEx( DirectoryEntry, "member", new object[] { member.DN }, Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE );
+            AdsiUtility.UpdateUsingPutEx( DirectoryEntry, "member", new object[] { member.DN }, global::Interop.ActiveDs.ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE );
         }
     }
 }

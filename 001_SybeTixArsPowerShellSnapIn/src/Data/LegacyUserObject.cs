@@ -8,9 +8,8 @@ using System.Xml.Xsl;
 
 namespace SybeTix.ArsPowerShellSnapIn.Data
 {
-	using global::SybeTix.ArsPowerShellSnapIn.DataObjects;
 
-	using Interop.ActiveDs;
+	using global::Interop.ActiveDs;
 
 	using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 	using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
@@ -792,7 +791,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 			DirectoryEntry.InvokeSet("edsvaDeprovisionType", new object[] { 1 });
 			CommitChanges();
 
-			Interop.ArsAdsi.IEDM replica = (Interop.ArsAdsi.IEDM)DirectoryEntry.NativeObject;
+			global::Interop.ArsAdsi.IEDM replica = (global::Interop.ArsAdsi.IEDM)DirectoryEntry.NativeObject;
 			string preferredDc = (string)replica.get_Control("11", true);
 			LegacyUserObject result = this;
 			if (!string.IsNullOrEmpty(preferredDc))

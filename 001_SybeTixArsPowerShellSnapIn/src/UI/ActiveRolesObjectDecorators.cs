@@ -1,11 +1,8 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.PowerShell;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
-using SybeTix.ArsPowerShellSnapIn.Formatting;
 using SybeTix.ArsPowerShellSnapIn.Interop;
-using SybeTix.ArsPowerShellSnapIn.Services;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 
 namespace SybeTix.ArsPowerShellSnapIn.UI 

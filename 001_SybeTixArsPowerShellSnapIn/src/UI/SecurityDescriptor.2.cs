@@ -1,7 +1,6 @@
 using System.DirectoryServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Errors;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 
 namespace SybeTix.ArsPowerShellSnapIn.UI
