@@ -83,5 +83,32 @@ namespace SybeTix.ArsPowerShellSnapIn
         internal static string VerboseObjectWasDeleted { get { return Get("VerboseObjectWasDeleted"); } }
         internal static string WarningMoreDataAvailable { get { return Get("WarningMoreDataAvailable"); } }
         internal static string WarningOperationWasSubmittedForApproval { get { return Get("WarningOperationWasSubmittedForApproval"); } }
+        internal static string E_CANNOT_RESTORE_NOT_DELETED_OBJECT { get { return Get("E_CANNOT_RESTORE_NOT_DELETED_OBJECT"); } }
+        internal static string E_CANNOT_RESTORE_RECYCLED_OBJECT { get { return Get("E_CANNOT_RESTORE_RECYCLED_OBJECT"); } }
+        internal static string E_ILLEGAL_MODIFY_OPERATION { get { return Get("E_ILLEGAL_MODIFY_OPERATION"); } }
+        internal static string E_INVALID_TARGET_OBJECT_CLASS { get { return Get("E_INVALID_TARGET_OBJECT_CLASS"); } }
+        internal static string E_NO_LAST_KNOWN_PARENT { get { return Get("E_NO_LAST_KNOWN_PARENT"); } }
+        internal static string E_NO_PRIMARY_PROXY_ADDRESS { get { return Get("E_NO_PRIMARY_PROXY_ADDRESS"); } }
+        internal static string E_PARAMETER_REQUIRES_ARS { get { return Get("E_PARAMETER_REQUIRES_ARS"); } }
+        internal static string ErrorForestDNShouldBeSpecifiedInProxyMode { get { return Get("ErrorForestDNShouldBeSpecifiedInProxyMode"); } }
+        internal static string ShouldProcessWarningForModification { get { return Get("ShouldProcessWarningForModification"); } }
+        internal static string ShouldProcessWarningForRestore { get { return Get("ShouldProcessWarningForRestore"); } }
+        internal static string ShouldProcessWarningPublishCRL { get { return Get("ShouldProcessWarningPublishCRL"); } }
+        internal static string ShouldProcessWarningPublishCertificate { get { return Get("ShouldProcessWarningPublishCertificate"); } }
+        internal static string ShouldProcessWarningUnpublishCRL { get { return Get("ShouldProcessWarningUnpublishCRL"); } }
+        internal static string ShouldProcessWarningUnpublishCertificate { get { return Get("ShouldProcessWarningUnpublishCertificate"); } }
+        internal static string W_ADD_USER_PROTECTED_CERT_TO_MACHINE_STORE { get { return Get("W_ADD_USER_PROTECTED_CERT_TO_MACHINE_STORE"); } }
+        internal static string W_EXPORT_PFX_NO_PASSWORD { get { return Get("W_EXPORT_PFX_NO_PASSWORD"); } }
+        internal static string WarningAddCRL { get { return Get("WarningAddCRL"); } }
+        internal static string WarningAddCertificate { get { return Get("WarningAddCertificate"); } }
+        internal static string WarningChangeProxyAddresses { get { return Get("WarningChangeProxyAddresses"); } }
+        internal static string WarningConnectionIgnored { get { return Get("WarningConnectionIgnored"); } }
+        internal static string WarningCreateLocalCertificateStore { get { return Get("WarningCreateLocalCertificateStore"); } }
+        internal static string WarningCredentialIgnored { get { return Get("WarningCredentialIgnored"); } }
+        internal static string WarningDeleteLocalCertificateStore { get { return Get("WarningDeleteLocalCertificateStore"); } }
+        internal static string WarningNotCACertificate { get { return Get("WarningNotCACertificate"); } }
+        internal static string WarningRemoveCRL { get { return Get("WarningRemoveCRL"); } }
+        internal static string WarningRemoveCertificate { get { return Get("WarningRemoveCertificate"); } }
+        internal static string WarningRemovePrivateKey { get { return Get("WarningRemovePrivateKey"); } }
     }
 }

@@ -17,6 +17,7 @@ using SybeTix.ArsPowerShellSnapIn.Logging;
 using SybeTix.ArsPowerShellSnapIn.Powershell;
 using SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets;
 using SybeTix.ArsPowerShellSnapIn.Powershell.Environment;
+using LogManager = SybeTix.ArsPowerShellSnapIn.Logging.LogManager;
 
 namespace SybeTix.ArsPowerShellSnapIn.Configuration
 {

@@ -62,7 +62,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Configuration
 			this IUnityContainer container, Func<IUnityContainer, Object> factoryFunc)
 		{
 			container.Configure<StaticFactoryExtension>()
-				.RegisterFactory<TTypeToBuild>(new FactoryDelegate(factoryFunc));
+				.RegisterFactory<TTypeToBuild>(factoryFunc);
 			return container;
 		}
 
