@@ -32,7 +32,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
                 isRequirementViolation = true;
             }
 
-            if (_directory.ServerType == ServerType.ActiveDirectory && _directoryInfo.DcOperationMode < DomainControllerFunctionality.WINDOWS2008)
+            if (_directory.ServerType == ServerType.ActiveDirectory && _directoryInfo.DcOperationMode < AdOperationMode.Windows2008)
             {
                 isRequirementViolation = true;
             }
@@ -45,7 +45,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 		{
 			// Only AD DS is checked for the level, so other server types always pass.
 			if (_directory.ServerType != ServerType.ActiveDirectory) return;
-            if (_directoryInfo.DcOperationMode < DomainControllerFunctionality.WINDOWS2003)
+            if (_directoryInfo.DcOperationMode < AdOperationMode.Windows2003)
                 throw new RequirementViolationException(string.Format(StringTable.E_FEATURE_REQUIRES_AD2003_OR_LATER, feature));
 		}
 
