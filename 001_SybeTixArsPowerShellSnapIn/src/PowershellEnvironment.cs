@@ -9,6 +9,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.ASQ;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using DirectorySchema = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Schema.DirectorySchema;
 using IIdentityDNResolver = SybeTix.ArsPowerShellSnapIn.BusinessLogic.IIdentityDNResolver;
+using RootDSEFactory = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes.RootDSEFactory;
 
 namespace SybeTix.ArsPowerShellSnapIn
 {
