@@ -10,6 +10,11 @@ using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using DirectorySchema = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Schema.DirectorySchema;
 using IIdentityDNResolver = SybeTix.ArsPowerShellSnapIn.BusinessLogic.IIdentityDNResolver;
 using RootDSEFactory = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes.RootDSEFactory;
+using ClassFactory = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes.ClassFactory;
+using IClassFactory = SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes.IClassFactory;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.ObjectCache;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 
 namespace SybeTix.ArsPowerShellSnapIn
 {
@@ -54,7 +59,9 @@ namespace SybeTix.ArsPowerShellSnapIn
             // null and the compiler does not flag it. For example, moving the schema line above
             // the directoryInfo line would pass null into DirectorySchema.
             _settings = new DefaultSettings();
-            var cacheFactory = new ObjectCacheFactory(_directory);
+            var directoryExtensions = new DirectoryExtensions(_directory);
+            var attributeCacheFactory = new AttributeCacheFactory(new AttributeFactory());
+            var cacheFactory = new ObjectCacheFactory(_directory, directoryExtensions, attributeCacheFactory);
             // rootDSEFactory is shared by DirectoryInfo.Create and OutputObjectFactory.
             var rootDSEFactory = new RootDSEFactory(_directory);
 
@@ -62,8 +69,8 @@ namespace SybeTix.ArsPowerShellSnapIn
             _asq = ASQFactory.Create(_directory, _attributeReader);
 
             _directoryInfo = BusinessLogic.DirectoryInfo.Create(directory, cacheFactory, rootDSEFactory);
-            _schema = new DirectorySchema(_directory, _directoryInfo, new SnapInSettingsTypeChecker());
-            _classFactory = new ClassFactory(_directory, _directoryInfo, _attributeReader);
+            _schema = new DirectorySchema(_directory, _directoryInfo, new SnapInSettingsTypeChecker(), cacheFactory);
+            _classFactory = new ClassFactory(_directory, _directoryInfo, _attributeReader, new OperationStatusConverter());
             _objectServices = BusinessLogic.Services.ObjectServices.Create(_directory, _directoryInfo);
             _requirementsValidator = new RequirementsValidator(_directory, _directoryInfo);
             // Needs _schema, so it must follow the schema line. It is needed in turn by
@@ -75,7 +82,7 @@ namespace SybeTix.ArsPowerShellSnapIn
             var lookup = ObjectLookup.Create(directory, _directoryInfo, _typeFilterBuilder, new LookupSearcher(_directory));
             
             _dnResolver = new IdentityResolver(lookup);
-            _objectCacheBuilder = new ObjectCacheBuilder(_directory, lookup);
+            _objectCacheBuilder = new ObjectCacheBuilder(_directory, directoryExtensions, lookup, cacheFactory, attributeCacheFactory);
 
             // Needs the class factory, object services and cache builder created above.
             _objectFactory = new OutputObjectFactory(_classFactory, rootDSEFactory, _objectServices, _objectCacheBuilder);

@@ -97,7 +97,7 @@ public class LegacyDirectoryObject : AdsiConnection, IGenericDirectoryObject
 		// objectClass becomes a plain LegacyDirectoryObject.
 		if (searchResult.Contains("objectClass"))
 		{
-			object[] objectClasses = searchResult.GetAttributeValue("objectClass").ToArray();
+			object[] objectClasses = QConvert.ToArray(searchResult.GetAttributeValue("objectClass"));
 			className = (string)objectClasses[objectClasses.Length - 1];
 		}
 		return _InternalCreate(environment, connection, className, null, searchResult);
@@ -474,7 +474,7 @@ public class LegacyDirectoryObject : AdsiConnection, IGenericDirectoryObject
 		{
 			// AD uses the default naming context. ARS matches edsvaDomainDN case-insensitively
 			// among the managed domains. Any other connection, or no match, yields null.
-			if (Connection.Type == ArsConnectionType.AD)
+			if (Connection.Type == ArsConnectionType.ActiveDirectory)
 				return Connection.DefaultNamingContext as ArsDomainDNSObject;
 
 			if (Connection.Type == ArsConnectionType.ARS)
@@ -558,7 +558,7 @@ public class LegacyDirectoryObject : AdsiConnection, IGenericDirectoryObject
 
 		LdapDirectoryIdentifier id;
 
-		if (Connection.Type == ArsConnectionType.AD)
+		if (Connection.Type == ArsConnectionType.ActiveDirectory)
 			id = new LdapDirectoryIdentifier(Connection.Parameters.ServiceName);
 		else
 		{
