@@ -88,6 +88,8 @@ namespace SybeTix.ArsPowerShellSnapIn
         Ldap = Default,
         PowerShell = 1,
         Auto = 2,
+        // Read by ClientSideFilterWithConditions: the conditions are applied elsewhere, not on the client.
+        None = 3,
     }
     #endregion Input objects
 }
