@@ -16,6 +16,16 @@ namespace SybeTixServer.Requests
     public abstract class Request : IDisposable, ICloneable
     {
         /// <summary>
+        /// The library's own request types (directory requests and the workflow requests) are
+        /// known from the start.
+        /// </summary>
+        static Request()
+        {
+            RegisterRequestTypeProvider(DefaultRequestTypeProvider.Instance);
+            RegisterRequestTypeProvider(SybeTixServer.Common.Services.WorkflowRequestTypeProvider.Instance);
+        }
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="requestType">The request type.</param>
