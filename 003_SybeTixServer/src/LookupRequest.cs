@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Principal;
 
-namespace SybeTixServer
+namespace SybeTixServer.Requests
 {
 	/// <summary>
 	/// Request to resolve accounts; the Return flags choose which values come back for each entry

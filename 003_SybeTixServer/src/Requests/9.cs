@@ -226,7 +226,7 @@ namespace SybeTixServer.Requests
         /// <summary>
         /// Returns an XML representation of the current request.
         /// </summary>
-        public string ToXml()
+        public virtual string ToXml()
         {
             return _xmlSerializer.Serialize(ToXmlObject());
         }
