@@ -106,12 +106,23 @@ namespace SybeTix.Stubs.Directory
         public string Parent => Where.PathOf(DirectoryStore.ParentDN(DN));
         public string Schema => Where.Provider + "://" + (string.IsNullOrEmpty(Where.Server) ? "" : Where.Server + "/") + "schema/" + Class;
 
+        /// <summary>Reloads the cache; the changes not yet written are dropped, as on Windows.</summary>
         public virtual void GetInfo()
         {
             if (Entry == null) throw new COMException("The object has not been created yet.", unchecked((int)0x80005008));
             _cache.Clear();
             _changes.Clear();
-            foreach (string name in Store.Names(Entry)) _cache[name] = Store.Values(Entry, name).ToList();
+            Load();
+        }
+
+        /// <summary>Fills the cache from the object, keeping the attributes changed and not yet written (the implicit load of a first read).</summary>
+        private void Load()
+        {
+            lock (DirectoryServer.Sync)
+            {
+                var changed = new HashSet<string>(_changes.Select(c => c.name), StringComparer.OrdinalIgnoreCase);
+                foreach (string name in Store.Names(Entry).Where(n => !changed.Contains(n))) _cache[name] = Store.Values(Entry, name).ToList();
+            }
             _loaded = true;
         }
 
@@ -130,7 +141,7 @@ namespace SybeTix.Stubs.Directory
 
         private List<object> Cached(string name)
         {
-            if (!_loaded && Entry != null && !_cache.ContainsKey(name)) { GetInfo(); }
+            if (!_loaded && Entry != null && !_cache.ContainsKey(name)) Load();
             if (_cache.TryGetValue(name, out var values) && values.Count > 0) return values;
             return Entry != null ? Store.Values(Entry, name) : null;
         }
@@ -241,19 +252,22 @@ namespace SybeTix.Stubs.Directory
         {
             get
             {
-                if (!_loaded && Entry != null) GetInfo();
+                if (!_loaded && Entry != null) Load();
                 return _cache.Where(c => c.Value.Count > 0).Select(c => c.Key).ToList();
             }
         }
 
         public IEnumerable<KeyValuePair<string, IDictionary<string, object[]>>> Search(string filter, int scope, string[] attributes, int sizeLimit, bool tombstone, string asq)
         {
-            IEnumerable<Entry> found;
-            if (asq != null)
-                found = (Store.Values(Entry, asq) ?? new List<object>()).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
-            else
-                found = Store.Search(DN, scope, filter, tombstone || Where.ShowDeleted, sizeLimit);
-            return found.Select(e => new KeyValuePair<string, IDictionary<string, object[]>>(Where.PathOf(e.DN), DirectoryServer.Read(Store, e, attributes, v => Store.Typed(v.name, v.value, true)))).ToList();
+            lock (DirectoryServer.Sync)
+            {
+                IEnumerable<Entry> found;
+                if (asq != null)
+                    found = (Store.Values(Entry, asq) ?? new List<object>()).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
+                else
+                    found = Store.Search(DN, scope, filter, tombstone || Where.ShowDeleted, sizeLimit);
+                return found.Select(e => new KeyValuePair<string, IDictionary<string, object[]>>(Where.PathOf(e.DN), DirectoryServer.Read(Store, e, attributes, v => Store.Typed(v.name, v.value, true)))).ToList();
+            }
         }
 
         public void DeleteTree()
