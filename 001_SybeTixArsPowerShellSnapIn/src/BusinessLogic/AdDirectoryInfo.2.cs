@@ -32,9 +32,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
                     Directory.FastBindToObject(RootDSE.ConfigurationNamingContext) )
                 using ( var searcher = partitionsContainerObject.GetSearcher() )
                 {
-                    Utility.LdapFilter filter = Utility.LdapFilter.And(
-                        Utility.LdapFilter.AttributeEqual("objectCategory", "crossRef"),
-                        Utility.LdapFilter.AttributeEqual("nCName", DefaultSearchContext));
+                    LdapFilter filter = LdapFilter.And(
+                        LdapFilter.AttributeEqual("objectCategory", "crossRef"),
+                        LdapFilter.AttributeEqual("nCName", DefaultSearchContext));
                     
                     searcher.Filter = filter.Evaluate();
                     searcher.AddAttributeToLoad("nETBIOSName");

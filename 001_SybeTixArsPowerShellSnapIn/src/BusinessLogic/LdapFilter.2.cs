@@ -133,6 +133,14 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 		}
 
 		/// <summary>
+		/// The AND of the filters given one by one.
+		/// </summary>
+		public static LdapFilter And(params LdapFilter[] filters)
+		{
+			return And((IList<LdapFilter>)filters);
+		}
+
+		/// <summary>
 		/// Creates a filter representing a logical OR combination of
 		/// specified collection of filters.
 		/// </summary>
@@ -173,6 +181,14 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 				return normalizedFilters[0];
 
 			return new LdapComplexFilter(LdapComplexFilterType.Or, normalizedFilters);
+		}
+
+		/// <summary>
+		/// The OR of the filters given one by one.
+		/// </summary>
+		public static LdapFilter Or(params LdapFilter[] filters)
+		{
+			return Or((IList<LdapFilter>)filters);
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
-using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.AttributeProtection;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
 {

@@ -1,4 +1,3 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.DirectoryService;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory

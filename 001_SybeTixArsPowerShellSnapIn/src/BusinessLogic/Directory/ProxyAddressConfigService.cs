@@ -4,7 +4,6 @@ using System.Linq;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
-using SybeTix.ArsPowerShellSnapIn.DataModel.Directory;
 using SybeTix.ArsPowerShellSnapIn.UI;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory

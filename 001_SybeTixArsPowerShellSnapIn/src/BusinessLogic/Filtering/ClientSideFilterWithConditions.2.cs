@@ -1,4 +1,3 @@
-using SybeTix.ArsPowerShellSnapIn.DataModel;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering
 {

@@ -1,6 +1,5 @@
 #region Import
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Configuration;
 using System;
 
 #endregion

@@ -1,4 +1,3 @@
-using SybeTix.ArsPowerShellSnapIn.DataModel;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services

@@ -1,4 +1,3 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Dal.Interfaces;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {

@@ -1,5 +1,4 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
-using SybeTix.ArsPowerShellSnapIn.DataObjects;
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {
     public interface IAttributeValueConverter

@@ -1,5 +1,4 @@
 using System.Management.Automation;
-using SybeTix.ArsPowerShellSnapIn.DataObjects;
 using SybeTix.ArsPowerShellSnapIn.UI;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Errors;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 

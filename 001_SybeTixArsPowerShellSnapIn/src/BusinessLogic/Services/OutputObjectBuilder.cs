@@ -1,5 +1,4 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Dal.Interfaces;
 using SybeTix.ArsPowerShellSnapIn.UI;
 using System;
 using System.Security.Principal;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.RootDSEAttributes;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.UI;

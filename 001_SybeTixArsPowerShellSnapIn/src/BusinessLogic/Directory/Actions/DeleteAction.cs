@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Delete;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;

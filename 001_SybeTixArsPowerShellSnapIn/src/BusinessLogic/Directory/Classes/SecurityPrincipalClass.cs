@@ -2,7 +2,6 @@ using System.Security.Principal;
 using System.Linq;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Extensions;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes

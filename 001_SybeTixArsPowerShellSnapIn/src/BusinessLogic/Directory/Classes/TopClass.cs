@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SybeTix.ArsPowerShellSnapIn.Utility;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Exceptions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Resources;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Logging;
 using System.Security.Cryptography.X509Certificates;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Services;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Services.DirectoryObjectModel;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using System.Linq.Expressions;
 

@@ -4,8 +4,6 @@ using System.Security.Principal;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Extensions;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Utils;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 

@@ -1,9 +1,7 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using System.Security.Principal;
-using SybeTix.ArsPowerShellSnapIn.DataObjects;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetDirectoryObjectList;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Ldap;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
