@@ -1,6 +1,5 @@
 using System.Management.Automation;
 using Microsoft.PowerShell.Commands;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Schema;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
 namespace SybeTix.ArsPowerShellSnapIn

@@ -7,7 +7,6 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Rules;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.UI;
 using SybeTix.ArsPowerShellSnapIn.Powershell.Environment;

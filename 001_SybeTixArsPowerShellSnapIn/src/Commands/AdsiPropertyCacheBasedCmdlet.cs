@@ -17,7 +17,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
     using DirectoryAccess;
 
-    using Interop.ActiveDs;
+    using global::Interop.ActiveDs;
 
     using Utility;
 

@@ -4,7 +4,6 @@ using System.DirectoryServices;
 using System.Management.Automation;
 using System.Security.AccessControl;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Persistence;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 

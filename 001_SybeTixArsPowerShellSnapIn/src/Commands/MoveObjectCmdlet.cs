@@ -7,7 +7,6 @@ using Microsoft.Practices.Unity;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.UserInterface;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.Powershell.Environment;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 {
     using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
-    using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Generics;
     using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
     using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search;
 

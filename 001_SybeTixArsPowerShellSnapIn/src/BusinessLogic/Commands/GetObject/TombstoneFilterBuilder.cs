@@ -1,5 +1,4 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Properties;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using System.Linq;
 
