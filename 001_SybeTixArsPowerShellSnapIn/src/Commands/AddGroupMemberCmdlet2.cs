@@ -1,3 +1,4 @@
+using Microsoft.Practices.Unity;
 namespace SybeTix.ArsPowerShellSnapIn.Commands
 {
     using System;

@@ -1,3 +1,4 @@
+using Microsoft.Practices.Unity;
 using System.Collections;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;

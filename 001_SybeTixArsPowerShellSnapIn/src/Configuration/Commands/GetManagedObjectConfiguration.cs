@@ -15,7 +15,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Configuration.Commands
             container
                 .RegisterSingleton<IManagedObjectEnumeratorFactory, ManagedObjectEnumeratorFactory>(enableInterception)
                 .RegisterFactory<IManagedObjectEnumerator>(c =>
-                    c.Resolve<IManagedObjectEnumeratorFactory>().CreateEnumerator(), enableInterception)
+                    c.Resolve<IManagedObjectEnumeratorFactory>().CreateEnumerator())
                 .RegisterSingleton<IGetManagedObjectTargetResolver, ManagedObjectTargetResolver>(enableInterception)
                 .RegisterSingleton<IGetManagedObjectControlBuilder, GetManagedObjectControlBuilder>(enableInterception)
                 .RegisterSingleton<ICommand, GetManagedObjectsCommand>(

@@ -1,3 +1,4 @@
+using Microsoft.Practices.Unity;
 using System;
 using System.Management.Automation;
 

@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace SybeTix.Tests
+{
+    /// <summary>
+    /// The directory cmdlets as a user types them, against the directory stand-in.
+    /// </summary>
+    public class CmdletTests
+    {
+        // The domain that the session's connection reads from rootDSE.
+        private const string Domain = "$MELLEZOConnection.DefaultNamingContext.DN";
+
+        private static ModuleHost Connected()
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
+            return host;
+        }
+
+        private static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        private static string NewUser(ModuleHost host, string name) =>
+            (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer {Domain}).DN")[0].BaseObject;
+
+        [Fact]
+        public void ConnectsDirectlyAndThroughTheServiceAndListsTheSeededUsers()
+        {
+            using var host = new ModuleHost();
+            var direct = host.Run("Connect-MELLEZOService -Service localhost");
+            Assert.NotEmpty(host.Run("Get-MELLEZOUser"));
+
+            var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
+            Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
+            var users = host.Run("Get-MELLEZOUser");
+            Assert.NotEmpty(users);
+            Assert.All(users, u => Assert.StartsWith("CN=", (string)u.Properties["DN"].Value, StringComparison.OrdinalIgnoreCase));
+        }
+
+        [Fact]
+        public void NewUserIsFoundByItsLogonName()
+        {
+            using var host = Connected();
+            string name = Unique("nu");
+            string dn = NewUser(host, name);
+
+            var found = host.Run($"Get-MELLEZOUser -SamAccountName '{name}'");
+            Assert.Equal(dn, (string)found.Single().Properties["DN"].Value);
+        }
+
+        [Fact]
+        public void SetUserChangesTheNamedAttribute()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("su"));
+
+            host.Run($"Set-MELLEZOUser '{dn}' -Title Engineer | Out-Null");
+            Assert.Equal("Engineer", host.Run($"(Get-MELLEZOUser '{dn}' -IncludedProperties title).title").Single().BaseObject);
+        }
+
+        [Fact]
+        public void ObjectAttributesAppendAndDeleteValues()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("oa"));
+
+            host.Run($"Set-MELLEZOObject '{dn}' -ObjectAttributes @{{otherTelephone=@{{Append=@('1','2','3')}}}} | Out-Null");
+            host.Run($"Set-MELLEZOObject '{dn}' -ObjectAttributes @{{otherTelephone=@{{Delete='2'}}}} | Out-Null");
+            var values = host.Run($"(Get-MELLEZOObject '{dn}' -IncludedProperties otherTelephone).otherTelephone");
+            Assert.Equal(new[] { "1", "3" }, values.Select(v => v.BaseObject.ToString()).OrderBy(v => v));
+        }
+
+        [Fact]
+        public void DisabledUserIsListedAsDisabledUntilEnabled()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("du"));
+
+            host.Run($"Disable-MELLEZOUser '{dn}' | Out-Null");
+            Assert.Single(host.Run($"Get-MELLEZOUser '{dn}' -Disabled"));
+            host.Run($"Enable-MELLEZOUser '{dn}' | Out-Null");
+            Assert.Empty(host.Run($"Get-MELLEZOUser '{dn}' -Disabled"));
+        }
+
+        [Fact]
+        public void GroupMembershipIsAddedSeenFromBothSidesAndRemoved()
+        {
+            using var host = Connected();
+            string user = NewUser(host, Unique("gm"));
+            string group = (string)host.Run($"(New-MELLEZOGroup -Name '{Unique("grp")}' -ParentContainer {Domain}).DN")[0].BaseObject;
+
+            host.Run($"Add-MELLEZOGroupMember '{group}' '{user}' | Out-Null");
+            Assert.Equal(user, (string)host.Run($"Get-MELLEZOGroupMember '{group}'").Single().Properties["DN"].Value);
+            Assert.Contains(group, host.Run($"Get-MELLEZOMemberOf '{user}'").Select(g => (string)g.Properties["DN"].Value));
+
+            host.Run($"Remove-MELLEZOGroupMember '{group}' '{user}' | Out-Null");
+            Assert.Empty(host.Run($"Get-MELLEZOGroupMember '{group}'"));
+        }
+
+        [Fact]
+        public void RenamedObjectIsFoundUnderItsNewNameAndRemovedObjectIsGone()
+        {
+            using var host = Connected();
+            string name = Unique("rn");
+            string dn = NewUser(host, name);
+
+            string renamed = (string)host.Run($"(Rename-MELLEZOObject '{dn}' -NewName '{name}x').DN").Single().BaseObject;
+            Assert.StartsWith($"CN={name}x,", renamed);
+
+            host.Run($"Remove-MELLEZOObject '{renamed}' -Force -Confirm:$false");
+            Assert.Empty(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
+        }
+
+        [Fact]
+        public void ChangeThroughTheServiceIsRecordedAsTheLastOperation()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+            string dn = NewUser(host, Unique("op"));
+
+            host.Run($"Set-MELLEZOUser '{dn}' -Description changed | Out-Null");
+            Assert.Single(host.Run("Get-QARSLastOperation"));
+        }
+    }
+}
