@@ -9,7 +9,6 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using System.Collections.Generic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Commands;
 
 namespace SybeTix.ArsPowerShellSnapIn.Commands
 {

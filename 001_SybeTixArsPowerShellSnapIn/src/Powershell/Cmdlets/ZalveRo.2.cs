@@ -45,7 +45,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 			}
 		}
 
-		protected T GetParamValue<T>(ParameterId id, T defaultValue)
+		protected T GetParamValue<T>(ParameterId id, T defaultValue = default(T))
 		{
 			ParameterValue param = Parameters.Get(id);
 			if (!param.IsEmpty)
@@ -56,7 +56,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 			return defaultValue;
 		}
 
-		protected T GetRecordValue<T>(ParameterId id, T defaultValue)
+		protected T GetRecordValue<T>(ParameterId id, T defaultValue = default(T))
 		{
 			ParameterValue param = Record.Get(id);
 			if (!param.IsEmpty)

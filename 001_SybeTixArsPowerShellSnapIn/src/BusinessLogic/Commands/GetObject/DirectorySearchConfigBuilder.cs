@@ -139,10 +139,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 		    // is ANDed with the lockout and proxy-address checks, which are applied to results
 		    // after the directory query.
 		    IClientSideFilter conditionsFilter = clientFilterFactory.CreateFilterForConditions(conditions, searchPreferences.WildcardMode); 
-            IClientSideFilter searchFilter = clientFilterFactory.And(
+            IClientSideFilter searchFilter = clientFilterFactory.And(new[] {
                 conditionsFilter, 
                 userFilters.AccountLockoutClientFilter,
-				proxyAddressesConfig.GetClientSideFilter(parameters));
+				proxyAddressesConfig.GetClientSideFilter(parameters) });
             
             // The type descriptor needs the final preferences, and the output attributes need both
             // the type descriptor and the conditions, so these two calls keep this order.
@@ -157,7 +157,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 		    LdapFilter inactiveFilter = inactiveAccountsFilterBuilder.GetFilter(inactiveAccountsConfig);
             // Every part is ANDed, so an object must satisfy all of them. The identity part is
             // empty when the identity resolved to a DN.
-            LdapFilter ldapFilter = this.filterOperations.And(
+            LdapFilter ldapFilter = this.filterOperations.And(new[] {
                 filter,
                 identityDescriptor.Filter,
                 typeDescriptor.Filter,
@@ -180,7 +180,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
                 atLinkFilter,
 		        tombstoneFilterBuilder.GetLdapFilter(parameters),
                 inactiveFilter,
-				proxyAddressesConfig.GetLdapFilter(parameters)
+				proxyAddressesConfig.GetLdapFilter(parameters) }
 			);
 
 			// Eval turns the combined filter into the string the searcher receives.
@@ -220,7 +220,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
         public IDirectorySearchConfig AddFilter(IDirectorySearchConfig initialConfig, LdapFilter addFilter)
         {
             var originalLdap = this.filterOperations.FromString(initialConfig.LdapFilter);
-            var ldapFilter = this.filterOperations.And(originalLdap, addFilter);
+            var ldapFilter = this.filterOperations.And(new[] { originalLdap, addFilter });
             var config = new DirectorySearchConfig(initialConfig.SearchPreferences, initialConfig.Attributes, initialConfig.ClientFilter, this.filterOperations.Eval(ldapFilter));
             return config;
         }

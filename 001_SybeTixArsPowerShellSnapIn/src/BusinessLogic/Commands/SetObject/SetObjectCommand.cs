@@ -45,7 +45,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject
 
             IObjectCache target = targetResolver.GetTarget(mergedParameters);
             // A refusal skips only this record.
-            if (!confirm.ConfirmObjectChange(target.Path.DN))
+            if (!confirm.ConfirmObjectChange(target.Path.DN.ToString()))
             {
                 return;
             }

@@ -257,7 +257,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets.ManagementHistory
         {
             // Restricts the shared task search to approval tasks; this must be set before
             // BeginProcessing passes Parameters on.
-            Parameters.Set( ParameterId.TaskType, new TaskType[] {TaskType.ApprovalTask} );
+            Parameters.Set( ParameterId.TaskType, new TaskType[] {TaskType.Approval} );
             ICommand command = GetContainer().Resolve<ICommand>( "Task.Search" );
             command.BeginProcessing( Parameters );
         }
