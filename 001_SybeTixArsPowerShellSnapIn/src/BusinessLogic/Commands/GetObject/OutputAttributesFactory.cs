@@ -1,3 +1,4 @@
+using System.DirectoryServices;
 using System.Collections.Generic;
 using System.Linq;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
 using System.Linq;
 using System.Linq.Expressions;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
