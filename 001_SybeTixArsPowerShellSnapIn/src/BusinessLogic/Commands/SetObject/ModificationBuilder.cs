@@ -52,8 +52,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject
 
         private static object[] ToValues(object value)
         {
-            // A string or a byte array is one value; any other collection gives one value per item.
-            if (value is string || value is byte[] || !(value is IEnumerable))
+            // A string, a byte array or a hashtable is one value; any other collection gives one value per item.
+            if (value is string || value is byte[] || value is IDictionary || !(value is IEnumerable))
             {
                 return new[] { value };
             }

@@ -4,13 +4,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
+using SybeTix.ArsPowerShellSnapIn.Data;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject
 {
     /// <summary>
     /// Turns the entries of a multi-valued parameter such as -Member into one change: plain values
-    /// replace the attribute, while @{Append=...}, @{Delete=...} or @{Clear=...} name the operation.
-    /// The attribute name is left empty; the parameters handler supplies it.
+    /// (or update entries holding them) replace the attribute, while update entries holding
+    /// @{Append=...}, @{Delete=...} or @{Clear=...} name the operation. The attribute name is left
+    /// empty; the parameters handler supplies it.
     /// </summary>
     internal sealed class UpdateParameterConverter : IUpdateParameterConverter
     {
@@ -31,25 +33,28 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject
         /// </summary>
         public IAttributeModification IdentityUpdateToModification(object update)
         {
-            return ToModification(update, values => transform.StringsToDN(values.Select(v => v.ToString()), null));
+            return ToModification(update, values => values
+                .Select(v => v is IIdentityParameter ? transform.IdentityToDN((IIdentityParameter)v, null) : transform.StringsToDN(new[] { v.ToString() }, null)[0])
+                .ToArray());
         }
 
         private static IAttributeModification ToModification(object update, Func<object[], object[]> convert)
         {
             ModificationType type = ModificationType.Update;
             var values = new List<object>();
-            foreach (IUpdateParameter parameter in ToSequence(update).Cast<IUpdateParameter>())
+            foreach (object entry in ToSequence(update))
             {
-                Hashtable table = parameter.Value as Hashtable;
+                object value = entry is IUpdateParameter ? ((IUpdateParameter)entry).Value : entry;
+                Hashtable table = value as Hashtable;
                 if (table == null)
                 {
-                    values.Add(parameter.Value);
+                    values.Add(value);
                     continue;
                 }
-                foreach (DictionaryEntry entry in table)
+                foreach (DictionaryEntry operation in table)
                 {
-                    type = (ModificationType)Enum.Parse(typeof(ModificationType), entry.Key.ToString(), true);
-                    values.AddRange(ToSequence(entry.Value).Where(v => v != null));
+                    type = (ModificationType)Enum.Parse(typeof(ModificationType), operation.Key.ToString(), true);
+                    values.AddRange(ToSequence(operation.Value).Where(v => v != null));
                 }
             }
             return new AttributeModificationImpl(null, type, values.Count == 0 ? new object[0] : convert(values.ToArray()));
