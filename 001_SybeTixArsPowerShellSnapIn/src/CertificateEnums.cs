@@ -50,4 +50,13 @@ namespace SybeTix.ArsPowerShellSnapIn
         NTAuthCA = 3,
         CDP = 4
     }
+
+    /// <summary>
+    /// Parameter-set names of the certificate cmdlets, as their siblings spell them out.
+    /// </summary>
+    public static class ADActionConstants
+    {
+        public const string Local = "Local", Directory = "Directory", Certificate = "Certificate", Signature = "Signature";
+        public const string FileName = "FileName", File = "File", RawData = "RawData";
+    }
 }

@@ -7,8 +7,8 @@ using System.Security;
 namespace SybeTix.ArsPowerShellSnapIn.Interop
 {
     /// <summary>
-    /// Owns a LocalAlloc block and frees it with LocalFree once; zero and minus one count as
-    /// invalid, so neither is ever passed to LocalFree.
+    /// Owns a LocalAlloc block and frees it once; zero and minus one count as invalid, so neither
+    /// is ever freed.
     /// </summary>
     internal sealed class SafeLocalAllocHandle : SafeHandleZeroOrMinusOneIsInvalid
     {
@@ -28,16 +28,12 @@ namespace SybeTix.ArsPowerShellSnapIn.Interop
             get { return new SafeLocalAllocHandle(IntPtr.Zero); }
         }
 
-        [DllImport("kernel32.dll", EntryPoint = "LocalFree", SetLastError = true)]
-        [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-        [SuppressUnmanagedCodeSecurity]
-        private static extern IntPtr LocalFree(IntPtr handle);
-
         protected override bool ReleaseHandle()
         {
-            // LocalFree returns null on success and the original pointer on failure, so only a
-            // zero result reports a successful release.
-            return LocalFree(handle) == IntPtr.Zero;
+            // The block comes from Marshal.AllocHGlobal (CAPI.DecodeObject), which is LocalAlloc
+            // on Windows; FreeHGlobal is LocalFree there.
+            Marshal.FreeHGlobal(handle);
+            return true;
         }
     }
 }

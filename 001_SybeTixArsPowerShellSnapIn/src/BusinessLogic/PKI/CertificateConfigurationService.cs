@@ -1,5 +1,4 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
-using SybeTix.ArsPowerShellSnapIn.Extensions;
 using System.Security.Cryptography.X509Certificates;
 using System;
 using SybeTix.ArsPowerShellSnapIn.Utility;

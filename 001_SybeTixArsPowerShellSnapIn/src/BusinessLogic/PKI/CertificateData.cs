@@ -396,7 +396,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
                 // never refreshed, even if PrivateKey is later replaced.
                 if (keyStatus == null)
                 {
-                    keyStatus = X509Utils.QueryKeyStatus(cert.Handle);
+                    keyStatus = X509Utils.QueryKeyStatus(cert);
                 }
                 return keyStatus.Protected;
             }
@@ -409,7 +409,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
                 if (!HasPrivateKey) return false;
                 if (keyStatus == null)
                 {
-                    keyStatus = X509Utils.QueryKeyStatus(cert.Handle);
+                    keyStatus = X509Utils.QueryKeyStatus(cert);
                 }
                 return keyStatus.Exportable;
             }

@@ -117,9 +117,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
             try
             {
                 store.Open(OpenFlags.IncludeArchived);
-                // The store handle is only valid while the store is open, so the CRL enumeration
-                // runs before Close in the finally block.
-                return X509Utils.EnumerateCRL(store.StoreHandle);
+                // The CRL enumeration runs while the store is open, before Close in the finally
+                // block.
+                return X509Utils.EnumerateCRL(store);
             }
             finally
             {
@@ -136,8 +136,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
                 // read-only callers can still reach the native call.
                 store.Open(OpenFlags.MaxAllowed);
                 // ToList forces every CRL to be added while the store is still open; a lazy Select
-                // would run after Close and use a closed handle.
-                return crlList.Select(crl => X509Utils.AddCRL(store.StoreHandle, crl)).ToList();
+                // would run after Close.
+                return crlList.Select(crl => X509Utils.AddCRL(store, crl)).ToList();
             }
             finally
             {
@@ -153,7 +153,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
                 store.Open(OpenFlags.MaxAllowed);
                 // ToList forces every removal to run before the store is closed, for the same
                 // reason as in AddCRL.
-                return crlList.Select(crl => X509Utils.RemoveCRL(store.StoreHandle, crl)).ToList();
+                return crlList.Select(crl => X509Utils.RemoveCRL(store, crl)).ToList();
             }
             finally
             {

@@ -50,7 +50,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
             interop.CreateLocalStore(config.Name, config.Location);
             // Emits the new store as a store object so it can be piped into other certificate
             // commands.
-            host.WriteObject(new UI.X509CertificateStoreUI(config.Name, config.Location));
+            host.WriteObject(new X509CertificateStoreUI(config.Name, config.Location));
             return state;
         }
         #endregion

@@ -30,7 +30,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
 
             foreach (var crl in crlList)
             {
-                if (config.Encoding == CertificateEncoding.Raw)
+                if (config.Encoding == CertificateEncoding.Byte)
                 {
                     host.WriteObject(crl.RawData);
                     // The file is written once per list with the same path, so several lists share

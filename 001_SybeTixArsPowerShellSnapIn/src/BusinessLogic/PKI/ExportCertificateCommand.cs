@@ -47,14 +47,14 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
             
             foreach (ICertificate cert in certList)
             {
-                // SingleCertificate exports only this certificate; any other non-collection mode
+                // Single exports only this certificate; any other non-collection mode
                 // exports its whole chain.
-                byte[] exported = (config.Mode == ExportMode.SingleCertificate) ?
+                byte[] exported = (config.Mode == ExportMode.Single) ?
                     interop.ExportCertificate(cert.CertificateData, config.Format, config.Password) :
                     interop.ExportCertificates(interop.GetCertificateChain(cert.CertificateData), 
                         config.Format, config.Password);
 
-                if (config.Encoding == CertificateEncoding.Raw)
+                if (config.Encoding == CertificateEncoding.Byte)
                 {
                     host.WriteObject(exported);
                     
@@ -103,7 +103,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
 
             byte[] exported = interop.ExportCertificates(certList.Select(x => x.CertificateData), config.Format, config.Password);
 
-            if (config.Encoding == CertificateEncoding.Raw)
+            if (config.Encoding == CertificateEncoding.Byte)
             {
                 host.WriteObject(exported);
                     

@@ -1,6 +1,7 @@
 using Microsoft.Practices.Unity;
 using SybeTix.ArsPowerShellSnapIn.Configuration;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI;
 using System.Management.Automation;
 

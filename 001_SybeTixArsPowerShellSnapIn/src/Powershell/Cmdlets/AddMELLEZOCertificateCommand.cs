@@ -1,6 +1,7 @@
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 using Microsoft.Practices.Unity;
 using SybeTix.ArsPowerShellSnapIn.Configuration;
 using SybeTix.ArsPowerShellSnapIn.UI;

@@ -13,7 +13,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Filters certificates taken from a directory object, a single certificate or a local store;
     /// the parameter set chooses the source.
     /// </summary>
-    [Cmdlet(VerbsCommon.Where, "MELLEZOCertificate")]
+    [Cmdlet("Where", "MELLEZOCertificate")]
     public class WhereMELLEZOCertificateCommand : CertificateFilterBase
     {
         IUnityContainer container;
