@@ -1,3 +1,4 @@
+using Microsoft.Practices.Unity;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,6 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Rules;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.UI;
 using SybeTix.ArsPowerShellSnapIn.Powershell.Environment;
