@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml;
 using SybeTixServer;
+using SybeTixServer.Common.Services;
 using SybeTixServer.Requests;
 using SybeTixServer.XmlObjects;
 using Xunit;
@@ -45,6 +46,22 @@ namespace SybeTix.Tests
 
             Assert.IsType<SystemException>(received.Response.Error);
             Assert.Equal("Access denied.", received.Response.Error.Message);
+        }
+
+        [Fact]
+        public void WorkflowSearchRequestRoundTripsWithItsFilter()
+        {
+            var request = (WorkflowTaskSearchRequest)Request.Create("WorkflowTaskSearch");
+            request.Filter = WorkflowObjectFilter.CreateComposite(WorkflowObjectFilterOperator.And,
+                WorkflowObjectFilter.CreateComparison("status", WorkflowObjectFilterOperator.Equal, "Pending"),
+                WorkflowObjectFilter.CreateComparison("type", WorkflowObjectFilterOperator.StartsWith, "Approval"));
+
+            var copy = (WorkflowTaskSearchRequest)Request.FromXml(request.ToXml());
+
+            Assert.Equal(WorkflowObjectFilterOperator.And, copy.Filter.Operator);
+            Assert.Equal(2, copy.Filter.Subfilters.Length);
+            WorkflowObjectFilter second = copy.Filter.Subfilters[1];
+            Assert.Equal(("type", WorkflowObjectFilterOperator.StartsWith, "Approval"), (second.Name, second.Operator, (string)second.Value));
         }
 
         [Fact]
