@@ -1,7 +1,12 @@
 using System;
 using System.DirectoryServices;
 using System.Linq;
+using System.IO;
 using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+using Interop.ArsAdsi;
+using SybeTixServer.Common.Services;
+using SybeTixServer.XmlObjects;
 using Xunit;
 using Ldap = System.DirectoryServices.Protocols;
 
@@ -98,6 +103,52 @@ namespace SybeTix.Tests
             restore.Controls.Add(new Ldap.ShowDeletedControl());
             connection.SendRequest(restore);
             Assert.Equal(new[] { "Re Store" }, Names(new DirectoryEntry("LDAP://localhost/OU=Sales," + Domain), "(sAMAccountName=restore)"));
+        }
+    
+        private static TResponse Ask<TRequest, TResponse>(TRequest request)
+        {
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(TRequest)).Serialize(writer, request);
+            var service = (IEDM)new DirectoryEntry("EDMS://localhost/RootDSE").NativeObject;
+            return (TResponse)new XmlSerializer(typeof(TResponse)).Deserialize(new StringReader(service.ExecuteRequest(writer.ToString())));
+        }
+
+        private static XmlOperation[] OperationsOn(string dn) =>
+            Ask<XmlOperationSearchRequest, XmlOperationSearchResponse>(new XmlOperationSearchRequest
+            {
+                IncludeTasks = true,
+                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.EqualityMatch, dn),
+            }).Operations;
+
+        [Fact]
+        public void ServiceRecordsChangesAndHoldsCoveredOnesForApproval()
+        {
+            string john = "CN=John Doe,OU=Sales," + Domain;
+            var user = new DirectoryEntry("EDMS://localhost/" + john);
+            user.InvokeSet("description", "Changed through the service");
+            user.CommitChanges();
+            var modify = Assert.Single(OperationsOn(john));
+            Assert.Equal(("ModifyObject", "Completed"), (modify.Type, modify.Status));
+            Assert.Equal("description", ((XmlModifyObjectRequest)modify.OperationRequest.Request).Attributes[0].Name);
+            Assert.Empty(OperationsOn("CN=Bob White,OU=Engineering," + Domain));
+
+            var printers = new DirectoryEntry("EDMS://localhost/CN=Sales Printers,OU=Sales," + Domain);
+            printers.DeleteTree();
+            Assert.Equal("Pending", ((IEDM)printers.NativeObject).get_Control("OperationStatus", true));
+            var pending = Assert.Single(OperationsOn(printers.Path.Substring(printers.Path.IndexOf("CN="))));
+            Assert.Equal("Pending", pending.Status);
+            var tasks = Ask<XmlTaskSearchRequest, XmlTaskSearchResponse>(new XmlTaskSearchRequest
+            {
+                Filter = WorkflowObjectFilter.CreateComparison(TaskPropertyNames.TaskID, WorkflowObjectFilterOperator.StartsWith, pending.ID + "-"),
+            }).Tasks;
+            var task = (XmlApprovalTask)Assert.Single(tasks);
+            Assert.Equal("Active", task.Status);
+            Assert.Single(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(name=Sales Printers)"));
+
+            Ask<XmlExecuteTaskActionRequest, XmlExecuteTaskActionResponse>(new XmlExecuteTaskActionRequest { TaskID = task.ID, Action = "Approve" });
+            Assert.Empty(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(name=Sales Printers)"));
+            Assert.Equal("Completed", Assert.Single(OperationsOn("CN=Sales Printers,OU=Sales," + Domain)).Status);
+            Assert.ThrowsAny<COMException>(() => Ask<XmlExecuteTaskActionRequest, XmlExecuteTaskActionResponse>(new XmlExecuteTaskActionRequest { TaskID = task.ID, Action = "Reject" }));
         }
     }
 }

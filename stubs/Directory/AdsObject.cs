@@ -191,7 +191,7 @@ namespace SybeTix.Stubs.Directory
             {
                 var attributes = _cache.Where(c => c.Value.Count > 0).ToDictionary(c => c.Key, c => c.Value, StringComparer.OrdinalIgnoreCase);
                 string dn = _newDN;
-                Entry = DirectoryServer.Perform(this, "Create", dn, () => Store.Add(dn, attributes));
+                Entry = DirectoryServer.Perform(this, "Create", dn, () => Store.Add(dn, attributes), attributes.Select(a => (2, a.Key, a.Value)).ToList());
                 if (Entry != null) Store.SchemaChanged(Entry.DN);
             }
             else if (_changes.Count > 0)
@@ -232,7 +232,7 @@ namespace SybeTix.Stubs.Directory
             var source = Store.Require(AdsPathInfo.Parse(sourceName).DN, false);
             bool rename = newName != null && DirectoryStore.SameDN(DirectoryStore.ParentDN(source.DN), DN);
             string targetDN = DN;
-            var moved = DirectoryServer.Perform(this, rename ? "Rename" : "Move", source.DN, () => Store.Move(source, targetDN, newName));
+            var moved = DirectoryServer.Perform(this, rename ? "Rename" : "Move", source.DN, () => Store.Move(source, targetDN, newName), null, rename ? newName : targetDN);
             return Bound(moved ?? source);
         }
 

@@ -79,10 +79,10 @@ namespace SybeTix.Stubs.Directory
         }
 
         /// <summary>Runs a change: through the management service for objects bound by "EDMS://", else directly.</summary>
-        internal static Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes = null)
+        internal static Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes = null, string detail = null)
         {
             lock (Sync)
-                return actor.ADsPath.StartsWith("EDMS:", StringComparison.OrdinalIgnoreCase) ? Service.Perform(actor, kind, dn, apply, changes) : apply();
+                return actor.ADsPath.StartsWith("EDMS:", StringComparison.OrdinalIgnoreCase) ? Service.Perform(actor, kind, dn, apply, changes, detail) : apply();
         }
 
         /// <summary>The attributes of an entry a search returns: all of them, or those asked for (with "*" for all), each converted.</summary>

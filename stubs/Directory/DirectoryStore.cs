@@ -132,9 +132,12 @@ namespace SybeTix.Stubs.Directory
         /// <summary>Once all of the seed is read (the schema with it): the SIDs in their binary form and what a DC generates.</summary>
         private void Complete(Entry entry)
         {
-            string sid = entry.First("objectSid");
-            if (sid != null && sid.StartsWith("S-", StringComparison.OrdinalIgnoreCase)) entry.Set("objectSid", ParseSid(sid));
-            else if (sid != null && int.TryParse(sid, out int rid)) entry.Set("objectSid", ParseSid(FormatSid(DomainSid) + "-" + rid));
+            foreach (string name in entry.Attributes.Keys.Where(n => Syntax(n) == "Sid").ToList())
+            {
+                string sid = entry.First(name);
+                if (sid != null && sid.StartsWith("S-", StringComparison.OrdinalIgnoreCase)) entry.Set(name, ParseSid(sid));
+                else if (sid != null && int.TryParse(sid, out int rid)) entry.Set(name, ParseSid(FormatSid(DomainSid) + "-" + rid));
+            }
             AddGenerated(entry);
         }
 

@@ -7,18 +7,33 @@ using System.Xml.Linq;
 
 namespace SybeTix.Stubs.Directory
 {
+    /// <summary>Who or what an operation or task names: a DN with the object's class, GUID, SID and account name where it has them.</summary>
+    public class Party
+    {
+        public string DN, ObjectClass, Guid, Sid, NTAccount;
+
+        public static Party Of(DirectoryStore store, Entry entry, string fallbackDN = null) => entry == null ? new Party { DN = fallbackDN } : new Party
+        {
+            DN = entry.DN,
+            ObjectClass = (string)entry.Get("objectClass")?.Last(),
+            Guid = entry.Get("objectGUID")?[0] is byte[] g ? new Guid(g).ToString() : null,
+            Sid = entry.Get("objectSid")?[0] is byte[] s ? DirectoryStore.FormatSid(s) : null,
+            NTAccount = entry.Get("objectSid") != null ? DirectoryServer.TranslateName(store, 1, entry.DN, 3) : null,
+        };
+    }
+
     /// <summary>One change made through the service.</summary>
     public class OperationRecord
     {
-        public int Id;
+        public string ID;
         public Guid Guid = Guid.NewGuid();
-        public string Type;              // Create, Modify, Delete, Move, Rename, Deprovision
-        public string TargetDN;
-        public string TargetClass;
-        public string Initiator;
+        public string Type;              // CreateObject, ModifyObject, DeleteObject, MoveObject, RenameObject, Deprovision
+        public Party Target;
+        public Party Initiator;
+        public string Detail;            // the new container of a move, the new RDN of a rename
         public DateTime Created = DateTime.UtcNow;
         public DateTime Modified = DateTime.UtcNow;
-        public string Status = "InProgress";   // Pending, Completed, Rejected, Failed
+        public string Status = "InProgress";   // Pending, Completed, Denied, Failed
         public List<(int op, string name, List<object> values)> Changes = new List<(int, string, List<object>)>();
         public ApprovalTaskRecord Task;
     }
@@ -26,16 +41,17 @@ namespace SybeTix.Stubs.Directory
     /// <summary>An approval task that holds a change until someone acts on it.</summary>
     public class ApprovalTaskRecord
     {
-        public int Id;
+        public string ID;
         public Guid Guid = Guid.NewGuid();
         public OperationRecord Operation;
-        public string Status = "Pending";      // Pending, Completed (approved), Canceled (rejected)
-        public string Resolution;             // Approve, Reject
-        public string Approver;
-        public string Reason;
+        public string Status = "Active";       // Active, Completed-Approved, Completed-Rejected
+        public List<Party> Approvers = new List<Party>();
+        public Party CompletedBy;
+        public string CompletionReason;
         public DateTime Created = DateTime.UtcNow;
         public DateTime Modified = DateTime.UtcNow;
-        public string WorkflowDN;
+        public DateTime? Completed;
+        public string Title;
         internal Func<Entry> Apply;
     }
 
@@ -44,7 +60,6 @@ namespace SybeTix.Stubs.Directory
         private static readonly XNamespace Ns = "urn:schemas-quest-com:ActiveRolesServer";
         private readonly DirectoryStore _store;
         private int _nextOperation = 1;
-        private int _nextTask = 1;
 
         public ManagementService(DirectoryStore store) { _store = store; }
 
@@ -52,8 +67,9 @@ namespace SybeTix.Stubs.Directory
 
         public IEnumerable<ApprovalTaskRecord> Tasks => Operations.Where(o => o.Task != null).Select(o => o.Task);
 
-        /// <summary>Records the change as an operation, and applies it unless an approval rule holds it for a task; the actor's OperationStatus control tells which.</summary>
-        public Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes)
+        /// <summary>Records the change as an operation, and applies it unless an approval rule holds it for a task;
+        /// the actor's OperationID and OperationStatus controls tell which.</summary>
+        public Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes, string detail)
         {
             var target = _store.Find(dn);
             if (kind == "Modify" && target != null && changes != null && changes.Any(c => c.name.Equals("edsvaDeprovisionType", StringComparison.OrdinalIgnoreCase)))
@@ -63,17 +79,27 @@ namespace SybeTix.Stubs.Directory
             }
             var operation = new OperationRecord
             {
-                Id = _nextOperation++, Type = kind, TargetDN = dn, Initiator = actor.User,
-                TargetClass = (string)(target?.Get("objectClass") ?? actor.Entry?.Get("objectClass"))?.LastOrDefault(),
+                ID = "1-" + (_nextOperation++).ToString(CultureInfo.InvariantCulture),
+                Type = kind == "Deprovision" ? kind : kind + "Object",
+                Target = Party.Of(_store, target, dn),
+                Initiator = Party.Of(_store, _store.Find(DirectoryServer.TranslateName(_store, 8, actor.User, 1)), actor.User),
+                Detail = detail,
                 Changes = changes ?? new List<(int, string, List<object>)>(),
             };
+            if (target == null && operation.Changes.FirstOrDefault(c => c.name.Equals("objectClass", StringComparison.OrdinalIgnoreCase)).values is List<object> classes)
+                operation.Target.ObjectClass = (string)classes.Last();
             Operations.Add(operation);
-            actor.Controls["OperationID"] = operation.Id.ToString(CultureInfo.InvariantCulture);
-            var rule = ApprovalRule(kind, dn);
+            actor.Controls["OperationID"] = operation.ID;
+            var rule = ApprovalRule(operation.Type, dn);
             if (rule != null)
             {
                 operation.Status = "Pending";
-                operation.Task = new ApprovalTaskRecord { Id = _nextTask++, Operation = operation, Apply = apply, WorkflowDN = rule.DN };
+                var approver = _store.Find(rule.First("managedBy") ?? "CN=Administrator,CN=Users," + _store.DomainDN);
+                operation.Task = new ApprovalTaskRecord
+                {
+                    ID = operation.ID + "-1", Operation = operation, Apply = apply, Title = rule.First("description") ?? rule.First("name"),
+                    Approvers = { Party.Of(_store, approver) },
+                };
                 actor.Controls["OperationStatus"] = "Pending";
                 return null;
             }
@@ -88,7 +114,7 @@ namespace SybeTix.Stubs.Directory
             {
                 var result = apply();
                 operation.Status = "Completed";
-                operation.TargetDN = result?.DN ?? operation.TargetDN;
+                if (result != null && operation.Type != "DeleteObject") operation.Target = Party.Of(_store, result);
                 return result;
             }
             catch
@@ -103,51 +129,46 @@ namespace SybeTix.Stubs.Directory
         }
 
         /// <summary>The seed's approval rule that covers a change: a workflow definition whose edsaWorkflowOperationType names the kind of change
-        /// and whose edsaWorkflowTargetContainer holds the object.</summary>
-        private Entry ApprovalRule(string kind, string dn) =>
+        /// and whose edsaWorkflowTargetContainer holds the object; its managedBy approves.</summary>
+        private Entry ApprovalRule(string type, string dn) =>
             _store.Entries.FirstOrDefault(w => w.Is("edsWorkflowDefinition") && !w.IsDeleted
-                && (w.Get("edsaWorkflowOperationType")?.Any(o => string.Equals((string)o, kind, StringComparison.OrdinalIgnoreCase)) ?? false)
+                && (w.Get("edsaWorkflowOperationType")?.Any(o => string.Equals((string)o, type, StringComparison.OrdinalIgnoreCase)) ?? false)
                 && w.Get("edsaWorkflowTargetContainer") is List<object> c && DirectoryStore.IsUnder(dn, (string)c[0], false));
 
         /// <summary>Deprovisioning: the account is disabled and marked deprovisioned, and a report of what was done is kept on it.</summary>
         private Entry Deprovision(Entry user, string initiator)
         {
             long uac = long.Parse(user.First("userAccountControl") ?? "512", CultureInfo.InvariantCulture);
-            var changes = new List<(int, string, List<object>)>
+            var report = new XElement(Ns + "REPORTS", new XElement(Ns + "REPORT",
+                new XAttribute("object", user.DN), new XAttribute("initiator", initiator ?? ""), new XAttribute("time", DirectoryStore.Time(DateTime.UtcNow)),
+                new XElement(Ns + "ACTION", new XAttribute("name", "DisableAccount"), new XAttribute("result", "Succeeded"))));
+            _store.Modify(user, new List<(int, string, List<object>)>
             {
                 (2, "userAccountControl", new List<object> { (uac | 2).ToString(CultureInfo.InvariantCulture) }),
                 (2, "edsvaDeprovisionStatus", new List<object> { "1" }),
-                (2, "edsvaDeprovisionReportXML", new List<object> { new XElement(Ns + "REPORTS",
-                    new XElement(Ns + "REPORT",
-                        new XAttribute("object", user.DN), new XAttribute("initiator", initiator ?? ""),
-                        new XAttribute("time", DirectoryStore.Time(DateTime.UtcNow)),
-                        new XElement(Ns + "ACTION",
-                            new XAttribute("name", "DisableAccount"), new XAttribute("result", "Succeeded"))))
-                    .ToString(SaveOptions.DisableFormatting) }),
-            };
-            _store.Modify(user, changes);
+                (2, "edsvaDeprovisionReportXML", new List<object> { report.ToString(SaveOptions.DisableFormatting) }),
+            });
             return user;
         }
 
-        /// <summary>Approve applies the held change; reject cancels it.</summary>
+        /// <summary>Approve applies the held change; reject denies it.</summary>
         public void Act(ApprovalTaskRecord task, string action, string approver, string reason)
         {
-            if (task.Status != "Pending") throw new InvalidOperationException("The task " + task.Id + " is not pending.");
-            task.Approver = approver;
-            task.Reason = reason;
+            if (task.Status != "Active") throw new System.Runtime.InteropServices.COMException("The task " + task.ID + " is not pending.", unchecked((int)0x8007139F));
+            bool approve = string.Equals(action, "Approve", StringComparison.OrdinalIgnoreCase);
+            if (!approve && !string.Equals(action, "Reject", StringComparison.OrdinalIgnoreCase))
+                throw new System.Runtime.InteropServices.COMException("Unknown task action: " + action, unchecked((int)0x80070057));
+            task.CompletedBy = Party.Of(_store, _store.Find(DirectoryServer.TranslateName(_store, 8, approver, 1)), approver);
+            task.CompletionReason = reason;
             task.Modified = DateTime.UtcNow;
-            if (string.Equals(action, "Approve", StringComparison.OrdinalIgnoreCase))
-            {
-                task.Resolution = "Approve";
-                task.Status = "Completed";
+            task.Completed = task.Modified;
+            task.Status = approve ? "Completed-Approved" : "Completed-Rejected";
+            if (approve)
                 Run(task.Operation, task.Apply);
-            }
             else
             {
-                task.Resolution = "Reject";
-                task.Status = "Canceled";
-                task.Operation.Status = "Rejected";
-                task.Operation.Modified = DateTime.UtcNow;
+                task.Operation.Status = "Denied";
+                task.Operation.Modified = task.Modified;
             }
         }
     }
