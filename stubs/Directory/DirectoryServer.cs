@@ -121,7 +121,7 @@ namespace SybeTix.Stubs.Directory
             if (entry == null && (any || from == 2) && name.Contains('/'))
                 entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && string.Equals(store.CanonicalName(e.DN), name.TrimEnd('/') + (name.EndsWith("/") ? "/" : ""), StringComparison.OrdinalIgnoreCase));
             if (entry == null && any)
-                entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid") != null && string.Equals(e.First("sAMAccountName"), name, StringComparison.OrdinalIgnoreCase));
+                entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid") != null && string.Equals(e.First("sAMAccountName") ?? e.First("name"), name, StringComparison.OrdinalIgnoreCase));
             if (entry == null) return wellKnown;
             switch (to)
             {

@@ -340,7 +340,7 @@ namespace SybeTix.Stubs.Directory
             if (attributes.Keys.All(k => !k.Equals("objectClass", StringComparison.OrdinalIgnoreCase)))
                 throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.ObjectClassViolation, unchecked((int)0x80072014), "An object class is required. (" + dn + ")");
             var entry = new Entry(NormalizeDN(dn));
-            foreach (var pair in attributes) entry.Attributes[Known(pair.Key)] = pair.Value.ToList();
+            foreach (var pair in attributes) entry.Attributes[Known(pair.Key)] = Checked(pair.Key, pair.Value.ToList());
             entry.Attributes.Remove("unicodePwd");
             if (entry.Is("user") || entry.Is("group"))
             {
@@ -390,6 +390,7 @@ namespace SybeTix.Stubs.Directory
                         }
                         break;
                 }
+                Checked(name, current);
                 if (IsDnSyntax(name)) current = current.Select(v => (object)(Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v))).ToList();
                 entry.Set(name, current.ToArray());
             }
@@ -399,6 +400,24 @@ namespace SybeTix.Stubs.Directory
         /// <summary>An attribute the schema defines, as named; others are refused as on a DC.</summary>
         private string Known(string name) => AttributeSchema(name) != null ? name
             : throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.UndefinedAttributeType, unchecked((int)0x8007200C), "The attribute is not defined in the schema. (" + name + ")");
+
+        /// <summary>The values of an attribute as its syntax allows them: numbers for integers, TRUE or FALSE for booleans, one value where it is single-valued.</summary>
+        private List<object> Checked(string name, List<object> values)
+        {
+            string syntax = Syntax(name);
+            bool valid(object v) => syntax switch
+            {
+                "Integer" or "Enumeration" => int.TryParse(v as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out _),
+                "INTEGER8" => long.TryParse(v as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out _),
+                "Boolean" => v is "TRUE" or "FALSE",
+                "GeneralizedTime" or "UTCTime" => v is string t && t.Length >= 12 && t.Take(12).All(char.IsDigit),
+                _ => true,
+            };
+            if (!values.All(valid))
+                throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.InvalidAttributeSyntax, unchecked((int)0x8007200B), "The value does not fit the syntax of " + name + ".");
+            if (values.Count > 1 && IsSingleValued(name)) throw DirectoryError.Constraint("The attribute " + name + " takes one value.");
+            return values;
+        }
 
         public void SetPassword(Entry entry)
         {
