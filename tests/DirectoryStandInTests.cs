@@ -87,6 +87,11 @@ namespace SybeTix.Tests
                 page.Cookie = cookie;
             }
             Assert.True(pages > 1);
+
+            Ldap.SearchResultAttributeCollection Range(string range) => ((Ldap.SearchResponse)connection.SendRequest(
+                new Ldap.SearchRequest("CN=Sales Team,OU=Sales," + Domain, "(objectClass=*)", Ldap.SearchScope.Base, "member;range=" + range))).Entries[0].Attributes;
+            Assert.Single(Range("0-0")["member;range=0-0"]);
+            Assert.Single(Range("1-1")["member;range=1-*"]);
             Assert.Equal(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(objectCategory=person)").Length, total);
 
             string dn = "CN=Re Store,OU=Sales," + Domain;

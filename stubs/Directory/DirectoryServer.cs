@@ -91,9 +91,22 @@ namespace SybeTix.Stubs.Directory
             var names = attributes == null || attributes.Length == 0 || attributes.Contains("*") ? store.Names(entry).ToList() : new List<string>();
             if (attributes != null) names.AddRange(attributes.Where(a => a != "*" && !names.Contains(a, StringComparer.OrdinalIgnoreCase)));
             var result = new Dictionary<string, object[]>(StringComparer.OrdinalIgnoreCase);
-            foreach (string name in names)
+            foreach (string asked in names)
             {
+                string name = asked;
                 var values = store.Values(entry, name);
+                int range = name.IndexOf(";range=", StringComparison.OrdinalIgnoreCase);
+                if (values != null && range >= 0)
+                {
+                    // A range of the values ("member;range=0-999"); the last one comes back named "…;range=N-*".
+                    string[] bounds = name.Substring(range + 7).Split('-');
+                    int low = int.Parse(bounds[0], CultureInfo.InvariantCulture);
+                    int high = bounds[1] == "*" ? int.MaxValue : int.Parse(bounds[1], CultureInfo.InvariantCulture);
+                    values = values.Skip(low).Take(high == int.MaxValue ? int.MaxValue : high - low + 1).ToList();
+                    bool last = high == int.MaxValue || high >= store.Values(entry, name).Count - 1;
+                    name = name.Substring(0, range) + ";range=" + low + "-" + (last ? "*" : bounds[1]);
+                    if (values.Count == 0) values = null;
+                }
                 if (values != null) result[name] = values.Select(v => convert((name, v))).ToArray();
             }
             return result;
