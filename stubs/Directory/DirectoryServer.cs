@@ -79,10 +79,10 @@ namespace SybeTix.Stubs.Directory
         }
 
         /// <summary>Runs a change: through the management service for objects bound by "EDMS://", else directly.</summary>
-        internal static Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes = null)
+        internal static Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes = null, string detail = null)
         {
             lock (Sync)
-                return actor.ADsPath.StartsWith("EDMS:", StringComparison.OrdinalIgnoreCase) ? Service.Perform(actor, kind, dn, apply, changes) : apply();
+                return actor.ADsPath.StartsWith("EDMS:", StringComparison.OrdinalIgnoreCase) ? Service.Perform(actor, kind, dn, apply, changes, detail) : apply();
         }
 
         /// <summary>The attributes of an entry a search returns: all of them, or those asked for (with "*" for all), each converted.</summary>
@@ -91,9 +91,22 @@ namespace SybeTix.Stubs.Directory
             var names = attributes == null || attributes.Length == 0 || attributes.Contains("*") ? store.Names(entry).ToList() : new List<string>();
             if (attributes != null) names.AddRange(attributes.Where(a => a != "*" && !names.Contains(a, StringComparer.OrdinalIgnoreCase)));
             var result = new Dictionary<string, object[]>(StringComparer.OrdinalIgnoreCase);
-            foreach (string name in names)
+            foreach (string asked in names)
             {
+                string name = asked;
                 var values = store.Values(entry, name);
+                int range = name.IndexOf(";range=", StringComparison.OrdinalIgnoreCase);
+                if (values != null && range >= 0)
+                {
+                    // A range of the values ("member;range=0-999"); the last one comes back named "…;range=N-*".
+                    string[] bounds = name.Substring(range + 7).Split('-');
+                    int low = int.Parse(bounds[0], CultureInfo.InvariantCulture);
+                    int high = bounds[1] == "*" ? int.MaxValue : int.Parse(bounds[1], CultureInfo.InvariantCulture);
+                    values = values.Skip(low).Take(high == int.MaxValue ? int.MaxValue : high - low + 1).ToList();
+                    bool last = high == int.MaxValue || high >= store.Values(entry, name).Count - 1;
+                    name = name.Substring(0, range) + ";range=" + low + "-" + (last ? "*" : bounds[1]);
+                    if (values.Count == 0) values = null;
+                }
                 if (values != null) result[name] = values.Select(v => convert((name, v))).ToArray();
             }
             return result;
@@ -121,7 +134,7 @@ namespace SybeTix.Stubs.Directory
             if (entry == null && (any || from == 2) && name.Contains('/'))
                 entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && string.Equals(store.CanonicalName(e.DN), name.TrimEnd('/') + (name.EndsWith("/") ? "/" : ""), StringComparison.OrdinalIgnoreCase));
             if (entry == null && any)
-                entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid") != null && string.Equals(e.First("sAMAccountName"), name, StringComparison.OrdinalIgnoreCase));
+                entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid") != null && string.Equals(e.First("sAMAccountName") ?? e.First("name"), name, StringComparison.OrdinalIgnoreCase));
             if (entry == null) return wellKnown;
             switch (to)
             {
