@@ -1,4 +1,5 @@
 using System;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 using Xunit;
 
@@ -7,6 +8,20 @@ namespace SybeTix.Tests
     /// <summary>The directory-access layer (part 004) and the Utility namespace it holds.</summary>
     public class DirectoryAccessTests
     {
+        [Theory]
+        [InlineData(ConnectorType.Default)]
+        [InlineData(ConnectorType.Proxy)]
+        public void ConnectorReadsTheRootDse(ConnectorType type)
+        {
+            IDirectoryEx directory = ConnectorFactory.Create("localhost", null, null, type);
+            using (IDirectoryObject rootDse = directory.BindToObject("rootDSE"))
+            {
+                rootDse.GetInfo();
+                Assert.StartsWith("DC=", (string)rootDse.GetAttributeValue("defaultNamingContext"));
+            }
+            Assert.Equal(type == ConnectorType.Proxy ? ServerType.ActiveRoles : ServerType.ActiveDirectory, directory.ServerType);
+        }
+
         [Fact]
         public void DistinguishedNameParsesEscapedValues()
         {
