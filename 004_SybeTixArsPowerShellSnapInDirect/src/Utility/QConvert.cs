@@ -15,11 +15,12 @@ namespace SybeTix.ArsPowerShellSnapIn.Utility
     /// </summary>
     public static partial class QConvert
     {
+        // Inside this namespace x.ToArray() binds to this method before LINQ's: the class calls Enumerable.ToArray by name.
         /// <summary>
         /// The values of an attribute as an array: null stays null, an object[] is returned as it is, another
         /// collection gives its elements, a single value (a string or a byte[] too) gives an array of one.
         /// </summary>
-        public static object[] ToArray(object value)
+        public static object[] ToArray(this object value)
         {
             if (value == null)
                 return null;
@@ -27,14 +28,14 @@ namespace SybeTix.ArsPowerShellSnapIn.Utility
                 return array;
             if (value is string || value is byte[] || !(value is IEnumerable))
                 return new[] { value };
-            return ((IEnumerable)value).Cast<object>().ToArray();
+            return Enumerable.ToArray(((IEnumerable)value).Cast<object>());
         }
 
         /// <summary>As ToArray, each value as text; null gives an empty array.</summary>
         public static string[] ToStringArray(this object value)
         {
             object[] values = ToArray(value) ?? new object[0];
-            return values.Select(v => v == null ? null : Convert.ToString(v, CultureInfo.InvariantCulture)).ToArray();
+            return Enumerable.ToArray(values.Select(v => v == null ? null : Convert.ToString(v, CultureInfo.InvariantCulture)));
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Utility
         {
             if (values == null || values.Count == 0)
                 return null;
-            object[] array = values.Cast<object>().ToArray();
+            object[] array = Enumerable.ToArray(values.Cast<object>());
             return array.Length == 1 ? array[0] : array;
         }
 
