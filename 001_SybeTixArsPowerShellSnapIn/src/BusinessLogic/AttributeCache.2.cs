@@ -27,7 +27,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 		/// </summary>
 		public void Add(string attributeName, object attributeValue)
 		{
-			_attrCache.Add(attributeName, new DirectoryAttribute(attributeName, (object[])attributeValue.ToArray()));
+			_attrCache.Add(attributeName, new DirectoryAttribute(attributeName, QConvert.ToArray(attributeValue)));
 		}
 
 		public IDirectoryAttribute this[string attributeName]

@@ -18,7 +18,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 		public DirectoryAttribute(string name, object value)
 		{
 			_name = name;
-			_values = value != null ? new List<object>(value.ToArray()) : null;
+			_values = value != null ? new List<object>(QConvert.ToArray(value)) : null;
 		}
 
 		public DirectoryAttribute(string name, IEnumerable values)
@@ -83,7 +83,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 			if (_values == null || value == null)
 				return false;
 
-			var attrValue = value.ToArray();
+			var attrValue = QConvert.ToArray(value);
 			return _AreEqual(attrValue, _values);
 		}
 

@@ -1,7 +1,7 @@
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 {
     using DirectoryAccess;
-    using Classes;
+    using Directory.Classes;
     using Filtering;
     using Services;
     using Services.ASQ;

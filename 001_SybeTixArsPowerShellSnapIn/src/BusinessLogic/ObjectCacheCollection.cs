@@ -21,7 +21,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
         public IEnumerator<IObjectCache> GetEnumerator()
         {
             foreach (ISearchResult item in _searchResults)
-                yield return _cacheBuilder.Build(item);
+                yield return _cacheBuilder.FromSearchResult(item);
         }
 
         IEnumerator IEnumerable.GetEnumerator()

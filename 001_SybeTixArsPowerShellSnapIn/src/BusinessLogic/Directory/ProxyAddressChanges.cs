@@ -68,8 +68,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
             var smtpAddress = this.CurrentAddresses.Where(addr => addr.Type == ProxyAddressType.SMTP && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
             var origSmtpAddress = this.InitialAddresses.Where(addr => addr.Type == ProxyAddressType.SMTP && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
 
-            var smtpProxyAddress = this.CurrentAddresses.Where(addr => addr.Type == ProxyAddressType.Primary && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
-            var origSmtpProxyAddress = this.InitialAddresses.Where(addr => addr.Type == ProxyAddressType.Primary && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
+            var smtpProxyAddress = this.CurrentAddresses.Where(addr => addr.Type == ProxyAddressType.X400 && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
+            var origSmtpProxyAddress = this.InitialAddresses.Where(addr => addr.Type == ProxyAddressType.X400 && addr.Primary).Select(addr => addr.Address).FirstOrDefault();
             // Case-insensitive compare, so changing only the letter case of the primary SMTP
             // address does not rewrite mail.
             if (!string.Equals(smtpAddress, origSmtpAddress, StringComparison.InvariantCultureIgnoreCase))

@@ -16,6 +16,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering
             _innerFilters = innerFilters;
         }
 
+        public CompositeClientSideFilter(params IClientSideFilter[] innerFilters)
+            : this((IEnumerable<IClientSideFilter>)innerFilters)
+        {
+        }
+
         public bool Matches(IObjectCache cache)
         {
             foreach (var innerClientSideFilter in _innerFilters)

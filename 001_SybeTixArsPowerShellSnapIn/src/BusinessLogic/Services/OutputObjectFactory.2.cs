@@ -105,7 +105,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
                     return new ADLDSRootDSEObject(cache, rootDSEFactory, objectBuilder);
 
                 case ServerType.ActiveRoles:
-                    return new ArsRootDSEObject(cache, rootDSEFactory, objectBuilder);
+                    return new UI.ArsRootDSEObject(cache, rootDSEFactory, objectBuilder);
             }
             // unknown dir, return the most generic
             return new ADDSRootDSEObject(cache, rootDSEFactory, objectBuilder);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Management.Automation;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search;
 using SybeTix.ArsPowerShellSnapIn.UI;
 
@@ -71,7 +71,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
             }
             else
             {
-                GenericDirectoryObject directoryObject = _objectFactory.Create(cache);
+                IGenericDirectoryObject directoryObject = _objectFactory.Create(cache);
 
                 psObject = new PSObject(directoryObject);
             }

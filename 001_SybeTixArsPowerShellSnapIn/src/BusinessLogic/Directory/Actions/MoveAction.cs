@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
+using SybeTix.ArsPowerShellSnapIn.Utility;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions
 {

@@ -79,6 +79,21 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
             }
         }
 
+        public int LockoutTreshold
+        {
+            get { return (int)Cache.GetAttributeValue("lockoutThreshold"); }
+        }
+
+        public int PasswordHistoryLength
+        {
+            get { return (int)Cache.GetAttributeValue("pwdHistoryLength"); }
+        }
+
+        public int MinimumPasswordLength
+        {
+            get { return (int)Cache.GetAttributeValue("minPwdLength"); }
+        }
+
         bool IDomainDNSClass.IsRestoreAvailable
         {
             get

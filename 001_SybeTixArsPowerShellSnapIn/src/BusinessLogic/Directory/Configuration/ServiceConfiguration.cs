@@ -1,4 +1,3 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Configuration

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.DirectoryServices;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 
@@ -13,6 +14,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Filtering
 		{
 			var filter = new ClientSideFilterWithConditions(ClientSideFilter.Empty, conditions, wildcardMode);
 			return filter;
+		}
+
+		public IClientSideFilter And(IEnumerable<IClientSideFilter> filters)
+		{
+			return new CompositeClientSideFilter(filters);
 		}
 	}
 }

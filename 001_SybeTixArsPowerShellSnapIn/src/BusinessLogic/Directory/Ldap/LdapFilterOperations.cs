@@ -11,6 +11,16 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Ldap
 			return LdapFilter.And(innerFilters.ToList());
 		}
 
+		LdapFilter ILdapFilterOperations.Or(IEnumerable<LdapFilter> innerFilters)
+		{
+			return LdapFilter.Or(innerFilters.ToList());
+		}
+
+		LdapFilter ILdapFilterOperations.FromString(string filter)
+		{
+			return LdapFilter.String(filter);
+		}
+
 		string ILdapFilterOperations.Eval(LdapFilter filter)
 		{
 			return filter.Evaluate();

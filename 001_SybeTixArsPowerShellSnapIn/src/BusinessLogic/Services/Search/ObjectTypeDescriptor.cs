@@ -24,6 +24,14 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
 		{
 			get; internal set;
 		}
+
+		/// <summary>
+		/// The filter and attribute sets are given ready-made, so there is nothing to check.
+		/// </summary>
+		void ITypeDescriptor.Validate()
+		{
+			throw new System.NotSupportedException();
+		}
 	}
 
 	#endregion
