@@ -1,3 +1,4 @@
+using Microsoft.Practices.Unity;
 namespace SybeTix.ArsPowerShellSnapIn.Commands
 {
     using System;
@@ -17,7 +18,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
     using DirectoryAccess;
 
-    using Interop.ActiveDs;
+    using global::Interop.ActiveDs;
 
     using Utility;
 

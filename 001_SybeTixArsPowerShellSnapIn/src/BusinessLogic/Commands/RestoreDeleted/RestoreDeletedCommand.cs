@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
 using System.Linq;
 using System.Linq.Expressions;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.SetObject;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
@@ -287,7 +288,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted
 
         public IRestoreServices Create()
         {
-            if (directory.ServerType == ServerType.ArisServer)
+            if (directory.ServerType == ServerType.ActiveRoles)
             {
                 return new RestoreServicesForArs(directory, actionFactory, cacheBuilder, host);
             }
