@@ -1,7 +1,6 @@
 using System;
 using System.DirectoryServices.Protocols;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Schema;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;

@@ -186,8 +186,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Requests
         /// are equal, and a null filter never equals a non-null one.
         /// </summary>
         private static bool FiltersEqual(
-            ActiveRolesServer.Common.Services.WorkflowObjectFilter filter1,
-            ActiveRolesServer.Common.Services.WorkflowObjectFilter filter2)
+            SybeTixServer.Common.Services.WorkflowObjectFilter filter1,
+            SybeTixServer.Common.Services.WorkflowObjectFilter filter2)
         {
             if (filter1 == null && filter2 == null)
             {

@@ -5,6 +5,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilters;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks;
 using SybeTixServer.Common.Services;
+using TaskStatus = SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks.TaskStatus;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilters
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Security.Principal;
 using SybeTixServer.Common.Services;
+using TaskStatus = SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks.TaskStatus;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks;
 

@@ -1,4 +1,5 @@
 using SybeTixServer.Common.Services;
+using TaskStatus = SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks.TaskStatus;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilters

@@ -1,5 +1,6 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks;
 using SybeTixServer.Common.Services;
+using TaskStatus = SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks.TaskStatus;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilters
 {
