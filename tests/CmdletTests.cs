@@ -33,9 +33,8 @@ namespace SybeTix.Tests
 
             var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
             Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
-            var users = host.Run("Get-MELLEZOUser");
-            Assert.NotEmpty(users);
-            Assert.All(users, u => Assert.StartsWith("CN=", (string)u.Properties["DN"].Value, StringComparison.OrdinalIgnoreCase));
+            var users = host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value);
+            Assert.Contains("CN=John Doe,OU=Sales,DC=sybetix,DC=test", users);
         }
 
         [Fact]
