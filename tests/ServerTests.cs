@@ -53,7 +53,7 @@ namespace SybeTix.Tests
         {
             var request = (WorkflowTaskSearchRequest)Request.Create("WorkflowTaskSearch");
             request.Filter = WorkflowObjectFilter.CreateComposite(WorkflowObjectFilterOperator.And,
-                WorkflowObjectFilter.CreateComparison("status", WorkflowObjectFilterOperator.Equal, "Pending"),
+                WorkflowObjectFilter.CreateComparison("status", WorkflowObjectFilterOperator.EqualityMatch, "Pending"),
                 WorkflowObjectFilter.CreateComparison("type", WorkflowObjectFilterOperator.StartsWith, "Approval"));
 
             var copy = (WorkflowTaskSearchRequest)Request.FromXml(request.ToXml());

@@ -23,7 +23,7 @@ namespace SybeTixServer.Common.Services
         /// <summary>
         /// Returns results where a value is equal to another value.
         /// </summary>
-        Equal,
+        EqualityMatch,
 
         /// <summary>
         /// (Not supported.)
