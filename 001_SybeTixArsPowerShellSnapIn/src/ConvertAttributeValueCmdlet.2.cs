@@ -36,8 +36,10 @@ namespace SybeTix.ArsPowerShellSnapIn
             try
             {
                 // A short name such as "Guid" fails the first lookup and is tried again as
-                // "System.Guid"; other namespaces need a full name.
-                outputType = Type.GetType(outputTypeName) ?? Type.GetType("System." + outputTypeName);
+                // "System.Guid"; other namespaces need a full name. SecurityIdentifier no longer
+                // lives in the core library, so its full name is looked up in its own assembly.
+                outputType = Type.GetType(outputTypeName) ?? Type.GetType("System." + outputTypeName)
+                    ?? typeof(SecurityIdentifier).Assembly.GetType(outputTypeName);
             }
             catch (Exception e)
             {

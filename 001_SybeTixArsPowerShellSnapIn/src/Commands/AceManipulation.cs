@@ -349,8 +349,8 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                 CommonExceptionHelpers.ThrowOnInvalidIdentity(_identity.Value);
             }
 
-            // The mask is DACL only, yet the "Owner" branch below sets the owner.
-            targetObject.DirectoryEntry.Options.SecurityMasks = SecurityMasks.Dacl;
+            // Only the part of the descriptor that the parameter set changes is written.
+            targetObject.DirectoryEntry.Options.SecurityMasks = ParameterSetName == "Owner" ? SecurityMasks.Owner : SecurityMasks.Dacl;
             string operation;
             switch(ParameterSetName)
             {
