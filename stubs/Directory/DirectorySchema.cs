@@ -11,6 +11,7 @@ namespace SybeTix.Stubs.Directory
     {
         private Dictionary<string, Entry> _attributeSchema;
         private Dictionary<string, Entry> _classSchema;
+        private Dictionary<string, string> _forwardLinks;
 
         private void LoadSchema()
         {
@@ -24,6 +25,9 @@ namespace SybeTix.Stubs.Directory
                 if (e.Is("attributeSchema")) _attributeSchema[name] = e;
                 else if (e.Is("classSchema")) _classSchema[name] = e;
             }
+            // A back-link has the odd link ID one above its forward link's.
+            var byLinkId = _attributeSchema.Values.Where(a => a.First("linkID") != null).ToDictionary(a => int.Parse(a.First("linkID")), a => a.First("lDAPDisplayName"));
+            _forwardLinks = byLinkId.Where(p => p.Key % 2 == 1 && byLinkId.ContainsKey(p.Key - 1)).ToDictionary(p => p.Value, p => byLinkId[p.Key - 1], StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>A change below the schema container reloads the schema.</summary>
@@ -107,10 +111,8 @@ namespace SybeTix.Stubs.Directory
         /// <summary>The forward link whose back-link this attribute is (memberOf gives member), or null.</summary>
         private string ForwardLinkOf(string attribute)
         {
-            string id = AttributeSchema(attribute)?.First("linkID");
-            if (id == null || int.Parse(id) % 2 == 0) return null;
-            string forward = (int.Parse(id) - 1).ToString(CultureInfo.InvariantCulture);
-            return _attributeSchema.Values.FirstOrDefault(a => a.First("linkID") == forward)?.First("lDAPDisplayName");
+            LoadSchema();
+            return _forwardLinks.TryGetValue(attribute, out string forward) ? forward : null;
         }
 
         private static readonly HashSet<string> Constructed = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -125,7 +127,7 @@ namespace SybeTix.Stubs.Directory
         {
             LoadSchema();
             var names = entry.Attributes.Where(a => a.Value.Count > 0).Select(a => a.Key).ToList();
-            foreach (var back in _attributeSchema.Keys.Where(k => ForwardLinkOf(k) != null))
+            foreach (var back in _forwardLinks.Keys)
                 if (Values(entry, back) != null) names.Add(back);
             return names;
         }
