@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using Interop.ArsAdsi;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTixServer.Common.Services;
 using SybeTixServer.XmlObjects;
 using Xunit;
@@ -122,7 +123,7 @@ namespace SybeTix.Tests
             Ask<XmlOperationSearchRequest, XmlOperationSearchResponse>(new XmlOperationSearchRequest
             {
                 IncludeTasks = true,
-                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.EqualityMatch, dn),
+                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.Equal, dn),
             }).Operations;
 
         [Fact]
@@ -154,6 +155,69 @@ namespace SybeTix.Tests
             Assert.Empty(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(name=Sales Printers)"));
             Assert.Equal("Completed", Assert.Single(OperationsOn("CN=Sales Printers,OU=Sales," + Domain)).Status);
             Assert.ThrowsAny<COMException>(() => Ask<XmlExecuteTaskActionRequest, XmlExecuteTaskActionResponse>(new XmlExecuteTaskActionRequest { TaskID = task.ID, Action = "Reject" }));
+        }
+    
+        /// <summary>A request of the service's own XML types, as the module's requests serialize theirs.</summary>
+        private sealed class XmlRequest : IRequest
+        {
+            private readonly object request;
+
+            public XmlRequest(object request) { this.request = request; }
+
+            public string Cookie { get; set; }
+
+            public string Serialize()
+            {
+                var writer = new StringWriter();
+                new XmlSerializer(request.GetType()).Serialize(writer, request);
+                return writer.ToString();
+            }
+        }
+
+                private static string[] Find(IDirectory directory, string root, string filter)
+        {
+            using var searcher = directory.BindToObject(root).GetSearcher();
+            searcher.Filter = filter;
+            searcher.AddAttributeToLoad("name");
+            return searcher.FindAll().Select(r => (string)r.GetAttributeValue("name")).OrderBy(n => n).ToArray();
+        }
+
+        [Fact]
+        public void ModuleConnectorBindsSearchesChangesAndTheServiceRecordsItsChange()
+        {
+            var directory = ConnectorFactory.Create("localhost", null, null, ConnectorType.LDAP);
+            using (var rootDse = directory.BindToObject("rootDSE"))
+            {
+                rootDse.GetInfo();
+                Assert.Equal(Domain, rootDse.GetAttributeValue("defaultNamingContext"));
+            }
+            Assert.Equal(new[] { "Alice Smith", "John Doe" }, Find(directory, "OU=Sales," + Domain, "(&(objectCategory=person)(objectClass=user))"));
+
+            using (var sales = directory.BindToObject("OU=Sales," + Domain))
+            using (var created = sales.AddChildObject("CN=Connie Nect", "user"))
+            {
+                created.SetAttributeValue("sAMAccountName", "cnect");
+                created.SetInfo();
+            }
+            Assert.Equal(new[] { "Connie Nect" }, Find(directory, Domain, "(sAMAccountName=cnect)"));
+            using (var engineering = directory.BindToObject("OU=Engineering," + Domain))
+            using (var moved = engineering.Move(directory.GetAdsPath("CN=Connie Nect,OU=Sales," + Domain)))
+                moved.DeleteObject();
+            Assert.Empty(Find(directory, Domain, "(sAMAccountName=cnect)"));
+
+            var service = ConnectorFactory.Create("localhost", null, null, ConnectorType.ARS);
+            using (var bob = service.BindToObject("CN=Bob White,OU=Engineering," + Domain))
+            {
+                bob.SetAttributeValue("title", "Lead Engineer");
+                bob.SetInfo();
+                Assert.Equal("Completed", bob.GetControl("OperationStatus"));
+            }
+            var search = new XmlOperationSearchRequest
+            {
+                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.Equal, "CN=Bob White,OU=Engineering," + Domain),
+            };
+            var response = (XmlOperationSearchResponse)new XmlSerializer(typeof(XmlOperationSearchResponse)).Deserialize(new StringReader(service.ExecuteRequest(new XmlRequest(search))));
+            Assert.Equal("ModifyObject", Assert.Single(response.Operations).Type);
         }
     }
 }
