@@ -191,7 +191,7 @@ namespace SybeTix.Tests
                 rootDse.GetInfo();
                 Assert.Equal(Domain, rootDse.GetAttributeValue("defaultNamingContext"));
             }
-            Assert.Equal(new[] { "Alice Smith", "John Doe" }, Find(directory, "OU=Sales," + Domain, "(&(objectCategory=person)(objectClass=user))"));
+            Assert.Equal(new[] { "Alice Smith", "John Doe" }, Find(directory, "OU=Sales," + Domain, "(&(objectCategory=person)(department=Sales))"));
 
             using (var sales = directory.BindToObject("OU=Sales," + Domain))
             using (var created = sales.AddChildObject("CN=Connie Nect", "user"))
