@@ -120,6 +120,7 @@ namespace SybeTix.Stubs.Directory
             "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
             "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
             "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
+            "edsvaAccessTemplateDN", "edsvaSecObjectDN",
         };
 
         /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
@@ -161,10 +162,16 @@ namespace SybeTix.Stubs.Directory
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
+                case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
+                case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
             }
             return null;
         }
+
+        /// <summary>The DN of the object whose GUID an attribute holds (an access template link's template and object).</summary>
+        private string ByGuid(Entry entry, string attribute) =>
+            entry.Get(attribute)?[0] is byte[] guid ? Find("<GUID=" + new Guid(guid) + ">")?.DN : null;
 
         /// <summary>The objects reached through a DN-valued attribute, directly and in turn (nested membership).</summary>
         public List<object> Closure(Entry entry, string attribute)
@@ -220,12 +227,11 @@ namespace SybeTix.Stubs.Directory
                 case DateTime t: return Time(t);
                 case Guid g: return g.ToByteArray();
                 case IADsLargeInteger li: return (((long)li.HighPart << 32) | (uint)li.LowPart).ToString(CultureInfo.InvariantCulture);
-                case IFormattable f when !(value is string): return f.ToString(null, CultureInfo.InvariantCulture);
             }
-            string s = value.ToString();
+            string s = value is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : value.ToString();
             switch (Syntax(attribute))
             {
-                case "Boolean": return s.ToUpperInvariant();
+                case "Boolean": return s == "0" ? "FALSE" : s == "1" || s == "-1" ? "TRUE" : s.ToUpperInvariant();
                 case "Sid": return s.StartsWith("S-", StringComparison.OrdinalIgnoreCase) ? ParseSid(s) : (object)s;
                 case "OctetString" when attribute.Equals("objectGUID", StringComparison.OrdinalIgnoreCase) && Guid.TryParse(s, out var guid): return guid.ToByteArray();
                 default: return s;
