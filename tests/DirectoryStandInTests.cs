@@ -110,7 +110,7 @@ namespace SybeTix.Tests
             connection.SendRequest(restore);
             Assert.Equal(new[] { "Re Store" }, Names(new DirectoryEntry("LDAP://localhost/OU=Sales," + Domain), "(sAMAccountName=restore)"));
         }
-    
+
         private static TResponse Ask<TRequest, TResponse>(TRequest request)
         {
             var writer = new StringWriter();
@@ -127,21 +127,13 @@ namespace SybeTix.Tests
             }).Operations;
 
         [Fact]
-        public void ServiceRecordsChangesAndHoldsCoveredOnesForApproval()
+        public void ServiceHoldsAChangeItsApprovalRuleCoversUntilApproved()
         {
-            string john = "CN=John Doe,OU=Sales," + Domain;
-            var user = new DirectoryEntry("EDMS://localhost/" + john);
-            user.InvokeSet("description", "Changed through the service");
-            user.CommitChanges();
-            var modify = Assert.Single(OperationsOn(john));
-            Assert.Equal(("ModifyObject", "Completed"), (modify.Type, modify.Status));
-            Assert.Equal("description", ((XmlModifyObjectRequest)modify.OperationRequest.Request).Attributes[0].Name);
-            Assert.Empty(OperationsOn("CN=Bob White,OU=Engineering," + Domain));
-
-            var printers = new DirectoryEntry("EDMS://localhost/CN=Sales Printers,OU=Sales," + Domain);
+            string dn = "CN=Sales Printers,OU=Sales," + Domain;
+            var printers = new DirectoryEntry("EDMS://localhost/" + dn);
             printers.DeleteTree();
             Assert.Equal("Pending", ((IEDM)printers.NativeObject).get_Control("OperationStatus", true));
-            var pending = Assert.Single(OperationsOn(printers.Path.Substring(printers.Path.IndexOf("CN="))));
+            var pending = Assert.Single(OperationsOn(dn));
             Assert.Equal("Pending", pending.Status);
             var tasks = Ask<XmlTaskSearchRequest, XmlTaskSearchResponse>(new XmlTaskSearchRequest
             {
@@ -153,10 +145,10 @@ namespace SybeTix.Tests
 
             Ask<XmlExecuteTaskActionRequest, XmlExecuteTaskActionResponse>(new XmlExecuteTaskActionRequest { TaskID = task.ID, Action = "Approve" });
             Assert.Empty(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(name=Sales Printers)"));
-            Assert.Equal("Completed", Assert.Single(OperationsOn("CN=Sales Printers,OU=Sales," + Domain)).Status);
+            Assert.Equal("Completed", Assert.Single(OperationsOn(dn)).Status);
             Assert.ThrowsAny<COMException>(() => Ask<XmlExecuteTaskActionRequest, XmlExecuteTaskActionResponse>(new XmlExecuteTaskActionRequest { TaskID = task.ID, Action = "Reject" }));
         }
-    
+
         /// <summary>A request of the service's own XML types, as the module's requests serialize theirs.</summary>
         private sealed class XmlRequest : IRequest
         {

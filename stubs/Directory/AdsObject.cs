@@ -100,7 +100,7 @@ namespace SybeTix.Stubs.Directory
         // ---- IADs ----
 
         public virtual string Name => DirectoryStore.SplitDN(DN)[0];
-        public virtual string Class => (string)(Entry?.Get("objectClass") ?? _cache["objectClass"]).Last();
+        public virtual string Class => (string)(Entry?.Get("objectClass") ?? (_cache.TryGetValue("objectClass", out var classes) ? classes : null))?.LastOrDefault();
         public string GUID => Entry?.Get("objectGUID") is List<object> g ? string.Concat(((byte[])g[0]).Select(b => b.ToString("x2"))) : null;
         public virtual string ADsPath => Where.PathOf(DN);
         public string Parent => Where.PathOf(DirectoryStore.ParentDN(DN));
