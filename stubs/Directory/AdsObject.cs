@@ -129,12 +129,13 @@ namespace SybeTix.Stubs.Directory
         public void GetInfoEx(object vProperties, int lnReserved)
         {
             if (Entry == null) return;
-            foreach (string name in Names(vProperties))
-            {
-                var values = Store.Values(Entry, name);
-                if (values != null) _cache[name] = values.ToList();
-                else _cache.Remove(name);
-            }
+            lock (DirectoryServer.Sync)
+                foreach (string name in Names(vProperties))
+                {
+                    var values = Store.Values(Entry, name);
+                    if (values != null) _cache[name] = values.ToList();
+                    else _cache.Remove(name);
+                }
         }
 
         private static IEnumerable<string> Names(object value) => value is string s ? new[] { s } : ((IEnumerable)value).Cast<object>().Select(o => o.ToString());
@@ -143,7 +144,8 @@ namespace SybeTix.Stubs.Directory
         {
             if (!_loaded && Entry != null && !_cache.ContainsKey(name)) Load();
             if (_cache.TryGetValue(name, out var values) && values.Count > 0) return values;
-            return Entry != null ? Store.Values(Entry, name) : null;
+            lock (DirectoryServer.Sync)
+                return Entry != null ? Store.Values(Entry, name) : null;
         }
 
         public object Get(string bstrName)
@@ -236,7 +238,11 @@ namespace SybeTix.Stubs.Directory
             return Bound(moved ?? source);
         }
 
-        public IEnumerator GetEnumerator() => Store.Children(DN).Where(e => !e.IsDeleted || Where.ShowDeleted).Select(e => (object)Bound(e)).ToList().GetEnumerator();
+        public IEnumerator GetEnumerator()
+        {
+            lock (DirectoryServer.Sync)
+                return Store.Children(DN).Where(e => !e.IsDeleted || Where.ShowDeleted).Select(e => (object)Bound(e)).ToList().GetEnumerator();
+        }
 
         // ---- IEDM ----
 

@@ -16,18 +16,21 @@ namespace SybeTix.Stubs.Directory
         private void LoadSchema()
         {
             if (_attributeSchema != null) return;
-            _attributeSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
-            _classSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
-            foreach (var e in _entries.Where(e => IsUnder(e.DN, SchemaDN, false)))
-            {
-                string name = e.First("lDAPDisplayName");
-                if (name == null) continue;
-                if (e.Is("attributeSchema")) _attributeSchema[name] = e;
-                else if (e.Is("classSchema")) _classSchema[name] = e;
-            }
+            var attributes = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            var classes = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            lock (DirectoryServer.Sync)
+                foreach (var e in _entries.Where(e => IsUnder(e.DN, SchemaDN, false)))
+                {
+                    string name = e.First("lDAPDisplayName");
+                    if (name == null) continue;
+                    if (e.Is("attributeSchema")) attributes[name] = e;
+                    else if (e.Is("classSchema")) classes[name] = e;
+                }
             // A back-link has the odd link ID one above its forward link's.
-            var byLinkId = _attributeSchema.Values.Where(a => a.First("linkID") != null).ToDictionary(a => int.Parse(a.First("linkID")), a => a.First("lDAPDisplayName"));
+            var byLinkId = attributes.Values.Where(a => a.First("linkID") != null).ToDictionary(a => int.Parse(a.First("linkID")), a => a.First("lDAPDisplayName"));
             _forwardLinks = byLinkId.Where(p => p.Key % 2 == 1 && byLinkId.ContainsKey(p.Key - 1)).ToDictionary(p => p.Value, p => byLinkId[p.Key - 1], StringComparer.OrdinalIgnoreCase);
+            _classSchema = classes;
+            _attributeSchema = attributes;
         }
 
         /// <summary>A change below the schema container reloads the schema.</summary>
