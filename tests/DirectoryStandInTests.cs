@@ -206,7 +206,7 @@ namespace SybeTix.Tests
             }
             var search = new XmlOperationSearchRequest
             {
-                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.Equal, "CN=Bob White,OU=Engineering," + Domain),
+                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.EqualityMatch, "CN=Bob White,OU=Engineering," + Domain),
             };
             var response = (XmlOperationSearchResponse)new XmlSerializer(typeof(XmlOperationSearchResponse)).Deserialize(new StringReader(service.ExecuteRequest(new XmlRequest(search))));
             Assert.Equal("ModifyObject", Assert.Single(response.Operations).Type);
