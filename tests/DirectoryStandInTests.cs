@@ -122,7 +122,7 @@ namespace SybeTix.Tests
             Ask<XmlOperationSearchRequest, XmlOperationSearchResponse>(new XmlOperationSearchRequest
             {
                 IncludeTasks = true,
-                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.EqualityMatch, dn),
+                Filter = WorkflowObjectFilter.CreateComparison(OperationPropertyNames.TargetDN, WorkflowObjectFilterOperator.Equal, dn),
             }).Operations;
 
         [Fact]

@@ -113,7 +113,7 @@ namespace SybeTix.Stubs.Directory
                 if (op == WorkflowObjectFilterOperator.EndsWith) return a.EndsWith(b, StringComparison.OrdinalIgnoreCase);
                 order = long.TryParse(a, out long x) && long.TryParse(b, out long y) ? x.CompareTo(y) : string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
             }
-            return op == WorkflowObjectFilterOperator.EqualityMatch ? order == 0 : op == WorkflowObjectFilterOperator.GreaterOrEqual ? order >= 0 : op == WorkflowObjectFilterOperator.LessOrEqual && order <= 0;
+            return op == WorkflowObjectFilterOperator.Equal ? order == 0 : op == WorkflowObjectFilterOperator.GreaterOrEqual ? order >= 0 : op == WorkflowObjectFilterOperator.LessOrEqual && order <= 0;
         }
 
         private static IEnumerable<string> AttributeValues(OperationRecord operation, string name) =>

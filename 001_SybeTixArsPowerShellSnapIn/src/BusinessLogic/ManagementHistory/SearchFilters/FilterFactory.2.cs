@@ -10,7 +10,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilt
     {
         WorkflowObjectFilter IFilterFactory.CreatePropertyEqualityFilter(string propertyName, object value)
         {
-            return WorkflowObjectFilter.CreateComparison(propertyName, WorkflowObjectFilterOperator.EqualityMatch, value);
+            return WorkflowObjectFilter.CreateComparison(propertyName, WorkflowObjectFilterOperator.Equal, value);
         }
 
         WorkflowObjectFilter IFilterFactory.CreatePropertyGreaterOrEqualFilter(string propertyName, object value)
@@ -48,7 +48,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.SearchFilt
 
         WorkflowObjectFilter IFilterFactory.CreateAttributeEqualityFilter(string attributeName, object value)
         {
-            return WorkflowObjectFilter.CreateAttributeComparison(attributeName, WorkflowObjectFilterOperator.EqualityMatch, value);
+            return WorkflowObjectFilter.CreateAttributeComparison(attributeName, WorkflowObjectFilterOperator.Equal, value);
         }
 
         WorkflowObjectFilter IFilterFactory.CreateAttributeStartsWithFilter(string attributeName, object value)
