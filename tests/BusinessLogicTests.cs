@@ -1,8 +1,11 @@
 using System;
 using SybeTix.ArsPowerShellSnapIn;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using Xunit;
 
 namespace SybeTix.Tests
@@ -90,6 +93,21 @@ namespace SybeTix.Tests
             Assert.Equal(OperationStatus.Unknown, converter.ConvertFromString("Archived"));
             Assert.Equal(OperationStatus.Unknown, converter.ConvertFromString(null));
             Assert.Equal("Completed", converter.ConvertToString(OperationStatus.Completed));
+        }
+
+        [Fact]
+        public void ObjectsReadThroughTheServiceGetTheServiceClassesAndDirectObjectsThePlainOnes()
+        {
+            IDirectory service = ConnectorFactory.Create("localhost", null, null, ConnectorType.Proxy);
+            IDirectory direct = ConnectorFactory.Create("localhost", null, null, ConnectorType.Default);
+            IClassFactory viaService = new ClassFactory(service, null, new MultiValueAttributeReader(service), new OperationStatusConverter());
+            IClassFactory viaLdap = new ClassFactory(direct, null, new MultiValueAttributeReader(direct), new OperationStatusConverter());
+
+            Assert.IsType<ArsTopClass>(viaService.GetTop(null));
+            Assert.IsType<ArsGroupClass>(viaService.GetGroup(null));
+            Assert.IsType<ArsUserClass>(viaService.GetUser(null));
+            Assert.IsType<TopClass>(viaLdap.GetTop(null));
+            Assert.IsType<GroupClass>(viaLdap.GetGroup(null));
         }
     }
 }

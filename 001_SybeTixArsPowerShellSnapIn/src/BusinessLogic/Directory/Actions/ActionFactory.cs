@@ -1,10 +1,9 @@
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Operations;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions
 {
-    using Commands.RestoreDeleted;
-
     /// <summary>
     /// Every action shares the same directory and status converter passed in here.
     /// </summary>
