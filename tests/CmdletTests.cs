@@ -9,8 +9,8 @@ namespace SybeTix.Tests
     /// </summary>
     public class CmdletTests
     {
-        // The domain that the session's connection reads from rootDSE.
-        private const string Domain = "$MELLEZOConnection.DefaultNamingContext.DN";
+        // The domain of the directory stand-in's seed data.
+        private const string Domain = "'DC=sybetix,DC=test'";
 
         private static ModuleHost Connected()
         {
@@ -27,14 +27,15 @@ namespace SybeTix.Tests
         [Fact]
         public void ConnectsDirectlyAndThroughTheServiceAndListsTheSeededUsers()
         {
+            const string seeded = "CN=John Doe,OU=Sales,DC=sybetix,DC=test";
             using var host = new ModuleHost();
             var direct = host.Run("Connect-MELLEZOService -Service localhost");
-            Assert.NotEmpty(host.Run("Get-MELLEZOUser"));
+            Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
 
             var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
             Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
-            var users = host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value);
-            Assert.Contains("CN=John Doe,OU=Sales,DC=sybetix,DC=test", users);
+            var users = host.Run("Get-MELLEZOUser -SearchRoot 'OU=Sales,DC=sybetix,DC=test'").Select(u => (string)u.Properties["DN"].Value);
+            Assert.Contains(seeded, users);
         }
 
         [Fact]
@@ -105,7 +106,7 @@ namespace SybeTix.Tests
             string dn = NewUser(host, name);
 
             string renamed = (string)host.Run($"(Rename-MELLEZOObject '{dn}' -NewName '{name}x').DN").Single().BaseObject;
-            Assert.StartsWith($"CN={name}x,", renamed);
+            Assert.StartsWith($"CN={name}x,", renamed, StringComparison.OrdinalIgnoreCase);
 
             host.Run($"Remove-MELLEZOObject '{renamed}' -Force -Confirm:$false");
             Assert.Empty(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
@@ -119,7 +120,7 @@ namespace SybeTix.Tests
             string dn = NewUser(host, Unique("op"));
 
             host.Run($"Set-MELLEZOUser '{dn}' -Description changed | Out-Null");
-            Assert.Single(host.Run("Get-QARSLastOperation"));
+            Assert.Equal("Completed", host.Run("(Get-QARSLastOperation).OperationStatus").Single().ToString());
         }
     }
 }

@@ -94,7 +94,18 @@ namespace SybeTix.Stubs.Directory
             foreach (string name in names)
             {
                 var values = store.Values(entry, name);
-                if (values != null) result[name] = values.Select(v => convert((name, v))).ToArray();
+                string key = name;
+                int range = name.IndexOf(";range=", StringComparison.OrdinalIgnoreCase);
+                if (values != null && range >= 0)
+                {
+                    // Ranged retrieval: values low to high, and the window that reaches the last value is named low-*.
+                    string[] bounds = name.Substring(range + 7).Split('-');
+                    int low = int.Parse(bounds[0], CultureInfo.InvariantCulture), high = bounds[1] == "*" ? int.MaxValue : int.Parse(bounds[1], CultureInfo.InvariantCulture);
+                    bool last = high >= values.Count - 1;
+                    key = name.Substring(0, range) + ";range=" + low + "-" + (last ? "*" : bounds[1]);
+                    values = low < values.Count ? values.Skip(low).Take(last ? values.Count - low : high - low + 1).ToList() : null;
+                }
+                if (values != null) result[key] = values.Select(v => convert((name, v))).ToArray();
             }
             return result;
         }
