@@ -32,7 +32,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 		protected override void BeginProcessing()
 		{
 			InactiveAccountsManager.SetPolicy(accountExpiration, passwordNotChanged, notLoggedOn);
-			this.WriteObject(ProgressManager.GetProgressPolicy());
+			this.WriteObject(InactiveAccountsManager.GetPolicy());
 		}
 
 		#endregion
