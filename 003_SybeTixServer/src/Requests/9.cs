@@ -16,6 +16,16 @@ namespace SybeTixServer.Requests
     public abstract class Request : IDisposable, ICloneable
     {
         /// <summary>
+        /// The library's own request types (directory requests and the workflow requests) are
+        /// known from the start.
+        /// </summary>
+        static Request()
+        {
+            RegisterRequestTypeProvider(DefaultRequestTypeProvider.Instance);
+            RegisterRequestTypeProvider(SybeTixServer.Common.Services.WorkflowRequestTypeProvider.Instance);
+        }
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="requestType">The request type.</param>
@@ -216,7 +226,7 @@ namespace SybeTixServer.Requests
         /// <summary>
         /// Returns an XML representation of the current request.
         /// </summary>
-        public string ToXml()
+        public virtual string ToXml()
         {
             return _xmlSerializer.Serialize(ToXmlObject());
         }
