@@ -122,5 +122,95 @@ namespace SybeTix.Tests
             host.Run($"Set-MELLEZOUser '{dn}' -Description changed | Out-Null");
             Assert.Equal("Completed", host.Run("(Get-QARSLastOperation).OperationStatus").Single().ToString());
         }
+
+        [Fact]
+        public void PasswordSettingsObjectAppliesToTheUserAdded()
+        {
+            using var host = Connected();
+            string user = NewUser(host, Unique("pa"));
+            string pso = (string)host.Run($"(New-MELLEZOPasswordSettingsObject -Name '{Unique("pso")}' -Precedence 7).DN").Single().BaseObject;
+
+            host.Run($"Add-MELLEZOPasswordSettingsObjectAppliesTo '{pso}' -AppliesTo '{user}' | Out-Null");
+            Assert.Equal(user, (string)host.Run($"Get-MELLEZOPasswordSettingsObjectAppliesTo '{pso}'").Single().Properties["DN"].Value);
+        }
+
+        [Fact]
+        public void DeletedUserIsRestoredFromItsTombstone()
+        {
+            using var host = Connected();
+            string name = Unique("rs");
+            string dn = NewUser(host, name);
+
+            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false");
+            host.Run($"Get-MELLEZOObject -Tombstone -Name '{name}*' | Restore-MELLEZODeletedObject | Out-Null");
+            Assert.Equal(dn, (string)host.Run($"Get-MELLEZOUser -SamAccountName '{name}'").Single().Properties["DN"].Value);
+        }
+
+        [Fact]
+        public void MovedUserStandsUnderItsNewContainer()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("mv"));
+            string ou = (string)host.Run($"(New-MELLEZOObject -Name '{Unique("ou")}' -Type organizationalUnit -NamingProperty ou -ParentContainer {Domain}).DN").Single().BaseObject;
+
+            string moved = (string)host.Run($"(Move-MELLEZOObject '{dn}' -NewParentContainer '{ou}').DN").Single().BaseObject;
+            Assert.EndsWith("," + ou, moved, StringComparison.OrdinalIgnoreCase);
+        }
+
+        [Fact]
+        public void DisabledComputerIsShownDisabled()
+        {
+            using var host = Connected();
+            string dn = (string)host.Run($"(New-MELLEZOComputer -Name '{Unique("pc")}' -ParentContainer {Domain}).DN").Single().BaseObject;
+
+            host.Run($"Disable-MELLEZOComputer '{dn}' | Out-Null");
+            Assert.Equal(true, host.Run($"(Get-MELLEZOComputer '{dn}').AccountIsDisabled").Single().BaseObject);
+        }
+
+        [Fact]
+        public void GroupPublishedThroughTheServiceIsFoundAsPublished()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+            string group = (string)host.Run($"(New-MELLEZOGroup -Name '{Unique("pub")}' -ParentContainer {Domain}).DN").Single().BaseObject;
+
+            host.Run($"Publish-QARSGroup '{group}' | Out-Null");
+            Assert.Contains(group, host.Run($"Get-MELLEZOGroup -SearchRoot {Domain} -Published $true").Select(g => (string)g.Properties["DN"].Value));
+        }
+
+        [Fact]
+        public void AccessTemplateLinkIsFoundByItsTrustee()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+            string trustee = NewUser(host, Unique("tr"));
+
+            string link = (string)host.Run("(New-QARSAccessTemplateLink -DirectoryObject 'OU=Sales,DC=sybetix,DC=test' " +
+                $"-AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration' -Trustee '{trustee}').DN").Single().BaseObject;
+            Assert.Equal(link, (string)host.Run($"Get-QARSAccessTemplateLink -Trustee '{trustee}'").Single().Properties["DN"].Value);
+        }
+
+        [Fact]
+        public void InactiveAccountsPolicyThatIsSetIsWrittenOut()
+        {
+            using var host = new ModuleHost();
+            int old = (int)host.Run("(Get-MELLEZOInactiveAccountsPolicy).NotLoggedOnPeriod").Single().BaseObject;
+            try
+            {
+                Assert.Equal(old + 1, host.Run($"(Set-MELLEZOInactiveAccountsPolicy -AccountNotLoggedOnPeriod {old + 1}).NotLoggedOnPeriod").Single().BaseObject);
+            }
+            finally
+            {
+                host.Run($"Set-MELLEZOInactiveAccountsPolicy -AccountNotLoggedOnPeriod {old} | Out-Null");
+            }
+        }
+
+        [Fact]
+        public void ConvertsTheBytesOfAGuid()
+        {
+            using var host = new ModuleHost();
+            var guid = Guid.NewGuid();
+            Assert.Equal(guid, host.Run($"Convert-MELLEZOAttributeValue -Input ([guid]'{guid}').ToByteArray() -OutputTypeName Guid").Single().BaseObject);
+        }
     }
 }
