@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
@@ -56,6 +57,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI
                 // Opening a store ReadWrite creates it if it does not exist yet, which is the
                 // whole effect of this method.
                 store.Open(OpenFlags.ReadWrite);
+                // .NET on Linux keeps a user store as a folder that it makes only with the first
+                // certificate added; the folder is made here, as opening ReadWrite makes the store on
+                // Windows.
+                if (!OperatingSystem.IsWindows() && location == StoreLocation.CurrentUser)
+                    System.IO.Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".dotnet", "corefx", "cryptography", "x509stores", name.ToLowerInvariant()), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
             }
             finally
             {

@@ -149,7 +149,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI.Publish
 			// that deserialize as Invalid are dropped.
 			using (var o = directory.FastBindToObject(certificateAuthorityDN))
 			{
-				var value = o.GetAttributeValue(attribute);
+				// Only loaded attributes can be read (IDirectoryObject): one not set reads as no values.
+				var value = o.Contains(attribute) ? o.GetAttributeValue(attribute) : null;
 				var rawList = ((object[])QConvert.ToArray(value) ?? new object[] { }).Select(data => new { data, rawBytes = data as byte[] });
 				var certDescription = rawList.Select(a => new { a.data, certData = interop.DeserializeCertificate(a.rawBytes) });
 				var certList = certDescription.Where(a => !a.certData.Invalid).Select(a => (ICertificate)new CertificateImpl(a.certData));
@@ -161,7 +162,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI.Publish
 		{
 			using (var o = directory.FastBindToObject(distrPointDN))
 			{
-				var value = o.GetAttributeValue(attribute);
+				// Only loaded attributes can be read (IDirectoryObject): one not set reads as no values.
+				var value = o.Contains(attribute) ? o.GetAttributeValue(attribute) : null;
 				var rawList = ((object[])QConvert.ToArray(value) ?? new object[] { }).Select(data => new { data, rawBytes = data as byte[] });
 				var crlList = rawList.Select(a => new { a.data, crl = interop.DecodeCRL(a.rawBytes) }).Where(a => a.crl != null);
 				return crlList.Select(a => a.crl);
