@@ -257,7 +257,7 @@ namespace SybeTix.Stubs.Directory
             entry.Set("uSNChanged", (++_usn).ToString(CultureInfo.InvariantCulture));
         }
 
-        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups.</summary>
+        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups (and of the service's objects, which are not predefined unless seeded so).</summary>
         private void AddGenerated(Entry entry)
         {
             string rdn = SplitDN(entry.DN)[0];
@@ -278,6 +278,7 @@ namespace SybeTix.Stubs.Directory
             bool principal = entry.Is("user") || entry.Is("group");
             if (principal && entry.Get("objectSid") == null && DomainSid != null)
                 entry.Set("objectSid", ParseSid(FormatSid(DomainSid) + "-" + (_nextRid++)));
+            if (entry.Is("edsTop") && entry.Get("edsaIsPredefined") == null) entry.Set("edsaIsPredefined", "FALSE");
             if (entry.Is("group") && entry.Get("groupType") == null) entry.Set("groupType", "-2147483646");
             if (entry.Is("group")) entry.Set("sAMAccountType", (GroupTypeOf(entry) & 0x80000000) != 0 ? (GroupTypeOf(entry) & 4) != 0 ? "536870912" : "268435456" : (GroupTypeOf(entry) & 4) != 0 ? "536870913" : "268435457");
             if (entry.Is("computer"))

@@ -47,9 +47,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
 
         public void Save()
         {
-            // Null (untouched) and empty lists both skip the write, so Save cannot clear every
-            // address.
-            if (this.currentAddresses == null || !this.currentAddresses.Any())
+            // An untouched list (null) skips the write; an empty one clears every address.
+            if (this.currentAddresses == null)
             {
                 return;
             }
