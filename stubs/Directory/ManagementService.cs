@@ -27,7 +27,7 @@ namespace SybeTix.Stubs.Directory
     {
         public string ID;
         public Guid Guid = Guid.NewGuid();
-        public string Type;              // CreateObject, ModifyObject, DeleteObject, MoveObject, RenameObject, Deprovision
+        public string Type;              // CreateObject, ModifyObject, DeleteObject, MoveObject, RenameObject, UnDeleteObject, Deprovision
         public Party Target;
         public Party Initiator;
         public string Detail;            // the new container of a move, the new RDN of a rename
@@ -76,6 +76,14 @@ namespace SybeTix.Stubs.Directory
             {
                 kind = "Deprovision";
                 apply = () => Deprovision(target, actor.User);
+            }
+            else if (kind == "Modify" && target != null && target.IsDeleted && changes != null && changes.Any(c => c.name.Equals("edsvaRestoreObject", StringComparison.OrdinalIgnoreCase)))
+            {
+                // Restoring: the tombstone goes back under its last known parent, under the name it had; control "11" reports where.
+                kind = "UnDelete";
+                string rdn = DirectoryStore.SplitDN(target.DN)[0];
+                string newDN = rdn.Substring(0, rdn.IndexOf("\\0ADEL:", StringComparison.Ordinal)) + "," + target.First("lastKnownParent");
+                apply = () => { actor.Controls["11"] = newDN; return _store.Restore(target, newDN); };
             }
             var operation = new OperationRecord
             {
