@@ -79,6 +79,7 @@ namespace SybeTix.Stubs.Directory
             for (int i = 0; i < value.Length; i++)
             {
                 if (value[i] == '\\' && IsHex(value, i + 1)) { bytes.Add(byte.Parse(value.Substring(i + 1, 2), NumberStyles.HexNumber)); i += 2; }
+                else if (value[i] == '\\' && i + 1 < value.Length && value[i + 1] == '\\') { bytes.Add((byte)'\\'); i++; }   // ADSI's doubled backslash
                 else bytes.AddRange(Encoding.UTF8.GetBytes(value[i].ToString()));
             }
             return bytes.ToArray();

@@ -487,6 +487,7 @@ namespace SybeTix.Stubs.Directory
                 string rdn = SplitDN(e.DN)[0];
                 var guid = new Guid((byte[])e.Get("objectGUID")[0]);
                 string newDN = RdnType(rdn) + "=" + RdnValue(rdn) + "\\0ADEL:" + guid + "," + DeletedObjectsDN;
+                foreach (var child in subtree.Where(c => c.IsDeleted && SameDN(c.First("lastKnownParent") ?? "", e.DN))) child.Set("lastKnownParent", newDN);
                 Unlink(e.DN);
                 _byKey.Remove(Key(e.DN));
                 e.DN = newDN;
