@@ -99,8 +99,8 @@ namespace SybeTix.Stubs.Directory
             var root = Require(baseDN, showDeleted);
             var filter = Filter.Parse(string.IsNullOrWhiteSpace(filterText) ? "(objectClass=*)" : filterText);
             IEnumerable<Entry> candidates = scope == 0 ? new[] { root }
-                : scope == 1 ? _entries.Where(e => SplitDN(e.DN).Count == SplitDN(root.DN).Count + 1 && IsUnder(e.DN, root.DN, false))
-                : _entries.Where(e => IsUnder(e.DN, root.DN, true));
+                : scope == 1 ? Children(root.DN)
+                : _entries.Where(e => IsUnder(e.DN, root.DN, true) || (root.Is("edsDomainsCollection") && Domains.Any(d => IsUnder(e.DN, d.DN, true))));
             var found = candidates.Where(e => (showDeleted || !e.IsDeleted) && Matches(e, filter));
             return (sizeLimit > 0 ? found.Take(sizeLimit) : found).ToList();
         }

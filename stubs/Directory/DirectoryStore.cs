@@ -166,13 +166,17 @@ namespace SybeTix.Stubs.Directory
             return eq < 0 ? rdn : rdn.Substring(eq + 1).Trim();
         }
 
+        /// <summary>The naming attribute of an RDN, in capitals as the directory gives it back ("cn=x" gives "CN").</summary>
         public static string RdnType(string rdn)
         {
             int eq = rdn.IndexOf('=');
-            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim();
+            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim().ToUpperInvariant();
         }
 
         public static string Key(string dn) => string.Join(",", SplitDN(dn).Select(r => RdnType(r) + "=" + RdnValue(r).Replace("\\/", "/"))).ToLowerInvariant();
+
+        /// <summary>The naming attribute of an RDN under its schema name ("CN" gives "cn").</summary>
+        private string Naming(string rdn) => AttributeSchema(RdnType(rdn))?.First("lDAPDisplayName") ?? RdnType(rdn).ToLowerInvariant();
 
         public static string ParentDN(string dn) => string.Join(",", SplitDN(dn).Skip(1));
 
@@ -210,7 +214,11 @@ namespace SybeTix.Stubs.Directory
 
         public Entry FindBySid(byte[] sid) => sid == null ? null : _entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid")?[0] is byte[] b && b.SequenceEqual(sid));
 
-        public IEnumerable<Entry> Children(string dn) => _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+        /// <summary>The children of an object; those of the service's "CN=Active Directory" (an edsDomainsCollection) are the domains.</summary>
+        public IEnumerable<Entry> Children(string dn) => Find(dn)?.Is("edsDomainsCollection") == true ? Domains
+            : _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+
+        public IEnumerable<Entry> Domains => _entries.Where(e => e.Is("domainDNS"));
 
         private void Insert(Entry entry)
         {
@@ -262,7 +270,7 @@ namespace SybeTix.Stubs.Directory
         {
             string rdn = SplitDN(entry.DN)[0];
             entry.Set("distinguishedName", entry.DN);
-            if (entry.Get(RdnType(rdn)) == null) entry.Set(RdnType(rdn), RdnValue(rdn));
+            if (entry.Get(RdnType(rdn)) == null) entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             string cls = (string)entry.Get("objectClass")?.Last();
             if (cls != null)
@@ -444,7 +452,7 @@ namespace SybeTix.Stubs.Directory
             var existing = Find(newDN);
             if (existing != null && existing != entry) throw DirectoryError.Exists(newDN);
             Rebase(entry.DN, newDN);
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             Touch(entry);
             return entry;
@@ -521,7 +529,7 @@ namespace SybeTix.Stubs.Directory
             entry.Attributes.Remove("isDeleted");
             string rdn = SplitDN(newDN)[0];
             Rebase(entry.DN, NormalizeDN(newDN));
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             Touch(entry);
             return entry;
