@@ -105,6 +105,8 @@ namespace SybeTix.Stubs.Directory
             }
             var result = Run(operation, apply);
             actor.Controls["OperationStatus"] = "Completed";
+            if (operation.Type == "Deprovision")
+                actor.Controls["11"] = result.DN;   // the deprovisioned account's DN, as the service gives it back
             return result;
         }
 
