@@ -160,8 +160,8 @@ namespace SybeTix.Stubs.Directory
                 case "msds-user-account-control-computed": return entry.Is("user") ? one("0") : null;
                 case "edsamember": return Values(entry, "member");
                 case "edsamemberof": return Values(entry, "memberOf");
-                case "edsamemberindirect": return Closure(entry, "member");
-                case "edsamemberofindirect": return Closure(entry, "memberOf");
+                case "edsamemberindirect": return Indirect(entry, "member");
+                case "edsamemberofindirect": return Indirect(entry, "memberOf");
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
@@ -188,6 +188,14 @@ namespace SybeTix.Stubs.Directory
                     if (next != null && next != entry && !seen.Contains(next)) { seen.Add(next); queue.Enqueue(next); }
                 }
             return seen.Count > 0 ? seen.Select(e => (object)e.DN).ToList() : null;
+        }
+
+        /// <summary>The nested memberships only: those reached through another group, not the direct ones.</summary>
+        private List<object> Indirect(Entry entry, string attribute)
+        {
+            var direct = Values(entry, attribute) ?? new List<object>();
+            var nested = Closure(entry, attribute)?.Where(v => !direct.Any(d => SameDN((string)d, (string)v))).ToList();
+            return nested?.Count > 0 ? nested : null;
         }
 
         public string CanonicalName(string dn)
