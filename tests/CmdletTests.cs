@@ -50,6 +50,18 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void NewUserIsEnabledOnlyWhenGivenAPassword()
+        {
+            using var host = Connected();
+            string name = Unique("pw");
+            string withPassword = (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer {Domain} -UserPassword 'P@ssw0rd!').DN").Single().BaseObject;
+            string without = NewUser(host, Unique("np"));
+
+            Assert.Equal(false, host.Run($"(Get-MELLEZOUser '{withPassword}').AccountIsDisabled").Single().BaseObject);
+            Assert.Equal(true, host.Run($"(Get-MELLEZOUser '{without}').AccountIsDisabled").Single().BaseObject);
+        }
+
+        [Fact]
         public void SetUserChangesTheNamedAttribute()
         {
             using var host = Connected();
