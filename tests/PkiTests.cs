@@ -23,6 +23,65 @@ namespace SybeTix.Tests
             return request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(30));
         }
 
+        private static byte[] Crl(X509Certificate2 issuer, int number)
+        {
+            var builder = new CertificateRevocationListBuilder();
+            builder.AddEntry(new byte[] { 0x01, 0x02, 0x03 }, DateTimeOffset.Now.AddHours(-2), X509RevocationReason.KeyCompromise);
+            builder.AddEntry(new byte[] { 0x0A }, DateTimeOffset.Now.AddHours(-1));
+            return builder.Build(issuer, number, DateTimeOffset.Now.AddDays(7), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        }
+
+        private static string Quote(string path) => "'" + path.Replace("'", "''") + "'";
+
+        [Fact]
+        public void CertificateGoesThroughALocalStoreToADirectoryUser()
+        {
+            string folder = Directory.CreateTempSubdirectory("pki").FullName;
+            string id = Guid.NewGuid().ToString("N");
+            using var cert = SelfSigned("CN=Pki Test " + id);
+            string cerFile = Path.Combine(folder, "in.cer"), crlFile = Path.Combine(folder, "in.crl"), outFile = Path.Combine(folder, "out.cer");
+            File.WriteAllBytes(cerFile, cert.Export(X509ContentType.Cert));
+            File.WriteAllBytes(crlFile, Crl(cert, 5));
+
+            using var host = new ModuleHost();
+            host.Run("$s = New-MELLEZOLocalCertificateStore -StoreName PkiTest" + id);
+            host.Run("Import-MELLEZOCertificate -FileName " + Quote(cerFile) + " | Add-MELLEZOCertificate -Store $s");
+
+            var listed = host.Run("Get-MELLEZOCertificate -Store $s");
+            Assert.Equal(cert.Thumbprint, Assert.Single(listed).Properties["Thumbprint"].Value);
+            Assert.Single(host.Run("$s | Where-MELLEZOCertificate -IssuedTo 'Pki Test " + id + "'"));
+            Assert.Empty(host.Run("$s | Where-MELLEZOCertificate -IssuedTo 'Someone Else'"));
+
+            host.Run("Get-MELLEZOCertificate -Store $s | Export-MELLEZOCertificate -File " + Quote(outFile));
+            Assert.Equal(cert.RawData, X509Certificate2.CreateFromPem(File.ReadAllText(outFile)).RawData);
+
+            host.Run("Import-MELLEZOCertificateRevocationList -FileName " + Quote(crlFile) + " | Add-MELLEZOCertificateRevocationList -Store $s");
+            var crl = Assert.Single(host.Run("Get-MELLEZOCertificateRevocationList -Store $s"));
+            Assert.Equal(5, crl.Properties["Number"].Value);
+            Assert.Equal(2, ((Array)crl.Properties["Entries"].Value).Length);
+
+            host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
+            string name = "pki" + id.Substring(0, 8);
+            host.Run($"$u = New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer $MELLEZOConnection.DefaultNamingContext.DN");
+            host.Run("$u | Add-MELLEZOCertificate -Certificate (Get-MELLEZOCertificate -Store $s) | Out-Null");
+            var published = host.Run($"Get-MELLEZOUser -SamAccountName '{name}' | Get-MELLEZOCertificate");
+            Assert.Equal(cert.Thumbprint, Assert.Single(published).Properties["Thumbprint"].Value);
+
+            host.Run("Remove-MELLEZOCertificateRevocationList -Store $s -Confirm:$false | Out-Null; Remove-MELLEZOLocalCertificateStore -Store $s -Confirm:$false | Out-Null");
+            Assert.Empty(host.Run("Get-MELLEZOLocalCertificateStore PkiTest" + id));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void RevocationListEntriesKeepSerialAndReason()
+        {
+            using var issuer = SelfSigned("CN=Pki Crl Issuer");
+            using var host = new ModuleHost();
+            var entries = host.Run("(Import-MELLEZOCertificateRevocationList -RawData ([Convert]::FromBase64String('" + Convert.ToBase64String(Crl(issuer, 9)) + "'))).Entries");
+            Assert.Equal(new[] { "010203", "0A" }, entries.Select(e => (string)e.Properties["SerialNumber"].Value));
+            Assert.Equal(new[] { "Key Compromise (1)", null }, entries.Select(e => (string)e.Properties["Reason"].Value));
+        }
+
         [Fact]
         public void AlternativeNamesDecodeByKind()
         {

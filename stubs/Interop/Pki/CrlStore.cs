@@ -11,7 +11,7 @@ namespace SybeTix.Stubs.Pki
     /// <summary>
     /// A store is the folder ~/.sybetix/crls/&lt;location&gt;/&lt;store name in lower case&gt; (store names
     /// are case-insensitive, as on Windows); a list is one DER file named after its SHA-1 hash, so the
-    /// same list added twice is kept once.
+    /// same list added twice is kept once. A store's folder goes with its last list.
     /// </summary>
     public static class CrlStore
     {
@@ -36,6 +36,8 @@ namespace SybeTix.Stubs.Pki
             if (!File.Exists(file))
                 return false;
             File.Delete(file);
+            if (!Directory.EnumerateFileSystemEntries(Folder(storeName, location)).Any())
+                Directory.Delete(Folder(storeName, location));
             return true;
         }
 
