@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.Text;
 using SybeTix.Stubs.Pki;
 
 namespace SybeTix.ArsPowerShellSnapIn.Interop
