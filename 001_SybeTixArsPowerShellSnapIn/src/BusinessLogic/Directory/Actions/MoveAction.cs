@@ -33,11 +33,15 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions
                 {
                     containerAdsi.SetControl(ctrl.Name, ctrl.Value);
                 }
-                using (containerAdsi.Move(directory.GetAdsPath(objectDN)))
+                using (var movedAdsi = containerAdsi.Move(directory.GetAdsPath(objectDN)))
                 {
                     var operationId = containerAdsi.GetControl("OperationID");
                     var status = converter.ConvertFromString(containerAdsi.GetControl("OperationStatus"));
-                    var newDN = new DistinguishedName(objectDN).RDN + "," + newContainerDN;
+                    // The DN as the directory writes it; without a moved object, the RDN under the
+                    // new container.
+                    var newDN = movedAdsi != null
+                        ? AdsPath.GetDN(movedAdsi.Path)
+                        : new DistinguishedName(objectDN).RDN + "," + newContainerDN;
                     return new ActionResult(newDN, operationId, status);
                 }
             }
@@ -73,11 +77,12 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Actions
                 {
                     parentAdsi.SetControl(ctrl.Name, ctrl.Value);
                 }
-                using (parentAdsi.Rename(directory.GetAdsPath(objectDN), newRDN))
+                using (var renamedAdsi = parentAdsi.Rename(directory.GetAdsPath(objectDN), newRDN))
                 {
                     var operationId = parentAdsi.GetControl("OperationID");
                     var status = converter.ConvertFromString(parentAdsi.GetControl("OperationStatus"));
-                    return new ActionResult(newRDN + "," + parentDN, operationId, status);
+                    var newDN = renamedAdsi != null ? AdsPath.GetDN(renamedAdsi.Path) : newRDN + "," + parentDN;
+                    return new ActionResult(newDN, operationId, status);
                 }
             }
         }
