@@ -104,6 +104,18 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void PermissionOfAGroupIsListedForItsMemberOnlyThroughTokenGroups()
+        {
+            using var host = Connected();
+            string dn = NewContact(host);
+            host.Run($"Add-MELLEZOPermission '{dn}' -Account 'CN=Sales Team,OU=Sales,DC=sybetix,DC=test' -ValidatedWrite Self-Membership | Out-Null");
+
+            Assert.Empty(host.Run($"Get-MELLEZOPermission '{dn}' -Account '{John}'"));
+            var viaGroup = host.Run($"Get-MELLEZOPermission '{dn}' -Account '{John}' -UseTokenGroups").Single();
+            Assert.Equal("Self", viaGroup.Properties["Rights"].Value.ToString());
+        }
+
+        [Fact]
         public void OwnerSetIsTheOwnerRead()
         {
             using var host = Connected();

@@ -123,7 +123,7 @@ namespace SybeTix.Stubs.Directory
             "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
             "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
             "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
-            "edsvaAccessTemplateDN", "edsvaSecObjectDN",
+            "edsvaAccessTemplateDN", "edsvaSecObjectDN", "tokenGroups",
         };
 
         /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
@@ -168,6 +168,12 @@ namespace SybeTix.Stubs.Directory
                 case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
                 case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
+                case "tokengroups":
+                    // The SIDs of every group the account is in, directly or in turn, and of its primary group.
+                    if (!entry.Is("user") && !entry.Is("group")) return null;
+                    var sids = (Closure(entry, "memberOf") ?? new List<object>()).Select(dn => Find((string)dn)?.Get("objectSid")?[0]).Where(sid => sid != null).ToList();
+                    if (entry.First("primaryGroupID") is string rid && DomainSid != null) sids.Add(ParseSid(FormatSid(DomainSid) + "-" + rid));
+                    return sids.Count > 0 ? sids : null;
             }
             return null;
         }
