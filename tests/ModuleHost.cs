@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
+using Xunit;
+
+// The tests share one in-process directory stand-in and one registry file: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SybeTix.Tests
 {
