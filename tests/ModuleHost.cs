@@ -5,6 +5,10 @@ using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
+// Runspaces of one process share the module's schema cache and the directory stand-in, which are not made for
+// concurrent use: the test classes run one after the other.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SybeTix.Tests
 {
     /// <summary>
