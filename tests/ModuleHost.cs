@@ -9,10 +9,6 @@ using Xunit;
 // The tests share one in-process directory stand-in and one registry file: they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Runspaces of one process share the module's schema cache and the directory stand-in, which are not made for
-// concurrent use: the test classes run one after the other.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SybeTix.Tests
 {
     /// <summary>
