@@ -126,15 +126,20 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void LockedInheritanceIsProtectedUntilUnlocked()
+        public void PermissionOfAContainerIsInheritedUntilInheritanceIsLocked()
         {
             using var host = Connected();
-            string dn = NewContact(host);
+            string ou = Value(host, $"(New-MELLEZOObject -Name '{Unique("ou")}' -Type organizationalUnit -ParentContainer {Domain}).DN");
+            string dn = NewContact(host, $"'{ou}'");
+            host.Run($"Add-MELLEZOPermission '{ou}' -Account '{John}' -Rights ReadProperty -ApplyTo All | Out-Null");
+            string inherited = $"Get-MELLEZOPermission '{dn}' -Account '{John}' -Inherited";
 
+            Assert.Single(host.Run(inherited));
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -LockInheritance -Remove");
             Assert.Contains("D:P", Value(host, $"Get-MELLEZOObjectSecurity '{dn}' -Sddl"));
+            Assert.Empty(host.Run(inherited));
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -UnlockInheritance");
-            Assert.DoesNotContain("D:P", Value(host, $"Get-MELLEZOObjectSecurity '{dn}' -Sddl"));
+            Assert.Single(host.Run(inherited));
         }
 
         [Fact]

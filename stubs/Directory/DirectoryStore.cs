@@ -305,6 +305,7 @@ namespace SybeTix.Stubs.Directory
             if (entry.Is("user") && entry.Get("pwdLastSet") == null) entry.Set("pwdLastSet", "0");
             if (entry.Get("instanceType") == null) entry.Set("instanceType", "4");
             if (entry.Get("nTSecurityDescriptor") == null && DomainSid != null) entry.Set("nTSecurityDescriptor", DefaultSecurityDescriptor());
+            Inherit(entry);
             string now = Time(DateTime.UtcNow);
             if (entry.Get("whenCreated") == null) entry.Set("whenCreated", now);
             entry.Set("whenChanged", entry.First("whenCreated"));
@@ -337,6 +338,64 @@ namespace SybeTix.Stubs.Directory
             sd.AddRange(new byte[] { 0, 0 });
             sd.AddRange(aces);
             return sd.ToArray();
+        }
+
+        /// <summary>Inheritance as a DC keeps it: unless its DACL is protected, an object holds its own ACEs and those its parent hands down
+        /// (the container-inherit ones; one meant for another class only as inherit-only, to pass on); its subtree follows.</summary>
+        private void Inherit(Entry entry)
+        {
+            if (!(entry.Get("nTSecurityDescriptor")?[0] is byte[] sd) || !(Find(ParentDN(entry.DN))?.Get("nTSecurityDescriptor")?[0] is byte[] parentSd)) return;
+            if ((BitConverter.ToUInt16(sd, 2) & 0x1000) == 0)
+            {
+                var classes = (entry.Get("objectClass") ?? new List<object>()).Select(c => ClassSchema((string)c)?.Get("schemaIDGUID")?[0] as byte[]).Where(g => g != null).ToList();
+                var aces = Aces(sd).Where(a => (a[1] & 0x10) == 0).ToList();
+                foreach (var ace in Aces(parentSd).Where(a => (a[1] & 0x2) != 0))
+                {
+                    bool noPropagate = (ace[1] & 0x4) != 0, applies = InheritedObjectType(ace) is not byte[] type || classes.Any(g => g.SequenceEqual(type));
+                    if (noPropagate && !applies) continue;
+                    var copy = (byte[])ace.Clone();
+                    copy[1] = (byte)(0x10 | (noPropagate ? 0 : ace[1] & 0x3) | (applies ? 0 : 0x8) | (ace[1] & 0xC0));
+                    aces.Add(copy);
+                }
+                entry.Set("nTSecurityDescriptor", WithDacl(sd, aces));
+            }
+            foreach (var child in Children(entry.DN).ToList()) Inherit(child);
+        }
+
+        /// <summary>The ACEs of a self-relative descriptor's DACL, each in its binary form.</summary>
+        private static IEnumerable<byte[]> Aces(byte[] sd)
+        {
+            int acl = BitConverter.ToInt32(sd, 16);
+            if (acl == 0) yield break;
+            for (int i = 0, p = acl + 8; i < BitConverter.ToUInt16(sd, acl + 4); i++, p += BitConverter.ToUInt16(sd, p + 2))
+                yield return sd.Skip(p).Take(BitConverter.ToUInt16(sd, p + 2)).ToArray();
+        }
+
+        /// <summary>The class an object ACE is inherited by, where it names one.</summary>
+        private static byte[] InheritedObjectType(byte[] ace)
+        {
+            if (ace[0] < 5 || ace[0] > 8) return null;
+            int flags = BitConverter.ToInt32(ace, 8);
+            return (flags & 2) == 0 ? null : ace.Skip(12 + ((flags & 1) != 0 ? 16 : 0)).Take(16).ToArray();
+        }
+
+        /// <summary>A self-relative descriptor with its owner, group and SACL and the DACL given.</summary>
+        private static byte[] WithDacl(byte[] sd, List<byte[]> aces)
+        {
+            int sidLength(int off) => 8 + 4 * sd[off + 1];
+            byte[] part(int at, Func<int, int> length) => BitConverter.ToInt32(sd, at) is int off && off != 0 ? sd.Skip(off).Take(length(off)).ToArray() : null;
+            var acl = new List<byte> { (byte)(aces.Any(a => a[0] >= 5) ? 4 : 2), 0 };
+            acl.AddRange(BitConverter.GetBytes((ushort)(8 + aces.Sum(a => a.Length))));
+            acl.AddRange(BitConverter.GetBytes((ushort)aces.Count));
+            acl.AddRange(new byte[] { 0, 0 });
+            acl.AddRange(aces.SelectMany(a => a));
+            var parts = new[] { part(4, sidLength), part(8, sidLength), part(12, off => BitConverter.ToUInt16(sd, off + 2)), acl.ToArray() };
+            var result = new List<byte> { sd[0], sd[1] };
+            result.AddRange(BitConverter.GetBytes((ushort)(BitConverter.ToUInt16(sd, 2) | 0x8004)));
+            int offset = 20;
+            foreach (var p in parts) { result.AddRange(BitConverter.GetBytes(p == null ? 0 : offset)); offset += p?.Length ?? 0; }
+            foreach (var p in parts.Where(p => p != null)) result.AddRange(p);
+            return result.ToArray();
         }
 
         private static long GroupTypeOf(Entry entry) => (uint)int.Parse(entry.First("groupType") ?? "0", CultureInfo.InvariantCulture);
@@ -402,6 +461,7 @@ namespace SybeTix.Stubs.Directory
                 Checked(name, current);
                 if (IsDnSyntax(name)) current = current.Select(v => (object)(Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v))).ToList();
                 entry.Set(name, current.ToArray());
+                if (name.Equals("nTSecurityDescriptor", StringComparison.OrdinalIgnoreCase)) Inherit(entry);
             }
             Touch(entry);
         }
@@ -455,6 +515,7 @@ namespace SybeTix.Stubs.Directory
             Rebase(entry.DN, newDN);
             entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
+            Inherit(entry);
             Touch(entry);
             return entry;
         }
