@@ -161,7 +161,7 @@ namespace SybeTix.Tests
             var predefined = host.Run("Get-QARSAccessTemplate -Predefined $true | ForEach-Object Name").Select(n => n.ToString());
             Assert.Contains("Users - Help Desk", predefined);
             Assert.DoesNotContain("Sales Admins", predefined);
-            var link = host.Run("Get-QARSAccessTemplateLink -AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration'").Single();
+            var link = host.Run("Get-QARSAccessTemplateLink -AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration' -Trustee 'CN=Sales Team,OU=Sales,DC=sybetix,DC=test'").Single();
             Assert.Equal(false, link.Properties["Predefined"].Value);
             Assert.Equal(false, link.Properties["SynchronizedToAD"].Value);
             Assert.Equal("ThisObjectAndAllChildObjects", link.Properties["AppliedTo"].Value.ToString());
