@@ -34,8 +34,7 @@ namespace SybeTix.Tests
 
             var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
             Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
-            var users = host.Run("Get-MELLEZOUser -SearchRoot 'OU=Sales,DC=sybetix,DC=test'").Select(u => (string)u.Properties["DN"].Value);
-            Assert.Contains(seeded, users);
+            Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
         }
 
         [Fact]
