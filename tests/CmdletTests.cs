@@ -223,5 +223,20 @@ namespace SybeTix.Tests
             var guid = Guid.NewGuid();
             Assert.Equal(guid, host.Run($"Convert-MELLEZOAttributeValue -Input ([guid]'{guid}').ToByteArray() -OutputTypeName Guid").Single().BaseObject);
         }
+
+        [Fact]
+        public void DeletionAwaitingApprovalIsDoneOnceApproved()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+            string name = Unique("ap");
+            // The seed's workflow sends deletions in OU=Sales for approval.
+            string dn = (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'OU=Sales,DC=sybetix,DC=test').DN").Single().BaseObject;
+
+            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false -WarningAction SilentlyContinue");
+            Assert.Single(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
+            host.Run($"Get-QARSApprovalTask -TaskStatus Pending | Where-Object {{ $_.Operation.TargetObjectInfo.DN -eq '{dn}' }} | Approve-QARSApprovalTask -Confirm:$false | Out-Null");
+            Assert.Empty(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
+        }
     }
 }
