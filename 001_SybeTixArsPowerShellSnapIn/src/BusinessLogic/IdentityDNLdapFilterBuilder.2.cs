@@ -4,7 +4,7 @@ using SybeTix.ArsPowerShellSnapIn.Data;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic 
 { 
-    public class IdentityDNLdapFilterBuilder : IIdentityDNLdapFilterBuilder
+    public class IdentityDNLdapFilterBuilder : IIdentityDNLdapFilterBuilder, IIdentityLdapFilterBuilder
     { 
         /// <summary>
         /// The resolver is kept in a static field, so every instance uses the resolver passed to

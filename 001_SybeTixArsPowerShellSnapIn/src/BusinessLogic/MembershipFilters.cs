@@ -1,4 +1,5 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Internal;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 using System.Collections.Generic;

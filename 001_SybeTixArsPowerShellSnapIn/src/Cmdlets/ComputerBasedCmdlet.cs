@@ -2,6 +2,8 @@ using System.DirectoryServices;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
+using SybeTix.ArsPowerShellSnapIn.Commands;
+
 namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
 {
     /// <summary>

@@ -1,6 +1,8 @@
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.Common;
 
+using SybeTix.ArsPowerShellSnapIn.Commands;
+
 namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
 {
     /// <summary>

@@ -3,6 +3,8 @@ using System.Net;
 using SybeTix.ArsPowerShellSnapIn.Data;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
+using SybeTix.ArsPowerShellSnapIn.Commands;
+
 namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
 {
     /// <summary>

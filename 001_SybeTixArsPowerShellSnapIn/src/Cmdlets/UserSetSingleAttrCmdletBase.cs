@@ -3,12 +3,11 @@ using System.IO;
 using System.Management.Automation;
 using Microsoft.Practices.Unity;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Interop;
 using SybeTix.ArsPowerShellSnapIn.Data;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.IoC;
-using IoC = SybeTix.ArsPowerShellSnapIn.BusinessLogic.IoC;
+using SybeTix.ArsPowerShellSnapIn.Commands;
 
 namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
 {
@@ -51,7 +50,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
                     WriteError(record);
                     return;
                 }
-                cache = GetContainer().Resolve<IObjectCacheBuilder>().Build(dn);
+                cache = GetContainer().Resolve<IObjectCacheBuilder>().FromDN(dn);
             }
 
             IUserClass user = GetContainer().Resolve<IClassFactory>().GetUser(cache);

@@ -29,7 +29,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands
 			
 			// GUID resolution is used for templates and securable objects, SID resolution for
 			// trustees.
-			var guidFilterBuilder = new IdentityLdapFilterBuilder.IdentityGuidLdapFilterBuilder(environment.GuidResolver);
+			var guidFilterBuilder = new Services.IdentityLdapFilterBuilder.IdentityGuidLdapFilterBuilder(environment.GuidResolver);
 			var sidFilterBuilder = new IdentitySidLdapFilterBuilder(environment.SidResolver);
 			var preferences = new ATLinkFilteringPreferences(guidFilterBuilder, sidFilterBuilder, parameters);
 		

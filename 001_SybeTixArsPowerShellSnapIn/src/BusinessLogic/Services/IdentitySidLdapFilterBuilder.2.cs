@@ -3,7 +3,7 @@ using SybeTix.ArsPowerShellSnapIn.Utility;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {
-    public class IdentitySidLdapFilterBuilder : IIdentitySidLdapFilterBuilder
+    public class IdentitySidLdapFilterBuilder : IIdentitySidLdapFilterBuilder, IIdentityLdapFilterBuilder
     {
         readonly IIdentitySidResolver _sidResolver;
 

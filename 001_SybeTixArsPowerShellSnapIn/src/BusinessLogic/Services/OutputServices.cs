@@ -100,11 +100,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
                     // neither set, the raw cached value is used.
                     if (_searchPreferences.SerializeObjects)
                     {
-                        value = _converter.GetSerializedValue(propertyObject);
+                        value = _converter.Serialize(propertyObject);
                     }
                     else if (_searchPreferences.ConvertToUserFriendly)
                     {
-                        value = _converter.GetUserFriendlyValue(propertyObject);
+                        value = _converter.ToUserFriendly(propertyObject);
                     }
 
                     psObject.Properties.Add(new PSNoteProperty(propertyObject.Name, value));

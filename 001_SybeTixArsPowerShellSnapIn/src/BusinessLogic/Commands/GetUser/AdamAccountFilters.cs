@@ -1,3 +1,5 @@
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject;
+
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetUser
 {
     /// <summary>

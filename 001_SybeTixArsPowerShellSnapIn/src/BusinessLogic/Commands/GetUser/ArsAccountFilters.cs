@@ -1,5 +1,7 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject;
+
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetUser
 {
     /// <summary>

@@ -144,7 +144,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Internal
 				
 				// The flags are written as one integer, so they must match exactly. A value
 				// combining bits 1 and 2 is written as "3".
-				var value = (int)(Classes.LinkFlags)linkFlags.Value;
+				var value = (int)(Directory.Classes.LinkFlags)linkFlags.Value;
 				return LdapFilter.AttributeEqual("edsaLinkFlags", value.ToString());
 			}
 		}

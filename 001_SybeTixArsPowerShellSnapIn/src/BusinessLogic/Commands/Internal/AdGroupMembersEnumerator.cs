@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Security.Principal;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.ASQ;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search;
 using SybeTix.ArsPowerShellSnapIn.Data;
@@ -53,7 +53,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Internal
             yield return member;
 
          // Next return all members that are only in the primary group
-         IObjectCache groupCache = _cacheBuilder.Build(_groupDN);
+         IObjectCache groupCache = _cacheBuilder.FromDN(_groupDN);
          IGroupClass group = _classFactory.GetGroup(groupCache);
 
          // The filter compares against the token's decimal text. For example, a token of 1105

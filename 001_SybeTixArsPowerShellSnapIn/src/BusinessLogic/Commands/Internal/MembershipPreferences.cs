@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
@@ -179,7 +180,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Internal
                     throw new IdentityException(ErrorMessage.CannotResolveObjectForIdentity(memberOfIdentity.RawValue));
 
                 // The cache is built from the resolved DN, with no further lookup here.
-                yield return _cacheBuilder.Build(dn);
+                yield return _cacheBuilder.FromDN(dn);
             }
         }	
     }

@@ -3,7 +3,7 @@ using SybeTix.ArsPowerShellSnapIn.Utility;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.IdentityLdapFilterBuilder
 {
-    public class IdentityGuidLdapFilterBuilder : IIdentityGuidLdapFilterBuilder
+    public class IdentityGuidLdapFilterBuilder : IIdentityGuidLdapFilterBuilder, IIdentityLdapFilterBuilder
     {
         readonly IIdentityGuidResolver _guidResolver;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.DirectoryServices;
 using System.Linq;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;

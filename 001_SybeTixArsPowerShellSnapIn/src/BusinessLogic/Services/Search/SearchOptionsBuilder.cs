@@ -1,4 +1,5 @@
 using System.DirectoryServices;
+using System.Linq;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
 {
@@ -25,7 +26,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
         private string GetSearchRoot(string searchRoot)
         {
             // Precedence: explicit root, then the preferred root, then the default search context.
-            return searchRoot ?? _searchPreferences.SearchRoot ?? _dirInfo.DefaultSearchContext;
+            return searchRoot ?? _searchPreferences.SearchRoot?.FirstOrDefault() ?? _dirInfo.DefaultSearchContext;
         }
         
         /// <summary>

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Management.Automation;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
@@ -28,7 +30,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
         /// Null when no SearchRoot was given; otherwise the identity is resolved to a DN on every
         /// read.
         /// </summary>
-        public string SearchRoot
+        public IEnumerable<string> SearchRoot
         {
             get
             {
@@ -42,7 +44,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
                 // value.
                 if (dn == null)
                     RaiseError.CannotResolveObject(objectIdentity.RawValue);
-                return dn;
+                return new[] { dn };
             }
         }
 
@@ -176,5 +178,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
                 return (!parameter.IsEmpty) ? (SecurityMasks)parameter.Value : SecurityMasks.None;
             }
         }
+
+        public IEnumerable<IControl> Controls { get; set; }
+        public bool LookupFSP { get; set; }
+        public bool ShowProgress { get; set; }
+        public string ActivityName { get; set; }
+        public int ProgressThreshold { get; set; }
     }
 }
