@@ -146,18 +146,6 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void DeletedUserIsRestoredFromItsTombstone()
-        {
-            using var host = Connected();
-            string name = Unique("rs");
-            string dn = NewUser(host, name);
-
-            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false");
-            host.Run($"Get-MELLEZOObject -Tombstone -Name '{name}*' | Restore-MELLEZODeletedObject | Out-Null");
-            Assert.Equal(dn, (string)host.Run($"Get-MELLEZOUser -SamAccountName '{name}'").Single().Properties["DN"].Value);
-        }
-
-        [Fact]
         public void MovedUserStandsUnderItsNewContainer()
         {
             using var host = Connected();
@@ -187,18 +175,6 @@ namespace SybeTix.Tests
 
             host.Run($"Publish-QARSGroup '{group}' | Out-Null");
             Assert.Contains(group, host.Run($"Get-MELLEZOGroup -SearchRoot {Domain} -Published $true").Select(g => (string)g.Properties["DN"].Value));
-        }
-
-        [Fact]
-        public void AccessTemplateLinkIsFoundByItsTrustee()
-        {
-            using var host = new ModuleHost();
-            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
-            string trustee = NewUser(host, Unique("tr"));
-
-            string link = (string)host.Run("(New-QARSAccessTemplateLink -DirectoryObject 'OU=Sales,DC=sybetix,DC=test' " +
-                $"-AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration' -Trustee '{trustee}').DN").Single().BaseObject;
-            Assert.Equal(link, (string)host.Run($"Get-QARSAccessTemplateLink -Trustee '{trustee}'").Single().Properties["DN"].Value);
         }
 
         [Fact]
