@@ -98,9 +98,10 @@ namespace SybeTix.Stubs.Directory
         {
             var root = Require(baseDN, showDeleted);
             var filter = Filter.Parse(string.IsNullOrWhiteSpace(filterText) ? "(objectClass=*)" : filterText);
+            bool managedDomains = SameDN(root.DN, _rootDseSeed?.First("edsaActiveDirectoryDN") ?? "");
             IEnumerable<Entry> candidates = scope == 0 ? new[] { root }
-                : scope == 1 ? _entries.Where(e => SplitDN(e.DN).Count == SplitDN(root.DN).Count + 1 && IsUnder(e.DN, root.DN, false))
-                : _entries.Where(e => IsUnder(e.DN, root.DN, true));
+                : scope == 1 ? _entries.Where(e => SplitDN(e.DN).Count == SplitDN(root.DN).Count + 1 && IsUnder(e.DN, root.DN, false) || managedDomains && SameDN(e.DN, DomainDN))
+                : _entries.Where(e => IsUnder(e.DN, root.DN, true) || managedDomains && IsUnder(e.DN, DomainDN, true));
             var found = candidates.Where(e => (showDeleted || !e.IsDeleted) && Matches(e, filter));
             return (sizeLimit > 0 ? found.Take(sizeLimit) : found).ToList();
         }

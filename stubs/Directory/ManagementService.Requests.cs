@@ -36,12 +36,12 @@ namespace SybeTix.Stubs.Directory
                         });
                     case "TaskSearchRequest":
                         var taskSearch = Read<XmlTaskSearchRequest>(request);
-                        var tasks = Page(Tasks.Where(t => Matches(taskSearch.Filter, TaskProperty(t), name => AttributeValues(t.Operation, name))),
+                        var tasks = Page(Tasks.Concat(WorkflowInstances).Where(t => Matches(taskSearch.Filter, TaskProperty(t), name => AttributeValues(t.Operation, name))),
                             taskSearch.PageSize, taskSearch.Cookie, out bool lastTasks, out string tasksCookie);
                         return Write(new XmlTaskSearchResponse
                         {
-                            Tasks = tasks.Select(t => (object)ToXml(t)).ToArray(),
-                            RelatedOperations = taskSearch.IncludeOperations ? tasks.Select(t => ToXml(t.Operation)).ToArray() : null,
+                            Tasks = tasks.Select(t => t.Kind == "WorkflowTask" ? ToXmlWorkflow(t) : (object)ToXml(t)).ToArray(),
+                            RelatedOperations = taskSearch.IncludeOperations ? tasks.Select(t => t.Operation).Distinct().Select(ToXml).ToArray() : null,
                             LastPage = lastTasks,
                             Cookie = tasksCookie,
                         });
@@ -139,7 +139,8 @@ namespace SybeTix.Stubs.Directory
         {
             "TaskID" => t.ID,
             "TaskStatus" => t.Status,
-            "TaskType" => "ApprovalTask",
+            "TaskType" => t.Kind,
+            "WorkflowDefinitionID" => t.Definition?.Guid,
             "ApproverSid" => t.Approvers.Select(a => a.Sid).Where(s => s != null).ToList(),
             "CompletedBy" => t.CompletedBy?.Sid,
             "Created" => t.Created,
@@ -195,6 +196,22 @@ namespace SybeTix.Stubs.Directory
             CreationTime = Time(o.Created),
             ModificationTime = Time(o.Modified),
             OperationRequest = new XmlOperationRequest { Request = Request(o) },
+        };
+
+        private static XmlWorkflowTask ToXmlWorkflow(ApprovalTaskRecord t) => new XmlWorkflowTask
+        {
+            Guid = t.Guid.ToString(),
+            ID = t.ID,
+            Type = "Workflow",
+            OperationGuid = t.Operation.Guid.ToString(),
+            Status = t.Status,
+            CreationTime = Time(t.Created),
+            ModificationTime = Time(t.Modified),
+            CompletionTime = t.Completed.HasValue ? Time(t.Completed.Value) : null,
+            CurrentActivityName = t.Title,
+            WorkflowInstanceID = t.Guid.ToString(),
+            WorkflowDefinitionID = t.Definition.Guid,
+            Definition = new SybeTixServer.Common.Services.Configuration.ArsWorkflow { Guid = new Guid(t.Definition.Guid), Name = t.Definition.DN.Split(',')[0].Substring(3) }.ToXml(),
         };
 
         private static XmlApprovalTask ToXml(ApprovalTaskRecord t) => new XmlApprovalTask

@@ -36,6 +36,7 @@ namespace SybeTix.Stubs.Directory
         public string Status = "InProgress";   // Pending, Completed, Denied, Failed
         public List<(int op, string name, List<object> values)> Changes = new List<(int, string, List<object>)>();
         public ApprovalTaskRecord Task;
+        public ApprovalTaskRecord Workflow;  // the instance of the workflow that holds the change, whose approval step is Task
     }
 
     /// <summary>An approval task that holds a change until someone acts on it.</summary>
@@ -52,6 +53,8 @@ namespace SybeTix.Stubs.Directory
         public DateTime Modified = DateTime.UtcNow;
         public DateTime? Completed;
         public string Title;
+        public Party Definition;               // a workflow instance's definition (its Kind is "WorkflowTask")
+        public string Kind = "ApprovalTask";
         internal Func<Entry> Apply;
     }
 
@@ -66,6 +69,8 @@ namespace SybeTix.Stubs.Directory
         public List<OperationRecord> Operations { get; } = new List<OperationRecord>();
 
         public IEnumerable<ApprovalTaskRecord> Tasks => Operations.Where(o => o.Task != null).Select(o => o.Task);
+
+        public IEnumerable<ApprovalTaskRecord> WorkflowInstances => Operations.Where(o => o.Workflow != null).Select(o => o.Workflow);
 
         /// <summary>Records the change as an operation, and applies it unless an approval rule holds it for a task;
         /// the actor's OperationID and OperationStatus controls tell which.</summary>
@@ -100,6 +105,7 @@ namespace SybeTix.Stubs.Directory
                     ID = operation.ID + "-1", Operation = operation, Apply = apply, Title = rule.First("description") ?? rule.First("name"),
                     Approvers = { Party.Of(_store, approver) },
                 };
+                operation.Workflow = new ApprovalTaskRecord { ID = operation.ID + "-0", Operation = operation, Kind = "WorkflowTask", Title = "Approval", Definition = Party.Of(_store, rule) };
                 actor.Controls["OperationStatus"] = "Pending";
                 return null;
             }
@@ -163,6 +169,10 @@ namespace SybeTix.Stubs.Directory
             task.Modified = DateTime.UtcNow;
             task.Completed = task.Modified;
             task.Status = approve ? "Completed-Approved" : "Completed-Rejected";
+            task.Operation.Workflow.Status = "Completed";
+            task.Operation.Workflow.Title = null;
+            task.Operation.Workflow.Modified = task.Modified;
+            task.Operation.Workflow.Completed = task.Modified;
             if (approve)
                 Run(task.Operation, task.Apply);
             else
