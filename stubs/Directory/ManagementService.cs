@@ -111,6 +111,7 @@ namespace SybeTix.Stubs.Directory
             }
             var result = Run(operation, apply);
             actor.Controls["OperationStatus"] = "Completed";
+            actor.Controls["11"] = result?.DN;   // the DN of the object after the change
             return result;
         }
 
