@@ -11,19 +11,26 @@ namespace SybeTix.Stubs.Directory
     {
         private Dictionary<string, Entry> _attributeSchema;
         private Dictionary<string, Entry> _classSchema;
+        private Dictionary<string, string> _forwardLinks;
 
         private void LoadSchema()
         {
             if (_attributeSchema != null) return;
-            _attributeSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
-            _classSchema = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
-            foreach (var e in _entries.Where(e => IsUnder(e.DN, SchemaDN, false)))
-            {
-                string name = e.First("lDAPDisplayName");
-                if (name == null) continue;
-                if (e.Is("attributeSchema")) _attributeSchema[name] = e;
-                else if (e.Is("classSchema")) _classSchema[name] = e;
-            }
+            var attributes = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            var classes = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+            lock (DirectoryServer.Sync)
+                foreach (var e in _entries.Where(e => IsUnder(e.DN, SchemaDN, false)))
+                {
+                    string name = e.First("lDAPDisplayName");
+                    if (name == null) continue;
+                    if (e.Is("attributeSchema")) attributes[name] = e;
+                    else if (e.Is("classSchema")) classes[name] = e;
+                }
+            // A back-link has the odd link ID one above its forward link's.
+            var byLinkId = attributes.Values.Where(a => a.First("linkID") != null).ToDictionary(a => int.Parse(a.First("linkID")), a => a.First("lDAPDisplayName"));
+            _forwardLinks = byLinkId.Where(p => p.Key % 2 == 1 && byLinkId.ContainsKey(p.Key - 1)).ToDictionary(p => p.Value, p => byLinkId[p.Key - 1], StringComparer.OrdinalIgnoreCase);
+            _classSchema = classes;
+            _attributeSchema = attributes;
         }
 
         /// <summary>A change below the schema container reloads the schema.</summary>
@@ -107,10 +114,8 @@ namespace SybeTix.Stubs.Directory
         /// <summary>The forward link whose back-link this attribute is (memberOf gives member), or null.</summary>
         private string ForwardLinkOf(string attribute)
         {
-            string id = AttributeSchema(attribute)?.First("linkID");
-            if (id == null || int.Parse(id) % 2 == 0) return null;
-            string forward = (int.Parse(id) - 1).ToString(CultureInfo.InvariantCulture);
-            return _attributeSchema.Values.FirstOrDefault(a => a.First("linkID") == forward)?.First("lDAPDisplayName");
+            LoadSchema();
+            return _forwardLinks.TryGetValue(attribute, out string forward) ? forward : null;
         }
 
         private static readonly HashSet<string> Constructed = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -118,6 +123,7 @@ namespace SybeTix.Stubs.Directory
             "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
             "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
             "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
+            "edsvaAccessTemplateDN", "edsvaSecObjectDN",
         };
 
         /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
@@ -125,7 +131,7 @@ namespace SybeTix.Stubs.Directory
         {
             LoadSchema();
             var names = entry.Attributes.Where(a => a.Value.Count > 0).Select(a => a.Key).ToList();
-            foreach (var back in _attributeSchema.Keys.Where(k => ForwardLinkOf(k) != null))
+            foreach (var back in _forwardLinks.Keys)
                 if (Values(entry, back) != null) names.Add(back);
             return names;
         }
@@ -159,10 +165,16 @@ namespace SybeTix.Stubs.Directory
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
+                case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
+                case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
             }
             return null;
         }
+
+        /// <summary>The DN of the object whose GUID an attribute holds (an access template link's template and object).</summary>
+        private string ByGuid(Entry entry, string attribute) =>
+            entry.Get(attribute)?[0] is byte[] guid ? Find("<GUID=" + new Guid(guid) + ">")?.DN : null;
 
         /// <summary>The objects reached through a DN-valued attribute, directly and in turn (nested membership).</summary>
         public List<object> Closure(Entry entry, string attribute)
@@ -218,12 +230,11 @@ namespace SybeTix.Stubs.Directory
                 case DateTime t: return Time(t);
                 case Guid g: return g.ToByteArray();
                 case IADsLargeInteger li: return (((long)li.HighPart << 32) | (uint)li.LowPart).ToString(CultureInfo.InvariantCulture);
-                case IFormattable f when !(value is string): return f.ToString(null, CultureInfo.InvariantCulture);
             }
-            string s = value.ToString();
+            string s = value is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : value.ToString();
             switch (Syntax(attribute))
             {
-                case "Boolean": return s.ToUpperInvariant();
+                case "Boolean": return s == "0" ? "FALSE" : s == "1" || s == "-1" ? "TRUE" : s.ToUpperInvariant();
                 case "Sid": return s.StartsWith("S-", StringComparison.OrdinalIgnoreCase) ? ParseSid(s) : (object)s;
                 case "OctetString" when attribute.Equals("objectGUID", StringComparison.OrdinalIgnoreCase) && Guid.TryParse(s, out var guid): return guid.ToByteArray();
                 default: return s;
