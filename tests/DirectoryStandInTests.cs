@@ -139,7 +139,7 @@ namespace SybeTix.Tests
             {
                 Filter = WorkflowObjectFilter.CreateComparison(TaskPropertyNames.TaskID, WorkflowObjectFilterOperator.StartsWith, pending.ID + "-"),
             }).Tasks;
-            var task = (XmlApprovalTask)Assert.Single(tasks);
+            var task = Assert.Single(tasks.OfType<XmlApprovalTask>());   // beside the workflow instance that holds it
             Assert.Equal("Active", task.Status);
             Assert.Single(Names(new DirectoryEntry("LDAP://localhost/" + Domain), "(name=Sales Printers)"));
 
