@@ -95,7 +95,8 @@ namespace SybeTix.Tests
             string operation = (string)Value(host, "(Get-QARSLastOperation).OperationID");
             Assert.Equal("Pending", Value(host, $"(Get-QARSWorkflowInstance -Operation '{operation}').Status").ToString());
 
-            host.Run($"Get-QARSApprovalTask -Operation '{operation}' | Approve-QARSApprovalTask -Reason ok | Out-Null");
+            // The instance's approval step, found from the instance.
+            host.Run($"Get-QARSApprovalTask -WorkflowInstance (Get-QARSWorkflowInstance -Operation '{operation}') | Approve-QARSApprovalTask -Reason ok | Out-Null");
             Assert.Empty(host.Run($"Get-MELLEZOComputer -SamAccountName '{name}$'"));
             Assert.Equal("Completed", Value(host, $"(Get-QARSOperation -OperationID '{operation}').Status").ToString());
             Assert.Equal("Completed", Value(host, $"(Get-QARSWorkflowInstance -Operation '{operation}').Status").ToString());

@@ -21,13 +21,13 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters
 		/// <param name="workflow">The workflow.</param>
 		public WorkflowInstanceParameter(WorkflowInstanceUI workflow)
 		{
-			// The instance is identified by its task GUID, in the 36-character hyphenated form. A
-			// null workflow throws here.
-			id = workflow.TaskGuid.ToString();
+			// The instance is identified by its task ID ("<operation ID>-<n>"), which the task search
+			// filters on. A null workflow throws here.
+			id = workflow.ID;
 		}
 
 		/// <summary>
-		/// Gets the identifier. Identifier is a GUID in string format.
+		/// Gets the identifier: the workflow instance's task ID.
 		/// </summary>
 		/// <value>The identifier.</value>
 		/// <returns>The identifier.</returns>
