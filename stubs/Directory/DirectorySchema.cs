@@ -123,7 +123,7 @@ namespace SybeTix.Stubs.Directory
             "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
             "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
             "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
-            "edsvaAccessTemplateDN", "edsvaSecObjectDN",
+            "edsvaAccessTemplateDN", "edsvaSecObjectDN", "tokenGroups",
         };
 
         /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
@@ -160,14 +160,20 @@ namespace SybeTix.Stubs.Directory
                 case "msds-user-account-control-computed": return entry.Is("user") ? one("0") : null;
                 case "edsamember": return Values(entry, "member");
                 case "edsamemberof": return Values(entry, "memberOf");
-                case "edsamemberindirect": return Closure(entry, "member");
-                case "edsamemberofindirect": return Closure(entry, "memberOf");
+                case "edsamemberindirect": return Indirect(entry, "member");
+                case "edsamemberofindirect": return Indirect(entry, "memberOf");
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
                 case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
                 case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
+                case "tokengroups":
+                    // The SIDs of every group the account is in, directly or in turn, and of its primary group.
+                    if (!entry.Is("user") && !entry.Is("group")) return null;
+                    var sids = (Closure(entry, "memberOf") ?? new List<object>()).Select(dn => Find((string)dn)?.Get("objectSid")?[0]).Where(sid => sid != null).ToList();
+                    if (entry.First("primaryGroupID") is string rid && DomainSid != null) sids.Add(ParseSid(FormatSid(DomainSid) + "-" + rid));
+                    return sids.Count > 0 ? sids : null;
             }
             return null;
         }
@@ -188,6 +194,14 @@ namespace SybeTix.Stubs.Directory
                     if (next != null && next != entry && !seen.Contains(next)) { seen.Add(next); queue.Enqueue(next); }
                 }
             return seen.Count > 0 ? seen.Select(e => (object)e.DN).ToList() : null;
+        }
+
+        /// <summary>The nested memberships only: those reached through another group, not the direct ones.</summary>
+        private List<object> Indirect(Entry entry, string attribute)
+        {
+            var direct = Values(entry, attribute) ?? new List<object>();
+            var nested = Closure(entry, attribute)?.Where(v => !direct.Any(d => SameDN((string)d, (string)v))).ToList();
+            return nested?.Count > 0 ? nested : null;
         }
 
         public string CanonicalName(string dn)

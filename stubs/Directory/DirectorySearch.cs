@@ -79,6 +79,7 @@ namespace SybeTix.Stubs.Directory
             for (int i = 0; i < value.Length; i++)
             {
                 if (value[i] == '\\' && IsHex(value, i + 1)) { bytes.Add(byte.Parse(value.Substring(i + 1, 2), NumberStyles.HexNumber)); i += 2; }
+                else if (value[i] == '\\' && i + 1 < value.Length && value[i + 1] == '\\') { bytes.Add((byte)'\\'); i++; }   // ADSI's doubled backslash
                 else bytes.AddRange(Encoding.UTF8.GetBytes(value[i].ToString()));
             }
             return bytes.ToArray();
@@ -98,10 +99,9 @@ namespace SybeTix.Stubs.Directory
         {
             var root = Require(baseDN, showDeleted);
             var filter = Filter.Parse(string.IsNullOrWhiteSpace(filterText) ? "(objectClass=*)" : filterText);
-            bool managedDomains = SameDN(root.DN, _rootDseSeed?.First("edsaActiveDirectoryDN") ?? "");
             IEnumerable<Entry> candidates = scope == 0 ? new[] { root }
-                : scope == 1 ? _entries.Where(e => SplitDN(e.DN).Count == SplitDN(root.DN).Count + 1 && IsUnder(e.DN, root.DN, false) || managedDomains && SameDN(e.DN, DomainDN))
-                : _entries.Where(e => IsUnder(e.DN, root.DN, true) || managedDomains && IsUnder(e.DN, DomainDN, true));
+                : scope == 1 ? Children(root.DN)
+                : _entries.Where(e => IsUnder(e.DN, root.DN, true) || (root.Is("edsDomainsCollection") && Domains.Any(d => IsUnder(e.DN, d.DN, true))));
             var found = candidates.Where(e => (showDeleted || !e.IsDeleted) && Matches(e, filter));
             return (sizeLimit > 0 ? found.Take(sizeLimit) : found).ToList();
         }

@@ -166,13 +166,17 @@ namespace SybeTix.Stubs.Directory
             return eq < 0 ? rdn : rdn.Substring(eq + 1).Trim();
         }
 
+        /// <summary>The naming attribute of an RDN, in capitals as the directory gives it back ("cn=x" gives "CN").</summary>
         public static string RdnType(string rdn)
         {
             int eq = rdn.IndexOf('=');
-            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim();
+            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim().ToUpperInvariant();
         }
 
         public static string Key(string dn) => string.Join(",", SplitDN(dn).Select(r => RdnType(r) + "=" + RdnValue(r).Replace("\\/", "/"))).ToLowerInvariant();
+
+        /// <summary>The naming attribute of an RDN under its schema name ("CN" gives "cn").</summary>
+        private string Naming(string rdn) => AttributeSchema(RdnType(rdn))?.First("lDAPDisplayName") ?? RdnType(rdn).ToLowerInvariant();
 
         public static string ParentDN(string dn) => string.Join(",", SplitDN(dn).Skip(1));
 
@@ -210,7 +214,11 @@ namespace SybeTix.Stubs.Directory
 
         public Entry FindBySid(byte[] sid) => sid == null ? null : _entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid")?[0] is byte[] b && b.SequenceEqual(sid));
 
-        public IEnumerable<Entry> Children(string dn) => _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+        /// <summary>The children of an object; those of the service's "CN=Active Directory" (an edsDomainsCollection) are the domains.</summary>
+        public IEnumerable<Entry> Children(string dn) => Find(dn)?.Is("edsDomainsCollection") == true ? Domains
+            : _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+
+        public IEnumerable<Entry> Domains => _entries.Where(e => e.Is("domainDNS"));
 
         private void Insert(Entry entry)
         {
@@ -257,12 +265,12 @@ namespace SybeTix.Stubs.Directory
             entry.Set("uSNChanged", (++_usn).ToString(CultureInfo.InvariantCulture));
         }
 
-        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups.</summary>
+        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups (and of the service's objects, which are not predefined unless seeded so).</summary>
         private void AddGenerated(Entry entry)
         {
             string rdn = SplitDN(entry.DN)[0];
             entry.Set("distinguishedName", entry.DN);
-            if (entry.Get(RdnType(rdn)) == null) entry.Set(RdnType(rdn), RdnValue(rdn));
+            if (entry.Get(RdnType(rdn)) == null) entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             string cls = (string)entry.Get("objectClass")?.Last();
             if (cls != null)
@@ -278,6 +286,7 @@ namespace SybeTix.Stubs.Directory
             bool principal = entry.Is("user") || entry.Is("group");
             if (principal && entry.Get("objectSid") == null && DomainSid != null)
                 entry.Set("objectSid", ParseSid(FormatSid(DomainSid) + "-" + (_nextRid++)));
+            if (entry.Is("edsTop") && entry.Get("edsaIsPredefined") == null) entry.Set("edsaIsPredefined", "FALSE");
             if (entry.Is("group") && entry.Get("groupType") == null) entry.Set("groupType", "-2147483646");
             if (entry.Is("group")) entry.Set("sAMAccountType", (GroupTypeOf(entry) & 0x80000000) != 0 ? (GroupTypeOf(entry) & 4) != 0 ? "536870912" : "268435456" : (GroupTypeOf(entry) & 4) != 0 ? "536870913" : "268435457");
             if (entry.Is("computer"))
@@ -444,7 +453,7 @@ namespace SybeTix.Stubs.Directory
             var existing = Find(newDN);
             if (existing != null && existing != entry) throw DirectoryError.Exists(newDN);
             Rebase(entry.DN, newDN);
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             Touch(entry);
             return entry;
@@ -486,6 +495,7 @@ namespace SybeTix.Stubs.Directory
                 string rdn = SplitDN(e.DN)[0];
                 var guid = new Guid((byte[])e.Get("objectGUID")[0]);
                 string newDN = RdnType(rdn) + "=" + RdnValue(rdn) + "\\0ADEL:" + guid + "," + DeletedObjectsDN;
+                foreach (var child in subtree.Where(c => c.IsDeleted && SameDN(c.First("lastKnownParent") ?? "", e.DN))) child.Set("lastKnownParent", newDN);
                 Unlink(e.DN);
                 _byKey.Remove(Key(e.DN));
                 e.DN = newDN;
@@ -521,7 +531,7 @@ namespace SybeTix.Stubs.Directory
             entry.Attributes.Remove("isDeleted");
             string rdn = SplitDN(newDN)[0];
             Rebase(entry.DN, NormalizeDN(newDN));
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             Touch(entry);
             return entry;
