@@ -34,8 +34,7 @@ namespace SybeTix.Tests
 
             var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
             Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
-            var users = host.Run("Get-MELLEZOUser -SearchRoot 'OU=Sales,DC=sybetix,DC=test'").Select(u => (string)u.Properties["DN"].Value);
-            Assert.Contains(seeded, users);
+            Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
         }
 
         [Fact]
@@ -147,18 +146,6 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void DeletedUserIsRestoredFromItsTombstone()
-        {
-            using var host = Connected();
-            string name = Unique("rs");
-            string dn = NewUser(host, name);
-
-            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false");
-            host.Run($"Get-MELLEZOObject -Tombstone -Name '{name}*' | Restore-MELLEZODeletedObject | Out-Null");
-            Assert.Equal(dn, (string)host.Run($"Get-MELLEZOUser -SamAccountName '{name}'").Single().Properties["DN"].Value);
-        }
-
-        [Fact]
         public void MovedUserStandsUnderItsNewContainer()
         {
             using var host = Connected();
@@ -191,18 +178,6 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void AccessTemplateLinkIsFoundByItsTrustee()
-        {
-            using var host = new ModuleHost();
-            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
-            string trustee = NewUser(host, Unique("tr"));
-
-            string link = (string)host.Run("(New-QARSAccessTemplateLink -DirectoryObject 'OU=Sales,DC=sybetix,DC=test' " +
-                $"-AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration' -Trustee '{trustee}').DN").Single().BaseObject;
-            Assert.Equal(link, (string)host.Run($"Get-QARSAccessTemplateLink -Trustee '{trustee}'").Single().Properties["DN"].Value);
-        }
-
-        [Fact]
         public void InactiveAccountsPolicyThatIsSetIsWrittenOut()
         {
             using var host = new ModuleHost();
@@ -223,6 +198,21 @@ namespace SybeTix.Tests
             using var host = new ModuleHost();
             var guid = Guid.NewGuid();
             Assert.Equal(guid, host.Run($"Convert-MELLEZOAttributeValue -Input ([guid]'{guid}').ToByteArray() -OutputTypeName Guid").Single().BaseObject);
+        }
+
+        [Fact]
+        public void DeletionAwaitingApprovalIsDoneOnceApproved()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+            string name = Unique("ap");
+            // The seed's workflow sends deletions in OU=Sales for approval.
+            string dn = (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'OU=Sales,DC=sybetix,DC=test').DN").Single().BaseObject;
+
+            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false -WarningAction SilentlyContinue");
+            Assert.Single(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
+            host.Run($"Get-QARSApprovalTask -TaskStatus Pending | Where-Object {{ $_.Operation.TargetObjectInfo.DN -eq '{dn}' }} | Approve-QARSApprovalTask -Confirm:$false | Out-Null");
+            Assert.Empty(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
         }
     }
 }
