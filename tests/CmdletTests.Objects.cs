@@ -168,11 +168,11 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void AccessTemplateLinkChangedReadsBackAndIsRemoved()
+        public void AccessTemplateLinkMadeByNamesChangedReadsBackAndIsRemoved()
         {
             using var host = Connected(proxy: true);
             string link = Value(host, "(New-QARSAccessTemplateLink -DirectoryObject 'OU=Engineering,DC=sybetix,DC=test' " +
-                "-AccessTemplate 'CN=Users - Help Desk,CN=Builtin,CN=Access Templates,CN=Configuration' -Trustee 'CN=Engineers,OU=Engineering,DC=sybetix,DC=test').DN");
+                "-AccessTemplate 'Users - Help Desk' -Trustee 'Engineers').DN");
 
             var changed = host.Run($"Set-QARSAccessTemplateLink '{link}' -Disabled -SynchronizedToAD $true -AppliedTo ImmediateChildObjects").Single();
             Assert.Equal(true, changed.Properties["Disabled"].Value);

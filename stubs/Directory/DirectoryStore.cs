@@ -109,7 +109,8 @@ namespace SybeTix.Stubs.Directory
             root.Set("rootDomainNamingContext", DomainDN);
             root.Set("configurationNamingContext", ConfigurationDN);
             root.Set("schemaNamingContext", SchemaDN);
-            root.Set("namingContexts", DomainDN, ConfigurationDN, SchemaDN);
+            // Through the service, its own configuration (access templates, links, policies) is a naming context too.
+            root.Set("namingContexts", new object[] { DomainDN, ConfigurationDN, SchemaDN }.Concat(viaService ? root.Get("edsaEDMConfigurationDN") ?? new List<object>() : new List<object>()).ToArray());
             root.Set("subschemaSubentry", "CN=Aggregate," + SchemaDN);
             root.Set("currentTime", Time(DateTime.UtcNow));
             root.Set("highestCommittedUSN", _usn.ToString(CultureInfo.InvariantCulture));
