@@ -34,7 +34,7 @@ namespace SybeTix.Tests
             string dn = Value(host, $"(New-MELLEZOObject -Name '{Unique("c")}' -Type contact -ParentContainer {Domain} -ObjectAttributes @{{mail='a@sybetix.test'}}).DN");
 
             host.Run($"Set-MELLEZOObject '{dn}' -Description 'changed' | Out-Null");
-            var read = host.Run($"Get-MELLEZOObject '{dn}' -IncludedProperties mail").Single();
+            var read = host.Run($"Get-MELLEZOObject '{dn}' -IncludeAllProperties").Single();
             Assert.Equal("a@sybetix.test", read.Properties["mail"].Value);
             Assert.Equal("changed", read.Properties["Description"].Value);
         }

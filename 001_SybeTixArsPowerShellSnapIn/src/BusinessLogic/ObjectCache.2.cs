@@ -255,7 +255,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 				x.GetInfo(attributeArray);
 				foreach (var attributeName in attributeNames)
 				{
-					var value = x.GetAttributeValue(attributeName);
+					// An attribute without a value is not in the property cache, and reading it there throws.
+					var value = x.Contains(attributeName) ? x.GetAttributeValue(attributeName) : null;
 					if (attributeCache.Contains(attributeName))
 					{
 						if (!attributeCache.AttributeEquals(attributeName, value))
