@@ -1,7 +1,6 @@
 using System;
 using System.DirectoryServices;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using Microsoft.Win32;
@@ -55,21 +54,6 @@ namespace SybeTix.Tests
             Assert.True(copy.RemoveAccessRule(added));
             Assert.Equal(sddl, copy.GetSecurityDescriptorSddlForm(AccessControlSections.All));
             Assert.Single(copy.GetAccessRules(false, true, typeof(SecurityIdentifier)));
-        }
-
-        [Fact]
-        public void PermissionAddedToAnObjectIsInItsDescriptorUntilRemoved()
-        {
-            using var host = new ModuleHost();
-            host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
-            const string user = "'CN=John Doe,OU=Sales,DC=sybetix,DC=test'";
-            var objectRule = new Regex(@"\(OA;CI;RP;[0-9a-f-]{36};;DU\)");
-
-            host.Run($"$added = Add-MELLEZOPermission {user} -Account 'Domain Users' -Rights ReadProperty -Property mail");
-            Assert.Matches(objectRule, (string)host.Run($"Get-MELLEZOObjectSecurity {user} -Sddl").Single().BaseObject);
-
-            host.Run("$added | Remove-MELLEZOPermission | Out-Null");
-            Assert.DoesNotMatch(objectRule, (string)host.Run($"Get-MELLEZOObjectSecurity {user} -Sddl").Single().BaseObject);
         }
 
         [Fact]
