@@ -115,10 +115,12 @@ namespace SybeTix.Tests
             Assert.Equal("Self", viaGroup.Properties["Rights"].Value.ToString());
         }
 
-        [Fact]
-        public void OwnerSetIsTheOwnerRead()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void OwnerSetIsTheOwnerRead(bool proxy)
         {
-            using var host = Connected();
+            using var host = Connected(proxy);
             string dn = NewContact(host);
 
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -Owner '{John}' | Out-Null");

@@ -123,7 +123,7 @@ namespace SybeTix.Stubs.Directory
             "canonicalName", "createTimeStamp", "modifyTimeStamp", "primaryGroupToken", "msDS-User-Account-Control-Computed",
             "edsaMember", "edsaMemberOf", "edsaMemberIndirect", "edsaMemberOfIndirect", "edsaAccountIsDisabled",
             "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsvaParentCanonicalName", "allowedChildClassesEffective",
-            "edsvaAccessTemplateDN", "edsvaSecObjectDN", "tokenGroups",
+            "edsvaAccessTemplateDN", "edsvaSecObjectDN", "tokenGroups", "edsvaDomainDN", "edsvaNamingContextDN",
         };
 
         /// <summary>The attributes a read of all attributes gives: the stored ones and the back-links that have values.</summary>
@@ -154,6 +154,8 @@ namespace SybeTix.Stubs.Directory
             {
                 case "canonicalname": return one(CanonicalName(entry.DN));
                 case "edsvaparentcanonicalname": return one(CanonicalName(ParentDN(entry.DN)));
+                case "edsvadomaindn": return IsUnder(entry.DN, DomainDN, true) ? one(DomainDN) : null;
+                case "edsvanamingcontextdn": return one(new[] { SchemaDN, ConfigurationDN, DomainDN }.FirstOrDefault(nc => IsUnder(entry.DN, nc, true)));
                 case "createtimestamp": return one(entry.First("whenCreated"));
                 case "modifytimestamp": return one(entry.First("whenChanged"));
                 case "primarygrouptoken": return entry.Is("group") ? one(BitConverter.ToUInt32((byte[])entry.Get("objectSid")[0], ((byte[])entry.Get("objectSid")[0]).Length - 4).ToString(CultureInfo.InvariantCulture)) : null;
