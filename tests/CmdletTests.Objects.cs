@@ -56,6 +56,18 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void ContainerWithChildrenIsRemovedOnlyAsATree()
+        {
+            using var host = Connected();
+            string parent = Value(host, $"(New-MELLEZOObject -Name '{Unique("t")}' -Type container -ParentContainer {Domain}).DN");
+            NewContact(host, $"'{parent}'");
+
+            Assert.Throws<InvalidOperationException>(() => host.Run($"Remove-MELLEZOObject '{parent}' -Force -Confirm:$false"));
+            host.Run($"Remove-MELLEZOObject '{parent}' -DeleteTree -Force -Confirm:$false");
+            Assert.Empty(host.Run($"Get-MELLEZOObject -SearchRoot {Domain} -LdapFilter '(distinguishedName={parent})'"));
+        }
+
+        [Fact]
         public void RestoreChildrenBringsBackTheDeletedTree()
         {
             using var host = Connected();
@@ -153,6 +165,14 @@ namespace SybeTix.Tests
             Assert.Equal(pso, Value(host, "(Get-MELLEZOPasswordSettingsObject -MinimumPasswordLength 31).DN"));
             host.Run($"Remove-MELLEZOPasswordSettingsObjectAppliesTo '{pso}' -AppliesTo '{John}' | Out-Null");
             Assert.Empty(host.Run($"Get-MELLEZOPasswordSettingsObjectAppliesTo '{pso}'"));
+        }
+
+        [Fact]
+        public void AccessTemplateCmdletsRefuseADirectConnection()
+        {
+            using var host = Connected();
+            var error = Assert.Throws<InvalidOperationException>(() => host.Run("Get-QARSAccessTemplate"));
+            Assert.Contains("administration service", error.Message);
         }
 
         [Fact]
