@@ -93,7 +93,8 @@ namespace SybeTix.Tests
             string dn = NewComputer(host, name, Sales);
             host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false 3>$null");
             string operation = (string)Value(host, "(Get-QARSLastOperation).OperationID");
-            Assert.Equal("Pending", Value(host, $"(Get-QARSWorkflowInstance -Operation '{operation}').Status").ToString());
+            Assert.Equal("Pending", Value(host, $"(Get-QARSWorkflowInstance -Operation '{operation}' -Workflow 'Approve Sales Deletions').Status").ToString());
+            Assert.Equal("Approve Sales Deletions", Value(host, $"(Get-QARSWorkflowInstance -Operation '{operation}').Workflow.Name"));
 
             // The instance's approval step, found from the instance.
             host.Run($"Get-QARSApprovalTask -WorkflowInstance (Get-QARSWorkflowInstance -Operation '{operation}') | Approve-QARSApprovalTask -Reason ok | Out-Null");

@@ -110,6 +110,8 @@ namespace SybeTix.Stubs.Directory
             root.Set("configurationNamingContext", ConfigurationDN);
             root.Set("schemaNamingContext", SchemaDN);
             root.Set("namingContexts", DomainDN, ConfigurationDN, SchemaDN);
+            // Through the service, its own configuration (workflow definitions, access templates…) is a naming context too.
+            if (viaService && _rootDseSeed?.First("edsaEDMConfigurationDN") is string service) root.Get("namingContexts").Add(service);
             root.Set("subschemaSubentry", "CN=Aggregate," + SchemaDN);
             root.Set("currentTime", Time(DateTime.UtcNow));
             root.Set("highestCommittedUSN", _usn.ToString(CultureInfo.InvariantCulture));
@@ -197,7 +199,9 @@ namespace SybeTix.Stubs.Directory
             string trimmed = dn.Trim();
             if (trimmed.StartsWith("<GUID=", StringComparison.OrdinalIgnoreCase))
             {
-                var guid = Guid.Parse(trimmed.Substring(6).TrimEnd('>'));
+                // "<GUID=hex>" gives the GUID's bytes in their binary order; the dashed form is its string.
+                string value = trimmed.Substring(6).TrimEnd('>');
+                var guid = value.Length == 32 ? new Guid(Convert.FromHexString(value)) : Guid.Parse(value);
                 return _entries.FirstOrDefault(e => e.Get("objectGUID")?[0] is byte[] b && new Guid(b) == guid);
             }
             if (trimmed.StartsWith("<SID=", StringComparison.OrdinalIgnoreCase))
