@@ -126,15 +126,20 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void LockedInheritanceIsProtectedUntilUnlocked()
+        public void PermissionOfAContainerIsInheritedUntilInheritanceIsLocked()
         {
             using var host = Connected();
-            string dn = NewContact(host);
+            string ou = Value(host, $"(New-MELLEZOObject -Name '{Unique("ou")}' -Type organizationalUnit -ParentContainer {Domain}).DN");
+            string dn = NewContact(host, $"'{ou}'");
+            host.Run($"Add-MELLEZOPermission '{ou}' -Account '{John}' -Rights ReadProperty -ApplyTo All | Out-Null");
+            string inherited = $"Get-MELLEZOPermission '{dn}' -Account '{John}' -Inherited";
 
+            Assert.Single(host.Run(inherited));
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -LockInheritance -Remove");
             Assert.Contains("D:P", Value(host, $"Get-MELLEZOObjectSecurity '{dn}' -Sddl"));
+            Assert.Empty(host.Run(inherited));
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -UnlockInheritance");
-            Assert.DoesNotContain("D:P", Value(host, $"Get-MELLEZOObjectSecurity '{dn}' -Sddl"));
+            Assert.Single(host.Run(inherited));
         }
 
         [Fact]
@@ -156,7 +161,7 @@ namespace SybeTix.Tests
             var predefined = host.Run("Get-QARSAccessTemplate -Predefined $true | ForEach-Object Name").Select(n => n.ToString());
             Assert.Contains("Users - Help Desk", predefined);
             Assert.DoesNotContain("Sales Admins", predefined);
-            var link = host.Run("Get-QARSAccessTemplateLink -AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration'").Single();
+            var link = host.Run("Get-QARSAccessTemplateLink -AccessTemplate 'CN=Sales Admins,CN=Access Templates,CN=Configuration' -Trustee 'CN=Sales Team,OU=Sales,DC=sybetix,DC=test'").Single();
             Assert.Equal(false, link.Properties["Predefined"].Value);
             Assert.Equal(false, link.Properties["SynchronizedToAD"].Value);
             Assert.Equal("ThisObjectAndAllChildObjects", link.Properties["AppliedTo"].Value.ToString());
