@@ -1,4 +1,4 @@
-// Stand-in for the management service: changes made through it ("EDMS://" objects) are recorded as operations; a change its seeded approval rule covers waits as an approval task until it is approved (then applied) or rejected.
+// Stand-in for the management service: changes made through it ("EDMS://" objects) are recorded as operations; a change its seeded approval rule covers waits, in a workflow instance, as an approval task until it is approved (then applied) or rejected.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
