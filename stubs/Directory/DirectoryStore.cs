@@ -198,7 +198,9 @@ namespace SybeTix.Stubs.Directory
             string trimmed = dn.Trim();
             if (trimmed.StartsWith("<GUID=", StringComparison.OrdinalIgnoreCase))
             {
-                var guid = Guid.Parse(trimmed.Substring(6).TrimEnd('>'));
+                // "<GUID=hex>" gives the GUID's bytes in their binary order; the dashed form is its string.
+                string value = trimmed.Substring(6).TrimEnd('>');
+                var guid = value.Length == 32 ? new Guid(Convert.FromHexString(value)) : Guid.Parse(value);
                 return _entries.FirstOrDefault(e => e.Get("objectGUID")?[0] is byte[] b && new Guid(b) == guid);
             }
             if (trimmed.StartsWith("<SID=", StringComparison.OrdinalIgnoreCase))
