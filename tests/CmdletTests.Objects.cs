@@ -47,6 +47,15 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void RootDseThroughTheServiceReadsTheSessionAndTheTime()
+        {
+            using var host = Connected(proxy: true);
+            var root = host.Run("Get-MELLEZORootDSE").Single();
+            Assert.Equal("0b1c2d3e-0000-4000-8000-000000000001", root.Properties["ClientContextGUID"].Value.ToString());
+            Assert.InRange((DateTime)root.Properties["CurrentTime"].Value, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
         public void SidBytesConvertToASecurityIdentifierNamedInFull()
         {
             using var host = Connected();

@@ -219,8 +219,7 @@ namespace SybeTix.Stubs.Directory
         /// <summary>A wire value as ADSI gives it (Integer8 as IADsLargeInteger), or as DirectorySearcher gives it (Integer8 as long).</summary>
         public object Typed(string attribute, object wire, bool forSearcher)
         {
-            if (wire is byte[]) return wire;
-            string s = (string)wire;
+            if (!(wire is string s)) return wire;
             switch (Syntax(attribute))
             {
                 case "Boolean": return string.Equals(s, "TRUE", StringComparison.OrdinalIgnoreCase);

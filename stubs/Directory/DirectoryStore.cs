@@ -114,6 +114,15 @@ namespace SybeTix.Stubs.Directory
             root.Set("subschemaSubentry", "CN=Aggregate," + SchemaDN);
             root.Set("currentTime", Time(DateTime.UtcNow));
             root.Set("highestCommittedUSN", _usn.ToString(CultureInfo.InvariantCulture));
+            if (viaService)
+            {
+                // The service hands its rootDSE out typed: the time, the USN, its flags and the session's GUID.
+                root.Set("currentTime", DateTime.UtcNow);
+                root.Set("edsvaHighestCommittedUsn", (long)_usn);
+                foreach (var flag in root.Attributes.Keys.Where(k => k.StartsWith("edsvaIs", StringComparison.OrdinalIgnoreCase)).ToList())
+                    root.Set(flag, string.Equals(root.First(flag), "TRUE", StringComparison.OrdinalIgnoreCase));
+                if (root.First("edsvaClientContextGUID") is string session) root.Set("edsvaClientContextGUID", Guid.Parse(session).ToByteArray());
+            }
             return root;
         }
 
