@@ -109,7 +109,8 @@ namespace SybeTix.Stubs.Directory
             root.Set("rootDomainNamingContext", DomainDN);
             root.Set("configurationNamingContext", ConfigurationDN);
             root.Set("schemaNamingContext", SchemaDN);
-            root.Set("namingContexts", DomainDN, ConfigurationDN, SchemaDN);
+            // Through the service, its own configuration (access templates, links, policies) is a naming context too.
+            root.Set("namingContexts", new object[] { DomainDN, ConfigurationDN, SchemaDN }.Concat(viaService ? root.Get("edsaEDMConfigurationDN") ?? new List<object>() : new List<object>()).ToArray());
             root.Set("subschemaSubentry", "CN=Aggregate," + SchemaDN);
             root.Set("currentTime", Time(DateTime.UtcNow));
             root.Set("highestCommittedUSN", _usn.ToString(CultureInfo.InvariantCulture));
@@ -166,13 +167,17 @@ namespace SybeTix.Stubs.Directory
             return eq < 0 ? rdn : rdn.Substring(eq + 1).Trim();
         }
 
+        /// <summary>The naming attribute of an RDN, in capitals as the directory gives it back ("cn=x" gives "CN").</summary>
         public static string RdnType(string rdn)
         {
             int eq = rdn.IndexOf('=');
-            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim();
+            return eq < 0 ? "CN" : rdn.Substring(0, eq).Trim().ToUpperInvariant();
         }
 
         public static string Key(string dn) => string.Join(",", SplitDN(dn).Select(r => RdnType(r) + "=" + RdnValue(r).Replace("\\/", "/"))).ToLowerInvariant();
+
+        /// <summary>The naming attribute of an RDN under its schema name ("CN" gives "cn").</summary>
+        private string Naming(string rdn) => AttributeSchema(RdnType(rdn))?.First("lDAPDisplayName") ?? RdnType(rdn).ToLowerInvariant();
 
         public static string ParentDN(string dn) => string.Join(",", SplitDN(dn).Skip(1));
 
@@ -210,7 +215,11 @@ namespace SybeTix.Stubs.Directory
 
         public Entry FindBySid(byte[] sid) => sid == null ? null : _entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid")?[0] is byte[] b && b.SequenceEqual(sid));
 
-        public IEnumerable<Entry> Children(string dn) => _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+        /// <summary>The children of an object; those of the service's "CN=Active Directory" (an edsDomainsCollection) are the domains.</summary>
+        public IEnumerable<Entry> Children(string dn) => Find(dn)?.Is("edsDomainsCollection") == true ? Domains
+            : _entries.Where(e => SplitDN(e.DN).Count == SplitDN(dn).Count + 1 && IsUnder(e.DN, dn, false));
+
+        public IEnumerable<Entry> Domains => _entries.Where(e => e.Is("domainDNS"));
 
         private void Insert(Entry entry)
         {
@@ -257,12 +266,12 @@ namespace SybeTix.Stubs.Directory
             entry.Set("uSNChanged", (++_usn).ToString(CultureInfo.InvariantCulture));
         }
 
-        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups.</summary>
+        /// <summary>What a DC adds to a new object: its naming attributes, class chain, category, GUID, SID, times and USNs, and the defaults of users, computers and groups (and of the service's objects, which are not predefined unless seeded so).</summary>
         private void AddGenerated(Entry entry)
         {
             string rdn = SplitDN(entry.DN)[0];
             entry.Set("distinguishedName", entry.DN);
-            if (entry.Get(RdnType(rdn)) == null) entry.Set(RdnType(rdn), RdnValue(rdn));
+            if (entry.Get(RdnType(rdn)) == null) entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             string cls = (string)entry.Get("objectClass")?.Last();
             if (cls != null)
@@ -278,6 +287,7 @@ namespace SybeTix.Stubs.Directory
             bool principal = entry.Is("user") || entry.Is("group");
             if (principal && entry.Get("objectSid") == null && DomainSid != null)
                 entry.Set("objectSid", ParseSid(FormatSid(DomainSid) + "-" + (_nextRid++)));
+            if (entry.Is("edsTop") && entry.Get("edsaIsPredefined") == null) entry.Set("edsaIsPredefined", "FALSE");
             if (entry.Is("group") && entry.Get("groupType") == null) entry.Set("groupType", "-2147483646");
             if (entry.Is("group")) entry.Set("sAMAccountType", (GroupTypeOf(entry) & 0x80000000) != 0 ? (GroupTypeOf(entry) & 4) != 0 ? "536870912" : "268435456" : (GroupTypeOf(entry) & 4) != 0 ? "536870913" : "268435457");
             if (entry.Is("computer"))
@@ -296,6 +306,7 @@ namespace SybeTix.Stubs.Directory
             if (entry.Is("user") && entry.Get("pwdLastSet") == null) entry.Set("pwdLastSet", "0");
             if (entry.Get("instanceType") == null) entry.Set("instanceType", "4");
             if (entry.Get("nTSecurityDescriptor") == null && DomainSid != null) entry.Set("nTSecurityDescriptor", DefaultSecurityDescriptor());
+            Inherit(entry);
             string now = Time(DateTime.UtcNow);
             if (entry.Get("whenCreated") == null) entry.Set("whenCreated", now);
             entry.Set("whenChanged", entry.First("whenCreated"));
@@ -328,6 +339,64 @@ namespace SybeTix.Stubs.Directory
             sd.AddRange(new byte[] { 0, 0 });
             sd.AddRange(aces);
             return sd.ToArray();
+        }
+
+        /// <summary>Inheritance as a DC keeps it: unless its DACL is protected, an object holds its own ACEs and those its parent hands down
+        /// (the container-inherit ones; one meant for another class only as inherit-only, to pass on); its subtree follows.</summary>
+        private void Inherit(Entry entry)
+        {
+            if (!(entry.Get("nTSecurityDescriptor")?[0] is byte[] sd) || !(Find(ParentDN(entry.DN))?.Get("nTSecurityDescriptor")?[0] is byte[] parentSd)) return;
+            if ((BitConverter.ToUInt16(sd, 2) & 0x1000) == 0)
+            {
+                var classes = (entry.Get("objectClass") ?? new List<object>()).Select(c => ClassSchema((string)c)?.Get("schemaIDGUID")?[0] as byte[]).Where(g => g != null).ToList();
+                var aces = Aces(sd).Where(a => (a[1] & 0x10) == 0).ToList();
+                foreach (var ace in Aces(parentSd).Where(a => (a[1] & 0x2) != 0))
+                {
+                    bool noPropagate = (ace[1] & 0x4) != 0, applies = InheritedObjectType(ace) is not byte[] type || classes.Any(g => g.SequenceEqual(type));
+                    if (noPropagate && !applies) continue;
+                    var copy = (byte[])ace.Clone();
+                    copy[1] = (byte)(0x10 | (noPropagate ? 0 : ace[1] & 0x3) | (applies ? 0 : 0x8) | (ace[1] & 0xC0));
+                    aces.Add(copy);
+                }
+                entry.Set("nTSecurityDescriptor", WithDacl(sd, aces));
+            }
+            foreach (var child in Children(entry.DN).ToList()) Inherit(child);
+        }
+
+        /// <summary>The ACEs of a self-relative descriptor's DACL, each in its binary form.</summary>
+        private static IEnumerable<byte[]> Aces(byte[] sd)
+        {
+            int acl = BitConverter.ToInt32(sd, 16);
+            if (acl == 0) yield break;
+            for (int i = 0, p = acl + 8; i < BitConverter.ToUInt16(sd, acl + 4); i++, p += BitConverter.ToUInt16(sd, p + 2))
+                yield return sd.Skip(p).Take(BitConverter.ToUInt16(sd, p + 2)).ToArray();
+        }
+
+        /// <summary>The class an object ACE is inherited by, where it names one.</summary>
+        private static byte[] InheritedObjectType(byte[] ace)
+        {
+            if (ace[0] < 5 || ace[0] > 8) return null;
+            int flags = BitConverter.ToInt32(ace, 8);
+            return (flags & 2) == 0 ? null : ace.Skip(12 + ((flags & 1) != 0 ? 16 : 0)).Take(16).ToArray();
+        }
+
+        /// <summary>A self-relative descriptor with its owner, group and SACL and the DACL given.</summary>
+        private static byte[] WithDacl(byte[] sd, List<byte[]> aces)
+        {
+            int sidLength(int off) => 8 + 4 * sd[off + 1];
+            byte[] part(int at, Func<int, int> length) => BitConverter.ToInt32(sd, at) is int off && off != 0 ? sd.Skip(off).Take(length(off)).ToArray() : null;
+            var acl = new List<byte> { (byte)(aces.Any(a => a[0] >= 5) ? 4 : 2), 0 };
+            acl.AddRange(BitConverter.GetBytes((ushort)(8 + aces.Sum(a => a.Length))));
+            acl.AddRange(BitConverter.GetBytes((ushort)aces.Count));
+            acl.AddRange(new byte[] { 0, 0 });
+            acl.AddRange(aces.SelectMany(a => a));
+            var parts = new[] { part(4, sidLength), part(8, sidLength), part(12, off => BitConverter.ToUInt16(sd, off + 2)), acl.ToArray() };
+            var result = new List<byte> { sd[0], sd[1] };
+            result.AddRange(BitConverter.GetBytes((ushort)(BitConverter.ToUInt16(sd, 2) | 0x8004)));
+            int offset = 20;
+            foreach (var p in parts) { result.AddRange(BitConverter.GetBytes(p == null ? 0 : offset)); offset += p?.Length ?? 0; }
+            foreach (var p in parts.Where(p => p != null)) result.AddRange(p);
+            return result.ToArray();
         }
 
         private static long GroupTypeOf(Entry entry) => (uint)int.Parse(entry.First("groupType") ?? "0", CultureInfo.InvariantCulture);
@@ -393,6 +462,7 @@ namespace SybeTix.Stubs.Directory
                 Checked(name, current);
                 if (IsDnSyntax(name)) current = current.Select(v => (object)(Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v))).ToList();
                 entry.Set(name, current.ToArray());
+                if (name.Equals("nTSecurityDescriptor", StringComparison.OrdinalIgnoreCase)) Inherit(entry);
             }
             Touch(entry);
         }
@@ -444,8 +514,9 @@ namespace SybeTix.Stubs.Directory
             var existing = Find(newDN);
             if (existing != null && existing != entry) throw DirectoryError.Exists(newDN);
             Rebase(entry.DN, newDN);
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
+            Inherit(entry);
             Touch(entry);
             return entry;
         }
@@ -486,6 +557,7 @@ namespace SybeTix.Stubs.Directory
                 string rdn = SplitDN(e.DN)[0];
                 var guid = new Guid((byte[])e.Get("objectGUID")[0]);
                 string newDN = RdnType(rdn) + "=" + RdnValue(rdn) + "\\0ADEL:" + guid + "," + DeletedObjectsDN;
+                foreach (var child in subtree.Where(c => c.IsDeleted && SameDN(c.First("lastKnownParent") ?? "", e.DN))) child.Set("lastKnownParent", newDN);
                 Unlink(e.DN);
                 _byKey.Remove(Key(e.DN));
                 e.DN = newDN;
@@ -521,7 +593,7 @@ namespace SybeTix.Stubs.Directory
             entry.Attributes.Remove("isDeleted");
             string rdn = SplitDN(newDN)[0];
             Rebase(entry.DN, NormalizeDN(newDN));
-            entry.Set(RdnType(rdn), RdnValue(rdn));
+            entry.Set(Naming(rdn), RdnValue(rdn));
             entry.Set("name", RdnValue(rdn));
             Touch(entry);
             return entry;

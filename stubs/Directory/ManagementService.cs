@@ -27,7 +27,7 @@ namespace SybeTix.Stubs.Directory
     {
         public string ID;
         public Guid Guid = Guid.NewGuid();
-        public string Type;              // CreateObject, ModifyObject, DeleteObject, MoveObject, RenameObject, Deprovision
+        public string Type;              // CreateObject, ModifyObject, DeleteObject, MoveObject, RenameObject, UnDeleteObject, Deprovision
         public Party Target;
         public Party Initiator;
         public string Detail;            // the new container of a move, the new RDN of a rename
@@ -36,6 +36,7 @@ namespace SybeTix.Stubs.Directory
         public string Status = "InProgress";   // Pending, Completed, Denied, Failed
         public List<(int op, string name, List<object> values)> Changes = new List<(int, string, List<object>)>();
         public ApprovalTaskRecord Task;
+        public ApprovalTaskRecord Workflow;  // the instance of the workflow that holds the change, whose approval step is Task
     }
 
     /// <summary>An approval task that holds a change until someone acts on it.</summary>
@@ -52,6 +53,8 @@ namespace SybeTix.Stubs.Directory
         public DateTime Modified = DateTime.UtcNow;
         public DateTime? Completed;
         public string Title;
+        public Party Definition;               // a workflow instance's definition (its Kind is "WorkflowTask")
+        public string Kind = "ApprovalTask";
         internal Func<Entry> Apply;
     }
 
@@ -67,6 +70,8 @@ namespace SybeTix.Stubs.Directory
 
         public IEnumerable<ApprovalTaskRecord> Tasks => Operations.Where(o => o.Task != null).Select(o => o.Task);
 
+        public IEnumerable<ApprovalTaskRecord> WorkflowInstances => Operations.Where(o => o.Workflow != null).Select(o => o.Workflow);
+
         /// <summary>Records the change as an operation, and applies it unless an approval rule holds it for a task;
         /// the actor's OperationID and OperationStatus controls tell which.</summary>
         public Entry Perform(AdsObject actor, string kind, string dn, Func<Entry> apply, List<(int op, string name, List<object> values)> changes, string detail)
@@ -76,6 +81,14 @@ namespace SybeTix.Stubs.Directory
             {
                 kind = "Deprovision";
                 apply = () => Deprovision(target, actor.User);
+            }
+            else if (kind == "Modify" && target != null && target.IsDeleted && changes != null && changes.Any(c => c.name.Equals("edsvaRestoreObject", StringComparison.OrdinalIgnoreCase)))
+            {
+                // Restoring: the tombstone goes back under its last known parent, under the name it had; control "11" reports where.
+                kind = "UnDelete";
+                string rdn = DirectoryStore.SplitDN(target.DN)[0];
+                string newDN = rdn.Substring(0, rdn.IndexOf("\\0ADEL:", StringComparison.Ordinal)) + "," + target.First("lastKnownParent");
+                apply = () => { actor.Controls["11"] = newDN; return _store.Restore(target, newDN); };
             }
             var operation = new OperationRecord
             {
@@ -100,11 +113,13 @@ namespace SybeTix.Stubs.Directory
                     ID = operation.ID + "-1", Operation = operation, Apply = apply, Title = rule.First("description") ?? rule.First("name"),
                     Approvers = { Party.Of(_store, approver) },
                 };
+                operation.Workflow = new ApprovalTaskRecord { ID = operation.ID + "-0", Operation = operation, Kind = "WorkflowTask", Title = "Approval", Definition = Party.Of(_store, rule) };
                 actor.Controls["OperationStatus"] = "Pending";
                 return null;
             }
             var result = Run(operation, apply);
             actor.Controls["OperationStatus"] = "Completed";
+            actor.Controls["11"] = result?.DN;   // the DN of the object after the change
             return result;
         }
 
@@ -163,6 +178,10 @@ namespace SybeTix.Stubs.Directory
             task.Modified = DateTime.UtcNow;
             task.Completed = task.Modified;
             task.Status = approve ? "Completed-Approved" : "Completed-Rejected";
+            task.Operation.Workflow.Status = "Completed";
+            task.Operation.Workflow.Title = null;
+            task.Operation.Workflow.Modified = task.Modified;
+            task.Operation.Workflow.Completed = task.Modified;
             if (approve)
                 Run(task.Operation, task.Apply);
             else
