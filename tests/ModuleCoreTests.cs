@@ -19,9 +19,9 @@ namespace SybeTix.Tests
             var direct = host.Run("$c = Connect-MELLEZOService -Service localhost; \"$($c.Type)|$($c.RootDSE.IsAdam)|$($c.DefaultNamingContext.DN)\"");
             Assert.Equal("ActiveDirectory|False|DC=sybetix,DC=test", direct.Single().BaseObject);
 
-            // Through the service, whatever the rootDSE holds.
-            var proxy = host.Run("(Connect-MELLEZOService -Service localhost -Proxy).Type.ToString()");
-            Assert.Equal("ARS", proxy.Single().BaseObject);
+            // Through the service: its root of managed domains, from the service's own rootDSE attribute.
+            var proxy = host.Run("$c = Connect-MELLEZOService -Service localhost -Proxy; \"$($c.Type)|$($c.DefaultNamingContext.DN)\"");
+            Assert.Equal("ARS|CN=Active Directory", proxy.Single().BaseObject);
         }
 
         [Fact]
