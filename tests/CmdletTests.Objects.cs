@@ -246,6 +246,18 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void RemovingTheOnlyPrimaryOfATypeIsRefusedAndChangesNothing()
+        {
+            using var host = Connected();
+            string dn = NewMailUser(host);
+            host.Run($"Get-MELLEZOUser '{dn}' | Add-MELLEZOProxyAddress -Address a@sybetix.test | Add-MELLEZOProxyAddress -Address b@sybetix.test -Primary | Out-Null");
+
+            var error = Assert.Throws<InvalidOperationException>(() => host.Run($"Get-MELLEZOUser '{dn}' | Remove-MELLEZOProxyAddress -Pattern 'SMTP:b@*'"));
+            Assert.Contains("SMTP", error.Message);
+            Assert.Equal(2, Addresses(host, dn).Length);
+        }
+
+        [Fact]
         public void ClearedAddressesLeaveNoneAndNoMail()
         {
             using var host = Connected();
