@@ -76,10 +76,12 @@ namespace SybeTix.Tests
             Assert.Empty(host.Run($"Get-MELLEZOObject -SearchRoot {Domain} -LdapFilter '(distinguishedName={parent})'"));
         }
 
-        [Fact]
-        public void RestoreChildrenBringsBackTheDeletedTree()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RestoreChildrenBringsBackTheDeletedTree(bool proxy)
         {
-            using var host = Connected();
+            using var host = Connected(proxy);
             string name = Unique("t");
             string parent = Value(host, $"(New-MELLEZOObject -Name '{name}' -Type container -ParentContainer {Domain}).DN");
             string child = NewContact(host, $"'{parent}'");

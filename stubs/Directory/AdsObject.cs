@@ -268,7 +268,10 @@ namespace SybeTix.Stubs.Directory
             lock (DirectoryServer.Sync)
             {
                 IEnumerable<Entry> found;
-                if (asq != null)
+                if (asq != null && Where.ViaService && asq.Equals("lastKnownParent", StringComparison.OrdinalIgnoreCase))
+                    // Through the service, a query over lastKnownParent lists the deleted objects that name this one as their last parent.
+                    found = Store.Entries.Where(e => e.IsDeleted && DirectoryStore.SameDN(e.First("lastKnownParent") ?? "", DN) && Store.Matches(e, Filter.Parse(filter))).ToList();
+                else if (asq != null)
                     found = (Store.Values(Entry, asq) ?? new List<object>()).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
                 else
                     found = Store.Search(DN, scope, filter, tombstone || Where.ShowDeleted, sizeLimit);
