@@ -1,4 +1,4 @@
-// Stand-in for the domain controller's LDAP service as System.DirectoryServices.Protocols reaches it: search (with paging, show-deleted and attribute-scoped query), add, modify (restore of a deleted object included), delete and modify-DN.
+// Stand-in for the domain controller's LDAP service as System.DirectoryServices.Protocols reaches it: search (with paging, show-deleted and attribute-scoped query), add, modify (restore of a deleted object included), and delete.
 using System;
 using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
@@ -33,22 +33,18 @@ namespace SybeTix.Stubs.Directory
                         if (target.IsDeleted) store.Purge(target);
                         else store.Delete(target, request.Controls.Cast<DirectoryControl>().Any(c => c.Type == TreeDeleteOid));
                         return new DeleteResponse(delete.DistinguishedName, null, ResultCode.Success, null);
-                    case ModifyDNRequest move:
-                        store.Move(store.Require(move.DistinguishedName, false), move.NewParentDistinguishedName, move.NewName);
-                        return new ModifyDNResponse(move.DistinguishedName, null, ResultCode.Success, null);
                 }
                 throw new NotSupportedException("The directory stand-in does not answer " + request.GetType().Name + ".");
             }
             catch (DirectoryError e)
             {
                 string dn = (request as SearchRequest)?.DistinguishedName ?? (request as ModifyRequest)?.DistinguishedName ?? (request as AddRequest)?.DistinguishedName
-                    ?? (request as DeleteRequest)?.DistinguishedName ?? (request as ModifyDNRequest)?.DistinguishedName;
+                    ?? (request as DeleteRequest)?.DistinguishedName;
                 return request switch
                 {
                     SearchRequest => new SearchResponse(dn, null, e.Code, e.Message, null),
                     AddRequest => new AddResponse(dn, null, e.Code, e.Message),
                     DeleteRequest => new DeleteResponse(dn, null, e.Code, e.Message),
-                    ModifyDNRequest => new ModifyDNResponse(dn, null, e.Code, e.Message),
                     _ => new ModifyResponse(dn, null, e.Code, e.Message),
                 };
             }
