@@ -1,4 +1,4 @@
-// Stand-in for the COM calls of System.Runtime.InteropServices.Marshal (BindToMoniker, FinalReleaseComObject, ReleaseComObject), which throw on Linux.
+// Stand-in for the COM calls of System.Runtime.InteropServices.Marshal (BindToMoniker, FinalReleaseComObject), which throw on Linux.
 // It is declared in the namespace that encloses part 004's calling files, so that C# finds it before the using-imported
 // System.Runtime.InteropServices.Marshal there (PLAN.md, item 4); part 004 calls no other member of Marshal.
 using SybeTix.Stubs;
@@ -16,7 +16,5 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
 
         /// <summary>The stand-in's objects are managed objects: there is no reference count to release.</summary>
         public static int FinalReleaseComObject(object o) => 0;
-
-        public static int ReleaseComObject(object o) => 0;
     }
 }

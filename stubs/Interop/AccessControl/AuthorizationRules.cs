@@ -109,11 +109,6 @@ namespace System.Security.AccessControl
         {
         }
 
-        public AuthorizationRule this[int index]
-        {
-            get { return (AuthorizationRule)InnerList[index]; }
-        }
-
         public void AddRule(AuthorizationRule rule)
         {
             InnerList.Add(rule);

@@ -14,15 +14,7 @@ namespace System.Security.Principal
 
         public abstract string Value { get; }
 
-        public abstract bool IsValidTargetType(Type targetType);
-
         public abstract IdentityReference Translate(Type targetType);
-
-        public abstract override bool Equals(object o);
-
-        public abstract override int GetHashCode();
-
-        public abstract override string ToString();
 
         public static bool operator ==(IdentityReference left, IdentityReference right)
         {
@@ -38,7 +30,6 @@ namespace System.Security.Principal
     public sealed class SecurityIdentifier : IdentityReference, IComparable<SecurityIdentifier>
     {
         public static readonly int MinBinaryLength = 8;
-        public static readonly int MaxBinaryLength = 68;
 
         private readonly long _authority;
         private readonly uint[] _subAuthorities;
@@ -151,11 +142,6 @@ namespace System.Security.Principal
             return bytes;
         }
 
-        public override bool IsValidTargetType(Type targetType)
-        {
-            return targetType == typeof(SecurityIdentifier) || targetType == typeof(NTAccount);
-        }
-
         /// <summary>To an NTAccount through the directory stand-in; throws IdentityNotMappedException where it knows no account.</summary>
         public override IdentityReference Translate(Type targetType)
         {
@@ -233,19 +219,9 @@ namespace System.Security.Principal
             _name = name;
         }
 
-        public NTAccount(string domainName, string accountName)
-            : this(string.IsNullOrEmpty(domainName) ? accountName : domainName + "\\" + accountName)
-        {
-        }
-
         public override string Value
         {
             get { return _name; }
-        }
-
-        public override bool IsValidTargetType(Type targetType)
-        {
-            return targetType == typeof(SecurityIdentifier) || targetType == typeof(NTAccount);
         }
 
         /// <summary>To a SecurityIdentifier through the directory stand-in; throws IdentityNotMappedException where it knows no such account.</summary>
@@ -324,18 +300,8 @@ namespace System.Security.Principal
 
     public sealed class IdentityNotMappedException : SystemException
     {
-        public IdentityNotMappedException()
-            : base("Some or all identity references could not be translated.")
-        {
-        }
-
         public IdentityNotMappedException(string message)
             : base(message)
-        {
-        }
-
-        public IdentityNotMappedException(string message, Exception inner)
-            : base(message, inner)
         {
         }
     }

@@ -11,14 +11,9 @@ namespace Microsoft.Win32
 {
     public enum RegistryValueKind
     {
-        None = -1,
         Unknown = 0,
         String = 1,
-        ExpandString = 2,
-        Binary = 3,
         DWord = 4,
-        MultiString = 7,
-        QWord = 11,
     }
 
     public static class Registry
@@ -257,18 +252,12 @@ namespace Microsoft.Win32
             {
                 case RegistryValueKind.DWord:
                     return int.Parse(value.Value, CultureInfo.InvariantCulture);
-                case RegistryValueKind.QWord:
-                    return long.Parse(value.Value, CultureInfo.InvariantCulture);
-                case RegistryValueKind.Binary:
-                    return Convert.FromBase64String(value.Value);
-                case RegistryValueKind.MultiString:
-                    return value.Elements("string").Select(e => e.Value).ToArray();
                 default:
                     return value.Value;
             }
         }
 
-        /// <summary>Sets a value; with kind Unknown an int is a DWord, a byte[] Binary, a string[] MultiString and anything else its string.</summary>
+        /// <summary>Sets a value; with kind Unknown an int is a DWord and anything else its string.</summary>
         internal void SetValue(string name, object value, RegistryValueKind kind)
         {
             if (value == null)
@@ -276,21 +265,12 @@ namespace Microsoft.Win32
             if (!_writable)
                 throw new UnauthorizedAccessException("Cannot write to the registry key.");
             if (kind == RegistryValueKind.Unknown)
-                kind = value is int ? RegistryValueKind.DWord : value is byte[] ? RegistryValueKind.Binary : value is string[] ? RegistryValueKind.MultiString : RegistryValueKind.String;
+                kind = value is int ? RegistryValueKind.DWord : RegistryValueKind.String;
             var element = new XElement("value", new XAttribute("name", name ?? string.Empty), new XAttribute("kind", kind.ToString()));
             switch (kind)
             {
                 case RegistryValueKind.DWord:
                     element.Value = Convert.ToInt32(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                    break;
-                case RegistryValueKind.QWord:
-                    element.Value = Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                    break;
-                case RegistryValueKind.Binary:
-                    element.Value = Convert.ToBase64String((byte[])value);
-                    break;
-                case RegistryValueKind.MultiString:
-                    element.Add(((string[])value).Select(s => new XElement("string", s)));
                     break;
                 default:
                     element.Value = Convert.ToString(value, CultureInfo.InvariantCulture);

@@ -17,11 +17,6 @@ namespace System.Runtime.Serialization.Formatters.Soap
     {
         private const string NamespaceUri = "urn:soap-formatter-stand-in";
 
-        public SoapFormatter()
-            : this(null, new StreamingContext(StreamingContextStates.All))
-        {
-        }
-
         public SoapFormatter(ISurrogateSelector selector, StreamingContext context)
         {
             SurrogateSelector = selector;
