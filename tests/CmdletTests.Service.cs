@@ -42,12 +42,13 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void EnabledComputerIsNoLongerDisabled()
+        public void DisabledComputerIsShownDisabledUntilEnabled()
         {
             using var host = Connected(false);
             string dn = NewComputer(host, Unique("en"), Computers);
 
             host.Run($"Disable-MELLEZOComputer '{dn}' | Out-Null");
+            Assert.Equal(true, Value(host, $"(Get-MELLEZOComputer '{dn}').AccountIsDisabled"));
             Assert.Equal(false, Value(host, $"(Enable-MELLEZOComputer '{dn}').AccountIsDisabled"));
         }
 
@@ -140,28 +141,6 @@ namespace SybeTix.Tests
             finally
             {
                 File.Delete(report);
-            }
-        }
-
-        [Fact]
-        public void ProgressPolicySetInOneSessionIsReadInTheNext()
-        {
-            int old;
-            using (var host = new ModuleHost())
-            {
-                old = (int)Value(host, "(Get-MELLEZOProgressPolicy).Threshold");
-                host.Run($"Set-MELLEZOProgressPolicy -ProgressThreshold {old + 1} | Out-Null");
-            }
-            using (var next = new ModuleHost())
-            {
-                try
-                {
-                    Assert.Equal(old + 1, Value(next, "(Get-MELLEZOProgressPolicy).Threshold"));
-                }
-                finally
-                {
-                    next.Run($"Set-MELLEZOProgressPolicy -ProgressThreshold {old} | Out-Null");
-                }
             }
         }
 

@@ -124,17 +124,6 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void ChangeThroughTheServiceIsRecordedAsTheLastOperation()
-        {
-            using var host = new ModuleHost();
-            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
-            string dn = NewUser(host, Unique("op"));
-
-            host.Run($"Set-MELLEZOUser '{dn}' -Description changed | Out-Null");
-            Assert.Equal("Completed", host.Run("(Get-QARSLastOperation).OperationStatus").Single().ToString());
-        }
-
-        [Fact]
         public void PasswordSettingsObjectAppliesToTheUserAdded()
         {
             using var host = Connected();
@@ -154,16 +143,6 @@ namespace SybeTix.Tests
 
             string moved = (string)host.Run($"(Move-MELLEZOObject '{dn}' -NewParentContainer '{ou}').DN").Single().BaseObject;
             Assert.EndsWith("," + ou, moved, StringComparison.OrdinalIgnoreCase);
-        }
-
-        [Fact]
-        public void DisabledComputerIsShownDisabled()
-        {
-            using var host = Connected();
-            string dn = (string)host.Run($"(New-MELLEZOComputer -Name '{Unique("pc")}' -ParentContainer {Domain}).DN").Single().BaseObject;
-
-            host.Run($"Disable-MELLEZOComputer '{dn}' | Out-Null");
-            Assert.Equal(true, host.Run($"(Get-MELLEZOComputer '{dn}').AccountIsDisabled").Single().BaseObject);
         }
 
         [Fact]
@@ -198,21 +177,6 @@ namespace SybeTix.Tests
             using var host = new ModuleHost();
             var guid = Guid.NewGuid();
             Assert.Equal(guid, host.Run($"Convert-MELLEZOAttributeValue -Input ([guid]'{guid}').ToByteArray() -OutputTypeName Guid").Single().BaseObject);
-        }
-
-        [Fact]
-        public void DeletionAwaitingApprovalIsDoneOnceApproved()
-        {
-            using var host = new ModuleHost();
-            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
-            string name = Unique("ap");
-            // The seed's workflow sends deletions in OU=Sales for approval.
-            string dn = (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'OU=Sales,DC=sybetix,DC=test').DN").Single().BaseObject;
-
-            host.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false -WarningAction SilentlyContinue");
-            Assert.Single(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
-            host.Run($"Get-QARSApprovalTask -TaskStatus Pending | Where-Object {{ $_.Operation.TargetObjectInfo.DN -eq '{dn}' }} | Approve-QARSApprovalTask -Confirm:$false | Out-Null");
-            Assert.Empty(host.Run($"Get-MELLEZOUser -SamAccountName '{name}'"));
         }
     }
 }

@@ -1,82 +1,56 @@
 using System;
-using System.DirectoryServices;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
-using System.Security.AccessControl;
-using System.Security.Principal;
-using Microsoft.Win32;
 using Xunit;
 
 namespace SybeTix.Tests
 {
-    /// <summary>The rules the jobs rest on in the Windows stand-ins: SID and security-descriptor forms, registry persistence.</summary>
+    /// <summary>
+    /// The Windows rules the jobs rest on, through the module with the stand-ins underneath: a SID as text and as the
+    /// directory's bytes, and a setting kept in the registry from one pwsh process to the next. (The security descriptor's
+    /// round trip is the permission cmdlets' path, in ObjectCmdletTests.)
+    /// </summary>
     public class WindowsStandInTests
     {
-        private const string DomainSid = "S-1-5-21-3623811015-3361044348-30300820";
-
         [Fact]
-        public void SidRoundTripsThroughItsBinaryFormAndRejectsABadString()
+        public void UserFoundByTheTextOfItsSidHasTheSidMadeFromItsBytes()
         {
-            var sid = new SecurityIdentifier(DomainSid + "-1105");
-            var bytes = new byte[sid.BinaryLength];
-            sid.GetBinaryForm(bytes, 0);
+            // John Doe's objectSid in the seed: the domain's SID and RID 1103.
+            const string sid = "S-1-5-21-1004336348-1177238915-682003330-1103";
+            using var host = new ModuleHost();
+            host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
 
-            var back = new SecurityIdentifier(bytes, 0);
-
-            Assert.Equal(28, bytes.Length);
-            Assert.Equal(sid, back);
-            Assert.Equal(DomainSid + "-1105", back.Value);
-            Assert.Equal(DomainSid, back.AccountDomainSid.Value);
-            Assert.Throws<ArgumentException>(() => new SecurityIdentifier("S-1-5-21-12x-513"));
+            var user = host.Run($"Get-MELLEZOUser '{sid}'").Single();
+            Assert.Equal("CN=John Doe,OU=Sales,DC=sybetix,DC=test", user.Properties["DN"].Value);
+            Assert.Equal(sid, user.Properties["Sid"].Value.ToString());
         }
 
         [Fact]
-        public void SecurityDescriptorKeepsAnAddedObjectRuleThroughItsBinaryFormAndLosesItOnRemove()
+        public void ProgressPolicySetInOnePwshProcessIsReadInTheNext()
         {
-            const string sddl = "O:BAG:BAD:PAI(A;;CCDCLCSWRPWPRCWDWO;;;SY)(OA;CIID;RP;4c164200-20c0-11d0-a768-00aa006e0529;bf967aba-0de6-11d0-a285-00aa003049e2;AU)";
-            var security = new ActiveDirectorySecurity();
-            security.SetSecurityDescriptorSddlForm(sddl);
-            var member = new Guid("bf9679c0-0de6-11d0-a285-00aa003049e2");
-            var rule = (ActiveDirectoryAccessRule)security.AccessRuleFactory(new SecurityIdentifier(DomainSid + "-1105"), (int)ActiveDirectoryRights.WriteProperty,
-                false, InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow, member, Guid.Empty);
-            security.AddAccessRule(rule);
-
-            var copy = new ActiveDirectorySecurity();
-            copy.SetSecurityDescriptorBinaryForm(security.GetSecurityDescriptorBinaryForm());
-            var added = copy.GetAccessRules(true, false, typeof(SecurityIdentifier)).Cast<ActiveDirectoryAccessRule>().Single(r => r.ObjectType == member);
-
-            Assert.Equal(security.GetSecurityDescriptorBinaryForm(), copy.GetSecurityDescriptorBinaryForm());
-            Assert.Equal(DomainSid + "-1105", added.IdentityReference.Value);
-            Assert.Equal(ActiveDirectoryRights.WriteProperty, added.ActiveDirectoryRights);
-            Assert.Equal(ActiveDirectorySecurityInheritance.All, added.InheritanceType);
-            Assert.True(copy.AreAccessRulesProtected);
-            Assert.Equal("S-1-5-32-544", copy.GetOwner(typeof(SecurityIdentifier)).Value);
-
-            Assert.True(copy.RemoveAccessRule(added));
-            Assert.Equal(sddl, copy.GetSecurityDescriptorSddlForm(AccessControlSections.All));
-            Assert.Single(copy.GetAccessRules(false, true, typeof(SecurityIdentifier)));
+            int old = int.Parse(Pwsh("$old = (Get-MELLEZOProgressPolicy).Threshold; Set-MELLEZOProgressPolicy -ProgressThreshold ($old + 1) | Out-Null; $old"));
+            string read = Pwsh($"(Get-MELLEZOProgressPolicy).Threshold; Set-MELLEZOProgressPolicy -ProgressThreshold {old} | Out-Null");
+            Assert.Equal((old + 1).ToString(), read);
         }
 
-        [Fact]
-        public void RegistryValueIsReadBackFromItsFileWithItsKind()
+        /// <summary>Runs a script in a pwsh process of its own with the built module imported; returns what it writes.</summary>
+        private static string Pwsh(string script)
         {
-            string subKey = @"Software\SybeTix Tests\" + Guid.NewGuid().ToString("N");
-            string keyName = @"HKEY_CURRENT_USER\" + subKey;
-            try
-            {
-                Registry.SetValue(keyName, "Threshold", 42);
-                Registry.SetValue(keyName, "Path", "/tmp/log", RegistryValueKind.String);
-
-                Assert.Equal(42, Registry.GetValue(keyName, "Threshold", null));
-                Assert.Equal("/tmp/log", Registry.GetValue(keyName, "Path", null));
-                Assert.Equal(7, Registry.GetValue(keyName, "Missing", 7));
-                Assert.Null(Registry.GetValue(keyName + @"\None", "Threshold", 7));
-            }
-            finally
-            {
-                using (var tests = Registry.CurrentUser.OpenSubKey(@"Software\SybeTix Tests", true))
-                    tests?.DeleteSubKeyTree(subKey.Substring(subKey.LastIndexOf('\\') + 1));
-            }
-            Assert.Null(Registry.GetValue(keyName, "Threshold", null));
+            // CI installs pwsh into the repository's .tools folder (.ci/run).
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Security.sln")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar)) ?? throw new InvalidOperationException("No Security.sln above " + AppContext.BaseDirectory);
+            var start = new ProcessStartInfo(Path.Combine(root, ".tools", "pwsh")) { RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (string argument in new[] { "-NoProfile", "-NonInteractive", "-Command",
+                $"$ErrorActionPreference = 'Stop'; Import-Module '{ModuleHost.ModulePath}' -WarningAction SilentlyContinue; {script}" })
+                start.ArgumentList.Add(argument);
+            using var process = Process.Start(start);
+            var error = process.StandardError.ReadToEndAsync();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            Assert.True(process.ExitCode == 0, error.Result);
+            return output.Trim();
         }
     }
 }
