@@ -159,14 +159,14 @@ namespace SybeTix.Stubs.Directory
                 case "createtimestamp": return one(entry.First("whenCreated"));
                 case "modifytimestamp": return one(entry.First("whenChanged"));
                 case "primarygrouptoken": return entry.Is("group") ? one(BitConverter.ToUInt32((byte[])entry.Get("objectSid")[0], ((byte[])entry.Get("objectSid")[0]).Length - 4).ToString(CultureInfo.InvariantCulture)) : null;
-                case "msds-user-account-control-computed": return entry.Is("user") ? one("0") : null;
+                case "msds-user-account-control-computed": return entry.Is("user") ? one(LockedOut(entry) ? "16" : "0") : null;
                 case "edsamember": return Values(entry, "member");
                 case "edsamemberof": return Values(entry, "memberOf");
                 case "edsamemberindirect": return Indirect(entry, "member");
                 case "edsamemberofindirect": return Indirect(entry, "memberOf");
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
-                case "edsaaccountlockedout": return entry.Is("user") ? one("FALSE") : null;
+                case "edsaaccountlockedout": return entry.Is("user") ? one(LockedOut(entry) ? "TRUE" : "FALSE") : null;
                 case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
                 case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
@@ -178,6 +178,14 @@ namespace SybeTix.Stubs.Directory
                     return sids.Count > 0 ? sids : null;
             }
             return null;
+        }
+
+        /// <summary>Locked out: a lockout time set and the domain's lockout duration (negative, or MinValue for ever) not yet past.</summary>
+        private bool LockedOut(Entry entry)
+        {
+            long since = long.Parse(entry.First("lockoutTime") ?? "0", CultureInfo.InvariantCulture);
+            long duration = long.Parse(Find(DomainDN)?.First("lockoutDuration") ?? "0", CultureInfo.InvariantCulture);
+            return since > 0 && (duration == long.MinValue || DateTime.FromFileTimeUtc(since - duration) > DateTime.UtcNow);
         }
 
         /// <summary>The DN of the object whose GUID an attribute holds (an access template link's template and object).</summary>

@@ -48,7 +48,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.PKI.Publish
 			{
 				using (var o = directory.FastBindToObject(containerDN))
 				using (var s = o.GetSearcher())
+				{
+					// The children only: a subtree search would find the container itself.
+					s.SearchScope = System.DirectoryServices.SearchScope.OneLevel;
 					return s.FindOne() == null;
+				}
 			}
 			catch (Exception)
 			{
