@@ -3,7 +3,7 @@ using System;
 
 namespace System.DirectoryServices.ActiveDirectory
 {
-    public enum DirectoryContextType { Domain = 0, Forest = 1, DirectoryServer = 2, ConfigurationSet = 3, ApplicationPartition = 4 }
+    public enum DirectoryContextType { Domain = 0 }
 
     public class DirectoryContext
     {
@@ -11,13 +11,11 @@ namespace System.DirectoryServices.ActiveDirectory
 
         public DirectoryContext(DirectoryContextType contextType, string name, string username, string password)
         {
-            ContextType = contextType;
             Name = name;
             UserName = username;
             Password = password;
         }
 
-        public DirectoryContextType ContextType { get; }
         public string Name { get; }
         public string UserName { get; }
         internal string Password { get; }
@@ -34,7 +32,7 @@ namespace System.DirectoryServices.ActiveDirectory
         public static Domain GetDomain(DirectoryContext context)
         {
             string dn = "DC=" + string.Join(",DC=", context.Name.Split('.'));
-            var entry = new DirectoryEntry("LDAP://" + dn, context.UserName, context.Password);
+            var entry = new DirectoryEntry("LDAP://" + dn, context.UserName, context.Password, AuthenticationTypes.Secure);
             try
             {
                 _ = entry.NativeObject;
@@ -45,8 +43,6 @@ namespace System.DirectoryServices.ActiveDirectory
             }
             return new Domain(context.Name);
         }
-
-        public DirectoryEntry GetDirectoryEntry() => new DirectoryEntry("LDAP://DC=" + string.Join(",DC=", Name.Split('.')));
 
         public override string ToString() => Name;
     }

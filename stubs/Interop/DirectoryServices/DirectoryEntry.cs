@@ -40,11 +40,7 @@ namespace System.DirectoryServices
         private IADs _native;
         private DirectoryEntryConfiguration _options;
 
-        public DirectoryEntry() { }
-
         public DirectoryEntry(string path) { _path = path; }
-
-        public DirectoryEntry(string path, string username, string password) : this(path, username, password, AuthenticationTypes.Secure) { }
 
         public DirectoryEntry(string path, string username, string password, AuthenticationTypes authenticationType)
         {
@@ -64,7 +60,6 @@ namespace System.DirectoryServices
         public string Username { get; set; }
         public string Password { get; set; }
         public AuthenticationTypes AuthenticationType { get; set; } = AuthenticationTypes.Secure;
-        public bool UsePropertyCache { get; set; } = true;
 
         public string Path
         {
@@ -90,9 +85,6 @@ namespace System.DirectoryServices
 
         public string Name => Ads.Name;
         public string SchemaClassName => Ads.Class;
-        /// <summary>NativeGuid holds the GUID's bytes in hex.</summary>
-        public Guid Guid => new Guid(Convert.FromHexString(Ads.GUID));
-        public string NativeGuid => Ads.GUID;
 
         public DirectoryEntry Parent => new DirectoryEntry(Ads.Parent, Username, Password, AuthenticationType);
 
@@ -128,11 +120,9 @@ namespace System.DirectoryServices
 
         public void DeleteTree() => ((IStandInObject)NativeObject).DeleteTree();
 
-        public void MoveTo(DirectoryEntry newParent) => MoveTo(newParent, null);
-
-        public void MoveTo(DirectoryEntry newParent, string newName)
+        public void MoveTo(DirectoryEntry newParent)
         {
-            Rebind(((IADsContainer)newParent.NativeObject).MoveHere(Path, newName));
+            Rebind(((IADsContainer)newParent.NativeObject).MoveHere(Path, null));
         }
 
         public void Rename(string newName)
@@ -150,8 +140,6 @@ namespace System.DirectoryServices
         partial void WriteSecurity();
         partial void ForgetSecurity();
 
-        public void Close() { }
-
         public void Dispose() { }
     }
 
@@ -161,7 +149,6 @@ namespace System.DirectoryServices
         public SecurityMasks SecurityMasks { get; set; } = SecurityMasks.Owner | SecurityMasks.Group | SecurityMasks.Dacl;
         public PasswordEncodingMethod PasswordEncoding { get; set; }
         public int PasswordPort { get; set; } = 636;
-        public ReferralChasingOption Referral { get; set; } = ReferralChasingOption.External;
     }
 
     /// <summary>The children of a container entry.</summary>
@@ -183,13 +170,6 @@ namespace System.DirectoryServices
             Container.Delete(entry.SchemaClassName, entry.Name);
         }
 
-        public DirectoryEntry Find(string name) => Find(name, null);
-
-        public DirectoryEntry Find(string name, string schemaClassName)
-        {
-            return new DirectoryEntry(Container.GetObject(schemaClassName, name)) { Username = _parent.Username, Password = _parent.Password, AuthenticationType = _parent.AuthenticationType };
-        }
-
         public IEnumerator GetEnumerator()
         {
             foreach (object child in Container)
@@ -207,8 +187,6 @@ namespace System.DirectoryServices
         private ICollection<string> Names => ((IStandInObject)_entry.NativeObject).PropertyNames;
 
         public PropertyValueCollection this[string propertyName] => new PropertyValueCollection(_entry, propertyName);
-
-        public int Count => Names.Count;
 
         public ICollection PropertyNames => new List<string>(Names);
 
@@ -250,10 +228,6 @@ namespace System.DirectoryServices
 
         public string PropertyName { get; }
 
-        public int Count => _values.Count;
-
-        public object this[int index] => _values[index];
-
         public object Value
         {
             get { return _values.Count == 0 ? null : _values.Count == 1 ? _values[0] : _values.ToArray(); }
@@ -278,14 +252,6 @@ namespace System.DirectoryServices
             _values.Remove(value);
             _entry.Ads.PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE, PropertyName, new[] { value });
         }
-
-        public void Clear()
-        {
-            _values.Clear();
-            Write();
-        }
-
-        public bool Contains(object value) => _values.Contains(value);
 
         private void Write()
         {

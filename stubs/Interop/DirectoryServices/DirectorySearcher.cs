@@ -9,29 +9,15 @@ namespace System.DirectoryServices
 {
     public enum SearchScope { Base = 0, OneLevel = 1, Subtree = 2 }
 
-    public enum ReferralChasingOption { None = 0, Subordinate = 32, External = 64, All = 96 }
+    public enum ReferralChasingOption { External = 64, All = 96 }
 
     public class DirectorySearcher : IDisposable
     {
         private string _filter = "(objectClass=*)";
 
-        public DirectorySearcher() { }
-
         public DirectorySearcher(DirectoryEntry searchRoot) { SearchRoot = searchRoot; }
 
-        public DirectorySearcher(string filter) { Filter = filter; }
-
         public DirectorySearcher(DirectoryEntry searchRoot, string filter) : this(searchRoot) { Filter = filter; }
-
-        public DirectorySearcher(DirectoryEntry searchRoot, string filter, string[] propertiesToLoad) : this(searchRoot, filter)
-        {
-            if (propertiesToLoad != null) PropertiesToLoad.AddRange(propertiesToLoad);
-        }
-
-        public DirectorySearcher(DirectoryEntry searchRoot, string filter, string[] propertiesToLoad, SearchScope scope) : this(searchRoot, filter, propertiesToLoad)
-        {
-            SearchScope = scope;
-        }
 
         /// <summary>Without one, the search starts at the default naming context.</summary>
         public DirectoryEntry SearchRoot { get; set; }
@@ -52,8 +38,6 @@ namespace System.DirectoryServices
         public ReferralChasingOption ReferralChasing { get; set; } = ReferralChasingOption.External;
         public bool CacheResults { get; set; } = true;
         public bool Asynchronous { get; set; }
-        public TimeSpan ServerTimeLimit { get; set; } = TimeSpan.FromSeconds(-1);
-        public TimeSpan ClientTimeout { get; set; } = TimeSpan.FromSeconds(-1);
 
         public SearchResult FindOne()
         {
@@ -78,8 +62,8 @@ namespace System.DirectoryServices
                 string.IsNullOrEmpty(AttributeScopeQuery) ? null : AttributeScopeQuery);
             var results = new List<SearchResult>();
             foreach (var hit in hits)
-                results.Add(new SearchResult(hit.Key, hit.Value, root));
-            return new SearchResultCollection(results, attributes);
+                results.Add(new SearchResult(hit.Key, hit.Value));
+            return new SearchResultCollection(results);
         }
 
         public void Dispose() { }
@@ -87,12 +71,9 @@ namespace System.DirectoryServices
 
     public class SearchResult
     {
-        private readonly DirectoryEntry _root;
-
-        internal SearchResult(string path, IDictionary<string, object[]> values, DirectoryEntry root)
+        internal SearchResult(string path, IDictionary<string, object[]> values)
         {
             Path = path;
-            _root = root;
             Properties = new ResultPropertyCollection();
             foreach (var pair in values)
                 Properties.Add(pair.Key, new ResultPropertyValueCollection(pair.Value));
@@ -103,26 +84,15 @@ namespace System.DirectoryServices
         public string Path { get; }
 
         public ResultPropertyCollection Properties { get; }
-
-        public DirectoryEntry GetDirectoryEntry() => new DirectoryEntry(Path, _root.Username, _root.Password, _root.AuthenticationType);
     }
 
     public class SearchResultCollection : MarshalByRefObject, ICollection, IDisposable
     {
         private readonly List<SearchResult> _results;
 
-        internal SearchResultCollection(List<SearchResult> results, string[] propertiesLoaded)
-        {
-            _results = results;
-            PropertiesLoaded = propertiesLoaded;
-        }
+        internal SearchResultCollection(List<SearchResult> results) { _results = results; }
 
-        public string[] PropertiesLoaded { get; }
         public int Count => _results.Count;
-        public SearchResult this[int index] => _results[index];
-        public bool Contains(SearchResult result) => _results.Contains(result);
-        public int IndexOf(SearchResult result) => _results.IndexOf(result);
-        public void CopyTo(SearchResult[] results, int index) => _results.CopyTo(results, index);
         void ICollection.CopyTo(Array array, int index) => ((ICollection)_results).CopyTo(array, index);
         bool ICollection.IsSynchronized => false;
         object ICollection.SyncRoot => this;
@@ -142,13 +112,9 @@ namespace System.DirectoryServices
 
         public ICollection PropertyNames => Dictionary.Keys;
 
-        public ICollection Values => Dictionary.Values;
-
         public bool Contains(string propertyName) => Dictionary.Contains(propertyName.ToLowerInvariant());
 
         internal void Add(string name, ResultPropertyValueCollection values) => Dictionary[name.ToLowerInvariant()] = values;
-
-        public void CopyTo(ResultPropertyValueCollection[] array, int index) => Dictionary.Values.CopyTo(array, index);
     }
 
     public class ResultPropertyValueCollection : ReadOnlyCollectionBase
@@ -156,11 +122,5 @@ namespace System.DirectoryServices
         internal ResultPropertyValueCollection(object[] values) { InnerList.AddRange(values); }
 
         public object this[int index] => InnerList[index];
-
-        public bool Contains(object value) => InnerList.Contains(value);
-
-        public int IndexOf(object value) => InnerList.IndexOf(value);
-
-        public void CopyTo(object[] values, int index) => InnerList.CopyTo(values, index);
     }
 }
