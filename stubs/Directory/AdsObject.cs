@@ -101,10 +101,8 @@ namespace SybeTix.Stubs.Directory
 
         public virtual string Name => DirectoryStore.SplitDN(DN)[0];
         public virtual string Class => (string)(Entry?.Get("objectClass") ?? (_cache.TryGetValue("objectClass", out var classes) ? classes : null))?.LastOrDefault();
-        public string GUID => Entry?.Get("objectGUID") is List<object> g ? string.Concat(((byte[])g[0]).Select(b => b.ToString("x2"))) : null;
         public virtual string ADsPath => Where.PathOf(DN);
         public string Parent => Where.PathOf(DirectoryStore.ParentDN(DN));
-        public string Schema => Where.Provider + "://" + (string.IsNullOrEmpty(Where.Server) ? "" : Where.Server + "/") + "schema/" + Class;
 
         /// <summary>Reloads the cache; the changes not yet written are dropped, as on Windows.</summary>
         public virtual void GetInfo()
@@ -207,8 +205,6 @@ namespace SybeTix.Stubs.Directory
         }
 
         // ---- IADsContainer ----
-
-        public object GetObject(string className, string relativeName) => Bound(Store.Require(Rdn(relativeName) + "," + DN, Where.ShowDeleted));
 
         private static string Rdn(string relativeName) => relativeName.Contains('=') ? relativeName : "CN=" + relativeName;
 

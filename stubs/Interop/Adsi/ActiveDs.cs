@@ -8,10 +8,8 @@ namespace Interop.ActiveDs
     {
         string Name { get; }
         string Class { get; }
-        string GUID { get; }
         string ADsPath { get; }
         string Parent { get; }
-        string Schema { get; }
         void GetInfo();
         void SetInfo();
         object Get(string bstrName);
@@ -24,7 +22,6 @@ namespace Interop.ActiveDs
     /// <summary>Enumerating a container gives its children (IADs).</summary>
     public interface IADsContainer : IADs, IEnumerable
     {
-        object GetObject(string className, string relativeName);
         object Create(string className, string relativeName);
         void Delete(string bstrClassName, string bstrRelativeName);
         object MoveHere(string sourceName, string newName);
@@ -60,8 +57,6 @@ namespace Interop.ActiveDs
 
     public interface IADsNameTranslate
     {
-        void Init(int lnSetType, string bstrADsPath);
-        void InitEx(int lnSetType, string bstrADsPath, string bstrUserID, string bstrDomain, string bstrPassword);
         void Set(int lnSetType, string bstrADsPath);
         string Get(int lnFormatType);
     }
@@ -83,28 +78,15 @@ namespace Interop.ActiveDs
     public enum ADS_NAME_TYPE_ENUM
     {
         ADS_NAME_TYPE_1779 = 1,
-        ADS_NAME_TYPE_CANONICAL = 2,
         ADS_NAME_TYPE_NT4 = 3,
         ADS_NAME_TYPE_UNKNOWN = 8,
-        ADS_NAME_TYPE_USER_PRINCIPAL_NAME = 9,
-        ADS_NAME_TYPE_SID_OR_SID_HISTORY_NAME = 12,
-        /// <summary>A SID in its string form, as ADS_NAME_TYPE_SID_OR_SID_HISTORY_NAME.</summary>
+        /// <summary>A SID in its string form.</summary>
         ADS_NAME_TYPE_SID_OBJECT = 12,
     }
 
     public enum ADS_NAME_INITTYPE_ENUM
     {
         ADS_NAME_INITTYPE_DOMAIN = 1,
-        ADS_NAME_INITTYPE_SERVER = 2,
-        ADS_NAME_INITTYPE_GC = 3,
-    }
-
-    public enum ADS_GROUP_TYPE_ENUM
-    {
-        ADS_GROUP_TYPE_GLOBAL_GROUP = 0x2,
-        ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP = 0x4,
-        ADS_GROUP_TYPE_UNIVERSAL_GROUP = 0x8,
-        ADS_GROUP_TYPE_SECURITY_ENABLED = unchecked((int)0x80000000),
     }
 
     public enum ADS_USER_FLAG

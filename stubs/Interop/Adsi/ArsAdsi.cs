@@ -39,11 +39,6 @@ namespace Interop.ArsAdsi
         IEDMReverseLookupInfoList ReverseLookup(string domain, string name);
     }
 
-    public enum EDM_ENV_OPTION_FLAGS
-    {
-        EDM_ENV_OPT_NO_LDAP = 0x8000,
-    }
-
     public class EDSILookupInfo : IEDMLookupInfo
     {
         public string PrintableName { get; set; }
