@@ -80,13 +80,8 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
         private readonly string _assemblyName;
 
         public AssemblyMatchingRule(Assembly assembly)
-            : this(assembly.GetName().Name)
         {
-        }
-
-        public AssemblyMatchingRule(string assemblyName)
-        {
-            _assemblyName = new AssemblyName(assemblyName).Name;
+            _assemblyName = assembly.GetName().Name;
         }
 
         public bool Matches(MethodBase member)
@@ -101,13 +96,6 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
     {
         internal readonly List<IMatchingRule> Rules = new List<IMatchingRule>();
         internal readonly List<ICallHandler> Handlers = new List<ICallHandler>();
-
-        internal PolicyDefinition(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
 
         public PolicyDefinition AddMatchingRule(IMatchingRule rule)
         {
@@ -144,13 +132,7 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
 
         public Interception SetDefaultInterceptorFor<TTypeToIntercept>(IInstanceInterceptor interceptor)
         {
-            return SetDefaultInterceptorFor(typeof(TTypeToIntercept), interceptor);
-        }
-
-        public Interception SetDefaultInterceptorFor(Type typeToIntercept, IInstanceInterceptor interceptor)
-        {
-            if (typeToIntercept == null)
-                throw new ArgumentNullException(nameof(typeToIntercept));
+            Type typeToIntercept = typeof(TTypeToIntercept);
             if (interceptor == null)
                 throw new ArgumentNullException(nameof(interceptor));
             if (!interceptor.CanIntercept(typeToIntercept))
@@ -161,7 +143,7 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
 
         public PolicyDefinition AddPolicy(string policyName)
         {
-            var policy = new PolicyDefinition(policyName);
+            var policy = new PolicyDefinition();
             lock (_policies)
                 _policies.Add(policy);
             return policy;
@@ -310,21 +292,6 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
             {
                 return _parameters[index];
             }
-        }
-    }
-}
-
-namespace Microsoft.Practices.Unity.StaticFactory
-{
-    /// <summary>Unity 2's factory delegate, which Unity 3.5 replaced by Func&lt;IUnityContainer, object&gt;.</summary>
-    public delegate object FactoryDelegate(IUnityContainer container);
-
-    public static class FactoryDelegateExtensions
-    {
-        /// <summary>Unity 2's RegisterFactory overload that takes a FactoryDelegate.</summary>
-        public static IStaticFactoryConfiguration RegisterFactory<TTypeToBuild>(this IStaticFactoryConfiguration configuration, FactoryDelegate factoryMethod)
-        {
-            return configuration.RegisterFactory<TTypeToBuild>(container => factoryMethod(container));
         }
     }
 }
