@@ -107,8 +107,6 @@ namespace SybeTix.Stubs.Directory
 
         public bool IsSingleValued(string attribute) => AttributeSchema(Bare(attribute))?.First("isSingleValued") == "TRUE";
 
-        public bool IsBinary(string attribute) => Syntax(attribute) is "OctetString" or "Sid" or "NTSecurityDescriptor";
-
         public bool IsLinked(string attribute) => AttributeSchema(attribute)?.First("linkID") != null;
 
         /// <summary>The forward link whose back-link this attribute is (memberOf gives member), or null.</summary>

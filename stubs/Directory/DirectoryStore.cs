@@ -65,7 +65,6 @@ namespace SybeTix.Stubs.Directory
         public string NetBiosName { get; private set; }
         public byte[] DomainSid { get; private set; }
         public string ServerName { get; set; } = "localhost";
-        public long HighestUsn => _usn;
 
         public IEnumerable<Entry> Entries => _entries;
 

@@ -22,16 +22,9 @@ namespace System.DirectoryServices
 
     public class DirectoryServicesCOMException : COMException
     {
-        public DirectoryServicesCOMException(string message, int errorCode) : this(message, errorCode, 0, null) { }
-
-        public DirectoryServicesCOMException(string message, int errorCode, int extendedError, string extendedErrorMessage) : base(message, errorCode)
-        {
-            ExtendedError = extendedError;
-            ExtendedErrorMessage = extendedErrorMessage;
-        }
+        public DirectoryServicesCOMException(string message, int errorCode) : base(message, errorCode) { }
 
         public int ExtendedError { get; }
-        public string ExtendedErrorMessage { get; }
     }
 
     public partial class DirectoryEntry : IDisposable

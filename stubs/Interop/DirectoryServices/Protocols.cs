@@ -327,23 +327,11 @@ namespace System.DirectoryServices.Protocols
 
     public class DirectoryException : Exception
     {
-        public DirectoryException() { }
         public DirectoryException(string message) : base(message) { }
-        public DirectoryException(string message, Exception inner) : base(message, inner) { }
     }
 
     public class DirectoryOperationException : DirectoryException
     {
-        public DirectoryOperationException(DirectoryResponse response, string message) : base(message) { Response = response; }
-        public DirectoryOperationException(string message) : base(message) { }
-        public DirectoryResponse Response { get; }
-    }
-
-    public class LdapException : DirectoryException
-    {
-        public LdapException(int errorCode, string message) : base(message) { ErrorCode = errorCode; }
-        public LdapException(int errorCode, string message, string serverErrorMessage) : this(errorCode, message) { ServerErrorMessage = serverErrorMessage; }
-        public int ErrorCode { get; }
-        public string ServerErrorMessage { get; }
+        public DirectoryOperationException(DirectoryResponse response, string message) : base(message) { }
     }
 }
