@@ -16,6 +16,7 @@ namespace SybeTix.Stubs.Directory
         public string Server;
         public string DN;
         public bool ShowDeleted;
+        public string Options = "";
 
         public bool ViaService => Provider.Equals("EDMS", StringComparison.OrdinalIgnoreCase);
 
@@ -30,7 +31,8 @@ namespace SybeTix.Stubs.Directory
             int options = rest.IndexOf("//", StringComparison.Ordinal);
             if (options >= 0)
             {
-                info.ShowDeleted = rest.Substring(options).IndexOf("ShowRecycledObjects=1", StringComparison.OrdinalIgnoreCase) >= 0;
+                info.Options = rest.Substring(options);
+                info.ShowDeleted = info.Options.IndexOf("ShowRecycledObjects=1", StringComparison.OrdinalIgnoreCase) >= 0;
                 rest = rest.Substring(0, options);
             }
             int slash = FirstUnescapedSlash(rest);
@@ -269,12 +271,38 @@ namespace SybeTix.Stubs.Directory
             {
                 IEnumerable<Entry> found;
                 if (asq != null)
-                    found = (Store.Values(Entry, asq) ?? new List<object>()).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
+                    found = Scoped(asq).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
                 else
                     found = Store.Search(DN, scope, filter, tombstone || Where.ShowDeleted, sizeLimit);
                 return found.Select(e => new KeyValuePair<string, IDictionary<string, object[]>>(Where.PathOf(e.DN), DirectoryServer.Read(Store, e, attributes, v => Store.Typed(v.name, v.value, true)))).ToList();
             }
         }
+
+        /// <summary>The values an attribute scope query goes through. Through the service, the controls appended to the path
+        /// widen it: memberships with the primary group and the nested ones, managedObjects with what the account owns through
+        /// the groups it is in and as a secondary owner.</summary>
+        private IEnumerable<object> Scoped(string asq)
+        {
+            if (!Where.ViaService) return Store.Values(Entry, asq) ?? new List<object>();
+            bool on(string control) => Where.Options.IndexOf(control + "=1", StringComparison.OrdinalIgnoreCase) >= 0;
+            IEnumerable<string> all(List<object> dns) => (dns ?? new List<object>()).Cast<string>();
+            bool owned = asq.Equals("managedObjects", StringComparison.OrdinalIgnoreCase), memberOf = asq.Equals("memberOf", StringComparison.OrdinalIgnoreCase);
+            var owners = new List<Entry> { Entry };
+            if (owned && on("OwnershipExpansion-InheritedOwnership"))
+                owners.AddRange(all(Store.Closure(Entry, "memberOf")).Select(Store.Find).Where(e => e != null));
+            var found = owners.SelectMany(o => all(Store.Values(o, asq))).ToList();
+            if (owned && on("OwnershipExpansion-SecondaryOwners"))
+                found.AddRange(Store.Entries.Where(e => !e.IsDeleted && all(e.Get("edsvaSecondaryOwners")).Any(s => owners.Any(o => DirectoryStore.SameDN(s, o.DN)))).Select(e => e.DN));
+            if ((memberOf || asq.Equals("member", StringComparison.OrdinalIgnoreCase)) && on("PrimaryGroup-GetData"))
+                found.AddRange(memberOf ? PrimaryGroup(Entry) : Store.Entries.Where(e => !e.IsDeleted && PrimaryGroup(e).Any(g => DirectoryStore.SameDN(g, Entry.DN))).Select(e => e.DN));
+            if (on("IndirectMembership-GetData"))
+                found.AddRange(found.ToList().Select(Store.Find).Where(e => e != null).SelectMany(e => all(Store.Closure(e, asq))));
+            return found.Distinct(StringComparer.OrdinalIgnoreCase).Cast<object>().ToList();
+        }
+
+        private IEnumerable<string> PrimaryGroup(Entry entry) =>
+            entry.First("primaryGroupID") is string rid && Store.DomainSid != null && Store.FindBySid(DirectoryStore.ParseSid(DirectoryStore.FormatSid(Store.DomainSid) + "-" + rid)) is Entry g
+                ? new[] { g.DN } : new string[0];
 
         public void DeleteTree()
         {

@@ -9,8 +9,8 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
 {
   /// <summary>
-  /// Chooses the query by server type: ADAM uses the server-side attribute scope query; any other
-  /// type resolves the values on the client.
+  /// Chooses the query by server type: the management service takes the attribute scope query with
+  /// its controls; any other type resolves the values on the client.
   /// </summary>
   internal class AttributeScopeQueryFactory : IAttributeScopeQueryFactory
   {
@@ -28,7 +28,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
 
     public IAttributeScopeQuery2 Create(IDirectory directory)
     {
-      if (directory.ServerType == ServerType.ADAM)
+      if (directory.ServerType == ServerType.ARS)
       {
         IAttributeScopeQuery2 asq = new ArsAttributeScopeQuery2(searcher, configBuilder);
         return asq;
