@@ -47,6 +47,15 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void RootDseThroughTheServiceReadsTheSessionAndTheTime()
+        {
+            using var host = Connected(proxy: true);
+            var root = host.Run("Get-MELLEZORootDSE").Single();
+            Assert.Equal("0b1c2d3e-0000-4000-8000-000000000001", root.Properties["ClientContextGUID"].Value.ToString());
+            Assert.InRange((DateTime)root.Properties["CurrentTime"].Value, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
         public void SidBytesConvertToASecurityIdentifierNamedInFull()
         {
             using var host = Connected();
@@ -67,10 +76,12 @@ namespace SybeTix.Tests
             Assert.Empty(host.Run($"Get-MELLEZOObject -SearchRoot {Domain} -LdapFilter '(distinguishedName={parent})'"));
         }
 
-        [Fact]
-        public void RestoreChildrenBringsBackTheDeletedTree()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RestoreChildrenBringsBackTheDeletedTree(bool proxy)
         {
-            using var host = Connected();
+            using var host = Connected(proxy);
             string name = Unique("t");
             string parent = Value(host, $"(New-MELLEZOObject -Name '{name}' -Type container -ParentContainer {Domain}).DN");
             string child = NewContact(host, $"'{parent}'");
@@ -234,6 +245,18 @@ namespace SybeTix.Tests
             Assert.Equal(new[] { "SMTP:b@new.test", "smtp:a@sybetix.test" }, Addresses(host, dn));
             host.Run($"Get-MELLEZOUser '{dn}' | Remove-MELLEZOProxyAddress -Pattern 'smtp:a@*' | Out-Null");
             Assert.Equal(new[] { "SMTP:b@new.test" }, Addresses(host, dn));
+        }
+
+        [Fact]
+        public void RemovingTheOnlyPrimaryOfATypeIsRefusedAndChangesNothing()
+        {
+            using var host = Connected();
+            string dn = NewMailUser(host);
+            host.Run($"Get-MELLEZOUser '{dn}' | Add-MELLEZOProxyAddress -Address a@sybetix.test | Add-MELLEZOProxyAddress -Address b@sybetix.test -Primary | Out-Null");
+
+            var error = Assert.Throws<InvalidOperationException>(() => host.Run($"Get-MELLEZOUser '{dn}' | Remove-MELLEZOProxyAddress -Pattern 'SMTP:b@*'"));
+            Assert.Contains("SMTP", error.Message);
+            Assert.Equal(2, Addresses(host, dn).Length);
         }
 
         [Fact]
