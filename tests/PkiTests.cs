@@ -13,7 +13,7 @@ namespace SybeTix.Tests
 {
     public class PkiTests
     {
-        private static X509Certificate2 SelfSigned(string subject, params X509Extension[] extensions)
+        internal static X509Certificate2 SelfSigned(string subject, params X509Extension[] extensions)
         {
             using var key = RSA.Create(2048);
             var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -23,7 +23,7 @@ namespace SybeTix.Tests
             return request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(30));
         }
 
-        private static byte[] Crl(X509Certificate2 issuer, int number)
+        internal static byte[] Crl(X509Certificate2 issuer, int number)
         {
             var builder = new CertificateRevocationListBuilder();
             builder.AddEntry(new byte[] { 0x01, 0x02, 0x03 }, DateTimeOffset.Now.AddHours(-2), X509RevocationReason.KeyCompromise);
