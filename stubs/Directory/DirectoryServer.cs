@@ -117,7 +117,6 @@ namespace SybeTix.Stubs.Directory
         {
             if (string.IsNullOrEmpty(name)) return null;
             Entry entry = null;
-            string wellKnown = null;
             bool any = from == (int)ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_UNKNOWN;
             if ((any || from == 1) && name.Contains('=')) entry = store.Find(name);
             if (entry == null && (any || from == 12) && name.StartsWith("S-1-", StringComparison.OrdinalIgnoreCase))
@@ -135,7 +134,7 @@ namespace SybeTix.Stubs.Directory
                 entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && string.Equals(store.CanonicalName(e.DN), name.TrimEnd('/') + (name.EndsWith("/") ? "/" : ""), StringComparison.OrdinalIgnoreCase));
             if (entry == null && any)
                 entry = store.Entries.FirstOrDefault(e => !e.IsDeleted && e.Get("objectSid") != null && string.Equals(e.First("sAMAccountName") ?? e.First("name"), name, StringComparison.OrdinalIgnoreCase));
-            if (entry == null) return wellKnown;
+            if (entry == null) return null;
             switch (to)
             {
                 case 1: return entry.DN;

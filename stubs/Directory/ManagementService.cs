@@ -107,11 +107,10 @@ namespace SybeTix.Stubs.Directory
             if (rule != null)
             {
                 operation.Status = "Pending";
-                var approver = _store.Find(rule.First("managedBy") ?? "CN=Administrator,CN=Users," + _store.DomainDN);
                 operation.Task = new ApprovalTaskRecord
                 {
                     ID = operation.ID + "-1", Operation = operation, Apply = apply, Title = rule.First("description") ?? rule.First("name"),
-                    Approvers = { Party.Of(_store, approver) },
+                    Approvers = (rule.Get("managedBy") ?? new List<object>()).Select(m => Party.Of(_store, _store.Find((string)m), (string)m)).ToList(),
                 };
                 operation.Workflow = new ApprovalTaskRecord { ID = operation.ID + "-0", Operation = operation, Kind = "WorkflowTask", Title = "Approval", Definition = Party.Of(_store, rule) };
                 actor.Controls["OperationStatus"] = "Pending";
