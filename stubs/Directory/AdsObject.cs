@@ -236,12 +236,6 @@ namespace SybeTix.Stubs.Directory
             return Bound(moved ?? source);
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            lock (DirectoryServer.Sync)
-                return Store.Children(DN).Where(e => !e.IsDeleted || Where.ShowDeleted).Select(e => (object)Bound(e)).ToList().GetEnumerator();
-        }
-
         // ---- IEDM ----
 
         public object get_Control(string name, bool flag) => Controls.TryGetValue(name, out var value) ? value : null;

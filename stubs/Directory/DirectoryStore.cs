@@ -61,10 +61,8 @@ namespace SybeTix.Stubs.Directory
         public string ConfigurationDN => "CN=Configuration," + DomainDN;
         public string SchemaDN => "CN=Schema," + ConfigurationDN;
         public string DeletedObjectsDN => "CN=Deleted Objects," + DomainDN;
-        public string DnsName => string.Join(".", SplitDN(DomainDN).Select(RdnValue));
         public string NetBiosName { get; private set; }
         public byte[] DomainSid { get; private set; }
-        public string ServerName { get; set; } = "localhost";
 
         public IEnumerable<Entry> Entries => _entries;
 

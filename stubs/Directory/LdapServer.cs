@@ -1,4 +1,4 @@
-// Stand-in for the domain controller's LDAP service as System.DirectoryServices.Protocols reaches it: search (with paging, show-deleted and attribute-scoped query), add, modify (restore of a deleted object included), and delete.
+// Stand-in for the domain controller's LDAP service as System.DirectoryServices.Protocols reaches it: search (with paging, show-deleted and attribute-scoped query), modify (restore of a deleted object included), and delete.
 using System;
 using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
@@ -20,11 +20,6 @@ namespace SybeTix.Stubs.Directory
                 switch (request)
                 {
                     case SearchRequest search: return Search(store, search, showDeleted);
-                    case AddRequest add:
-                        var attributes = new Dictionary<string, List<object>>(StringComparer.OrdinalIgnoreCase);
-                        foreach (DirectoryAttribute a in add.Attributes) attributes[a.Name] = Values(store, a);
-                        store.Add(add.DistinguishedName, attributes);
-                        return new AddResponse(add.DistinguishedName, null, ResultCode.Success, null);
                     case ModifyRequest modify:
                         Modify(store, modify, showDeleted);
                         return new ModifyResponse(modify.DistinguishedName, null, ResultCode.Success, null);
@@ -38,12 +33,11 @@ namespace SybeTix.Stubs.Directory
             }
             catch (DirectoryError e)
             {
-                string dn = (request as SearchRequest)?.DistinguishedName ?? (request as ModifyRequest)?.DistinguishedName ?? (request as AddRequest)?.DistinguishedName
+                string dn = (request as SearchRequest)?.DistinguishedName ?? (request as ModifyRequest)?.DistinguishedName
                     ?? (request as DeleteRequest)?.DistinguishedName;
                 return request switch
                 {
                     SearchRequest => new SearchResponse(dn, null, e.Code, e.Message, null),
-                    AddRequest => new AddResponse(dn, null, e.Code, e.Message),
                     DeleteRequest => new DeleteResponse(dn, null, e.Code, e.Message),
                     _ => new ModifyResponse(dn, null, e.Code, e.Message),
                 };

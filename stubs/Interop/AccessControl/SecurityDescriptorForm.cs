@@ -43,11 +43,6 @@ namespace System.Security.AccessControl
             get { return Type == Denied || Type == DeniedObject ? AccessControlType.Deny : AccessControlType.Allow; }
         }
 
-        public Ace Clone()
-        {
-            return (Ace)MemberwiseClone();
-        }
-
         /// <summary>Same kind, flags, trustee and object types; the mask may differ.</summary>
         public bool SameButMask(Ace other)
         {

@@ -1,6 +1,5 @@
 // Stand-in for the ADSI COM type library (ActiveDs: IADs and its family, NameTranslate, LargeInteger); the objects are served by the directory stand-in through DirectoryHook.
 using System;
-using System.Collections;
 
 namespace Interop.ActiveDs
 {
@@ -19,8 +18,7 @@ namespace Interop.ActiveDs
         void GetInfoEx(object vProperties, int lnReserved);
     }
 
-    /// <summary>Enumerating a container gives its children (IADs).</summary>
-    public interface IADsContainer : IADs, IEnumerable
+    public interface IADsContainer : IADs
     {
         object Create(string className, string relativeName);
         void Delete(string bstrClassName, string bstrRelativeName);

@@ -145,7 +145,7 @@ namespace System.DirectoryServices
     }
 
     /// <summary>The children of a container entry.</summary>
-    public class DirectoryEntries : IEnumerable
+    public class DirectoryEntries
     {
         private readonly DirectoryEntry _parent;
 
@@ -161,12 +161,6 @@ namespace System.DirectoryServices
         public void Remove(DirectoryEntry entry)
         {
             Container.Delete(entry.SchemaClassName, entry.Name);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            foreach (object child in Container)
-                yield return new DirectoryEntry(child) { Username = _parent.Username, Password = _parent.Password, AuthenticationType = _parent.AuthenticationType };
         }
     }
 

@@ -17,8 +17,6 @@ namespace System.DirectoryServices
 
         public DirectorySearcher(DirectoryEntry searchRoot) { SearchRoot = searchRoot; }
 
-        public DirectorySearcher(DirectoryEntry searchRoot, string filter) : this(searchRoot) { Filter = filter; }
-
         /// <summary>Without one, the search starts at the default naming context.</summary>
         public DirectoryEntry SearchRoot { get; set; }
 

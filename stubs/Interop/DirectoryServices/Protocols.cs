@@ -80,16 +80,6 @@ namespace System.DirectoryServices.Protocols
 
     public class SearchRequest : DirectoryRequest
     {
-        public SearchRequest() { }
-
-        public SearchRequest(string distinguishedName, string ldapFilter, SearchScope searchScope, params string[] attributeList)
-        {
-            DistinguishedName = distinguishedName;
-            Filter = ldapFilter;
-            Scope = searchScope;
-            if (attributeList != null) Attributes.AddRange(attributeList);
-        }
-
         public string DistinguishedName { get; set; }
         public object Filter { get; set; }
         public SearchScope Scope { get; set; } = SearchScope.Subtree;
@@ -108,18 +98,6 @@ namespace System.DirectoryServices.Protocols
 
         public string DistinguishedName { get; set; }
         public DirectoryAttributeModificationCollection Modifications { get; } = new DirectoryAttributeModificationCollection();
-    }
-
-    public class AddRequest : DirectoryRequest
-    {
-        public AddRequest(string distinguishedName, params DirectoryAttribute[] attributes)
-        {
-            DistinguishedName = distinguishedName;
-            foreach (var attribute in attributes) Attributes.Add(attribute);
-        }
-
-        public string DistinguishedName { get; set; }
-        public DirectoryAttributeCollection Attributes { get; } = new DirectoryAttributeCollection();
     }
 
     public class DeleteRequest : DirectoryRequest
@@ -159,11 +137,6 @@ namespace System.DirectoryServices.Protocols
         public ModifyResponse(string dn, DirectoryControl[] controls, ResultCode result, string message) : base(dn, controls, result, message) { }
     }
 
-    public class AddResponse : DirectoryResponse
-    {
-        public AddResponse(string dn, DirectoryControl[] controls, ResultCode result, string message) : base(dn, controls, result, message) { }
-    }
-
     public class DeleteResponse : DirectoryResponse
     {
         public DeleteResponse(string dn, DirectoryControl[] controls, ResultCode result, string message) : base(dn, controls, result, message) { }
@@ -183,7 +156,6 @@ namespace System.DirectoryServices.Protocols
 
     public class SearchResultEntryCollection : ReadOnlyCollectionBase
     {
-        public SearchResultEntry this[int index] => (SearchResultEntry)InnerList[index];
         public void Add(SearchResultEntry entry) => InnerList.Add(entry);
     }
 
@@ -209,7 +181,6 @@ namespace System.DirectoryServices.Protocols
     public class DirectoryAttribute : CollectionBase
     {
         public DirectoryAttribute() { }
-        public DirectoryAttribute(string name, string value) : this(name, new object[] { value }) { }
 
         public DirectoryAttribute(string name, params object[] values)
         {
@@ -261,14 +232,8 @@ namespace System.DirectoryServices.Protocols
         public DirectoryAttributeOperation Operation { get; set; } = DirectoryAttributeOperation.Replace;
     }
 
-    public class DirectoryAttributeCollection : CollectionBase
-    {
-        public int Add(DirectoryAttribute attribute) => List.Add(attribute);
-    }
-
     public class DirectoryAttributeModificationCollection : CollectionBase
     {
-        public DirectoryAttributeModification this[int index] => (DirectoryAttributeModification)List[index];
         public int Add(DirectoryAttributeModification attribute) => List.Add(attribute);
     }
 
