@@ -178,5 +178,37 @@ namespace SybeTix.Tests
             var guid = Guid.NewGuid();
             Assert.Equal(guid, host.Run($"Convert-MELLEZOAttributeValue -Input ([guid]'{guid}').ToByteArray() -OutputTypeName Guid").Single().BaseObject);
         }
+
+        [Fact]
+        public void AccessTemplateLinksPipedWithoutANameGetANameEach()
+        {
+            using var host = Connected();
+            string first = NewUser(host, Unique("al")), second = NewUser(host, Unique("al"));
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy | Out-Null");
+
+            var links = host.Run($"'{first}', '{second}' | New-QARSAccessTemplateLink -AccessTemplate 'Users - Help Desk' -Trustee 'Engineers' | ForEach-Object Name");
+            Assert.Equal(2, links.Select(l => l.ToString()).Distinct().Count());
+        }
+
+        [Fact]
+        public void RowsPipedAsObjectsMakeUsersAndComputersWithTheOtherColumnsAsAttributes()
+        {
+            using var host = Connected();
+            string user = Unique("ru"), computer = Unique("rc");
+
+            Assert.Equal("Sales Rep", host.Run($"[pscustomobject]@{{Name='{user}'; ParentContainer={Domain}; SamAccountName='{user}'; title='Sales Rep'}} | New-MELLEZOUser | ForEach-Object Title").Single().ToString());
+            Assert.Equal("Row", host.Run($"[pscustomobject]@{{Name='{computer}'; ParentContainer={Domain}; description='Row'}} | New-MELLEZOComputer | ForEach-Object Description").Single().ToString());
+        }
+
+        [Fact]
+        public void PermissionForAnAccountThatResolvesToNobodyIsRefusedAndTheDaclStays()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("pn"));
+
+            var error = Assert.Throws<InvalidOperationException>(() => host.Run($"Add-MELLEZOPermission '{dn}' -Account nobody99 -Rights GenericRead"));
+            Assert.Contains("Cannot resolve the identity 'nobody99'", error.Message);
+            Assert.Empty(host.Run($"Get-MELLEZOPermission '{dn}'"));
+        }
     }
 }

@@ -83,11 +83,6 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
             // are attached to.
             Parameters.Set(ParameterId.ParentContainer, IdentityParameter.FromDN(confi.ATLinksContainerDN));
 
-            // A default name is applied only when Name is not given. A fresh GUID string is
-            // generated once in BeginProcessing, so every piped object in one run shares that same
-            // default name.
-            SetDefaultValue(ParameterId.Name, Guid.NewGuid().ToString());
-
             // The command name must match the one used in ProcessRecord and EndProcessing.
             var command = GetContainer().Resolve<ICommand>("Object.Create");
             command.BeginProcessing(Parameters);
@@ -95,6 +90,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 
         protected override void ProcessRecord()
         {
+            // Without Name, each piped object gets a fresh GUID string as its link's name.
+            if (Parameters.Get(ParameterId.Name).IsEmpty)
+                Record.Set(ParameterId.Name, Guid.NewGuid().ToString());
             var command = GetContainer().Resolve<ICommand>("Object.Create");
             command.ProcessRecord(Record);
         }
