@@ -163,7 +163,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
         /// <summary>
         /// Accounts that fail lookup, or that resolve to something other than a security principal,
-        /// are skipped with a warning. If none are left, Accounts stays unset.
+        /// are skipped with a warning. If none are left, the identity error ends the command.
         /// </summary>
         private void _InitAccounts()
         {
@@ -192,10 +192,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                 accounts.Add(principalObject);
             }
 
-            if (accounts.Count > 0)
-                _parameters.Accounts = accounts;
-            else
-                WriteWarning("No valid accounts specified. Searching permissions for all accounts.");
+            if (accounts.Count == 0)
+                CommonExceptionHelpers.ThrowOnInvalidIdentity(_accounts[0].Value);
+            _parameters.Accounts = accounts;
 
         }
 
