@@ -41,10 +41,12 @@ namespace SybeTix.Tests
         private static string Imported(X509Certificate2 cert, X509ContentType type = X509ContentType.Cert) =>
             $"(Import-MELLEZOCertificate -RawData ([Convert]::FromBase64String('{Convert.ToBase64String(cert.Export(type))}')))";
 
-        [Fact]
-        public void MemberOfAddsTheObjectToGroupsAndRemovesItFromOneOrAll()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MemberOfAddsTheObjectToGroupsAndRemovesItFromOneOrAll(bool proxy)
         {
-            using var host = Connected();
+            using var host = Connected(proxy);
             string user = New(host, "User");
             try
             {
@@ -61,6 +63,72 @@ namespace SybeTix.Tests
 
                 host.Run($"Remove-MELLEZOMemberOf '{user}' -RemoveAll -Confirm:$false | Out-Null");
                 Assert.Empty(Strings(host, $"(Get-MELLEZOUser '{user}' -IncludedProperties memberOf).memberOf"));
+            }
+            finally { Remove(host, user); }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ChildDeletedBeforeItsContainerIsRestoredWithIt(bool proxy)
+        {
+            using var host = Connected(proxy);
+            string name = Unique("ou");
+            string ou = Strings(host, $"(New-MELLEZOObject -Type organizationalUnit -Name '{name}' -ParentContainer {Domain}).DN").Single();
+            string contact = Strings(host, $"(New-MELLEZOObject -Type contact -Name 'Early' -ParentContainer '{ou}').DN").Single();
+            Remove(host, contact);
+            host.Run($"Remove-MELLEZOObject '{ou}' -DeleteTree -Force -Confirm:$false | Out-Null");
+
+            host.Run($"Get-MELLEZOObject -Tombstone -Name '{name}*' | Restore-MELLEZODeletedObject -RestoreChildren | Out-Null");
+            Assert.Equal(contact, Strings(host, $"Get-MELLEZOObject -SearchRoot '{ou}' -SearchScope OneLevel | % DN").Single(), ignoreCase: true);
+            host.Run($"Remove-MELLEZOObject '{ou}' -DeleteTree -Force -Confirm:$false | Out-Null");
+        }
+
+        [Fact]
+        public void NewUserNeverExpiresAndPasswordSetAsNowReadsBack()
+        {
+            using var host = Connected();
+            string user = New(host, "User");
+            try
+            {
+                Assert.Contains(user, Strings(host, $"Get-MELLEZOUser -SearchRoot {Domain} -AccountNeverExpires | % DN"));
+
+                host.Run($"Set-MELLEZOUser '{user}' -UserMustChangePassword $false | Out-Null");
+                var set = (DateTime)host.Run($"(Get-MELLEZOUser '{user}').PasswordLastSet").Single().BaseObject;
+                Assert.InRange(set.ToUniversalTime(), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow.AddMinutes(1));
+            }
+            finally { Remove(host, user); }
+        }
+
+        [Fact]
+        public void SamAccountNameInUseIsRefusedOnModify()
+        {
+            using var host = Connected();
+            string first = New(host, "User"), second = New(host, "User");
+            try
+            {
+                string taken = Strings(host, $"(Get-MELLEZOUser '{first}').SamAccountName").Single();
+                var error = Assert.Throws<InvalidOperationException>(() => host.Run($"Set-MELLEZOUser '{second}' -SamAccountName '{taken}'"));
+                Assert.Contains("already exists", error.Message);
+                Assert.Equal(new[] { first }, Strings(host, $"Get-MELLEZOUser -SamAccountName '{taken}' | % DN"));
+            }
+            finally { Remove(host, first, second); }
+        }
+
+        [Fact]
+        public void RemoteDesktopSettingsReadBack()
+        {
+            using var host = Connected();
+            string user = New(host, "User");
+            try
+            {
+                host.Run($"Set-MELLEZOUser '{user}' -TsProfilePath \\\\srv\\p -TsHomeDirectory \\\\srv\\h -TsHomeDrive H: -TsMaxIdleTime 00:30:00 | Out-Null");
+
+                var read = host.Run($"Get-MELLEZOUser '{user}'").Single();
+                Assert.Equal(@"\\srv\p", read.Properties["TsProfilePath"].Value);
+                Assert.Equal(@"\\srv\h", read.Properties["TsHomeDirectory"].Value);
+                Assert.Equal("H:", read.Properties["TsHomeDrive"].Value);
+                Assert.Equal(TimeSpan.FromMinutes(30), read.Properties["TsMaxIdleTime"].Value);
             }
             finally { Remove(host, user); }
         }

@@ -140,7 +140,7 @@ namespace SybeTix.Stubs.Directory
 
         private static IEnumerable<string> Names(object value) => value is string s ? new[] { s } : ((IEnumerable)value).Cast<object>().Select(o => o.ToString());
 
-        private List<object> Cached(string name)
+        protected List<object> Cached(string name)
         {
             if (!_loaded && Entry != null && !_cache.ContainsKey(name)) Load();
             if (_cache.TryGetValue(name, out var values) && values.Count > 0) return values;
@@ -148,7 +148,7 @@ namespace SybeTix.Stubs.Directory
                 return Entry != null ? Store.Values(Entry, name) : null;
         }
 
-        public object Get(string bstrName)
+        public virtual object Get(string bstrName)
         {
             var values = Missing(bstrName, Cached(bstrName));
             return values.Count == 1 ? Store.Typed(bstrName, values[0], false) : values.Select(v => Store.Typed(bstrName, v, false)).ToArray();
@@ -163,7 +163,7 @@ namespace SybeTix.Stubs.Directory
             throw new COMException("The directory property cannot be found in the cache. (" + name + ")", unchecked((int)0x8000500D));
         }
 
-        public void Put(string bstrName, object vProp)
+        public virtual void Put(string bstrName, object vProp)
         {
             if (vProp == null || (vProp is object[] empty && empty.Length == 0)) PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR, bstrName, null);
             else PutEx((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE, bstrName, vProp is object[] ? vProp : new[] { vProp });
@@ -330,6 +330,27 @@ namespace SybeTix.Stubs.Directory
             var entry = Entry ?? throw DirectoryError.NoSuchObject(DN);
             DirectoryServer.Perform(this, "Modify", entry.DN, () => { Store.SetPassword(entry); return entry; },
                 new List<(int, string, List<object>)> { (2, "unicodePwd", new List<object>()) });
+        }
+
+        /// <summary>The remote-desktop settings (IADsTSUserEx): ADSI keeps them in userParameters, here one "name=value" line each; the paths are text, the others numbers.</summary>
+        private static readonly string[] TsSettings = ("TerminalServicesProfilePath TerminalServicesHomeDirectory TerminalServicesHomeDrive TerminalServicesWorkDirectory TerminalServicesInitialProgram AllowLogon " +
+            "EnableRemoteControl MaxDisconnectionTime MaxConnectionTime MaxIdleTime ReconnectionAction BrokenConnectionAction ConnectClientDrivesAtLogon ConnectClientPrintersAtLogon DefaultToMainPrinter").Split(' ');
+
+        private static bool IsTs(string name) => TsSettings.Contains(name, StringComparer.OrdinalIgnoreCase);
+
+        private Dictionary<string, string> Ts() => ((Cached("userParameters")?[0] as string) ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries)
+            .Select(line => line.Split('=', 2)).ToDictionary(p => p[0], p => p[1], StringComparer.OrdinalIgnoreCase);
+
+        public override object Get(string bstrName) => IsTs(bstrName) && Ts().TryGetValue(bstrName, out string value)
+            ? bstrName.StartsWith("TerminalServices", StringComparison.OrdinalIgnoreCase) ? value : int.Parse(value) : base.Get(bstrName);
+
+        public override void Put(string bstrName, object vProp)
+        {
+            if (!IsTs(bstrName)) { base.Put(bstrName, vProp); return; }
+            var settings = Ts();
+            if (vProp == null) settings.Remove(bstrName);
+            else settings[bstrName] = Convert.ToString(vProp, System.Globalization.CultureInfo.InvariantCulture);
+            base.Put("userParameters", settings.Count == 0 ? null : string.Join("\n", settings.Select(p => p.Key + "=" + p.Value)));
         }
     }
 

@@ -312,6 +312,7 @@ namespace SybeTix.Stubs.Directory
             if (entry.Is("user") && entry.Get("primaryGroupID") == null) entry.Set("primaryGroupID", entry.Is("computer") ? "515" : "513");
             if (principal && entry.Get("sAMAccountName") == null) entry.Set("sAMAccountName", RdnValue(rdn));
             if (entry.Is("user") && entry.Get("pwdLastSet") == null) entry.Set("pwdLastSet", "0");
+            if (entry.Is("user") && entry.Get("accountExpires") == null) entry.Set("accountExpires", long.MaxValue.ToString(CultureInfo.InvariantCulture));
             if (entry.Get("instanceType") == null) entry.Set("instanceType", "4");
             if (entry.Get("nTSecurityDescriptor") == null && DomainSid != null) entry.Set("nTSecurityDescriptor", DefaultSecurityDescriptor());
             Inherit(entry);
@@ -447,19 +448,20 @@ namespace SybeTix.Stubs.Directory
                     throw DirectoryError.Unwilling("The attribute " + name + " is kept by the directory.");
                 Known(name);
                 var current = entry.Get(name)?.ToList() ?? new List<object>();
+                object resolved(object v) => IsDnSyntax(name) && v is string s && Find(s) is Entry e ? e.DN : v;
                 switch (op)
                 {
                     case 1: current.Clear(); break;
                     case 2: current = values.ToList(); break;
                     case 3:
-                        foreach (var v in values)
+                        foreach (var v in values.Select(resolved))
                         {
                             if (current.Any(c => SameValue(name, c, v))) throw DirectoryError.ValueExists(name);
                             current.Add(v);
                         }
                         break;
                     case 4:
-                        foreach (var v in values)
+                        foreach (var v in values.Select(resolved))
                         {
                             int i = current.FindIndex(c => SameValue(name, c, v));
                             if (i < 0) throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.NoSuchAttribute, unchecked((int)0x8007200A), "The value is not in the attribute. (" + name + ")");
@@ -467,7 +469,9 @@ namespace SybeTix.Stubs.Directory
                         }
                         break;
                 }
-                Checked(name, current);
+                current = Checked(name, current);
+                if (name.Equals("sAMAccountName", StringComparison.OrdinalIgnoreCase) && current.Count == 1 && _entries.Any(e => e != entry && !e.IsDeleted && SameValue(name, e.First(name), current[0])))
+                    throw DirectoryError.Exists((string)current[0]);
                 if (IsDnSyntax(name)) current = current.Select(v => (object)(Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v))).ToList();
                 entry.Set(name, current.ToArray());
                 if (name.Equals("nTSecurityDescriptor", StringComparison.OrdinalIgnoreCase)) Inherit(entry);
@@ -494,7 +498,8 @@ namespace SybeTix.Stubs.Directory
             if (!values.All(valid))
                 throw new DirectoryError(System.DirectoryServices.Protocols.ResultCode.InvalidAttributeSyntax, unchecked((int)0x8007200B), "The value does not fit the syntax of " + name + ".");
             if (values.Count > 1 && IsSingleValued(name)) throw DirectoryError.Constraint("The attribute " + name + " takes one value.");
-            return values;
+            // pwdLastSet written as -1 is the time of the write.
+            return name.Equals("pwdLastSet", StringComparison.OrdinalIgnoreCase) && values.Count == 1 && "-1".Equals(values[0]) ? new List<object> { DateTime.UtcNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture) } : values;
         }
 
         public void SetPassword(Entry entry)
@@ -565,7 +570,7 @@ namespace SybeTix.Stubs.Directory
                 string rdn = SplitDN(e.DN)[0];
                 var guid = new Guid((byte[])e.Get("objectGUID")[0]);
                 string newDN = RdnType(rdn) + "=" + RdnValue(rdn) + "\\0ADEL:" + guid + "," + DeletedObjectsDN;
-                foreach (var child in subtree.Where(c => c.IsDeleted && SameDN(c.First("lastKnownParent") ?? "", e.DN))) child.Set("lastKnownParent", newDN);
+                foreach (var child in _entries.Where(c => c.IsDeleted && SameDN(c.First("lastKnownParent") ?? "", e.DN))) child.Set("lastKnownParent", newDN);
                 Unlink(e.DN);
                 _byKey.Remove(Key(e.DN));
                 e.DN = newDN;
