@@ -1,4 +1,4 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic

@@ -1,4 +1,4 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 {

@@ -1,5 +1,5 @@
 using System;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic

@@ -176,7 +176,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
             { // default parent instance
                 // The default parent is built from the domain naming context, which is only used
                 // for an Active Directory connection.
-                if (connection.Type != ArsConnectionType.ActiveDirectory)
+                if (connection.Type != ConnectionType.ActiveDirectory)
                     throw new Exception("For connection type other then 'Active Directory' parent container must be explicitly specified");
 
                 // Example: default naming context "DC=example,DC=com" gives "CN=Password Settings

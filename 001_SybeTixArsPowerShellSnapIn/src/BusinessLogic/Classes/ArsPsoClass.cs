@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.AttributeProtection;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes

@@ -1,5 +1,6 @@
 using System;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.PropertyConversion;
 using SybeTix.ArsPowerShellSnapIn.Utility;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 

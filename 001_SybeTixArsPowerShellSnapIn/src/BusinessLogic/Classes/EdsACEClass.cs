@@ -1,5 +1,6 @@
 using System;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.AttributeProtection;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
 {

@@ -1,5 +1,7 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.PropertyAdapter;
+using SybeTix.ArsPowerShellSnapIn.DirectoryAccess.PropertyConversion;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
 {

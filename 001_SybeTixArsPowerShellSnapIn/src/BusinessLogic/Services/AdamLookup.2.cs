@@ -1,6 +1,7 @@
 using System.DirectoryServices;
 using System.Management.Automation;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Interfaces;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services

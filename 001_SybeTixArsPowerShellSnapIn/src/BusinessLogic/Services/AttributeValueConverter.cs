@@ -1,3 +1,4 @@
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Dal.Interfaces;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {

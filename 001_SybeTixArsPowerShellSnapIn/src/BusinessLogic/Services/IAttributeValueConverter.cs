@@ -1,4 +1,5 @@
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
+using SybeTix.ArsPowerShellSnapIn.DataObjects;
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {
     public interface IAttributeValueConverter

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services

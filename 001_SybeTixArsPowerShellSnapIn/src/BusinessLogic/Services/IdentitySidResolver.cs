@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Security.Principal;
 
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.Data;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services

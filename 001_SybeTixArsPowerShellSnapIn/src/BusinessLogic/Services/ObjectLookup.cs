@@ -4,6 +4,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search;
 using SybeTix.ArsPowerShellSnapIn.DirectoryAccess;
 using SybeTix.ArsPowerShellSnapIn.Utility;
+using SybeTix.ArsPowerShellSnapIn.Utility.DirectoryServices;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 {

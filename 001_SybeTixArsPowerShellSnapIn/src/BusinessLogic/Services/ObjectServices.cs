@@ -29,7 +29,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
             switch (directory.ServerType)
             {
                 case ServerType.ActiveDirectory:
-                case ServerType.Adam:
+                case ServerType.ActiveDirectoryGC:
                     return new AdObjectServices(directoryInfo);
                 case ServerType.ActiveRoles:
                     return new ArsObjectServices(directoryInfo);

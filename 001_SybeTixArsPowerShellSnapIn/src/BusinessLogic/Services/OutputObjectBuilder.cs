@@ -1,4 +1,5 @@
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Dal.Interfaces;
 using SybeTix.ArsPowerShellSnapIn.UI;
 using System;
 using System.Security.Principal;

@@ -24,7 +24,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.Internal
 
 			// Every server type other than ActiveRoles Server gets the AD reader, which needs the
 			// cache builder and class factory.
-			if (environment.Directory.ServerType != DirectoryAccess.ServerType.ActiveRoles)
+			if (environment.Directory.ServerType != DirectoryAccess.ServerType.ActiveRolesServer)
 			{
 				return new AdMemberOfReader(environment, searchServices, nested);
 			}

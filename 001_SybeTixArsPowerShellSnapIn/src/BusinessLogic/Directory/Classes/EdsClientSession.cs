@@ -1,5 +1,5 @@
 using System.Security.Principal;
-using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes

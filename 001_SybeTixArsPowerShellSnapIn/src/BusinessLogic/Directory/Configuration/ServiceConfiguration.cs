@@ -1,3 +1,4 @@
+using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Configuration

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services;
+using SybeTix.ArsPowerShellSnapIn.DataObjects;
 
 namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Ldap
 {
