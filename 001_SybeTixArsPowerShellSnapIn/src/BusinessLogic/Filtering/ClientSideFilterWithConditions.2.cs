@@ -24,9 +24,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering
             {
                 return false;
             }
-            // With WildcardMode.Ldap the conditions are applied in the LDAP filter, so only
+            // With WildcardMode.None the conditions are assumed to be applied elsewhere, so only
             // the inner filter counts.
-            if (_wildcardMode == WildcardMode.Ldap)
+            if (_wildcardMode == WildcardMode.None)
             {
                 return true;
             }
