@@ -30,7 +30,6 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services.Search
 		/// </summary>
 		void ITypeDescriptor.Validate()
 		{
-			throw new System.NotSupportedException();
 		}
 	}
 
