@@ -1,9 +1,6 @@
 namespace SybeTixServer {
     using System.Collections.Generic;
     using System;
-    /// <summary>
-    /// Numbering starts at 1, so a zero-initialized Type matches no member.
-    /// </summary>
 
     public abstract class ArsEffectivePolicyInformation: IDisposable, ICloneable {
         /// <summary>

@@ -1,8 +1,5 @@
 namespace SybeTixServer {
     using System;
-    /// <summary>
-    /// Numbering starts at 1, so the default value 0 names no member.
-    /// </summary>
 
     public abstract class ArsPolicyComplianceInformation: IDisposable, ICloneable {
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the COM calls of System.Runtime.InteropServices.Marshal (BindToMoniker, FinalReleaseComObject), which throw on Linux.
 // It is declared in the namespace that encloses part 004's calling files, so that C# finds it before the using-imported
-// System.Runtime.InteropServices.Marshal there (PLAN.md, item 4); part 004 calls no other member of Marshal.
+// System.Runtime.InteropServices.Marshal there; part 004 calls no other member of Marshal.
 using SybeTix.Stubs;
 
 namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess

@@ -17,21 +17,6 @@ namespace SybeTixServer.Requests
 	public static partial class RequestSerializationHelpers
 	{
 		#region Validation Helpers
-		// Check if specified string does not contain invalid XML characters,
-		// that being (for XML 1.0) any character except the following:
-		// - any character in the ranges #x9 | #xA | #xD | [#x20-#xD7FF]
-		//   | [#xE000-#xFFFD] | [#x10000-#x10FFFF]
-		// The # here is not a comment introducer but rather a numeric XML
-		// character reference escape; so #x20 is a space, #x9 is a tab or CTRL-I,
-		// #x10000 is a codepoint in the supplementary planes which appears as a
-		// surrogate pair in the standard .NET String type, and so on.
-		// Thus, in a nutshell, binary data, all of the ASCII control characters
-		// except CR/LF/Tab, and the so-called non-characters and private-use
-		// characters are all invalid.
-		//
-		// Note that this logic does not check for the presence of invalid surrogates
-		// pairs in a string - internal .NET System.Xml.XmlTextEncoder class
-		// will do that when writing an XML text node.
 		#endregion
 		#region Multi-Purpose Structure Conversion Helpers
 		/// <summary>
