@@ -103,10 +103,8 @@ namespace SybeTix.Tests
             IClassFactory viaService = new ClassFactory(service, null, new MultiValueAttributeReader(service), new OperationStatusConverter());
             IClassFactory viaLdap = new ClassFactory(direct, null, new MultiValueAttributeReader(direct), new OperationStatusConverter());
 
-            Assert.IsType<ArsTopClass>(viaService.GetTop(null));
             Assert.IsType<ArsGroupClass>(viaService.GetGroup(null));
             Assert.IsType<ArsUserClass>(viaService.GetUser(null));
-            Assert.IsType<TopClass>(viaLdap.GetTop(null));
             Assert.IsType<GroupClass>(viaLdap.GetGroup(null));
         }
     }

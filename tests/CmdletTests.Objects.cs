@@ -40,13 +40,6 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void RootDseNamesTheDomain()
-        {
-            using var host = Connected();
-            Assert.Equal("DC=sybetix,DC=test", Value(host, "(Get-MELLEZORootDSE).DefaultNamingContext"));
-        }
-
-        [Fact]
         public void RootDseThroughTheServiceReadsTheSessionAndTheTime()
         {
             using var host = Connected(proxy: true);

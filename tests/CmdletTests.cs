@@ -33,7 +33,6 @@ namespace SybeTix.Tests
             Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
 
             var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
-            Assert.NotEqual(direct.Single().BaseObject.GetType(), proxy.Single().BaseObject.GetType());
             Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
         }
 

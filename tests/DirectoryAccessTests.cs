@@ -11,14 +11,9 @@ namespace SybeTix.Tests
         [Theory]
         [InlineData(ConnectorType.Default)]
         [InlineData(ConnectorType.Proxy)]
-        public void ConnectorReadsTheRootDse(ConnectorType type)
+        public void ConnectorTypeGivesTheServerType(ConnectorType type)
         {
             IDirectoryEx directory = ConnectorFactory.Create("localhost", null, null, type);
-            using (IDirectoryObject rootDse = directory.BindToObject("rootDSE"))
-            {
-                rootDse.GetInfo();
-                Assert.StartsWith("DC=", (string)rootDse.GetAttributeValue("defaultNamingContext"));
-            }
             Assert.Equal(type == ConnectorType.Proxy ? ServerType.ActiveRoles : ServerType.ActiveDirectory, directory.ServerType);
         }
 

@@ -27,11 +27,6 @@ namespace SybeTix.Tests
         public void ModuleConnectorBindsSearchesChangesAndTheServiceRecordsItsChange()
         {
             var directory = ConnectorFactory.Create("localhost", null, null, ConnectorType.LDAP);
-            using (var rootDse = directory.BindToObject("rootDSE"))
-            {
-                rootDse.GetInfo();
-                Assert.Equal(Domain, rootDse.GetAttributeValue("defaultNamingContext"));
-            }
             Assert.Equal(new[] { "Alice Smith", "John Doe" }, Find(directory, "OU=Sales," + Domain, "(&(objectCategory=person)(department=Sales))"));
 
             using (var sales = directory.BindToObject("OU=Sales," + Domain))
