@@ -29,10 +29,10 @@ namespace SybeTix.Tests
         {
             const string seeded = "CN=John Doe,OU=Sales,DC=sybetix,DC=test";
             using var host = new ModuleHost();
-            var direct = host.Run("Connect-MELLEZOService -Service localhost");
+            host.Run("Connect-MELLEZOService -Service localhost");
             Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
 
-            var proxy = host.Run("Connect-MELLEZOService -Service localhost -Proxy");
+            host.Run("Connect-MELLEZOService -Service localhost -Proxy");
             Assert.Contains(seeded, host.Run("Get-MELLEZOUser").Select(u => (string)u.Properties["DN"].Value));
         }
 
