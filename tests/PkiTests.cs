@@ -39,7 +39,7 @@ namespace SybeTix.Tests
             string folder = Directory.CreateTempSubdirectory("pki").FullName;
             string id = Guid.NewGuid().ToString("N");
             using var cert = SelfSigned("CN=Pki Test " + id);
-            string cerFile = Path.Combine(folder, "in.cer"), crlFile = Path.Combine(folder, "in.crl"), outFile = Path.Combine(folder, "out.cer");
+            string cerFile = Path.Combine(folder, "in.cer"), crlFile = Path.Combine(folder, "in.crl"), outFile = Path.Combine(folder, "out.cer"), p7bFile = Path.Combine(folder, "out.p7b");
             File.WriteAllBytes(cerFile, cert.Export(X509ContentType.Cert));
             File.WriteAllBytes(crlFile, Crl(cert, 5));
 
@@ -54,6 +54,8 @@ namespace SybeTix.Tests
 
             host.Run("Get-MELLEZOCertificate -Store $s | Export-MELLEZOCertificate -File " + Quote(outFile));
             Assert.Equal(cert.RawData, X509Certificate2.CreateFromPem(File.ReadAllText(outFile)).RawData);
+            host.Run("Get-MELLEZOCertificate -Store $s | Export-MELLEZOCertificate -Mode Collection -Format Pkcs7 -File " + Quote(p7bFile) + " | Out-Null");
+            Assert.Equal(cert.Thumbprint, Assert.Single(host.Run("Import-MELLEZOCertificate -FileName " + Quote(p7bFile))).Properties["Thumbprint"].Value);
 
             host.Run("Import-MELLEZOCertificateRevocationList -FileName " + Quote(crlFile) + " | Add-MELLEZOCertificateRevocationList -Store $s");
             var crl = Assert.Single(host.Run("Get-MELLEZOCertificateRevocationList -Store $s"));
@@ -62,7 +64,8 @@ namespace SybeTix.Tests
 
             host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
             string name = "pki" + id.Substring(0, 8);
-            host.Run($"$u = New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer $MELLEZOConnection.DefaultNamingContext.DN");
+            host.Run($"New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer $MELLEZOConnection.DefaultNamingContext.DN | Out-Null");
+            host.Run($"$u = Get-MELLEZOUser -SamAccountName '{name}'; Get-MELLEZOCertificate $u | Out-Null");
             host.Run("$u | Add-MELLEZOCertificate -Certificate (Get-MELLEZOCertificate -Store $s) | Out-Null");
             var published = host.Run($"Get-MELLEZOUser -SamAccountName '{name}' | Get-MELLEZOCertificate");
             Assert.Equal(cert.Thumbprint, Assert.Single(published).Properties["Thumbprint"].Value);
@@ -70,6 +73,29 @@ namespace SybeTix.Tests
             host.Run("Remove-MELLEZOCertificateRevocationList -Store $s -Confirm:$false | Out-Null; Remove-MELLEZOLocalCertificateStore -Store $s -Confirm:$false | Out-Null");
             Assert.Empty(host.Run("Get-MELLEZOLocalCertificateStore PkiTest" + id));
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void RevocationListsGoWithTheirStoreAndOnlyHeldOnesAreRemoved()
+        {
+            string store = "PkiCrl" + Guid.NewGuid().ToString("N");
+            using var issuer = SelfSigned("CN=Pki Crl Store");
+            using var host = new ModuleHost();
+            host.Run("$l = Import-MELLEZOCertificateRevocationList -RawData ([Convert]::FromBase64String('" + Convert.ToBase64String(Crl(issuer, 3)) + "')); $s = New-MELLEZOLocalCertificateStore " + store);
+            var error = Assert.ThrowsAny<Exception>(() => host.Run("Remove-MELLEZOCertificateRevocationList $s -CRL $l -Confirm:$false"));
+            Assert.Contains("does not hold", error.Message);
+
+            host.Run("Add-MELLEZOCertificateRevocationList $s $l | Out-Null; Remove-MELLEZOLocalCertificateStore -Store $s -Confirm:$false | Out-Null");
+            host.Run("$s = New-MELLEZOLocalCertificateStore " + store);
+            Assert.Empty(host.Run("Get-MELLEZOCertificateRevocationList -Store $s"));
+            host.Run("Remove-MELLEZOLocalCertificateStore -Store $s -Confirm:$false | Out-Null");
+        }
+
+        [Fact]
+        public void MachineStoresAreListed()
+        {
+            using var host = new ModuleHost();
+            Assert.Contains("Root", host.Run("Get-MELLEZOLocalCertificateStore -StoreLocation LocalMachine").Select(s => (string)s.Properties["Name"].Value));
         }
 
         [Fact]

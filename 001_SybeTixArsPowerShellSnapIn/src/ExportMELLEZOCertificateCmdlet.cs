@@ -62,15 +62,11 @@ namespace SybeTix.ArsPowerShellSnapIn
             set { Parameters.Set(BusinessLogic.ParameterId.Encoding, value); }
         }
 
-        /// <summary>
-        /// File is stored per record, unlike the other options, so each pipeline input can name its
-        /// own target.
-        /// </summary>
         [Parameter]
         [ValidateNotNullOrEmpty]
         public string File
         {
-            get { return GetRecordValue<string>(BusinessLogic.ParameterId.File, null); }
+            get { return GetParamValue<string>(BusinessLogic.ParameterId.File, null); }
             set
             {
                 try
@@ -79,13 +75,13 @@ namespace SybeTix.ArsPowerShellSnapIn
                     // provider path. Only the first match is kept when a wildcard resolves to
                     // several.
                     var pathInfo = SessionState.Path.GetResolvedPSPathFromPSPath(value).FirstOrDefault();
-                    Record.Set(BusinessLogic.ParameterId.File, pathInfo != null ? pathInfo.Path : null);
+                    Parameters.Set(BusinessLogic.ParameterId.File, pathInfo != null ? pathInfo.Path : null);
                 }
                 catch (ItemNotFoundException e)
                 {
                     // A file that does not exist yet cannot be resolved, so the unresolved name
                     // from the exception is stored and export to a new file still works.
-                    Record.Set(BusinessLogic.ParameterId.File, e.ItemName);
+                    Parameters.Set(BusinessLogic.ParameterId.File, e.ItemName);
                 }
             }
         }

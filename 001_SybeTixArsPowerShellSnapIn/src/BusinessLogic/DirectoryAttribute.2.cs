@@ -13,7 +13,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 	public class DirectoryAttribute : IDirectoryAttribute
 	{
 		private readonly string _name;
-		private readonly List<object> _values;
+		private List<object> _values;
 
 		public DirectoryAttribute(string name, object value)
 		{
@@ -88,10 +88,12 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 		}
 
 		/// <summary>
-		/// Throws NullReferenceException when the attribute holds no value list.
+		/// An attribute with no value gets its first.
 		/// </summary>
 		public void Add(object value)
 		{
+			if (_values == null)
+				_values = new List<object>();
 			_values.Add(value);
 		}
 	}

@@ -257,7 +257,8 @@ namespace SybeTix.ArsPowerShellSnapIn.Interop
 
         internal static ICRLInfo RemoveCRL(X509Store store, ICRLInfo crl)
         {
-            CrlStore.Remove(store.Name, store.Location, crl.RawData);
+            if (!CrlStore.Remove(store.Name, store.Location, crl.RawData))
+                throw new CryptographicException("The store " + store.Name + " does not hold the revocation list " + crl.ToShortString() + ".");
             return crl;
         }
     }

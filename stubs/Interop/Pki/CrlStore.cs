@@ -41,6 +41,15 @@ namespace SybeTix.Stubs.Pki
             return true;
         }
 
+        /// <summary>Deletes the store's lists with their folder; false when it holds none.</summary>
+        internal static bool Delete(string storeName, StoreLocation location)
+        {
+            if (!Directory.Exists(Folder(storeName, location)))
+                return false;
+            Directory.Delete(Folder(storeName, location), true);
+            return true;
+        }
+
         private static string Folder(string storeName, StoreLocation location)
         {
             string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);

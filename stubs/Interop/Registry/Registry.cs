@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Xml.Linq;
 
@@ -59,11 +61,13 @@ namespace Microsoft.Win32
     /// <summary>
     /// A key of the file-backed registry. Every call reads the file afresh and every change writes it back, so a value set in
     /// one process is read in the next. The certificate stores (HKEY_CURRENT_USER\Software\Microsoft\SystemCertificates\name)
-    /// are the X509Store directories of .NET on this system, as on Windows they are these keys.
+    /// are the X509Store directories of .NET on this system, as on Windows they are these keys, and their revocation lists go
+    /// with them; the machine's (HKEY_LOCAL_MACHINE\...) are the machine stores that .NET opens here.
     /// </summary>
     public sealed class RegistryKey : IDisposable
     {
         private const string CertificateStoresKey = @"HKEY_CURRENT_USER\Software\Microsoft\SystemCertificates";
+        private const string MachineCertificateStoresKey = @"HKEY_LOCAL_MACHINE\Software\Microsoft\SystemCertificates";
         private static readonly object FileLock = new object();
         private readonly bool _writable;
 
@@ -161,6 +165,22 @@ namespace Microsoft.Win32
             return subKey.Length == 0 ? Name : Name + "\\" + subKey;
         }
 
+        private static IEnumerable<string> MachineStores()
+        {
+            var names = new List<string>();
+            foreach (StoreName name in Enum.GetValues(typeof(StoreName)))
+                using (var store = new X509Store(name, StoreLocation.LocalMachine))
+                    try
+                    {
+                        store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);
+                        names.Add(store.Name);
+                    }
+                    catch (CryptographicException)
+                    {
+                    }
+            return names;
+        }
+
         private bool IsCertificateStore(string name, out string directory)
         {
             directory = null;
@@ -184,7 +204,8 @@ namespace Microsoft.Win32
             bool exists;
             lock (FileLock)
                 exists = Find(Load(), full, false) != null ||
-                         (IsCertificateStore(full, out store) ? Directory.Exists(store) : string.Equals(full, CertificateStoresKey, StringComparison.OrdinalIgnoreCase) && Directory.Exists(CertificateStoresDirectory));
+                         (IsCertificateStore(full, out store) ? Directory.Exists(store) : string.Equals(full, CertificateStoresKey, StringComparison.OrdinalIgnoreCase) && Directory.Exists(CertificateStoresDirectory)) ||
+                         string.Equals(full, MachineCertificateStoresKey, StringComparison.OrdinalIgnoreCase);
             return exists ? new RegistryKey(full, writable) : null;
         }
 
@@ -210,6 +231,8 @@ namespace Microsoft.Win32
                     if (!names.Contains(store, StringComparer.OrdinalIgnoreCase))
                         names.Add(store);
             }
+            if (string.Equals(Name, MachineCertificateStoresKey, StringComparison.OrdinalIgnoreCase))
+                names.AddRange(MachineStores().Where(store => !names.Contains(store, StringComparer.OrdinalIgnoreCase)));
             return names.ToArray();
         }
 
@@ -234,6 +257,8 @@ namespace Microsoft.Win32
                 Directory.Delete(store, true);
                 deleted = true;
             }
+            if (store != null)
+                deleted |= SybeTix.Stubs.Pki.CrlStore.Delete(Path.GetFileName(store), StoreLocation.CurrentUser);
             if (!deleted)
                 throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "Cannot delete a subkey tree because the subkey does not exist: '{0}'.", subkey), nameof(subkey));
         }
