@@ -145,7 +145,7 @@ namespace SybeTix.Stubs.Directory
             if (!_loaded && Entry != null && !_cache.ContainsKey(name)) Load();
             if (_cache.TryGetValue(name, out var values) && values.Count > 0) return values;
             lock (DirectoryServer.Sync)
-                return Entry != null ? Store.Values(Entry, name) : null;
+                return Entry != null ? Store.Values(Session(Entry), name) : null;
         }
 
         public object Get(string bstrName)
@@ -191,9 +191,9 @@ namespace SybeTix.Stubs.Directory
         {
             if (Entry == null)
             {
-                var attributes = _cache.Where(c => c.Value.Count > 0).ToDictionary(c => c.Key, c => c.Value, StringComparer.OrdinalIgnoreCase);
+                var attributes = _cache.Where(c => c.Value.Count > 0).Select(c => (2, c.Key, c.Value)).ToList();
                 string dn = _newDN;
-                Entry = DirectoryServer.Perform(this, "Create", dn, () => Store.Add(dn, attributes), attributes.Select(a => (2, a.Key, a.Value)).ToList());
+                Entry = DirectoryServer.Perform(this, "Create", dn, () => Store.Add(dn, attributes.ToDictionary(a => a.Key, a => a.Value, StringComparer.OrdinalIgnoreCase)), attributes);
                 if (Entry != null) Store.SchemaChanged(Entry.DN);
             }
             else if (_changes.Count > 0)
@@ -267,9 +267,12 @@ namespace SybeTix.Stubs.Directory
                     found = Scoped(asq).Select(v => Store.Find((string)v)).Where(e => e != null && Store.Matches(e, Filter.Parse(filter)));
                 else
                     found = Store.Search(DN, scope, filter, tombstone || Where.ShowDeleted, sizeLimit);
-                return found.Select(e => new KeyValuePair<string, IDictionary<string, object[]>>(Where.PathOf(e.DN), DirectoryServer.Read(Store, e, attributes, v => Store.Typed(v.name, v.value, true)))).ToList();
+                return found.Select(e => new KeyValuePair<string, IDictionary<string, object[]>>(Where.PathOf(e.DN), DirectoryServer.Read(Store, Session(e), attributes, v => Store.Typed(v.name, v.value, true)))).ToList();
             }
         }
+
+        /// <summary>An object as this connection reads it: through the service, the client session is this connection's.</summary>
+        private Entry Session(Entry entry) => Where.ViaService ? DirectoryServer.Service.Session(entry, User) : entry;
 
         /// <summary>The values an attribute scope query goes through. Through the service, the controls appended to the path
         /// widen it: memberships with the primary group and the nested ones, managedObjects with what the account owns through

@@ -165,6 +165,7 @@ namespace SybeTix.Stubs.Directory
                 case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one(LockedOut(entry) ? "TRUE" : "FALSE") : null;
+                case "edsva-msexch-applyemailaddresspolicy": return one(entry.Get("msExchPoliciesIncluded") != null ? "TRUE" : "FALSE");
                 case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
                 case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();

@@ -63,6 +63,7 @@ namespace SybeTix.Stubs.Directory
         private static readonly XNamespace Ns = "urn:schemas-quest-com:ActiveRolesServer";
         private readonly DirectoryStore _store;
         private int _nextOperation = 1;
+        private string _sessionDN;
 
         public ManagementService(DirectoryStore store) { _store = store; }
 
@@ -90,6 +91,19 @@ namespace SybeTix.Stubs.Directory
                 string newDN = rdn.Substring(0, rdn.IndexOf("\\0ADEL:", StringComparison.Ordinal)) + "," + target.First("lastKnownParent");
                 apply = () => { actor.Controls["11"] = newDN; return _store.Restore(target, newDN); };
             }
+            var request = changes?.ToList();
+            if (kind == "Create" && changes != null && changes.Any(c => c.name.Equals("objectClass", StringComparison.OrdinalIgnoreCase) && c.values.Any(v => "edsACE".Equals(v as string, StringComparison.OrdinalIgnoreCase))))
+                // A new access-template link is enabled and not synchronized to the directory's permissions, unless the request says otherwise.
+                foreach (var (name, value) in new[] { ("edsaLinkDisabled", "FALSE"), ("edsaIsSynchronizedWithAD", "0") })
+                    if (!changes.Any(c => c.name.Equals(name, StringComparison.OrdinalIgnoreCase))) changes.Add((2, name, new List<object> { value }));
+            var own = changes?.Where(c => Applied.Contains(c.name)).ToList();
+            if (own?.Count > 0)
+            {
+                // The service's own attributes are not kept: the rest of the change is made, then each is applied to the directory's.
+                changes.RemoveAll(c => Applied.Contains(c.name));
+                var rest = apply;
+                apply = () => { var entry = rest(); foreach (var c in own) _store.Modify(entry, Applying(entry, c)); return entry; };
+            }
             var operation = new OperationRecord
             {
                 ID = "1-" + (_nextOperation++).ToString(CultureInfo.InvariantCulture),
@@ -97,7 +111,7 @@ namespace SybeTix.Stubs.Directory
                 Target = Party.Of(_store, target, dn),
                 Initiator = Party.Of(_store, _store.Find(DirectoryServer.TranslateName(_store, 8, actor.User, 1)), actor.User),
                 Detail = detail,
-                Changes = changes ?? new List<(int, string, List<object>)>(),
+                Changes = request ?? new List<(int, string, List<object>)>(),
             };
             if (target == null && operation.Changes.FirstOrDefault(c => c.name.Equals("objectClass", StringComparison.OrdinalIgnoreCase)).values is List<object> classes)
                 operation.Target.ObjectClass = (string)classes.Last();
@@ -148,6 +162,44 @@ namespace SybeTix.Stubs.Directory
             _store.Entries.FirstOrDefault(w => w.Is("edsWorkflowDefinition") && !w.IsDeleted
                 && (w.Get("edsaWorkflowOperationType")?.Any(o => string.Equals((string)o, type, StringComparison.OrdinalIgnoreCase)) ?? false)
                 && w.Get("edsaWorkflowTargetContainer") is List<object> c && DirectoryStore.IsUnder(dn, (string)c[0], false));
+
+        /// <summary>The client session (the root DSE's edsaClientSessionDN) as a connection reads it: its edsvaClientSid is the SID of the
+        /// account the connection was bound as. Other objects are read as they are.</summary>
+        internal Entry Session(Entry entry, string user)
+        {
+            _sessionDN ??= _store.RootDse(true).First("edsaClientSessionDN") ?? "";
+            if (!DirectoryStore.SameDN(entry.DN, _sessionDN) || !(DirectoryServer.TranslateName(_store, 8, user, 12) is string sid)) return entry;
+            var session = new Entry(entry.DN);
+            foreach (var pair in entry.Attributes) session.Attributes[pair.Key] = pair.Value;
+            session.Set("edsvaClientSid", DirectoryStore.ParseSid(sid));
+            return session;
+        }
+
+        private static readonly HashSet<string> Applied = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+            { "edsaAccountIsDisabled", "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsaPassword", "edsva-MsExch-ApplyEmailAddressPolicy" };
+
+        /// <summary>What a change of one of the service's own attributes does to the directory's: disabled and password-never-expires are
+        /// userAccountControl bits, unlocking clears lockoutTime, a password is set on the account, and the e-mail address policy flag moves
+        /// the policy between msExchPoliciesIncluded and msExchPoliciesExcluded as the module's direct path does.</summary>
+        private static List<(int, string, List<object>)> Applying(Entry entry, (int op, string name, List<object> values) change)
+        {
+            bool on = change.op != 1 && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
+            long uac = long.Parse(entry.First("userAccountControl") ?? "0", CultureInfo.InvariantCulture);
+            List<object> one(object v) => new List<object> { v };
+            string bit(long flag) => (on ? uac | flag : uac & ~flag).ToString(CultureInfo.InvariantCulture);
+            string to = on ? "msExchPoliciesIncluded" : "msExchPoliciesExcluded", from = on ? "msExchPoliciesExcluded" : "msExchPoliciesIncluded";
+            switch (change.name.ToLowerInvariant())
+            {
+                case "edsaaccountisdisabled": return new() { (2, "userAccountControl", one(bit(2))) };
+                case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit(0x10000))) };
+                case "edsaaccountlockedout": return on ? new() : new() { (2, "lockoutTime", one("0")) };
+                case "edsapassword": return new() { (2, "unicodePwd", new List<object>()) };
+                default: return new() { (1, from, new List<object>()), (2, to, one(EmailAddressPolicy)) };
+            }
+        }
+
+        /// <summary>The GUID that msExchPoliciesIncluded and msExchPoliciesExcluded name the e-mail address policy by, as the module's direct path writes it.</summary>
+        private const string EmailAddressPolicy = "{26491CFC-9E50-4857-861B-0CB8DF22B5D7}";
 
         /// <summary>Deprovisioning: the account is disabled and marked deprovisioned, and a report of what was done is kept on it.</summary>
         private Entry Deprovision(Entry user, string initiator)
