@@ -118,6 +118,91 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void AccountSettingsMadeThroughTheServiceReachTheDirectory()
+        {
+            string name = Unique("ac");
+            using var proxy = Connected(true);
+            using var direct = Connected(false);
+            string dn = (string)Value(proxy, $"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'CN=Users,DC=sybetix,DC=test' -UserPassword 'P@ssw0rd!').DN");
+            string uac = $"(Get-MELLEZOUser '{dn}' -IncludedProperties userAccountControl).userAccountControl";
+
+            Assert.Equal(544, Value(direct, uac));
+            Assert.NotEqual(DateTime.FromFileTimeUtc(0), ((DateTime)Value(direct, $"(Get-MELLEZOUser '{dn}' -IncludedProperties pwdLastSet).pwdLastSet")).ToUniversalTime());
+            Assert.Null(direct.Run($"(Get-MELLEZOUser '{dn}' -IncludedProperties edsaPassword).edsaPassword").SingleOrDefault()?.BaseObject);
+            direct.Run($"Set-MELLEZOUser '{dn}' -ObjectAttributes @{{lockoutTime=[DateTime]::UtcNow.ToFileTimeUtc()}} | Out-Null");
+            proxy.Run($"Disable-MELLEZOUser '{dn}' | Out-Null");
+            proxy.Run($"Set-MELLEZOUser '{dn}' -PasswordNeverExpires $true | Out-Null");
+            proxy.Run($"Unlock-MELLEZOUser '{dn}' -Confirm:$false | Out-Null");
+            Assert.Equal(544 | 2 | 0x10000, Value(direct, uac));
+            Assert.Equal(false, Value(direct, $"(Get-MELLEZOUser '{dn}').AccountIsLockedOut"));
+        }
+
+        [Fact]
+        public void EmailAddressPolicyThroughTheServiceIsTheDirectorysOwn()
+        {
+            string name = Unique("ep");
+            using var proxy = Connected(true);
+            string dn = (string)Value(proxy, $"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'CN=Users,DC=sybetix,DC=test').DN");
+            using var direct = Connected(false);
+
+            proxy.Run($"Enable-MELLEZOEmailAddressPolicy '{dn}' | Out-Null");
+            Assert.Equal(true, Value(direct, $"(Get-MELLEZOUser '{dn}').EmailAddressPolicyEnabled"));
+            direct.Run($"Disable-MELLEZOEmailAddressPolicy '{dn}' | Out-Null");
+            Assert.Equal(false, Value(proxy, $"(Get-MELLEZOUser '{dn}').EmailAddressPolicyEnabled"));
+            direct.Run($"Enable-MELLEZOEmailAddressPolicy '{dn}' | Out-Null");
+            Assert.Equal(true, Value(proxy, $"(Get-MELLEZOUser '{dn}').EmailAddressPolicyEnabled"));
+            proxy.Run($"Disable-MELLEZOEmailAddressPolicy '{dn}' | Out-Null");
+            Assert.Equal(false, Value(direct, $"(Get-MELLEZOUser '{dn}').EmailAddressPolicyEnabled"));
+        }
+
+        [Fact]
+        public void ByMeIsTheConnectedAccount()
+        {
+            const string As = "Connect-MELLEZOService -Service localhost -Proxy -ConnectionPassword (ConvertTo-SecureString x -AsPlainText -Force) -ConnectionAccount SYBETIX\\";
+            string dn, operation;
+            using (var admin = Connected(true))
+            {
+                dn = NewComputer(admin, Unique("me"), Sales);
+                admin.Run($"Remove-MELLEZOObject '{dn}' -Force -Confirm:$false 3>$null");
+                operation = (string)Value(admin, "(Get-QARSLastOperation).OperationID");
+            }
+            using var host = new ModuleHost();
+            host.Run(As + "asmith | Out-Null");
+            host.Run($"Set-MELLEZOComputer '{dn}' -Location here | Out-Null");
+            var initiators = host.Run("Get-QARSOperation -InitiatedByMe | ForEach-Object { $_.InitiatorInfo.NTAccountName }").Select(i => i.ToString()).ToList();
+            Assert.NotEmpty(initiators);
+            Assert.All(initiators, i => Assert.Equal("SYBETIX\\asmith", i));
+
+            host.Run(As + "jdoe | Out-Null");
+            string task = (string)Value(host, $"(Get-QARSApprovalTask -Operation '{operation}').ID");
+            Assert.DoesNotContain(task, host.Run("Get-QARSApprovalTask -ApproverIsMe | ForEach-Object ID").Select(t => t.ToString()));
+            host.Run($"Get-QARSApprovalTask -Operation '{operation}' | Reject-QARSApprovalTask -Reason no | Out-Null");
+            Assert.Contains(task, host.Run("Get-QARSApprovalTask -CompletedByMe | ForEach-Object ID").Select(t => t.ToString()));
+        }
+
+        [Fact]
+        public void NewAccessTemplateLinkIsEnabledAndNotSynchronized()
+        {
+            using var host = Connected(true);
+            string link = (string)Value(host, "(New-QARSAccessTemplateLink -DirectoryObject 'OU=Engineering,DC=sybetix,DC=test' -AccessTemplate 'Users - Help Desk' -Trustee 'Engineers').DN");
+
+            Assert.Contains(link, host.Run("Get-QARSAccessTemplateLink -Enabled | ForEach-Object DN").Select(d => d.ToString()));
+            Assert.Contains(link, host.Run("Get-QARSAccessTemplateLink -SynchronizedToAD $false | ForEach-Object DN").Select(d => d.ToString()));
+            host.Run($"Remove-QARSAccessTemplateLink '{link}'");
+        }
+
+        [Fact]
+        public void RemoteDesktopSettingsThroughTheServiceReadBack()
+        {
+            string name = Unique("ts");
+            using var host = Connected(true);
+            string dn = (string)Value(host, $"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'CN=Users,DC=sybetix,DC=test').DN");
+
+            host.Run($@"Set-MELLEZOUser '{dn}' -TsProfilePath \\srv\p -TsHomeDirectory \\srv\h -TsHomeDrive H: | Out-Null");
+            Assert.Equal(@"\\srv\p|\\srv\h|H:", Value(host, $"$u = Get-MELLEZOUser '{dn}'; $u.TsProfilePath, $u.TsHomeDirectory, $u.TsHomeDrive -join '|'"));
+        }
+
+        [Fact]
         public void WorkflowDefinitionIsFoundByName()
         {
             using var host = Connected(true);
