@@ -198,8 +198,12 @@ namespace SybeTix.Tests
             using var host = Connected(true);
             string dn = (string)Value(host, $"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer 'CN=Users,DC=sybetix,DC=test').DN");
 
-            host.Run($@"Set-MELLEZOUser '{dn}' -TsProfilePath \\srv\p -TsHomeDirectory \\srv\h -TsHomeDrive H: | Out-Null");
-            Assert.Equal(@"\\srv\p|\\srv\h|H:", Value(host, $"$u = Get-MELLEZOUser '{dn}'; $u.TsProfilePath, $u.TsHomeDirectory, $u.TsHomeDrive -join '|'"));
+            host.Run($@"Set-MELLEZOUser '{dn}' -TsProfilePath \\srv\p -TsHomeDirectory \\srv\h -TsHomeDrive H: -TsMaxIdleTime 00:30:00 -TsAllowLogon $false | Out-Null");
+            string read = $"$u = Get-MELLEZOUser '{dn}'; $u.TsProfilePath, $u.TsHomeDirectory, $u.TsHomeDrive, $u.TsMaxIdleTime, $u.TsAllowLogon -join '|'";
+            Assert.Equal(@"\\srv\p|\\srv\h|H:|00:30:00|False", Value(host, read));
+            // The settings are the user's own in the directory, as a direct connection reads them.
+            host.Run("Connect-MELLEZOService -Service localhost | Out-Null");
+            Assert.Equal(@"\\srv\p|\\srv\h|H:|00:30:00|False", Value(host, read));
         }
 
         [Fact]

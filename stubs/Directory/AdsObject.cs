@@ -341,8 +341,7 @@ namespace SybeTix.Stubs.Directory
 
         private static bool IsTs(string name) => TsSettings.Contains(name, StringComparer.OrdinalIgnoreCase);
 
-        private Dictionary<string, string> Ts() => ((Cached("userParameters")?[0] as string) ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries)
-            .Select(line => line.Split('=', 2)).ToDictionary(p => p[0], p => p[1], StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, string> Ts() => DirectoryStore.RemoteDesktop(Cached("userParameters")?[0] as string);
 
         public override object Get(string bstrName) => IsTs(bstrName) && Ts().TryGetValue(bstrName, out string value)
             ? bstrName.StartsWith("TerminalServices", StringComparison.OrdinalIgnoreCase) ? value : int.Parse(value) : base.Get(bstrName);
@@ -353,7 +352,7 @@ namespace SybeTix.Stubs.Directory
             var settings = Ts();
             if (vProp == null) settings.Remove(bstrName);
             else settings[bstrName] = Convert.ToString(vProp, System.Globalization.CultureInfo.InvariantCulture);
-            base.Put("userParameters", settings.Count == 0 ? null : string.Join("\n", settings.Select(p => p.Key + "=" + p.Value)));
+            base.Put("userParameters", DirectoryStore.RemoteDesktopText(settings));
         }
     }
 

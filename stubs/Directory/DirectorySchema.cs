@@ -166,6 +166,14 @@ namespace SybeTix.Stubs.Directory
                 case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one(LockedOut(entry) ? "TRUE" : "FALSE") : null;
                 case "edsva-msexch-applyemailaddresspolicy": return one(entry.Get("msExchPoliciesIncluded") != null ? "TRUE" : "FALSE");
+                case string ts when ServiceRemoteDesktop.TryGetValue(ts, out var setting):
+                    return entry.Is("user") && RemoteDesktop(entry.First("userParameters")).TryGetValue(setting.name, out string kept) ? one(setting.kind switch
+                    {
+                        'f' => kept == "1" ? "TRUE" : "FALSE",
+                        'n' => kept == "1" ? "FALSE" : "TRUE",
+                        'm' => (long.Parse(kept, CultureInfo.InvariantCulture) * 60000).ToString(CultureInfo.InvariantCulture),
+                        _ => kept,
+                    }) : null;
                 case "edsvaaccesstemplatedn": return one(ByGuid(entry, "edsaAccessTemplateGUID"));
                 case "edsvasecobjectdn": return one(ByGuid(entry, "edsaSecObjectGUID"));
                 case "allowedchildclasseseffective": return _classSchema.Keys.Select(k => (object)k).ToList();
@@ -178,6 +186,33 @@ namespace SybeTix.Stubs.Directory
             }
             return null;
         }
+
+        /// <summary>A user's remote-desktop settings as ADSI keeps them in userParameters: here one "name=value" line each.</summary>
+        internal static Dictionary<string, string> RemoteDesktop(string userParameters) => (userParameters ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries)
+            .Select(line => line.Split('=', 2)).ToDictionary(p => p[0], p => p[1], StringComparer.OrdinalIgnoreCase);
+
+        internal static string RemoteDesktopText(Dictionary<string, string> settings) => settings.Count == 0 ? null : string.Join("\n", settings.Select(p => p.Key + "=" + p.Value));
+
+        /// <summary>The management service's edsaWTSUserConfig* attributes: the remote-desktop setting each is, and how the service shows
+        /// it (s: as kept; f: a flag kept as 1/0; n: the flag's opposite; m: milliseconds of the minutes kept).</summary>
+        internal static readonly Dictionary<string, (string name, char kind)> ServiceRemoteDesktop = new Dictionary<string, (string, char)>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["edsaWTSUserConfigTerminalServerProfilePath"] = ("TerminalServicesProfilePath", 's'),
+            ["edsaWTSUserConfigTerminalServerHomeDir"] = ("TerminalServicesHomeDirectory", 's'),
+            ["edsaWTSUserConfigTerminalServerHomeDirDrive"] = ("TerminalServicesHomeDrive", 's'),
+            ["edsaWTSUserConfigWorkingDirectory"] = ("TerminalServicesWorkDirectory", 's'),
+            ["edsaWTSUserConfigInitialProgram"] = ("TerminalServicesInitialProgram", 's'),
+            ["edsaWTSUserConfigDisallowLogonTerminalServer"] = ("AllowLogon", 'n'),
+            ["edsaWTSUserConfigShadowingSettings"] = ("EnableRemoteControl", 's'),
+            ["edsaWTSUserConfigTimeoutSettingsDisconnections"] = ("MaxDisconnectionTime", 'm'),
+            ["edsaWTSUserConfigTimeoutSettingsConnections"] = ("MaxConnectionTime", 'm'),
+            ["edsaWTSUserConfigTimeoutSettingsIdle"] = ("MaxIdleTime", 'm'),
+            ["edsaWTSUserConfigReconnectSettings"] = ("ReconnectionAction", 'f'),
+            ["edsaWTSUserConfigBrokenTimeoutSettings"] = ("BrokenConnectionAction", 'f'),
+            ["edsaWTSUserConfigDeviceClientDrives"] = ("ConnectClientDrivesAtLogon", 'f'),
+            ["edsaWTSUserConfigDeviceClientPrinters"] = ("ConnectClientPrintersAtLogon", 'f'),
+            ["edsaWTSUserConfigDeviceDefaultPrinter"] = ("DefaultToMainPrinter", 'f'),
+        };
 
         /// <summary>Locked out: a lockout time set and the domain's lockout duration (negative, or MinValue for ever) not yet past.</summary>
         private bool LockedOut(Entry entry)

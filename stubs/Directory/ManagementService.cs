@@ -176,11 +176,13 @@ namespace SybeTix.Stubs.Directory
         }
 
         private static readonly HashSet<string> Applied = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "edsaAccountIsDisabled", "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsaPassword", "edsva-MsExch-ApplyEmailAddressPolicy" };
+            { "edsaAccountIsDisabled", "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsaPassword", "edsva-MsExch-ApplyEmailAddressPolicy" }
+            .Concat(DirectoryStore.ServiceRemoteDesktop.Keys).ToHashSet(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>What a change of one of the service's own attributes does to the directory's: disabled and password-never-expires are
         /// userAccountControl bits, unlocking clears lockoutTime, a password is set on the account, and the e-mail address policy flag moves
-        /// the policy between msExchPoliciesIncluded and msExchPoliciesExcluded as the module's direct path does.</summary>
+        /// the policy between msExchPoliciesIncluded and msExchPoliciesExcluded as the module's direct path does, and a remote-desktop
+        /// setting is kept in userParameters as ADSI keeps it.</summary>
         private static List<(int, string, List<object>)> Applying(Entry entry, (int op, string name, List<object> values) change)
         {
             bool on = change.op != 1 && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
@@ -194,6 +196,18 @@ namespace SybeTix.Stubs.Directory
                 case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit(0x10000))) };
                 case "edsaaccountlockedout": return on ? new() : new() { (2, "lockoutTime", one("0")) };
                 case "edsapassword": return new() { (2, "unicodePwd", new List<object>()) };
+                case string ts when DirectoryStore.ServiceRemoteDesktop.TryGetValue(ts, out var setting):
+                    var settings = DirectoryStore.RemoteDesktop(entry.First("userParameters"));
+                    string value = change.op == 1 || change.values.Count == 0 ? null : Convert.ToString(change.values[0], CultureInfo.InvariantCulture);
+                    if (value == null) settings.Remove(setting.name);
+                    else settings[setting.name] = setting.kind switch
+                    {
+                        'f' => on ? "1" : "0",
+                        'n' => on ? "0" : "1",
+                        'm' => (long.Parse(value, CultureInfo.InvariantCulture) / 60000).ToString(CultureInfo.InvariantCulture),
+                        _ => value,
+                    };
+                    return DirectoryStore.RemoteDesktopText(settings) is string text ? new() { (2, "userParameters", one(text)) } : new() { (1, "userParameters", new List<object>()) };
                 default: return new() { (1, from, new List<object>()), (2, to, one(EmailAddressPolicy)) };
             }
         }
