@@ -335,11 +335,9 @@ namespace SybeTix.Stubs.Directory
                 new List<(int, string, List<object>)> { (2, "unicodePwd", new List<object>()) });
         }
 
-        /// <summary>The remote-desktop settings (IADsTSUserEx): ADSI keeps them in userParameters, here one "name=value" line each; the paths are text, the others numbers.</summary>
-        private static readonly string[] TsSettings = ("TerminalServicesProfilePath TerminalServicesHomeDirectory TerminalServicesHomeDrive TerminalServicesWorkDirectory TerminalServicesInitialProgram AllowLogon " +
-            "EnableRemoteControl MaxDisconnectionTime MaxConnectionTime MaxIdleTime ReconnectionAction BrokenConnectionAction ConnectClientDrivesAtLogon ConnectClientPrintersAtLogon DefaultToMainPrinter").Split(' ');
-
-        private static bool IsTs(string name) => TsSettings.Contains(name, StringComparer.OrdinalIgnoreCase);
+        /// <summary>The remote-desktop settings (IADsTSUserEx, the ones the service names in DirectoryStore.ServiceRemoteDesktop): ADSI keeps
+        /// them in userParameters; the paths are text, the others numbers.</summary>
+        private static bool IsTs(string name) => DirectoryStore.ServiceRemoteDesktop.Values.Any(s => s.name.Equals(name, StringComparison.OrdinalIgnoreCase));
 
         private Dictionary<string, string> Ts() => DirectoryStore.RemoteDesktop(Cached("userParameters")?[0] as string);
 

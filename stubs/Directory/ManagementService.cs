@@ -175,8 +175,7 @@ namespace SybeTix.Stubs.Directory
             return session;
         }
 
-        private static readonly HashSet<string> Applied = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "edsaAccountIsDisabled", "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsaPassword", "edsva-MsExch-ApplyEmailAddressPolicy" }
+        private static readonly HashSet<string> Applied = new[] { "edsaAccountIsDisabled", "edsaPasswordNeverExpires", "edsaAccountLockedOut", "edsaPassword", "edsva-MsExch-ApplyEmailAddressPolicy" }
             .Concat(DirectoryStore.ServiceRemoteDesktop.Keys).ToHashSet(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>What a change of one of the service's own attributes does to the directory's: disabled and password-never-expires are
