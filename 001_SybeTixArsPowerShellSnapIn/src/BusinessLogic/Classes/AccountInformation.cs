@@ -33,6 +33,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
                 return AccountInformationStrings.PasswordNotSet;
             }
             var passwordExpires = _user.GetPasswordExpires(_domain);
+            if (passwordExpires == null)
+            {
+                return AccountInformationStrings.PasswordNeverExpires;
+            }
             // Expiry exactly at now already counts as expired.
             if (passwordExpires <= now)
             {
