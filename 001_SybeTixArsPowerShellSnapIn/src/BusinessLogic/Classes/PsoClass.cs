@@ -61,9 +61,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
             get
             {
                 var ageValue = (long) Cache.GetAttributeValue("msDS-MaximumPasswordAge");
-                // Same rule as LockoutDuration: 0 or long.MaxValue gives null, and anything else
-                // gives the negated ticks. For example, -864000000000 becomes one day.
-                return ageValue == 0 || ageValue == long.MaxValue ? (TimeSpan?) null : TimeSpan.FromTicks(-ageValue);
+                // Same rule as LockoutDuration, and long.MinValue (never expires) also gives null.
+                // Anything else gives the negated ticks. For example, -864000000000 becomes one day.
+                return ageValue == 0 || ageValue == long.MaxValue || ageValue == long.MinValue ? (TimeSpan?) null : TimeSpan.FromTicks(-ageValue);
             }
         }
 
