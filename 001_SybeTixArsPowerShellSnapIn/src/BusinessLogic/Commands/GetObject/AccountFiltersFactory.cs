@@ -199,15 +199,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 
         public override LdapFilter GetAccountIsEnabledLdapFilter()
         {
-            // Either the userAccountControl bit is clear or msDS-UserAccountDisabled is present
-            // and FALSE.
-            return LdapFilter.Or(LdapFilter.Not(LdapFilter.AttributeAnd("userAccountControl", "2")),
-                              LdapFilter.And(new List<LdapFilter>
-                                                 {
-                                                     LdapFilter.AttributeEqual("msDS-UserAccountDisabled", "FALSE"),
-                                                     LdapFilter.AttributeEqual("msDS-UserAccountDisabled", "*")
-                                                 }));
-
+            // Enabled means not disabled by either flag form, so an object without
+            // userAccountControl counts as enabled unless msDS-UserAccountDisabled is TRUE.
+            return LdapFilter.Not(GetAccountIsDisabledLdapFilter());
         }
 
         public override IClientSideFilter GetAccountIsLockedOutClientFilter()
