@@ -25,18 +25,18 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetUser
         }
 
         /// <summary>
-        /// Matches when either the disabled bit is clear or msDS-UserAccountDisabled is FALSE. An
-        /// object with no userAccountControl matches through the first branch.
+        /// Matches when the disabled bit is clear and msDS-UserAccountDisabled is not TRUE. An
+        /// object with no userAccountControl is judged by the boolean attribute alone.
         /// </summary>
         public override LdapFilter GetAccountIsEnabledLdapFilter()
         {
-            return LdapFilter.Or(
-                LdapFilter.Not(LdapFilter.AttributeAnd(
+            return LdapFilter.Not(LdapFilter.Or(
+                LdapFilter.AttributeAnd(
                     "userAccountControl",
-                    "2")),
+                    "2"),
                 LdapFilter.AttributeEqual(
                     "msDS-UserAccountDisabled",
-                    "FALSE"));
+                    "TRUE")));
         }
 
         public override IClientSideFilter GetAccountIsLockedOutClientFilter()
