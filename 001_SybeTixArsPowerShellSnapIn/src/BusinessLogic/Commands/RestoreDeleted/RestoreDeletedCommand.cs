@@ -339,8 +339,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted
                     throw new PermanentDeleteException(response.ErrorMessage) {ObjectIdentity = dn};
                 }
             }
-            catch (DirectoryOperationException)
+            catch (DirectoryOperationException e)
             {
+                throw new PermanentDeleteException(e.Message) {ObjectIdentity = dn};
             }
         }
 
