@@ -35,6 +35,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
 
 			// Calculate pass expire time
 			var passwordExpires = _user.GetPasswordExpires(_domain);
+			if (passwordExpires == null)
+				return AccountInformationStrings.PasswordNeverExpires;
 
 			// Case 4: Password expiration date passed.
 			if (passwordExpires <= now)
