@@ -64,8 +64,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
         /// </summary>
         public override void Unlock()
         {
-            // Unlock writes false to the same attribute that AccountIsLockedOut reads.
-            Cache.SetAttributeValue("ms-DS-UserAccountAutoLocked", false);
+            // Unlock resets lockoutTime; the attribute that AccountIsLockedOut reads is computed from it.
+            Cache.SetAttributeValue("lockoutTime", 0);
         }
         #endregion
     }
