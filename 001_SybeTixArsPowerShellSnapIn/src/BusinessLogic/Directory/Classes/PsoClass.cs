@@ -38,9 +38,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
         {
             get
             {
-                // A value of 0 or the maximum value is not converted to a TimeSpan.
+                // A value of 0, the maximum or the minimum value is not converted to a TimeSpan.
                 var ticks = (long)Cache.GetAttributeValue("msDS-LockoutDuration");
-                if (ticks == 0L || ticks == long.MaxValue)
+                if (ticks == 0L || ticks == long.MaxValue || ticks == long.MinValue)
                 {
                     return null;
                 }
@@ -62,9 +62,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
         {
             get
             {
-                // A value of 0 or the maximum value is not converted to a TimeSpan.
+                // A value of 0, the maximum or the minimum value is not converted to a TimeSpan.
                 var ticks = (long)Cache.GetAttributeValue("msDS-MaximumPasswordAge");
-                if (ticks == 0L || ticks == long.MaxValue)
+                if (ticks == 0L || ticks == long.MaxValue || ticks == long.MinValue)
                 {
                     return null;
                 }
