@@ -169,7 +169,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
         static private string Replace(string input, string from, string to)
         {
             var regexTemplate = ConvertWildcardToRegexTemplate(from);
-            var regex = new Regex(regexTemplate);
+            var regex = new Regex(regexTemplate, RegexOptions.IgnoreCase);
             var match = regex.Match(input);
             if (!match.Success)
             {
