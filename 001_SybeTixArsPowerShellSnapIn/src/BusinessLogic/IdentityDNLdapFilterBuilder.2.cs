@@ -7,10 +7,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
     public class IdentityDNLdapFilterBuilder : IIdentityDNLdapFilterBuilder, IIdentityLdapFilterBuilder
     { 
         /// <summary>
-        /// The resolver is kept in a static field, so every instance uses the resolver passed to
-        /// the most recently constructed builder.
+        /// The resolver is kept per instance, so each builder uses the resolver passed to
+        /// its own constructor.
         /// </summary>
-        private static IIdentityDNResolver _dnResolver;
+        private readonly IIdentityDNResolver _dnResolver;
 
         public IdentityDNLdapFilterBuilder(IIdentityDNResolver dnResolver)
         {             
