@@ -7,7 +7,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
     /// </summary>
     public class IdentityDNLdapFilterBuilder : IIdentityLdapFilterBuilder
     {
-        private static IIdentityDNResolver _dnResolver;
+        private readonly IIdentityDNResolver _dnResolver;
 
         public IdentityDNLdapFilterBuilder(IIdentityDNResolver dnResolver)
         {
