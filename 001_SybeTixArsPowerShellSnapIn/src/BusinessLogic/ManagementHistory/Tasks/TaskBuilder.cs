@@ -70,8 +70,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks
         Approvers = objectInformationListBuilder.CreateObjectInformationList(task.Approvers)
       };
 
-      // An empty completion time counts as "not completed" here, while the workflow creator only
-      // checks for null.
+      // An empty completion time counts as "not completed" here, as in the workflow creator.
       if (!string.IsNullOrEmpty(task.CompletionTime))
       {
         technicalTask.Completed = DateTime.Parse(task.CompletionTime).ToLocalTime();
@@ -109,8 +108,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks
         CurrentActivity = task.CurrentActivityName
       };
 
-      // An empty string here reaches DateTime.Parse and throws FormatException.
-      if (task.CompletionTime != null)
+      // An empty completion time counts as "not completed" here.
+      if (!string.IsNullOrEmpty(task.CompletionTime))
       {
         technicalTask.Completed = DateTime.Parse(task.CompletionTime).ToLocalTime();
       }
