@@ -272,6 +272,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
                 {
                     // Get the current value of the attribute.
                     var value = obj.GetAttributeValue(attributeName);
+                    if (value is Interop.ActiveDs.IADsLargeInteger)
+                        value = LargeIntegerUtility.GetInt64FromIADsLargeInteger((Interop.ActiveDs.IADsLargeInteger)value);
 
                     if (_attributeCache.Contains(attributeName))
                     {
