@@ -29,9 +29,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Schema
                 return null;
 
             // Example: a,b'c becomes 'a,b''c', with the quote doubled and the whole value wrapped.
-            if (val.IndexOf(',') != -1)
+            if (val.IndexOf(',') != -1 || val.IndexOf('\'') != -1)
             {
-                //string contains a delimiter so escape any quote characters
+                //string contains a delimiter or quote so escape any quote characters
                 val = val.Replace("'", "''");
 
                 //quote the entire string
