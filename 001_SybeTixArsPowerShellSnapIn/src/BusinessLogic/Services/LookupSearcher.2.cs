@@ -30,9 +30,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
                     using (IDirectorySearcher searcher = binding.GetSearcher())
                     {
                         searcher.Filter = ldapFilter;
-                        // A limit of two is enough to tell a unique match from an ambiguous one
-                        // without reading further results.
-                        searcher.SizeLimit = 2;
+                        // No size limit is set because the client filter may reject results; the
+                        // loop stops reading as soon as a second match is found.
+                        searcher.SizeLimit = 0;
                         searcher.PageSize = 2;
                         searcher.AddAttributeToLoad("objectClass");
 
