@@ -165,7 +165,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
 					// FileMode.Create overwrites an existing file. The writer is never disposed,
 					// so the Flush is what pushes its buffered text into the stream before the
 					// stream closes.
-					using (FileStream reportFile = new FileStream(this._reportFile, FileMode.Create))
+					using (FileStream reportFile = new FileStream(this.GetUnresolvedProviderPathFromPSPath(this._reportFile), FileMode.Create))
 					{
 						StreamWriter writer = new StreamWriter(reportFile);
 						writer.Write(data);
