@@ -287,7 +287,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
       group.GroupScope = _groupScope;
 
       // true marks this as object creation.
-      UpdateAttributes(newDirectoryObject.DirectoryEntry, true);
+      UpdateAttributes(group.DirectoryEntry, true);
 
       var memberDNs = new List<Object>();
       foreach (LegacyDirectoryObject memberObject in _memberList)
