@@ -65,6 +65,13 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
       var adsiobject = connection.GetObject(IdentityParameter.FromDN(dn));
       var outputObjectBuilder = GetContainer().Resolve<IOutputObjectBuilder>();
 
+      if (adsiobject.Security == null)
+      {
+        var exception = new Exception(String.Format("Can't access object security descriptor: '{0}'", adsiobject.Path));
+        WriteError(new ErrorRecord(exception, null, ErrorCategory.PermissionDenied, adsiobject));
+        return;
+      }
+
       switch (ParameterSetName)
       {
         case "Owner":
