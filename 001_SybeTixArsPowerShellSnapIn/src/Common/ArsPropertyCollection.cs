@@ -78,10 +78,12 @@ namespace SybeTix.ArsPowerShellSnapIn.Common
 
         private ArsPropertyCollection(ArsPropertyCollection propertyCollection)
         {
-            // The copy shares the ArsDirectoryAttribute objects. Set or SetExplicit on a name
-            // already present changes both collections, while adding a new name affects only one.
-            _attributeMap = 
-                new Dictionary<string, ArsDirectoryAttribute>(propertyCollection._attributeMap, StringComparer.CurrentCultureIgnoreCase);
+            // The copy has its own ArsDirectoryAttribute objects, so Set or SetExplicit on one
+            // collection does not change the other.
+            _attributeMap = propertyCollection._attributeMap.ToDictionary(
+                pair => pair.Key,
+                pair => new ArsDirectoryAttribute(pair.Value.Name, pair.Value.Value) { Explicit = pair.Value.Explicit },
+                StringComparer.InvariantCultureIgnoreCase);
         }
 
         /// <summary>
