@@ -125,7 +125,7 @@ namespace SybeTix.ArsPowerShellSnapIn
                         return;
                     }
                 }
-                catch (Exception)
+                catch (InvalidCastException)
                 {
                 }
             }
