@@ -179,12 +179,12 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
             catch (Exception e)
             {
                 // Only an inner UnauthorizedAccessException is reported as missing rights, and
-                // every other failure is reported as a policy violation. The inner exception is
-                // kept as the cause.
+                // every other failure is reported as a policy violation. The inner exception, or
+                // the failure itself when it has none, is kept as the cause.
                 if(e.InnerException is UnauthorizedAccessException)
                     throw new Exception("Access is denied. You have insufficient rights to perform this operation.", e.InnerException);
                 else
-                    throw new Exception("Password doesn't conform password policy.", e.InnerException);
+                    throw new Exception("Password doesn't conform password policy.", e.InnerException ?? e);
             }
         }
 
