@@ -520,7 +520,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
             int count = 0;
             foreach (LegacyDirectoryObject dirObj in results)
             {
-                if (count > 0)
+                if (count > 0 && dirObj is T)
                 {
                     throw new Exception(string.Format("Ambiguous identity: '{0}'", identity.Value));
                 }
