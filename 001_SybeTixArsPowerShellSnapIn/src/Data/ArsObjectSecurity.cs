@@ -313,15 +313,15 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 		}
 
 		/// <summary>
-		/// An ACE counts as a schema default when its rights value is numerically no greater than
-		/// the default's and every other field is equal. For example, 0x10 against 0x30 passes and
+		/// An ACE counts as a schema default when its rights bits are a subset of the default's
+		/// and every other field is equal. For example, 0x10 against 0x30 passes and
 		/// 0x40 against 0x30 fails.
 		/// </summary>
 		private static Boolean _CompareAccessRules(ActiveDirectoryAccessRule objectAce, ActiveDirectoryAccessRule defaultAce)
 		{
 
 			// Compare active directory rights
-			if (objectAce.ActiveDirectoryRights > defaultAce.ActiveDirectoryRights)
+			if ((objectAce.ActiveDirectoryRights & ~defaultAce.ActiveDirectoryRights) != 0)
 				return false;
 
 			// Compare access types
