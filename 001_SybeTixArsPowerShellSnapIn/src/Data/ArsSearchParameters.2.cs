@@ -214,16 +214,18 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 		public bool Tombstone
         {
             get { return _tombstone; }
-            // Every assignment, true or false, adds the deleted-object terms, and setting it twice
-            // adds them twice.
+            // Setting it to true adds the deleted-object terms once.
             set
             {
+                if (value && !_tombstone)
+                {
+                    LdapFilter f1 = LdapFilter.AttributeEqual("isDeleted", "*");
+                    // Keeps the Deleted Objects container itself out of the results.
+                    LdapFilter f2 = LdapFilter.Not(LdapFilter.AttributeEqual("name", "Deleted Objects"));
+                    LdapFilter f3 = LdapFilter.And(f1, f2);
+                    AddFilter(f3);
+                }
                 _tombstone = value;
-                LdapFilter f1 = LdapFilter.AttributeEqual("isDeleted", "*");
-                // Keeps the Deleted Objects container itself out of the results.
-                LdapFilter f2 = LdapFilter.Not(LdapFilter.AttributeEqual("name", "Deleted Objects"));
-                LdapFilter f3 = LdapFilter.And(f1, f2);
-                AddFilter(f3);
             }
         }
 
