@@ -304,13 +304,14 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
             {
                 _tombstone = value;
 
-                // ANDs a term for isDeleted=* and name not equal to Deleted Objects into the
-                // default filter through AddFilter.
+                // When set to true, ANDs a term for isDeleted=* and name not equal to Deleted Objects
+                // into the default filter through AddFilter.
                 LdapFilter term1 = LdapFilter.AttributeEqual("isDeleted", "*");
                 LdapFilter term2 = LdapFilter.Not(LdapFilter.AttributeEqual("name", "Deleted Objects"));
                 LdapFilter filter = LdapFilter.And(term1, term2);
 
-                AddFilter(filter);
+                if (value)
+                    AddFilter(filter);
             }
         }
 
