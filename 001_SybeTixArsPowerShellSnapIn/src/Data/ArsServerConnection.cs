@@ -103,7 +103,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
                 searcher.PropertiesToLoad.Add("distinguishedName");
                 SearchResult sr = searcher.FindOne();                
                 // look in ADAM instance also
-                if (sr == null)
+                if (sr == null && this.AdamContainer != null)
                 {
                     searcher.SearchRoot = this.AdamContainer.DirectoryEntry;
                     sr = searcher.FindOne();
@@ -120,7 +120,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         protected override String LookupObjectDNByUPN(IdentityParameter identity)
         {
             // Use LDAP search instead of binding to "LDAP://<GUID=...>"
-            string filter = string.Format("(userPrincipalName={0})", identity.Value);
+            string filter = string.Format("(userPrincipalName={0})", SybeTixServer.LdapFilter.EscapeStringValue(identity.Value));
             // If the filter search finds nothing, resolution falls back to the base class.
             string directoryPath = LookupObjectDNByLdapFilter(filter) ?? base.LookupObjectDNByUPN(identity);
             
