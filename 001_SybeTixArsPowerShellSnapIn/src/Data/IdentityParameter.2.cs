@@ -410,9 +410,11 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         /// <returns>Copy of IdentityParameter</returns>
         public object Clone()
         {
-            // The copy's raw value is this instance's identity after prefix removal, and Object
-            // and Identity are built anew from it rather than copied.
-            IdentityParameter param = new IdentityParameter(_identity);
+            // The copy's raw value is this instance's identity after prefix removal; Identity is
+            // built anew from it and Object is carried over.
+            IdentityParameter param = _genericObject != null
+                ? new IdentityParameter(_genericObject)
+                : new IdentityParameter(_identity);
             param._format = _format;
             param._object = _object;
             param._user = _user;
