@@ -222,6 +222,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 			_rawIdentity = obj.DN;
 			_format = NameFormat.DistinguishedName;
 			_id = new Identity(_rawIdentity);
+			_object = obj;
 		}
 
 		public IdentityParameter(IGenericDirectoryObject obj)
