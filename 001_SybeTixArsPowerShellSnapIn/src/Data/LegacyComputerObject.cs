@@ -64,9 +64,14 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         {
             get
             {
-                // The as-cast yields null for an absent value. The SecurityIdentifier constructor
-                // does not accept a null byte array.
+                // The as-cast yields null for an absent value, and null is returned then, as the
+                // SecurityIdentifier constructor does not accept a null byte array.
                 byte[] sidBytes = GetAttributeValue( "mS-DS-CreatorSID" ) as byte[];
+
+                if( sidBytes == null )
+                {
+                    return null;
+                }
 
                 return new SecurityIdentifier( sidBytes, 0 );
             }
