@@ -602,7 +602,7 @@ public class LegacyDirectoryObject : AdsiConnection, IGenericDirectoryObject
 	{
 		// The descriptor is put on the entry before SetInfo so the commit that follows writes it
 		// together with the attribute changes.
-		if (Security.IsChanged)
+		if (Security != null && Security.IsChanged)
 			DirectoryEntry.ObjectSecurity.SetSecurityDescriptorBinaryForm(Security.GetSecurityDescriptorBinaryForm());
 		RawObject.SetInfo();
 	}
