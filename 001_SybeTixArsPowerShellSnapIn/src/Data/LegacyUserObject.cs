@@ -480,8 +480,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 		}
 
 		/// <summary>
-		/// On non-ARS connections the value is stored as 1 or 0, and anything other than 1 reads as
-		/// false.
+		/// On ARS connections the attribute holds the opposite flag (logon disallowed), so the value
+		/// is negated on read and write. On non-ARS connections the value is stored as 1 or 0, and
+		/// anything other than 1 reads as false.
 		/// </summary>
 		public bool TsAllowLogon
 		{
@@ -497,7 +498,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 			{
 				object propertyValue;
 				if (Connection.Type == ArsConnectionType.ARS)
-					propertyValue = value;
+					propertyValue = !value;
 				else
 					propertyValue = value ? 1 : 0;
 				SetAttributeValue(TsAllowLogonAttribute, propertyValue);
