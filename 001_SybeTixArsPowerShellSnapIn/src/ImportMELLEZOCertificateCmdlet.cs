@@ -95,9 +95,10 @@ namespace SybeTix.ArsPowerShellSnapIn
             {
                 // Resolves PowerShell paths, such as relative or drive-qualified ones, to a
                 // provider path; only the first match is kept when wildcards match several.
-                var filePath = SessionState.Path.GetResolvedPSPathFromPSPath(value).FirstOrDefault();
+                ProviderInfo provider;
+                var filePath = SessionState.Path.GetResolvedProviderPathFromPSPath(value, out provider).FirstOrDefault();
                 // If nothing resolved, null is stored and the service gets no file path.
-                Record.Set(ParameterId.File, filePath != null ? filePath.Path : null);
+                Record.Set(ParameterId.File, filePath);
             }
         }
 
