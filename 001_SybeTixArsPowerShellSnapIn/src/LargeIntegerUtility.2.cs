@@ -232,6 +232,11 @@ namespace SybeTix.ArsPowerShellSnapIn
                 input = psInput.ImmediateBaseObject;
             }
 
+            if (input is IADsLargeInteger)
+            {
+                return (IADsLargeInteger)input;
+            }
+
             var inputString = input as string;
             long longInt;
             DateTime dateTime;
@@ -279,9 +284,9 @@ namespace SybeTix.ArsPowerShellSnapIn
 
             // Only a boxed int is scaled here. A long is used raw, and unlike string input, the
             // negative fix is not applied.
-            if (0 != multiplier && typeof(int) == input.GetType())
+            if (typeof(int) == input.GetType())
             {
-                return GetIADsLargeIntegerFromInt64(multiplier * (int) input);
+                return GetIADsLargeIntegerFromInt64(0 != multiplier ? multiplier * (int) input : (int) input);
             }
 
             try
