@@ -49,9 +49,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 
             public ConnectionParameters GetLegacyConnectionParameters()
             {
-                // Only the explicit account and password are used here. Credential is ignored, and
-                // with no account an empty NetworkCredential stands for the current user.
-                PSCredential cred = (User != null) ? new PSCredential(User, Password) : null;
+                // Only the explicit account is used here, with the password from GetPassword (empty
+                // if none). With no account an empty NetworkCredential stands for the current user.
+                PSCredential cred = (User != null) ? new PSCredential(User, GetPassword() ?? new SecureString()) : null;
                 System.Net.NetworkCredential netCred = (cred != null) ? cred.GetNetworkCredential() : new System.Net.NetworkCredential();
                 return new ConnectionParameters(Service, UseProxy, netCred, UseGC);
             }
