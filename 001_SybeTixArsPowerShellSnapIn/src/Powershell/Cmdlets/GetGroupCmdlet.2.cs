@@ -165,10 +165,10 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
         }
 
         /// <summary>
-        /// This overrides StopProcessing, which PowerShell calls when the pipeline is stopped, not
-        /// at normal completion, so EndProcessing of the shared command runs only on a stop.
+        /// EndProcessing of the shared command runs once, at normal completion, as in the other
+        /// Get cmdlets.
         /// </summary>
-        protected override void StopProcessing()
+        protected override void EndProcessing()
         {
             GetContainer().Resolve<ICommand>("Object.Get").EndProcessing();
         }
