@@ -7,7 +7,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 
 namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets.ManagementHistory
 {
-	[Cmdlet(VerbsLifecycle.Reject, "QARSApprovalTask", SupportsShouldProcess = true)]
+	[Cmdlet("Reject", "QARSApprovalTask", SupportsShouldProcess = true)]
 	public class RejectTaskCmdlet : ConnectionAwareCmdlet
 	{
 		[Parameter(Mandatory = true, ValueFromPipeline = true, Position = 0)]
