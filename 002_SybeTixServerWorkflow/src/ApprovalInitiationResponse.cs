@@ -29,6 +29,7 @@ namespace SybeTixServer.Workflow
 		{
 			reader.Read();
 			requestId = reader.ReadElementString ("requestId");
+			reader.ReadEndElement();
 		}
 
 
