@@ -30,7 +30,8 @@ namespace SybeTixServer.Workflow
 		{
 			this._ruleGuid = source.RuleGuid;
 
-			this._approvers = source.Approvers;
+			foreach (var approver in source.Approvers)
+				this._approvers.Add(approver);
 
 			// The copy gets its own Clone of the operation fragment rather than the source's
 			// instance.
