@@ -62,7 +62,7 @@ namespace SybeTixServer.Workflow
 
 		public override string GetQueryString()
 		{
-			return _uri.Query;
+			return _uri.Query.StartsWith("?", StringComparison.Ordinal) ? _uri.Query.Substring(1) : _uri.Query;
 		}
 
 		public override string GetRawUrl()
