@@ -63,8 +63,8 @@ namespace SybeTixServer.Workflow.Configuration
 				return false;
 			}
 
-			// flatList alternates leaf and marker, so half its length is the leaf count.
-			conditions = new AdvancedCondition[flatList.Count / 2];
+			// flatList alternates leaf and marker, so half its length, rounded up, is the leaf count.
+			conditions = new AdvancedCondition[(flatList.Count + 1) / 2];
 			linkTypes = new PropertyConditionLinkOperator[conditions.Length];
 
 			for (var i = 0; i < conditions.Length; ++i)
