@@ -190,8 +190,10 @@ namespace SybeTixServer.Workflow.Configuration
                             catch(Exception)
 							{
                                 int old = month;
+                                bool wasNextYear = match;
                                 // Get next month
                                 month = GetNextMonth(month, this.ScheduleMonths, out match);
+                                match = match || wasNextYear;
 
                                 if (old == month) return null; // Come back to the current month, may be some data error.
                             }
@@ -221,7 +223,8 @@ namespace SybeTixServer.Workflow.Configuration
 								month = GetNextMonth(currentTime.Month, this.ScheduleMonths, out match);
 
 								// Get the date of this month we want.
-								day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year + 1 : currentTime.Year, month, 1), this.ScheduleDays);
+								if (month != 0)
+									day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year + 1 : currentTime.Year, month, 1), this.ScheduleDays);
 							}
 						}
 						else
@@ -230,7 +233,8 @@ namespace SybeTixServer.Workflow.Configuration
 							month = GetNextMonth(currentTime.Month, this.ScheduleMonths, out match);
 
 							// Get the date of this month we want.
-							day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year + 1 : currentTime.Year, month, 1), this.ScheduleDays);
+							if (month != 0)
+								day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year + 1 : currentTime.Year, month, 1), this.ScheduleDays);
 						}
 					}
 
@@ -351,8 +355,10 @@ namespace SybeTixServer.Workflow.Configuration
                             catch(Exception)
                             {
                                 int old = month;
+                                bool wasPreviousYear = match;
                                 // Get previous month
                                 month = GetPreviousMonth(month, this.ScheduleMonths, out match);
+                                match = match || wasPreviousYear;
 
                                 if (old == month) return null; // Come back to the current month, may be some data error.
                             }
@@ -380,7 +386,8 @@ namespace SybeTixServer.Workflow.Configuration
                                 month = GetPreviousMonth(currentTime.Month, this.ScheduleMonths, out match);
 
                                 // Get the date of this month we want.
-                                day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year - 1 : currentTime.Year, month, 1), this.ScheduleDays);
+                                if (month != 0)
+                                    day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year - 1 : currentTime.Year, month, 1), this.ScheduleDays);
                             }
                         }
                         else
@@ -389,7 +396,8 @@ namespace SybeTixServer.Workflow.Configuration
                             month = GetPreviousMonth(currentTime.Month, this.ScheduleMonths, out match);
 
                             // Get the date of this month we want.
-                            day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year - 1 : currentTime.Year, month, 1), this.ScheduleDays);
+                            if (month != 0)
+                                day = GetDayInThisMonthByScheduleDay(new DateTime(match ? currentTime.Year - 1 : currentTime.Year, month, 1), this.ScheduleDays);
                         }
                     }
 
