@@ -531,8 +531,8 @@ namespace SybeTixServer.Workflow
 
 
 		/// <summary>
-		/// The request and tasks are deep-cloned through their Clone. Initiator, target and the
-		/// target link array are shared with the original.
+		/// The request and tasks are deep-cloned through their Clone. Initiator, target, the
+		/// target link array and the extension objects are shared with the original.
 		/// </summary>
 		public Operation Clone()
 		{
@@ -546,8 +546,13 @@ namespace SybeTixServer.Workflow
 			result._initiator = _initiator;
 			result._target = _target;
 			result._targetLinks = _targetLinks;
-			result._request = _request.Clone();
+			result._request = _request == null ? null : _request.Clone();
 			result._cleanupTaskID = _cleanupTaskID;
+			result._readyForCleanup = _readyForCleanup;
+			foreach (KeyValuePair<string, OperationExtension> ext in this._extensions)
+			{
+				result._extensions.Add (ext.Key, ext.Value);
+			}
 			foreach (Task t in this._tasks)
 			{
 				result._tasks.Add (t.Clone());
