@@ -63,6 +63,8 @@ namespace SybeTixServer.Workflow
 		public static OperationFragment FromXmlObject (SybeTixServer.XmlObjects.XmlOperationFragment xmlOpFragment)
 		{
 			var result = new OperationFragment();
+			result.Category = xmlOpFragment.Category;
+			result.Type = xmlOpFragment.Type;
 			result.RequestFragment = Request.FromXmlObject (xmlOpFragment.RequestFragment);
 			return result;
 		}
@@ -75,7 +77,7 @@ namespace SybeTixServer.Workflow
 		public OperationFragment Clone()
 		{
 			var result = new OperationFragment ();
-			result._requestFragment = _requestFragment.Clone ();
+			result._requestFragment = _requestFragment != null ? _requestFragment.Clone () : null;
 			result._category = _category;
 			result._type = _type;
 			return result;
