@@ -229,6 +229,7 @@ namespace SybeTixServer.Workflow
          _availableActions = source._availableActions;
          _creationTime = source._creationTime;
          _modificationTime = source._modificationTime;
+         _completionTime = source._completionTime;
          _completedBy = source._completedBy;
          _completionReason = source._completionReason;
          _notificationStatus = source._notificationStatus;
