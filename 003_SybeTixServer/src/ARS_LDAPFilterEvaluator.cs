@@ -459,8 +459,8 @@ namespace SybeTixServer
                     {
                         // Verify the initial substring is a fixed match
                         byte[] s = LdapFilter.UnescapeBinaryValue(filter.Initial);
-                        // ByteArraysEqual returns false when s is empty, so an empty initial piece
-                        // never matches a binary value.
+                        // ByteArraysEqual returns true when s is empty, so an empty initial piece
+                        // matches any binary value.
                         if (!ByteArraysEqual(value, 0, s, 0, s.Length))
                             continue;
 
@@ -479,7 +479,7 @@ namespace SybeTixServer
                                 break;
                             }
                             start = substring.Length;
-                            minLength += internalSubstring.Length;
+                            minLength += substring.Length;
                         }
                         if (!ok)
                             continue;
@@ -487,9 +487,9 @@ namespace SybeTixServer
                         // Verify the final substring is a matched fixed tail
                         byte[] t = LdapFilter.UnescapeBinaryValue(filter.Final);
                         minLength += t.Length;
-                        // Here the test is strictly less than, so the final bytes cannot reach
-                        // back to the position where the prior pieces end.
-                        if ((minLength < value.Length) && ByteArraysEqual(value, value.Length - t.Length, t, 0, t.Length))
+                        // minLength stops the final bytes from reaching back before the position
+                        // where the prior pieces end.
+                        if ((minLength <= value.Length) && ByteArraysEqual(value, value.Length - t.Length, t, 0, t.Length))
                             return LdapFilterResult.True;
                     }
                     return LdapFilterResult.False;
@@ -535,10 +535,10 @@ namespace SybeTixServer
 
         static bool ByteArraysEqual(byte[] array1, int beginIndex1, byte[] array2, int beginIndex2, int count)
         {
-            // Returns false when either side has no elements left from its start index, even if
-            // count is zero.
-            if ((array1.Length - beginIndex1 < count) || ((array1.Length - beginIndex1) <= 0)
-            || (array2.Length - beginIndex2 < count) || ((array2.Length - beginIndex2) <= 0))
+            // Returns false when either side has fewer than count elements left from its start
+            // index; a count of zero always compares equal.
+            if ((array1.Length - beginIndex1 < count)
+            || (array2.Length - beginIndex2 < count))
                 return false;
             for (int i = 0; i < count; i++)
             {
@@ -550,6 +550,8 @@ namespace SybeTixServer
 
         static int IndexOfByteSubstring(byte[] value, byte[] substring, int beginIndex)
         {
+            if (substring.Length == 0)
+                return beginIndex;
             for (int i = beginIndex; i + substring.Length <= value.Length; i++)
             {
                 // Array.IndexOf jumps i to the next occurrence of the first byte; the loop then
