@@ -771,20 +771,16 @@ namespace SybeTixServer
             if (lt != null)
                 return IListToArray(lt);
             T[] a = new T[list.Count];
-            int i = 0;
             for (int j = 0; j < a.Length; j++)
             {
                 object o = list[j];
-                // For an untyped list, elements of the wrong type, nulls included, are dropped
-                // silently rather than cast, so no InvalidCastException arises here; the array is
-                // then trimmed to the number kept. For example, a list of "a", 5 and "b" read as
-                // strings gives an array of "a" and "b".
-                if (o is T)
-                    a[i++] = (T)o;
+                // For an untyped list, an element of the wrong type, or a null where T is a value
+                // type, raises InvalidCastException. For example, a list of "a", 5 and "b" read as
+                // strings throws.
+                if ((o != null && !(o is T)) || (o == null && default(T) != null))
+                    throw new InvalidCastException();
+                a[j] = (T)o;
             }
-            // Trimming matters because the resulting count decides whether a vacant, single or
-            // multi-value attribute is made.
-            Array.Resize(ref a, i);
             return a;
         }
 
