@@ -367,10 +367,10 @@ namespace SybeTixServer
 		/// </param>
 		public bool IsInheritedFrom(ClassSchema classSchema)
 		{
-			// The superclass list is consulted only once possible superiors have been computed;
+			// The superclass list is consulted only once it has been computed;
 			// before that only direct auxiliary names are checked, and names are compared
 			// case-sensitively.
-			if (_calcPossSup != null)
+			if (_calcSupClasses != null)
 			{
 				foreach (ClassSchema supClass in _calcSupClasses)
 				{
