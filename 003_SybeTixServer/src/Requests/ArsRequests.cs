@@ -185,8 +185,8 @@ namespace SybeTixServer.Requests
             // copied onto it as well. So control "38" reaches the clone twice, once through this
             // setter and once through CopyTo.
             request.SourceObjectDN = SourceObjectDN;
-            // Attributes are not copied here, so the clone starts with its own collection as
-            // created by base.Clone.
+            // Attributes are copied into the clone's own collection as created by base.Clone.
+            Attributes.CopyTo(request.Attributes);
             Controls.CopyTo(request.Controls);
             return request;
         }
