@@ -777,12 +777,12 @@ namespace SybeTixServer.Requests
 
         public static void ConvertXmlObjectToGetEffectivePolicyRequest(object source, GetEffectivePolicyRequest destination)
         {
-            // Only DN, attributes and controls are read; ObjectClass is not copied from the XML
-            // object.
+            // DN, ObjectClass, attributes and controls are read; ObjectClass is copied as received.
             XmlGetEffectivePolicyRequest typedXmlObject = source as XmlGetEffectivePolicyRequest;
             if (typedXmlObject == null)
                 throw new System.InvalidOperationException();
             destination.DN = typedXmlObject.DN == null ? string.Empty : typedXmlObject.DN;
+            destination.ObjectClass = typedXmlObject.ObjectClass;
             RequestSerializationHelpers.ConvertXmlObjectArrayToArsAttributeCollection(typedXmlObject.Attributes, destination.Attributes);
             RequestSerializationHelpers.ConvertXmlObjectArrayToArsControlCollection(typedXmlObject.Controls, destination.Controls);
         }
