@@ -668,6 +668,7 @@ namespace SybeTixServer.Requests
                 throw new InvalidOperationException();
 
             destination.DN = xmlObject.DN == null ? String.Empty : xmlObject.DN;
+            destination.ObjectClass = xmlObject.ObjectClass;
             RequestSerializationHelpers.ConvertXmlObjectArrayToArsAttributeCollection(xmlObject.Attributes, destination.Attributes, destination);
             RequestSerializationHelpers.ConvertXmlObjectArrayToArsControlCollection(xmlObject.Controls, destination.Controls, destination);
         }
