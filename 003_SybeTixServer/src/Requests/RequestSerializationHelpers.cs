@@ -446,6 +446,10 @@ namespace SybeTixServer.Requests
                 source = _encryption.DecryptXmlArsEPI(source);
 
             ArsEffectivePolicyInformation result = ArsEffectivePolicyInformation.Create();
+            result.AttributeName = source.AttributeName;
+            result.PolicyEntryName = source.PolicyEntryName;
+            result.PolicyObjectID = source.PolicyObjectID;
+            result.Type = (ArsEffectivePolicyInformationType)source.Type;
 
             if (source.Values != null)
                 foreach (XmlArsAttributeValue xmlValue in source.Values)
