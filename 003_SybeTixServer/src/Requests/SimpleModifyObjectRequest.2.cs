@@ -48,12 +48,13 @@ namespace SybeTixServer.Requests
 		}
 
 		/// <summary>
-		/// NewRdn is not copied, so a clone keeps the empty default.
+		/// NewRdn is copied along with the DN.
 		/// </summary>
 		public override Request Clone()
 		{
 			SimpleModifyObjectRequest request = (SimpleModifyObjectRequest)base.Clone();
 			request.DN = this.DN;
+			request.NewRdn = this.NewRdn;
 			this.Attributes.CopyTo(request.Attributes);
 			this.Controls.CopyTo(request.Controls);
 			return request;
