@@ -101,6 +101,7 @@ namespace SybeTixServer.Requests
             // If base.Clone returns any other type, this cast throws InvalidCastException.
             var clone = (SimpleModifyObjectRequest)base.Clone();
             clone.DN = DN;
+            clone.NewRdn = NewRdn;
             // Attributes are cloned into the copy's own collection, so changes to the copy's
             // attributes do not reach this request.
             Attributes.CopyTo(clone.Attributes);
