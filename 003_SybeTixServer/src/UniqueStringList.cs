@@ -133,7 +133,7 @@ namespace SybeTixServer
 
         public bool Contains(string item)
         {
-            return _list.Contains(item);
+            return isContains(item);
         }
 
         public void CopyTo(string[] array, int arrayIndex)
@@ -153,7 +153,11 @@ namespace SybeTixServer
 
         public bool Remove(string item)
         {
-            return _list.Remove(item);
+            int index = IndexOf(item);
+            if (index < 0)
+                return false;
+            _list.RemoveAt(index);
+            return true;
         }
 
         #endregion
