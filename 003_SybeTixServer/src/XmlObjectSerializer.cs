@@ -33,7 +33,7 @@ namespace SybeTixServer
 
                 XmlRootAttribute attr = (XmlRootAttribute)Attribute.GetCustomAttribute(type, typeof(XmlRootAttribute));
                 if (attr != null)
-                    this.XmlName = new XmlQualifiedName(attr.ElementName, attr.Namespace);
+                    this.XmlName = new XmlQualifiedName(string.IsNullOrEmpty(attr.ElementName) ? type.Name : attr.ElementName, attr.Namespace);
             }
         }
 
