@@ -179,7 +179,9 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess {
 				IADsContainer adsiContainter = (IADsContainer)DirectoryEntry.NativeObject;
 				// A null new name keeps the object's current RDN.
 				obj = adsiContainter.MoveHere(sourcePath, null);
-				return CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
+				IDirectoryObject result = CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
+				obj = null;
+				return result;
 			}
 			finally {
 				if (obj != null) {
@@ -193,7 +195,9 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess {
 			try {
 				IADsContainer adsiContainter = (IADsContainer)DirectoryEntry.NativeObject;
 				obj = adsiContainter.MoveHere(sourcePath, newRDN);
-				return CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
+				IDirectoryObject result = CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
+				obj = null;
+				return result;
 			}
 			finally {
 				if (obj != null) {
