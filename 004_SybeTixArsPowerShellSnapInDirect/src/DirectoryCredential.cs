@@ -28,11 +28,11 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
 				return;
 			_user = user;
 			_password = password;
-			// The user must be "DOMAIN\name"; without a backslash, nameParts[1] throws
-			// IndexOutOfRangeException. Text after a second backslash is dropped.
+			// The user may be "DOMAIN\name"; without a backslash the whole name is the
+			// short user name. Text after a second backslash is dropped.
 			var nameParts = _user.Split('\\');
-			_domain = nameParts[0];
-			_shortUserName = nameParts[1];
+			_domain = nameParts.Length > 1 ? nameParts[0] : null;
+			_shortUserName = nameParts.Length > 1 ? nameParts[1] : nameParts[0];
 		}
 
         public DirectoryCredential(string user, SecureString password, bool useGC)
@@ -42,8 +42,8 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
             _user = user;
             _password = password;
             var nameParts = _user.Split('\\');
-            _domain = nameParts[0];
-            _shortUserName = nameParts[1];
+            _domain = nameParts.Length > 1 ? nameParts[0] : null;
+            _shortUserName = nameParts.Length > 1 ? nameParts[1] : nameParts[0];
             _useGC = useGC;
         }
 
