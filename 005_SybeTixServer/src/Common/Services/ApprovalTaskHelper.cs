@@ -320,6 +320,7 @@ namespace SybeTixServer.Common.Services
                 movedExpirationTime = movedExpirationTime.AddMilliseconds(-1 * (double)movedExpirationTime.Millisecond);
             }
 
+            DayOfWeek startDayOfWeek = movedExpirationTime.DayOfWeek;
             movedExpirationTime = movedExpirationTime.AddTicks(expirationPeriod);
 
             TimeSpan periodTimeSpan = new TimeSpan(expirationPeriod);
@@ -330,15 +331,12 @@ namespace SybeTixServer.Common.Services
             int numberOfWeeks = periodTimeSpan.Days / 5;
             movedExpirationTime = movedExpirationTime.AddDays(2 * numberOfWeeks);
 
-            // An end that lands on a weekend is pushed to Monday, keeping the same time of day.
-            if (movedExpirationTime.DayOfWeek == DayOfWeek.Saturday)
+            // When the leftover days cross a weekend, the end is moved 2 days later, keeping the
+            // same time of day.
+            if (movedExpirationTime.DayOfWeek == DayOfWeek.Saturday || movedExpirationTime.DayOfWeek == DayOfWeek.Sunday
+                || movedExpirationTime.DayOfWeek < startDayOfWeek)
             {
                 movedExpirationTime = movedExpirationTime.AddDays(2);
-            }
-
-            if (movedExpirationTime.DayOfWeek == DayOfWeek.Sunday)
-            {
-                movedExpirationTime = movedExpirationTime.AddDays(1);
             }
 
             return movedExpirationTime;
