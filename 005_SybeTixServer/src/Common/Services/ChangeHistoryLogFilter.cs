@@ -31,6 +31,7 @@ namespace SybeTixServer.Common.Services
         public XmlChangeHistoryLogClassFilter ToXmlObject()
         {
             var xmlFilter = new XmlChangeHistoryLogClassFilter();
+            xmlFilter.Name = _className;
 
             // When no attributes are listed, Attributes stays null in the XML object.
             // FromXmlObject reads that back as an empty collection.
