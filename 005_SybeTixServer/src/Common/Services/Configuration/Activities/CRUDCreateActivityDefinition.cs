@@ -81,9 +81,9 @@ namespace SybeTixServer.Common.Services.Configuration.Activities
             this.ObjectClass = obj.ObjectClass;
             // A missing ParentContainer becomes an empty entity with a null Rule rather than null.
             this.ParentContainer = obj.ParentContainer != null ? new CRUDEntityDefinition(obj.ParentContainer) : new CRUDEntityDefinition();
-            // Unlike ParentContainer, a null Attributes array in the XML object is not handled and
-            // makes Select throw.
-            this.Attributes = obj.Attributes.Select(item => CRUDAttributeDefinition.FromXmlObject(item)).ToList();
+            // Like ParentContainer, a null Attributes array in the XML object is handled and
+            // becomes an empty list.
+            this.Attributes = obj.Attributes != null ? obj.Attributes.Select(item => CRUDAttributeDefinition.FromXmlObject(item)).ToList() : new List<CRUDAttributeDefinition>();
             // GroupOptions is taken by reference, not copied.
             this.GroupOptions = obj.GroupOptions ?? new CreateGroupOptionsDefinition();
         }
