@@ -603,11 +603,12 @@ namespace SybeTixServer.Common.Services.Configuration
         if (_approvers == null)
         {
           StringBuilder sb = new StringBuilder();
-          // With no tasks, the approver list comes from the directory helper. This is the only
-          // path here that needs _dirObjHelper to be non-null.
+          // With no tasks, the approver list comes from the directory helper, and is empty when
+          // the context has no helper.
           if (_operation.Tasks.Count == 0)
           {
-            sb.Append(_dirObjHelper.GetApproversOfOperation(_operation.ID));
+            if (_dirObjHelper != null)
+              sb.Append(_dirObjHelper.GetApproversOfOperation(_operation.ID));
           }
           else
           {
@@ -1494,8 +1495,9 @@ namespace SybeTixServer.Common.Services.Configuration
               }
               // The table is returned unencoded for the same reason as in SafePropertyCollection:
               // MakePropertyTable already encodes each cell's text. If no "/attributes" part was
-              // given, extraOptions is null and is passed on as is.
-              return MakePropertyTable(DNs.ToArray(), extraOptions, _dirObjHelper);
+              // given, there are no columns and the "no data" text is returned.
+              if (extraOptions != null)
+                return MakePropertyTable(DNs.ToArray(), extraOptions, _dirObjHelper);
             }
             else
             {
