@@ -498,6 +498,7 @@ namespace SybeTixServer.Common.Services
             clone.CancellationInitiator = CancellationInitiator;
             clone.CancellationReason = CancellationReason;
             clone.CancellationCause = CancellationCause;
+            clone.ReadyForCleanup = ReadyForCleanup;
 
             if (ExecutionReport != null)
                 clone._executionReport = ExecutionReport.Clone();
