@@ -25,6 +25,7 @@ namespace SybeTixServer.Common.Services
 			// notification lists start empty in the copy.
 			_exception = source._exception;
 			_definition = source._definition;
+			_operationFragment = source._operationFragment;
 
 			if (source._instanceData != null)
 			{
