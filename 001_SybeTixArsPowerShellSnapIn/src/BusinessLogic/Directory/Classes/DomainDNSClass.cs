@@ -60,9 +60,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
         {
             get
             {
-                // This uses the same sign and zero handling as MinimumPasswordAge.
+                // This uses the same sign and zero handling as MinimumPasswordAge, and
+                // long.MinValue (locked until an administrator unlocks) also gives null.
                 long val = (long)Cache.GetAttributeValue("lockoutDuration");
-                if (val == 0)
+                if (val == 0 || val == long.MinValue)
                     return null;
                 return TimeSpan.FromTicks(-val);
             }
