@@ -37,11 +37,11 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
         {
             get
             {
-                // Intervals are stored as negative tick counts and negated here, while 0 and
-                // long.MaxValue both give null. For example, -18000000000 ticks becomes 30
-                // minutes.
+                // Intervals are stored as negative tick counts and negated here, while 0,
+                // long.MaxValue and long.MinValue (until an administrator unlocks) give null. For
+                // example, -18000000000 ticks becomes 30 minutes.
                 var durationValue = (long) Cache.GetAttributeValue("msDS-LockoutDuration");
-                return durationValue == 0 || durationValue == long.MaxValue ? (TimeSpan?) null : TimeSpan.FromTicks(-durationValue);
+                return durationValue == 0 || durationValue == long.MaxValue || durationValue == long.MinValue ? (TimeSpan?) null : TimeSpan.FromTicks(-durationValue);
             }
         }
 
@@ -61,7 +61,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
             get
             {
                 var ageValue = (long) Cache.GetAttributeValue("msDS-MaximumPasswordAge");
-                // Same rule as LockoutDuration, and long.MinValue (never expires) also gives null.
+                // Same rule as LockoutDuration; here long.MinValue means the password never expires.
                 // Anything else gives the negated ticks. For example, -864000000000 becomes one day.
                 return ageValue == 0 || ageValue == long.MaxValue || ageValue == long.MinValue ? (TimeSpan?) null : TimeSpan.FromTicks(-ageValue);
             }
@@ -75,7 +75,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
             get
             {
                 var ageValue = (long) Cache.GetAttributeValue("msDS-MinimumPasswordAge");
-                // Same null and negation rule as LockoutDuration.
+                // Negated as in LockoutDuration, but only 0 and long.MaxValue give null.
                 return ageValue == 0 || ageValue == long.MaxValue ? (TimeSpan?) null : TimeSpan.FromTicks(-ageValue);
             }
         }
@@ -120,7 +120,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
             get
             {
                 var windowValue = (long) Cache.GetAttributeValue("msDS-LockoutObservationWindow");
-                // Same null and negation rule as LockoutDuration.
+                // Negated as in LockoutDuration, but only 0 and long.MaxValue give null.
                 return windowValue == 0 || windowValue == long.MaxValue ? (TimeSpan?) null : TimeSpan.FromTicks(-windowValue);
             }
         }
