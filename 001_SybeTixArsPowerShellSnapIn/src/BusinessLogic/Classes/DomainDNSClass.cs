@@ -82,10 +82,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
       {
          get
          {
-            // Negating long.MinValue overflows back to long.MinValue in the default unchecked
-            // context, so that stored value comes out as TimeSpan.MinValue.
+            // long.MinValue (passwords never expire) would overflow when negated, so it gives
+            // null like zero.
             long temp = (long)Cache.GetAttributeValue("maxPwdAge");
-            if (temp == 0)
+            if (temp == 0 || temp == long.MinValue)
             {
                return null;
             }
@@ -105,9 +105,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Classes
       {
          get
          {
-            // Same encoding as the password ages: negative ticks, and zero maps to null.
+            // Same encoding as the password ages: negative ticks, and zero or long.MinValue
+            // (until an administrator unlocks) maps to null.
             long temp = (long)Cache.GetAttributeValue("lockoutDuration");
-            if (temp == 0)
+            if (temp == 0 || temp == long.MinValue)
             {
                return null;
             }
