@@ -31,7 +31,9 @@ namespace SybeTix.ArsPowerShellSnapIn
       if (returnDuration == false)
         return ts;
 
-      return ts.Duration();
+      // long.MinValue ("never" in the directory) has no positive counterpart, so its duration is
+      // TimeSpan.MaxValue.
+      return ts == TimeSpan.MinValue ? TimeSpan.MaxValue : ts.Duration();
     }
 
     /// <summary>
