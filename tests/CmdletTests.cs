@@ -60,6 +60,26 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void PasswordOfAUserInADomainWhosePasswordsNeverExpireIsShownAsNeverExpiring()
+        {
+            using var host = Connected();
+            string name = Unique("ne");
+            string dn = (string)host.Run($"(New-MELLEZOUser -Name '{name}' -SamAccountName '{name}' -ParentContainer {Domain} -UserPassword 'P@ssw0rd!').DN").Single().BaseObject;
+            long old = (long)host.Run($"(Get-MELLEZOObject {Domain} -IncludedProperties maxPwdAge -DontConvertValuesToFriendlyRepresentation).maxPwdAge").Single().BaseObject;
+
+            // The directory stores "passwords never expire" as the most negative 64-bit value.
+            host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]::MinValue}} | Out-Null");
+            try
+            {
+                Assert.Equal("The password never expires.", host.Run($"(Get-MELLEZOUser '{dn}').PasswordStatus").Single()?.BaseObject);
+            }
+            finally
+            {
+                host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]{old}}} | Out-Null");
+            }
+        }
+
+        [Fact]
         public void SetUserChangesTheNamedAttribute()
         {
             using var host = Connected();
@@ -67,6 +87,17 @@ namespace SybeTix.Tests
 
             host.Run($"Set-MELLEZOUser '{dn}' -Title Engineer | Out-Null");
             Assert.Equal("Engineer", host.Run($"(Get-MELLEZOUser '{dn}' -IncludedProperties title).title").Single().BaseObject);
+        }
+
+        [Fact]
+        public void ValueWithAnApostropheComesBackWholeThroughSerializedValues()
+        {
+            using var host = Connected();
+            string dn = NewUser(host, Unique("ap"));
+
+            host.Run($"Set-MELLEZOUser '{dn}' -Title \"Owner's Assistant\" | Out-Null");
+            host.Run($"$t = (Get-MELLEZOUser '{dn}' -SerializeValues -IncludedProperties title).title; Set-MELLEZOUser '{dn}' -ObjectAttributes @{{title=$t}} -DeserializeValues | Out-Null");
+            Assert.Equal("Owner's Assistant", host.Run($"(Get-MELLEZOUser '{dn}' -IncludedProperties title).title").Single().BaseObject);
         }
 
         [Fact]
@@ -131,6 +162,17 @@ namespace SybeTix.Tests
 
             host.Run($"Add-MELLEZOPasswordSettingsObjectAppliesTo '{pso}' -AppliesTo '{user}' | Out-Null");
             Assert.Equal(user, (string)host.Run($"Get-MELLEZOPasswordSettingsObjectAppliesTo '{pso}'").Single().Properties["DN"].Value);
+        }
+
+        [Fact]
+        public void PasswordSettingsObjectWhoseLockoutLastsUntilUnlockedHasNoLockoutDuration()
+        {
+            using var host = Connected();
+            string pso = (string)host.Run($"(New-MELLEZOPasswordSettingsObject -Name '{Unique("pso")}' -Precedence 8).DN").Single().BaseObject;
+
+            // The directory stores "until an administrator unlocks" as the most negative 64-bit value.
+            host.Run($"Set-MELLEZOObject '{pso}' -ObjectAttributes @{{'msDS-LockoutDuration'=[long]::MinValue}} | Out-Null");
+            Assert.Equal(true, host.Run($"$null -eq (Get-MELLEZOPasswordSettingsObject '{pso}').LockoutDuration").Single().BaseObject);
         }
 
         [Fact]
