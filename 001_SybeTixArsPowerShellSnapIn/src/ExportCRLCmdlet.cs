@@ -54,13 +54,15 @@ namespace SybeTix.ArsPowerShellSnapIn
                 {
                     // Only the first resolved path is used when the pattern matches several. No
                     // match at all stores null.
-                    var pathInfo = SessionState.Path.GetResolvedPSPathFromPSPath(value).FirstOrDefault();
-                    Record.Set(BusinessLogic.ParameterId.File, pathInfo != null ? pathInfo.Path : null);
+                    ProviderInfo provider;
+                    var filePath = SessionState.Path.GetResolvedProviderPathFromPSPath(value, out provider).FirstOrDefault();
+                    Record.Set(BusinessLogic.ParameterId.File, filePath);
                 }
-                catch (ItemNotFoundException e)
+                catch (ItemNotFoundException)
                 {
-                    // Lets a path that does not exist yet through, so a new file can be created.
-                    Record.Set(BusinessLogic.ParameterId.File, e.ItemName);
+                    // Lets a path that does not exist yet through, as its unresolved provider
+                    // path, so a new file can be created.
+                    Record.Set(BusinessLogic.ParameterId.File, SessionState.Path.GetUnresolvedProviderPathFromPSPath(value));
                 }
             }
         }

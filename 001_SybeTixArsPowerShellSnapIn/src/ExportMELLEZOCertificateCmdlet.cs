@@ -74,14 +74,15 @@ namespace SybeTix.ArsPowerShellSnapIn
                     // Turns a PowerShell path, including a relative or provider path, into a
                     // provider path. Only the first match is kept when a wildcard resolves to
                     // several.
-                    var pathInfo = SessionState.Path.GetResolvedPSPathFromPSPath(value).FirstOrDefault();
-                    Parameters.Set(BusinessLogic.ParameterId.File, pathInfo != null ? pathInfo.Path : null);
+                    ProviderInfo provider;
+                    var filePath = SessionState.Path.GetResolvedProviderPathFromPSPath(value, out provider).FirstOrDefault();
+                    Parameters.Set(BusinessLogic.ParameterId.File, filePath);
                 }
-                catch (ItemNotFoundException e)
+                catch (ItemNotFoundException)
                 {
-                    // A file that does not exist yet cannot be resolved, so the unresolved name
-                    // from the exception is stored and export to a new file still works.
-                    Parameters.Set(BusinessLogic.ParameterId.File, e.ItemName);
+                    // A file that does not exist yet cannot be resolved, so its unresolved provider
+                    // path is stored and export to a new file still works.
+                    Parameters.Set(BusinessLogic.ParameterId.File, SessionState.Path.GetUnresolvedProviderPathFromPSPath(value));
                 }
             }
         }

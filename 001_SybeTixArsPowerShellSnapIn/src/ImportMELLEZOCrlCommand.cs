@@ -82,9 +82,10 @@ namespace SybeTix.ArsPowerShellSnapIn
             {
                 // Turns a PowerShell path into a provider path; with several wildcard matches only
                 // the first is used.
-                var filePath = SessionState.Path.GetResolvedPSPathFromPSPath(value).FirstOrDefault();
+                ProviderInfo provider;
+                var filePath = SessionState.Path.GetResolvedProviderPathFromPSPath(value, out provider).FirstOrDefault();
                 // Stores null when the path did not resolve.
-                Record.Set(ParameterId.File, filePath != null ? filePath.Path : null);
+                Record.Set(ParameterId.File, filePath);
             }
         }
         #endregion
