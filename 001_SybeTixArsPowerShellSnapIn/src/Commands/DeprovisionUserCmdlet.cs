@@ -174,7 +174,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 			{
 				// FileMode.Create overwrites an existing file. Write errors become a warning, so
 				// the cmdlet still succeeds.
-				using (FileStream stream = new FileStream(reportFile, FileMode.Create))
+				using (FileStream stream = new FileStream(GetUnresolvedProviderPathFromPSPath(reportFile), FileMode.Create))
 				{
 					// The writer is flushed but not disposed; the using block on the stream closes
 					// the file.
