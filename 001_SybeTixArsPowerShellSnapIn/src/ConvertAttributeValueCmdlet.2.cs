@@ -108,7 +108,7 @@ namespace SybeTix.ArsPowerShellSnapIn
                         return;
                     }
                 }
-                catch (Exception)
+                catch (InvalidCastException)
                 {
                 }
             }
