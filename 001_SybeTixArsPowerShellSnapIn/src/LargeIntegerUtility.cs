@@ -190,6 +190,9 @@ namespace SybeTix.ArsPowerShellSnapIn
       if (psObj != null)
         input = psObj.ImmediateBaseObject;
 
+      if (input is ActiveDs.IADsLargeInteger)
+        return (ActiveDs.IADsLargeInteger)input;
+
       var str = input as string;
       if (str != null)
       {
@@ -231,9 +234,10 @@ namespace SybeTix.ArsPowerShellSnapIn
         throw new ArgumentException("String does not represent a valid Int64 or DateTime: " + str);
       }
 
-      // The exact-type check means only a boxed Int32 is scaled. The sign is used as given.
-      if ((0 != multiplier) && (typeof(Int32) == input.GetType())) // for Int32 input multiplier is applied without looking at passed type
-        return GetIADsLargeIntegerFromInt64(multiplier * (int)input); 
+      // The exact-type check means only a boxed Int32 is scaled, and only by a multiplier other
+      // than 0. The sign is used as given.
+      if (typeof(Int32) == input.GetType()) // for Int32 input multiplier is applied without looking at passed type
+        return GetIADsLargeIntegerFromInt64((0 != multiplier) ? multiplier * (int)input : (int)input); 
 
       try
       {
