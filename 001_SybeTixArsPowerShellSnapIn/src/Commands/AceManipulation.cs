@@ -350,6 +350,13 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
             // Only the part of the descriptor that the parameter set changes is written.
             targetObject.DirectoryEntry.Options.SecurityMasks = ParameterSetName == "Owner" ? SecurityMasks.Owner : SecurityMasks.Dacl;
+            if (targetObject.Security == null)
+            {
+                ErrorRecord err = new ErrorRecord(new Exception(string.Format("Can't access object security descriptor: '{0}'", targetObject.Path)),
+                                                   null, ErrorCategory.PermissionDenied, targetObject);
+                WriteError(err);
+                return;
+            }
             string operation;
             switch(ParameterSetName)
             {
