@@ -33,6 +33,14 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void ConnectionAccountWithoutAPasswordConnects()
+        {
+            using var host = new ModuleHost();
+            var connected = host.Run("(Connect-MELLEZOService -Service localhost -ConnectionAccount 'SYBETIX\\Administrator').DefaultNamingContext.DN");
+            Assert.Equal("DC=sybetix,DC=test", connected.Single().BaseObject);
+        }
+
+        [Fact]
         public void LargeIntegersKeepTheirLowWordUnsignedAndZeroOrMaxMeanNever()
         {
             var big = LargeIntegerUtility.GetIADsLargeIntegerFromInt64(4294967295L);

@@ -57,6 +57,13 @@ namespace SybeTix.Tests
             host.Run("Get-MELLEZOCertificate -Store $s | Export-MELLEZOCertificate -Mode Collection -Format Pkcs7 -File " + Quote(p7bFile) + " | Out-Null");
             Assert.Equal(cert.Thumbprint, Assert.Single(host.Run("Import-MELLEZOCertificate -FileName " + Quote(p7bFile))).Properties["Thumbprint"].Value);
 
+            // The same files named on a PowerShell drive.
+            host.Run("New-PSDrive -Name PkiIn -PSProvider FileSystem -Root " + Quote(folder) + " | Out-Null");
+            Assert.Equal(cert.Thumbprint, Assert.Single(host.Run("Import-MELLEZOCertificate -FileName PkiIn:/in.cer")).Properties["Thumbprint"].Value);
+            Assert.Equal(5, Assert.Single(host.Run("Import-MELLEZOCertificateRevocationList -FileName PkiIn:/in.crl")).Properties["Number"].Value);
+            host.Run("Get-MELLEZOCertificate -Store $s | Export-MELLEZOCertificate -File PkiIn:/drive.cer");
+            Assert.Equal(cert.RawData, X509Certificate2.CreateFromPem(File.ReadAllText(Path.Combine(folder, "drive.cer"))).RawData);
+
             host.Run("Import-MELLEZOCertificateRevocationList -FileName " + Quote(crlFile) + " | Add-MELLEZOCertificateRevocationList -Store $s");
             var crl = Assert.Single(host.Run("Get-MELLEZOCertificateRevocationList -Store $s"));
             Assert.Equal(5, crl.Properties["Number"].Value);
