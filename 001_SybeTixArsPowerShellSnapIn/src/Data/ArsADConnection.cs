@@ -88,7 +88,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
             string upn = identity.Value;
             ArsGetPreferences prefs = ArsGetPreferences.Default;
             prefs.Search.SizeLimit = 0;
-            prefs.Search.AddFilter(LdapFilter.AttributeEqual("userPrincipalName", upn));
+            prefs.Search.AddFilter(LdapFilter.AttributeEqual("userPrincipalName", SybeTixServer.LdapFilter.EscapeStringValue(upn)));
             prefs.Output.AddIncludedProperty("distinguishedName");
             ArsSearchResults results = SearchForObjects(null, prefs);
             foreach (LegacyDirectoryObject result in results)

@@ -160,7 +160,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
 		public string LookupUserPrincipalName(string userPrincipalName)
 		{
 			var namingContexts = this.DirectoryInfo.NamingContexts;
-			var filter = LdapFilter.AttributeEqual("userPrincipalName", userPrincipalName);
+			var filter = LdapFilter.AttributeEqual("userPrincipalName", SybeTixServer.LdapFilter.EscapeStringValue(userPrincipalName));
 			return _lookupSearcher.SearchForFirstMatch(namingContexts, filter.Evaluate());
 		}
 
