@@ -373,13 +373,13 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         }
 
         /// <summary>
-        /// A rule counts as default if its rights do not exceed the default's and all other fields
-        /// match. The rights check compares numeric values, not subsets. For example, rights 0x10
-        /// against a default of 0x20 passes even though they share no bit.
+        /// A rule counts as default if its rights bits are a subset of the default's and all other
+        /// fields match. For example, rights 0x10 against a default of 0x30 passes and against a
+        /// default of 0x20 fails.
         /// </summary>
         private static bool _CompareAccessRules(ActiveDirectoryAccessRule objectAce, ActiveDirectoryAccessRule defaultAce)
         {
-            if (objectAce.ActiveDirectoryRights > defaultAce.ActiveDirectoryRights)
+            if ((objectAce.ActiveDirectoryRights & ~defaultAce.ActiveDirectoryRights) != 0)
                 return false;
             if (objectAce.AccessControlType != defaultAce.AccessControlType)
                 return false;
