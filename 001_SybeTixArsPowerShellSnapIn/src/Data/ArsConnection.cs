@@ -598,9 +598,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 
 			foreach (LegacyDirectoryObject resultObject in searchResults)
 			{
-				// Throws on any further result once one T has been taken, whether or not that
-				// later result is a T.
-				if (count > 0)
+				// Throws on a further T once one T has been taken; results of other types are
+				// skipped.
+				if (count > 0 && resultObject is T)
 					throw new Exception(String.Format("Ambiguous identity: '{0}'", identity.Value));
 
 				if (resultObject is T)
