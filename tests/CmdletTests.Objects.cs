@@ -105,6 +105,11 @@ namespace SybeTix.Tests
             Assert.Empty(host.Run($"Get-MELLEZOPermission '{dn}'"));
             var accounts = host.Run($"Get-MELLEZOPermission '{dn}' -SchemaDefault | ForEach-Object {{ $_.Account.NTAccountName }}").Select(a => a.ToString());
             Assert.Contains(@"SYBETIX\Domain Admins", accounts);
+
+            // Authenticated Users read by default; a write given to them instead is no default and is listed.
+            host.Run($"Get-MELLEZOPermission '{dn}' -SchemaDefault -Account S-1-5-11 | Remove-MELLEZOPermission | Out-Null");
+            host.Run($"Add-MELLEZOPermission '{dn}' -Account S-1-5-11 -Rights WriteProperty -ApplyTo ThisObjectOnly | Out-Null");
+            Assert.Equal("WriteProperty", Value(host, $"(Get-MELLEZOPermission '{dn}' -Account S-1-5-11).Rights"));
         }
 
         [Fact]
@@ -140,6 +145,11 @@ namespace SybeTix.Tests
             string dn = NewContact(host);
 
             host.Run($"Set-MELLEZOObjectSecurity '{dn}' -Owner '{John}' | Out-Null");
+            Assert.Equal(John, Value(host, $"(Get-MELLEZOObjectSecurity '{dn}' -Owner).DN"));
+
+            // A principal name that no account has is not resolved, and the owner stays.
+            var error = Assert.Throws<InvalidOperationException>(() => host.Run($"Set-MELLEZOObjectSecurity '{dn}' -Owner 'nobody@sybetix.test'"));
+            Assert.Contains("Cannot resolve the identity", error.Message);
             Assert.Equal(John, Value(host, $"(Get-MELLEZOObjectSecurity '{dn}' -Owner).DN"));
         }
 
