@@ -635,11 +635,13 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         public void CommitChanges()
         {
             // The descriptor is written only when the security settings changed. The masks are
-            // always set before SetInfo so the save carries the right parts of the descriptor.
-            if (Security.IsChanged) {
+            // set before SetInfo, whenever the object has a security wrapper, so the save carries
+            // the right parts of the descriptor.
+            if (Security != null && Security.IsChanged) {
                 DirectoryEntry.ObjectSecurity.SetSecurityDescriptorBinaryForm(Security.GetSecurityDescriptorBinaryForm());
             }
-            DirectoryEntry.Options.SecurityMasks = Security.SecurityMasks;
+            if (Security != null)
+                DirectoryEntry.Options.SecurityMasks = Security.SecurityMasks;
             // SetInfo comes last. Both the descriptor and the masks must already be on the entry
             // when it is saved.
             RawObject.SetInfo();
