@@ -28,9 +28,10 @@ namespace SybeTixServer.Common.Services
         public void ReadXml(System.Xml.XmlReader reader)
         {
             // This first moves past the wrapper element. ReadElementString then requires the next
-            // element to be named "requestId".
+            // element to be named "requestId", and the wrapper's end element is read last.
             reader.Read();
             this.requestId = reader.ReadElementString("requestId");
+            reader.ReadEndElement();
         }
 
         public void WriteXml(System.Xml.XmlWriter writer)
