@@ -267,9 +267,9 @@ namespace SybeTixServer.Common.Services
         }
 
         /// <summary>
-        /// Copy constructor used by Clone. The definition, approver list and escalation levels are
-        /// shared with the source, while attribute collections and the button list get their own
-        /// copies.
+        /// Copy constructor used by Clone. The definition and escalation levels are shared with the
+        /// source, while the approver list, attribute collections and the button list get their
+        /// own copies.
         /// </summary>
         protected ApprovalTask(ApprovalTask source)
             : base(source)
@@ -278,10 +278,10 @@ namespace SybeTixServer.Common.Services
             WorkflowTaskID = source.WorkflowTaskID;
             if (source.OperationFragment != null)
                 OperationFragment = source.OperationFragment.Clone();
-            // Assigns to readonly fields, which is allowed inside a constructor, so the clone
-            // shares these lists with the source.
-            _approvers = source.Approvers;
+            _approvers.AddRange(source.Approvers);
             source.TargetObjectAttributes.CopyTo(TargetObjectAttributes);
+            // Assigns to a readonly field, which is allowed inside a constructor, so the clone
+            // shares the escalation levels with the source.
             _levels = source._levels;
             EscalationLevelNumber = source.EscalationLevelNumber;
             ActivityName = source.ActivityName;
