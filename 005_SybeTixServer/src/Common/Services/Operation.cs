@@ -483,9 +483,8 @@ namespace SybeTixServer.Common.Services
             clone.Initiator = Initiator;
             clone.Target = Target;
             clone.TargetLinks = TargetLinks;
-            // Calls Request.Clone without a null check, so cloning an operation that has no
-            // Request throws.
-            clone.Request = Request.Clone();
+            // An operation that has no Request gives a clone without one.
+            clone.Request = Request != null ? Request.Clone() : null;
             if (InitialRequest != null)
                 clone.InitialRequest = InitialRequest.Clone();
             clone.CleanupTaskID = CleanupTaskID;
