@@ -147,8 +147,10 @@ namespace SybeTixServer.Common.Services.Configuration {
 									validDay = true;
 								} catch (Exception) {
 									int oldMonth = nextMonth;
+									bool wasNextYear = nextYear;
 									if (ScheduleMonths != null) {
 										nextMonth = ArsSchedule.GetNextMonth (nextMonth, ScheduleMonths.MonthNumbers, out nextYear);
+										nextYear = nextYear || wasNextYear;
 									}
 									if (oldMonth == nextMonth)
 										return null;
@@ -256,8 +258,10 @@ FormResult:
 								validDay = true;
 							} catch (Exception) {
 								int oldMonth = nextMonth;
+								bool wasNextYear = nextYear;
 								if (ScheduleMonths != null) {
 									nextMonth = ArsSchedule.GetPreviousMonth (nextMonth, ScheduleMonths.MonthNumbers, out nextYear);
+									nextYear = nextYear || wasNextYear;
 								}
 								if (oldMonth == nextMonth)
 									return null;
