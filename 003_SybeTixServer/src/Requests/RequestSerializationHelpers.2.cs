@@ -304,8 +304,8 @@ namespace SybeTixServer.Requests
 		}
 
 		/// <summary>
-		/// Only Values are copied back; the name, entry, object ID and type fields written by the
-		/// outgoing converter are not restored here.
+		/// The name, entry, object ID, type and values written by the outgoing converter are all
+		/// restored here.
 		/// </summary>
 		public static ArsEffectivePolicyInformation ConvertXmlObjectToArsEffectivePolicyInformation(XmlArsEffectivePolicyInformation source)
 		{
@@ -316,6 +316,10 @@ namespace SybeTixServer.Requests
 			}
 
 			ArsEffectivePolicyInformation result = ArsEffectivePolicyInformation.Create();
+			result.AttributeName = source.AttributeName;
+			result.PolicyEntryName = source.PolicyEntryName;
+			result.PolicyObjectID = source.PolicyObjectID;
+			result.Type = (ArsEffectivePolicyInformationType)source.Type;
 
 			if (source.Values != null)
 			{
