@@ -434,9 +434,7 @@ namespace SybeTixServer
                                 break;
                             }
                             start = substring.Length;
-                            // minLength adds the length of the raw internal piece, not the
-                            // unescaped one, so escape sequences count at their escaped length.
-                            minLength += internalSubstring.Length;
+                            minLength += substring.Length;
                         }
                         if (!ok)
                             continue;
