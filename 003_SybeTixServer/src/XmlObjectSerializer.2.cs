@@ -217,7 +217,7 @@ namespace SybeTixServer
 				{
 					// Types without XmlRoot keep a null XmlName and can be serialized but not
 					// found by element name.
-					XmlName = new XmlQualifiedName(root.ElementName, root.Namespace);
+					XmlName = new XmlQualifiedName(string.IsNullOrEmpty(root.ElementName) ? type.Name : root.ElementName, root.Namespace);
 				}
 			}
 		}
