@@ -79,12 +79,15 @@ namespace SybeTix.Tests
         [InlineData("(userAccountControl:1.2.840.113556.1.4.804:=3)", LdapFilterResult.True)]
         [InlineData("(userAccountControl:1.2.840.113556.1.4.803:=two)", LdapFilterResult.Undefined)]
         [InlineData("(title<=M)", LdapFilterResult.False)]
+        [InlineData(@"(photo=*\02*)", LdapFilterResult.True)]
+        [InlineData(@"(photo=\01*\02\03*\04)", LdapFilterResult.True)]
         public void FilterEvaluatorJudgesAnObjectsAttributes(string filter, LdapFilterResult expected)
         {
             var attributes = new SimpleArsAttributeCollection();
             attributes.Add("cn", "John Smith");
             attributes.Add("title", "manager");
             attributes.Add("userAccountControl", 514);
+            attributes.Add(ArsAttribute.Create("photo", new byte[] { 1, 2, 3, 4 }));
             var evaluator = new LdapFilterArsAttributeCollectionEvaluator(new SchemaBuilder().CreateSchema());
 
             Assert.Equal(expected, evaluator.Evaluate(LdapFilter.Parse(filter), attributes));
