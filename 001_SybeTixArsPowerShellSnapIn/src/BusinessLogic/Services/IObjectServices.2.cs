@@ -1,7 +1,0 @@
-namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
-{
-    public interface IObjectServices
-    {
-        string GetObjectDomainDN(IObjectCache cache);
-    }
-}
