@@ -9,7 +9,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// Cmdlet that edits certificates received one record at a time from the pipeline.
     /// </summary>
     [Cmdlet(VerbsData.Edit, "MELLEZOCertificate")]
-    public class EditMELLEZOCertificateCommand : Powershell.Cmdlets.ZalveRo
+    public class EditMELLEZOCertificateCommand : Powershell.Cmdlets.ParameterizedCmdlet
     {
         
         private IUnityContainer container;

@@ -13,7 +13,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// Byte.
     /// </summary>
     [Cmdlet(VerbsData.Export, "MELLEZOCertificateRevocationList")]
-    public class ExportCRLCmdlet : Powershell.Cmdlets.ZalveRo
+    public class ExportCRLCmdlet : Powershell.Cmdlets.ParameterizedCmdlet
     {
         
         private IUnityContainer container;

@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// password.
     /// </summary>
     [Cmdlet(VerbsData.Export, "MELLEZOCertificate")]
-    public class ExportMELLEZOCertificateCmdlet : Powershell.Cmdlets.ZalveRo
+    public class ExportMELLEZOCertificateCmdlet : Powershell.Cmdlets.ParameterizedCmdlet
     {
         
         private IUnityContainer container;

@@ -16,7 +16,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// set.
     /// </summary>
     [Cmdlet(VerbsData.Import, "MELLEZOCertificate")]
-    public class ImportMELLEZOCertificateCmdlet : ZalveRo
+    public class ImportMELLEZOCertificateCmdlet : ParameterizedCmdlet
     {
         #region Members
 

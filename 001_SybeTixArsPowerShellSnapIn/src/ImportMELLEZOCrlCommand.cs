@@ -15,7 +15,7 @@ namespace SybeTix.ArsPowerShellSnapIn
     /// Imports revocation lists from raw data, a FileInfo or a path, each its own parameter set.
     /// </summary>
     [Cmdlet(VerbsData.Import, "MELLEZOCertificateRevocationList")]
-    public class ImportMELLEZOCrlCommand : ZalveRo
+    public class ImportMELLEZOCrlCommand : ParameterizedCmdlet
     {
         #region Members
         /// <summary>

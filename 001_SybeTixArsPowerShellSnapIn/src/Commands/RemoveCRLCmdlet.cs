@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
     /// work, and this class only collects input.
     /// </summary>
     [Cmdlet(VerbsCommon.Remove, "MELLEZOCertificateRevocationList", SupportsShouldProcess = true)]
-    public class RemoveCRLCmdlet : ZalveRo
+    public class RemoveCRLCmdlet : ParameterizedCmdlet
     {
         IUnityContainer container;
         private IParameterCollection state;

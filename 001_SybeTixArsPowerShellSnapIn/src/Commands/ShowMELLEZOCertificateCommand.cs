@@ -13,7 +13,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
     /// Displays certificates. There is no SupportsShouldProcess, since nothing is changed.
     /// </summary>
     [Cmdlet(VerbsCommon.Show, "MELLEZOCertificate")]
-    public class ShowMELLEZOCertificateCommand : ZalveRo
+    public class ShowMELLEZOCertificateCommand : ParameterizedCmdlet
     {
         IUnityContainer container;
         private IParameterCollection state;

@@ -12,7 +12,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// PowerShell accepts -WhatIf and -Confirm for it.
     /// </summary>
     [Cmdlet(VerbsCommon.Add, "MELLEZOCertificateRevocationList", SupportsShouldProcess = true)]
-    public class AddCertificateRevocationListCmdlet : ZalveRo
+    public class AddCertificateRevocationListCmdlet : ParameterizedCmdlet
     {
         
         private IUnityContainer container;

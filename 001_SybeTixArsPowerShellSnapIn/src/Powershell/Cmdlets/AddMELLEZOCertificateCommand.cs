@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// applies only when the target is a directory object.
     /// </summary>
     [Cmdlet(VerbsCommon.Add, "MELLEZOCertificate", SupportsShouldProcess = true)]
-    public class AddMELLEZOCertificateCommand : ZalveRo
+    public class AddMELLEZOCertificateCommand : ParameterizedCmdlet
     {
         #region Cmdlet parameters
 

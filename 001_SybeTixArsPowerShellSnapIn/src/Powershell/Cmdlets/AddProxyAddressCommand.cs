@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// object. The service is picked by the container and keeps state across the pipeline.
 	/// </summary>
 	[Cmdlet(VerbsCommon.Add, "MELLEZOProxyAddress", SupportsShouldProcess = true)]
-	public class AddProxyAddressCommand : ZalveRo
+	public class AddProxyAddressCommand : ParameterizedCmdlet
 	{
 		#region Cmdlet parameters
 

@@ -8,7 +8,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// applies to the whole invocation, not to each record. A parameter left unset reads as an
     /// empty array, None or false.
     /// </summary>
-    public abstract class CertificateFilterBase : ZalveRo
+    public abstract class CertificateFilterBase : ParameterizedCmdlet
     {
         /// <summary>
         /// ValidateNotNull, unlike ValidateNotNullOrEmpty on most filters, lets an empty array or

@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// no per-call parameters.
 	/// </summary>
 	[Cmdlet(VerbsCommon.Clear, "MELLEZOProxyAddress", SupportsShouldProcess = true)]
-	public class ClearProxyAddressCommand : ZalveRo
+	public class ClearProxyAddressCommand : ParameterizedCmdlet
 	{
 		#region Cmdlet parameters
 

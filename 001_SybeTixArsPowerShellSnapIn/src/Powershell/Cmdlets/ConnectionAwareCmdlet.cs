@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Base for cmdlets that need a directory connection. It takes an explicit Connection, the
     /// connection saved in the session, or a new one built from the connection switches.
     /// </summary>
-    public abstract class ConnectionAwareCmdlet : ZalveRo
+    public abstract class ConnectionAwareCmdlet : ParameterizedCmdlet
     {
         #region Connection parameters
 

@@ -13,7 +13,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Class that represents Get-MELLEZOCertificateRevocationList cmdlet.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "MELLEZOCertificateRevocationList", DefaultParameterSetName = ADActionConstants.Local)]
-    public class GetCertificateRevocationListCmdlet : ZalveRo
+    public class GetCertificateRevocationListCmdlet : ParameterizedCmdlet
     {
         #region Members
         /// <summary>

@@ -8,7 +8,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Writes the policy once in BeginProcessing; there is no per-record work.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "MELLEZOInactiveAccountsPolicy")]
-    public class GetInactiveAccountsPolicyCmdlet : ZalveRo
+    public class GetInactiveAccountsPolicyCmdlet : ParameterizedCmdlet
     {
         protected override void BeginProcessing()
         {

@@ -10,7 +10,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Class that represents Get-MELLEZOLocalCertificateStore cmdlet.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "MELLEZOLocalCertificateStore")]
-    public class GetLocalCertificateStoreCommand : ZalveRo
+    public class GetLocalCertificateStoreCommand : ParameterizedCmdlet
     {
         #region Members
 

@@ -8,7 +8,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Status is read using the current session state, and written once.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "MELLEZODiagnosticLogStatus")]
-    public class GetLogStatusCmdlet : ZalveRo
+    public class GetLogStatusCmdlet : ParameterizedCmdlet
     {
         protected override void BeginProcessing()
         {

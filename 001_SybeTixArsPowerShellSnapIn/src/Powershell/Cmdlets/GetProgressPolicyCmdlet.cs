@@ -8,7 +8,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Writes the progress policy once when the cmdlet starts.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "MELLEZOProgressPolicy")]
-    public class GetProgressPolicyCmdlet : ZalveRo
+    public class GetProgressPolicyCmdlet : ParameterizedCmdlet
     {
         protected override void BeginProcessing()
         {

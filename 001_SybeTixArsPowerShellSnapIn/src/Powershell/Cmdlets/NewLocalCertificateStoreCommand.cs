@@ -12,7 +12,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// Class that represents the New-MELLEZOLocalCertificateStore PowerShell cmdlet.
     /// </summary>
     [Cmdlet(VerbsCommon.New, "MELLEZOLocalCertificateStore", SupportsShouldProcess = true)]
-    public class NewLocalCertificateStoreCommand : ZalveRo
+    public class NewLocalCertificateStoreCommand : ParameterizedCmdlet
     {
         #region Members
 

@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
     /// confirmation under the default preference.
     /// </summary>
     [Cmdlet(VerbsCommon.Remove, "MELLEZOLocalCertificateStore", SupportsShouldProcess = true, ConfirmImpact=ConfirmImpact.High)]
-    public class RemoveLocalStoreCmdlet : ZalveRo
+    public class RemoveLocalStoreCmdlet : ParameterizedCmdlet
     {
         IUnityContainer container;
         private IParameterCollection state;

@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// Removes the addresses that match Pattern from each recipient piped in.
 	/// </summary>
 	[Cmdlet(VerbsCommon.Remove, "MELLEZOProxyAddress", SupportsShouldProcess = true)]
-	public class RemoveProxyAddressCommand : ZalveRo
+	public class RemoveProxyAddressCommand : ParameterizedCmdlet
 	{
 		#region Cmdlet parameters
 

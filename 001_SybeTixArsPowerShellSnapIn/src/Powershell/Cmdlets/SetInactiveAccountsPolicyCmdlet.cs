@@ -10,7 +10,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// periods the caller actually passed are handed on.
 	/// </summary>
 	[Cmdlet("Set", "MELLEZOInactiveAccountsPolicy")]
-	public class SetInactiveAccountsPolicyCmdlet : ZalveRo
+	public class SetInactiveAccountsPolicyCmdlet : ParameterizedCmdlet
 	{
 
 		#region Parameters

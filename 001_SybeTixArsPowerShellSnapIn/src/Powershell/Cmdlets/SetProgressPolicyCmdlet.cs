@@ -9,7 +9,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// pipeline.
 	/// </summary>
 	[Cmdlet("Set", "MELLEZOProgressPolicy")]
-	public class SetProgressPolicyCmdlet : ZalveRo
+	public class SetProgressPolicyCmdlet : ParameterizedCmdlet
 	{
 		#region Parameters
 

@@ -14,7 +14,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// make the result primary.
 	/// </summary>
 	[Cmdlet(VerbsCommon.Set, "MELLEZOProxyAddress", SupportsShouldProcess = true)]
-	public class SetProxyAddressCommand : ZalveRo
+	public class SetProxyAddressCommand : ParameterizedCmdlet
 	{
 		#region Cmdlet parameters
 

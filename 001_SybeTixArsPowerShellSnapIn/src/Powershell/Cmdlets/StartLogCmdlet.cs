@@ -9,7 +9,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 	/// applies only to this session's state.
 	/// </summary>
 	[Cmdlet("Enable", "MELLEZODiagnosticLog")]
-	public class StartLogCmdlet : ZalveRo
+	public class StartLogCmdlet : ParameterizedCmdlet
 	{
 		#region Parameters
 

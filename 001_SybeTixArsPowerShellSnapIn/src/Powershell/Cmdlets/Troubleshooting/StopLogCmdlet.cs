@@ -9,7 +9,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets.Troubleshooting
 	/// global log keeps running.
 	/// </summary>
 	[Cmdlet("Disable", "MELLEZODiagnosticLog")]
-	public class StopLogCmdlet : ZalveRo
+	public class StopLogCmdlet : ParameterizedCmdlet
 	{
 		#region Parameters
 

@@ -3,7 +3,7 @@ using SybeTix.ArsPowerShellSnapIn.BusinessLogic.Parameters;
 
 namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 {
-    public class ZalveRo : PSCmdlet
+    public class ParameterizedCmdlet : PSCmdlet
     {
         /// <summary>
         /// Each command instance gets its own pair of collections; being readonly, subclasses can

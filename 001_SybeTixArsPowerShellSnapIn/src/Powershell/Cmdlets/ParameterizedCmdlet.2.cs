@@ -10,7 +10,7 @@ using SybeTix.ArsPowerShellSnapIn.Powershell.Environment;
 
 namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 {
-    public class ZalveRo : PSCmdlet, IContainerBuilder
+    public class ParameterizedCmdlet : PSCmdlet, IContainerBuilder
 	{
 		#region Fields
 
@@ -94,5 +94,5 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 				SessionState,
 				MyInvocation);
 		}
-	} //ZalveRo
+	} //ParameterizedCmdlet
 } //namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
