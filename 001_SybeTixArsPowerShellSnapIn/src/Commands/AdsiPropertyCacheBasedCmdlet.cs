@@ -227,9 +227,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
 
             // On import, name, userAccountControl and adspath are always skipped, on top of any
             // user or default exclusions.
-            string[] countinue = null;
+            string[] skippedOnImport = null;
             if (this.fromImport)
-                countinue = new[] { "name", "userAccountControl", "adspath" };
+                skippedOnImport = new[] { "name", "userAccountControl", "adspath" };
 
             if (null != psInput && psInput.BaseObject is PSCustomObject)
             {
@@ -240,7 +240,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                     if (PSMemberTypes.NoteProperty != property.MemberType)
                         continue; // we want only properties
 
-                    if (!this.ShouldProcessAttribute(property.Name, countinue))
+                    if (!this.ShouldProcessAttribute(property.Name, skippedOnImport))
                         continue;
 
                     object value = property.Value;
@@ -274,7 +274,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                     if (string.IsNullOrEmpty(key))
                         continue;    // weird, but yeah
 
-                    if (!this.ShouldProcessAttribute(key, countinue))
+                    if (!this.ShouldProcessAttribute(key, skippedOnImport))
                         continue;
 
                     object value = de.Value;
