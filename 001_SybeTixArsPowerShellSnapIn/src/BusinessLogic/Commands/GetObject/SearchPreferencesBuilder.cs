@@ -134,7 +134,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
             if (f.IsEmpty) return null;
 
             IEnumerable<IIdentityParameter> searchRoots = QConvert.ToArray(f.Value).Cast<IIdentityParameter>();
-            var foo = searchRoots.Select(
+            var rootDNs = searchRoots.Select(
                 searchRoot =>
                     {
                         string stringValue = resolver.GetDN(searchRoot.Identity);
@@ -149,7 +149,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 
             // Materialized here so the resolving, the exceptions and the directory reads happen
             // once, during building, and not on each later enumeration.
-            return foo.ToArray();
+            return rootDNs.ToArray();
         }
 
         private SearchScope ResolveSearchScope(IParameterCollection parameters)
