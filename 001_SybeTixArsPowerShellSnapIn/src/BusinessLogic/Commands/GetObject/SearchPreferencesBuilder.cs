@@ -277,17 +277,17 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
             // A null or empty control value becomes the text "null", so every control carries a
             // non-empty value; for example @{a=$null; b=''} gives two controls, each with value
             // "null".
-            var foo = from de in value.Cast<DictionaryEntry>()
-                      let controlValue = de.Value ?? "null"
-                      let strValue = controlValue.ToString()
-                      let finalValue = string.IsNullOrEmpty(strValue) ? "null" : strValue
-                      select new Directory.ControlImpl
-                      {
-                          Name = de.Key.ToString(),
-                          Value = finalValue
-                      };
+            var controls = from de in value.Cast<DictionaryEntry>()
+                           let controlValue = de.Value ?? "null"
+                           let strValue = controlValue.ToString()
+                           let finalValue = string.IsNullOrEmpty(strValue) ? "null" : strValue
+                           select new Directory.ControlImpl
+                           {
+                               Name = de.Key.ToString(),
+                               Value = finalValue
+                           };
 
-            return foo.ToArray();
+            return controls.ToArray();
         }
 
         private static T ResolveValue<T>(IParameterCollection parameters, ParameterId id, T defaultValue)
