@@ -12,9 +12,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
         private readonly ISearchResultCollection _searchResults;
         private readonly IObjectCacheBuilder _cacheBuilder;
 
-        public ObjectCacheCollection(IObjectCacheBuilder cacheBuilder, ISearchResultCollection serachResults)
+        public ObjectCacheCollection(IObjectCacheBuilder cacheBuilder, ISearchResultCollection searchResults)
         {
-            _searchResults = serachResults;
+            _searchResults = searchResults;
             _cacheBuilder = cacheBuilder;
         }
 
