@@ -36,10 +36,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 			if (top.ObjectClass == null)
 				return cache;
 
-			var objecInfo = schema.GetClass(top.ObjectClass);
+			var classInfo = schema.GetClass(top.ObjectClass);
 			// The comparison ignores case, so exclusions remove attributes whatever their letter
 			// case in the schema or in the options.
-			var allattr = new HashSet<string>(objecInfo.AllAttributes, StringComparer.InvariantCultureIgnoreCase);
+			var allattr = new HashSet<string>(classInfo.AllAttributes, StringComparer.InvariantCultureIgnoreCase);
 			// Excluded attributes are removed before loading, so they are never fetched, even
 			// though the class defines them.
 			allattr.ExceptWith(config.Attributes.ExcludeAttributes);
