@@ -12,11 +12,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
     /// </summary>
     public class ArsTopClass : TopClass
     {
-        /// <summary>
-        /// The field name is misspelled; it is kept as is because the constructor and
-        /// OperationStatus refer to it by this name.
-        /// </summary>
-        private readonly IOperationStatusConverter operatinStatusConverter;
+        private readonly IOperationStatusConverter operationStatusConverter;
 
         /// <summary>
         /// The converter is used only when the cached operation status holds a string rather than a
@@ -25,7 +21,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
         public ArsTopClass(IObjectCache cache, IMultiValueAttributeReader reader, IOperationStatusConverter operationStatusConverter)
             : base(cache, reader)
         {
-            operatinStatusConverter = operationStatusConverter;
+            this.operationStatusConverter = operationStatusConverter;
         }
         
         /// <summary>
@@ -136,7 +132,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
 
                 // A missing attribute passes null to the converter, so the converter decides the
                 // result for null.
-                return operatinStatusConverter.ConvertFromString(opstatus as
+                return operationStatusConverter.ConvertFromString(opstatus as
                     string);
             }
         }
