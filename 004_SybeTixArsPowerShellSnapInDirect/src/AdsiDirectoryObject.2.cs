@@ -176,9 +176,9 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess {
 		public IDirectoryObject Move(string sourcePath) {
 			object obj = null;
 			try {
-				IADsContainer adsiContainter = (IADsContainer)DirectoryEntry.NativeObject;
+				IADsContainer adsiContainer = (IADsContainer)DirectoryEntry.NativeObject;
 				// A null new name keeps the object's current RDN.
-				obj = adsiContainter.MoveHere(sourcePath, null);
+				obj = adsiContainer.MoveHere(sourcePath, null);
 				IDirectoryObject result = CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
 				obj = null;
 				return result;
@@ -193,8 +193,8 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess {
 		public IDirectoryObject Rename(string sourcePath, string newRDN) {
 			object obj = null;
 			try {
-				IADsContainer adsiContainter = (IADsContainer)DirectoryEntry.NativeObject;
-				obj = adsiContainter.MoveHere(sourcePath, newRDN);
+				IADsContainer adsiContainer = (IADsContainer)DirectoryEntry.NativeObject;
+				obj = adsiContainer.MoveHere(sourcePath, newRDN);
 				IDirectoryObject result = CreateDirectoryObject(new System.DirectoryServices.DirectoryEntry(obj));
 				obj = null;
 				return result;
