@@ -90,16 +90,16 @@ namespace SybeTix.ArsPowerShellSnapIn.Interop
 
             // Copies the top-level structure into managed memory; its subtree array pointers still
             // refer into pvStructInfo.
-            var nameConstraintstInfo = (CAPIBase.CERT_NAME_CONSTRAINTS_INFO)
-                                        Marshal.PtrToStructure(pvStructInfo.DangerousGetHandle(), typeof(CAPIBase.CERT_NAME_CONSTRAINTS_INFO));
+            var nameConstraintsInfo = (CAPIBase.CERT_NAME_CONSTRAINTS_INFO)
+                                       Marshal.PtrToStructure(pvStructInfo.DangerousGetHandle(), typeof(CAPIBase.CERT_NAME_CONSTRAINTS_INFO));
 
             List<IGeneralSubtree> permittedSubtrees = new List<IGeneralSubtree>();
 
-            for (int i = 0; i < nameConstraintstInfo.cPermittedSubtree; i++)
+            for (int i = 0; i < nameConstraintsInfo.cPermittedSubtree; i++)
             {
                 // Steps through the native array by element size, e.g. the third entry starts at
                 // rgPermittedSubtree plus 2 times SizeOf(CERT_GENERAL_SUBTREE).
-                IntPtr entryPtr = new IntPtr((long)nameConstraintstInfo.rgPermittedSubtree + i * Marshal.SizeOf(typeof(CAPIBase.CERT_GENERAL_SUBTREE)));
+                IntPtr entryPtr = new IntPtr((long)nameConstraintsInfo.rgPermittedSubtree + i * Marshal.SizeOf(typeof(CAPIBase.CERT_GENERAL_SUBTREE)));
                 var subtree = (CAPIBase.CERT_GENERAL_SUBTREE)Marshal.PtrToStructure(entryPtr, typeof(CAPIBase.CERT_GENERAL_SUBTREE));
                 // Base must be decoded while the native buffer is still allocated, because its
                 // name data points into it.
@@ -113,9 +113,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Interop
 
             List<IGeneralSubtree> excludedSubtrees = new List<IGeneralSubtree>();
 
-            for (int i = 0; i < nameConstraintstInfo.cExcludedSubtree; i++)
+            for (int i = 0; i < nameConstraintsInfo.cExcludedSubtree; i++)
             {
-                IntPtr entryPtr = new IntPtr((long)nameConstraintstInfo.rgExcludedSubtree + i * Marshal.SizeOf(typeof(CAPIBase.CERT_GENERAL_SUBTREE)));
+                IntPtr entryPtr = new IntPtr((long)nameConstraintsInfo.rgExcludedSubtree + i * Marshal.SizeOf(typeof(CAPIBase.CERT_GENERAL_SUBTREE)));
                 var subtree = (CAPIBase.CERT_GENERAL_SUBTREE)Marshal.PtrToStructure(entryPtr, typeof(CAPIBase.CERT_GENERAL_SUBTREE));
                 IAlternativeName baseName = X509Utils.DecodeAlternativeNameEntry(ref subtree.Base);
                 UInt32? maximum = subtree.fMaximum != 0 ? (UInt32?)subtree.dwMaximum : (UInt32?)null;
