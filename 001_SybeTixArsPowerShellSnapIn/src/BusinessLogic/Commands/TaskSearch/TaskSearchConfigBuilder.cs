@@ -121,7 +121,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.TaskSearch
                          {
                             SizeLimit = ResolveSizeLimit(parameters),
 
-                            TaskType = ResoveTaskTypes(parameters),
+                            TaskType = ResolveTaskTypes(parameters),
                             TaskID = ResolveTaskID(parameters),
                              
                             OperationID = ResolveOperationID(parameters),
@@ -319,7 +319,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.TaskSearch
             return result >= sizeLimit && sizeLimit != 0 ? sizeLimit + 1 : result;
         }
 
-        static TaskType[] ResoveTaskTypes(IParameterCollection parameters)
+        static TaskType[] ResolveTaskTypes(IParameterCollection parameters)
         {
             var value = parameters.Get(ParameterId.TaskType);
             return value.IsEmpty ? null : (TaskType[])value.Value;
