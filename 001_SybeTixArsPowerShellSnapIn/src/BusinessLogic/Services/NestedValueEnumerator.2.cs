@@ -31,21 +31,21 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Services
         {
             // This set is shared by the whole walk, which stops cycles and repeats. For example,
             // if A lists B and B lists A, then B and A are each emitted once.
-            var alreadyEmmitted = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
+            var alreadyEmitted = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
             using (var valueSet = _reader.ReadDirect(_objectDN, _attribute, _pageSize))
             {
                 foreach (var value in valueSet)
                 {
                     // Direct values are recorded only when they are included. An excluded direct
                     // value can therefore still come out later if it is reached through nesting.
-                    if (_includeDirect && !alreadyEmmitted.Contains(value.ToString()))
+                    if (_includeDirect && !alreadyEmitted.Contains(value.ToString()))
                     {
-                        alreadyEmmitted.Add(value.ToString());
+                        alreadyEmitted.Add(value.ToString());
                         yield return value;
                     }
                     // Nested values are followed even when direct values are excluded from the
                     // output.
-                    foreach (var nested in GetNested(alreadyEmmitted, value.ToString()))
+                    foreach (var nested in GetNested(alreadyEmitted, value.ToString()))
                     {
                         yield return nested;
                     }
