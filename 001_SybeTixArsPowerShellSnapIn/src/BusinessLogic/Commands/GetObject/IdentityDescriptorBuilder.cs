@@ -49,8 +49,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 			// filter, so the search is not narrowed by identity.
 			if (identity.IsEmpty) return new Identity(null);
 
-		    var identyParameter = (IIdentityParameter)identity.Value;
-		    var objectIdentity = identyParameter.Identity;
+		    var identityParameter = (IIdentityParameter)identity.Value;
+		    var objectIdentity = identityParameter.Identity;
 		    // An empty value is reported as an error through the host, but the identity is still
 		    // returned and processing continues.
 		    if (string.IsNullOrEmpty(objectIdentity.Value))
