@@ -302,16 +302,16 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 
         private static void ValidateChangeParameters(IParameterCollection parameters)
         {
-            ParameterValue modifirsAt = parameters.Get(ParameterId.ChangedAt);
+            ParameterValue changedAt = parameters.Get(ParameterId.ChangedAt);
             ParameterValue changedAfter = parameters.Get(ParameterId.ChangedAfter);
             ParameterValue changedBefore = parameters.Get(ParameterId.ChangedBefore);
 
-            if (!changedAfter.IsEmpty && !modifirsAt.IsEmpty)
+            if (!changedAfter.IsEmpty && !changedAt.IsEmpty)
             {
                 throw new ParameterValidationException("");
             }
 
-            if (!changedBefore.IsEmpty && !modifirsAt.IsEmpty)
+            if (!changedBefore.IsEmpty && !changedAt.IsEmpty)
             {
                 throw new ParameterValidationException("");
             }
