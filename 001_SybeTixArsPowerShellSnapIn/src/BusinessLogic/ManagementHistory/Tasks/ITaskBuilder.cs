@@ -56,7 +56,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks
             delegateMap = new Dictionary<Type, CreationDelegate> {
                 {typeof (XmlApprovalTask), CreateApprovalTask},
                 {typeof (XmlScheduledLinkTask), CreateScheduledLinkTask},
-                {typeof (XmlGroupMembershipReviewTask), CreateGroupMembmerhipReviewTask}
+                {typeof (XmlGroupMembershipReviewTask), CreateGroupMembershipReviewTask}
             };
         }
 
@@ -129,7 +129,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks
         /// <summary>
         /// Only the type is filled in; ID, Guid, times and the other fields keep their defaults.
         /// </summary>
-        private static ITask CreateGroupMembmerhipReviewTask(Object xmlTask, IEnumerable<IOperation> operations)
+        private static ITask CreateGroupMembershipReviewTask(Object xmlTask, IEnumerable<IOperation> operations)
         {
             var task = new Task {Type = TaskType.GroupMembershipReview};
             return task;

@@ -125,7 +125,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.ManagementHistory.Tasks
     /// <summary>
     /// No entry in the creator map refers to this method.
     /// </summary>
-    private static ITask CreateGroupMembmerhipReviewTask(object xmlTask, IEnumerable<IOperation> operations)
+    private static ITask CreateGroupMembershipReviewTask(object xmlTask, IEnumerable<IOperation> operations)
     {
       Task technicalTask = new Task
       {
