@@ -542,8 +542,8 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
 
                 // The principal wrapper is created over the same cache only to read this object's
                 // own SID.
-                var managedObjectForCtorQualityOfLife = _classFactory.GetSecurityPrincipal(Cache);
-                var valueDomainSid = managedObjectForCtorQualityOfLife.Sid;
+                var securityPrincipal = _classFactory.GetSecurityPrincipal(Cache);
+                var valueDomainSid = securityPrincipal.Sid;
                 // The domain part of the object's SID is joined with the group RID. For example,
                 // domain S-1-5-21-1-2-3 and RID 513 give S-1-5-21-1-2-3-513.
                 return valueDomainSid == null ? null : new SecurityIdentifier(valueDomainSid.AccountDomainSid + "-" + PrimaryGroupId);
