@@ -543,10 +543,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory.Classes
                 // The principal wrapper is created over the same cache only to read this object's
                 // own SID.
                 var securityPrincipal = _classFactory.GetSecurityPrincipal(Cache);
-                var valueDomainSid = securityPrincipal.Sid;
+                var objectSid = securityPrincipal.Sid;
                 // The domain part of the object's SID is joined with the group RID. For example,
                 // domain S-1-5-21-1-2-3 and RID 513 give S-1-5-21-1-2-3-513.
-                return valueDomainSid == null ? null : new SecurityIdentifier(valueDomainSid.AccountDomainSid + "-" + PrimaryGroupId);
+                return objectSid == null ? null : new SecurityIdentifier(objectSid.AccountDomainSid + "-" + PrimaryGroupId);
             }
         }
 
