@@ -74,14 +74,14 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
             // The server requirement is checked before the container configuration is read.
             var requirement = GetContainer().Resolve<IRequirementsValidator>();
             requirement.ActiveRolesServer();
-            var confi = GetContainer().Resolve<IServiceConfiguration>();
+            var configuration = GetContainer().Resolve<IServiceConfiguration>();
             // The Create key is set with a null value, so only its presence matters.
             Parameters.Set(ParameterId.Create, null);
             Parameters.Set(ParameterId.Type, "edsACE");
             Parameters.Set(ParameterId.NamingProperty, "CN");
             // New links are always created in the service's link container, whatever object they
             // are attached to.
-            Parameters.Set(ParameterId.ParentContainer, IdentityParameter.FromDN(confi.ATLinksContainerDN));
+            Parameters.Set(ParameterId.ParentContainer, IdentityParameter.FromDN(configuration.ATLinksContainerDN));
 
             // The command name must match the one used in ProcessRecord and EndProcessing.
             var command = GetContainer().Resolve<ICommand>("Object.Create");
