@@ -68,7 +68,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
             var actionFactory = GetContainer().Resolve<IActionFactory>();
             var variables = GetContainer().Resolve<ISessionVariables>();
             var objectBuilder = GetContainer().Resolve<IObjectFactory>();
-            var icschema = GetContainer().Resolve<ISchema>();
+            var schema = GetContainer().Resolve<ISchema>();
 
             IEnumerable<IControl> managementControls = this.GetControls(this.Control);
 
@@ -81,7 +81,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
             IObjectCache cache = cacheBuilder.FromDN(itemDN);
             ITopClass classes = classFactory.GetTop(cache);
 
-            var namingproperty = icschema.GetClass(classes.ObjectClass).NamingProperty;
+            var namingproperty = schema.GetClass(classes.ObjectClass).NamingProperty;
             // The result is an RDN only; the rename action keeps the parent container.
             var newDN = DistinguishedName.CreateRDN(namingproperty, _newName);
 
