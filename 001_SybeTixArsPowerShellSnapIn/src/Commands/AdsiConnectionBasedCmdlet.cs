@@ -182,11 +182,11 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
         /// </summary>
         protected static bool IsParentChild(string objectDN1, string objectDN2)
         {
-            var obj1 = new DistinguishedName(objectDN1);
-            var obj2 = new DistinguishedName(objectDN2);
+            var dn1 = new DistinguishedName(objectDN1);
+            var dn2 = new DistinguishedName(objectDN2);
 
-            var d1 = obj1.DomainDN.ToLower();
-            var d2 = obj2.DomainDN.ToLower();
+            var d1 = dn1.DomainDN.ToLower();
+            var d2 = dn2.DomainDN.ToLower();
 
             return d1.Contains(d2) || d2.Contains(d1);
         }
