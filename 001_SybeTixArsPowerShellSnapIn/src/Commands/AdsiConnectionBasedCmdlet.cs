@@ -185,10 +185,10 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
             var dn1 = new DistinguishedName(objectDN1);
             var dn2 = new DistinguishedName(objectDN2);
 
-            var d1 = dn1.DomainDN.ToLower();
-            var d2 = dn2.DomainDN.ToLower();
+            var domainDN1 = dn1.DomainDN.ToLower();
+            var domainDN2 = dn2.DomainDN.ToLower();
 
-            return d1.Contains(d2) || d2.Contains(d1);
+            return domainDN1.Contains(domainDN2) || domainDN2.Contains(domainDN1);
         }
 
         protected bool PsoIsAppliedToObject(string psoDN, string objectDN)
