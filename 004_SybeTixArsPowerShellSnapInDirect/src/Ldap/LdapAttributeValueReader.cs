@@ -11,7 +11,7 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess.Ldap
     {
         private readonly IDirectory directory;
 
-        #region SynaxMap & Converters
+        #region SyntaxMap & Converters
 
         // Schema SyntaxString -> value converter mapping table
         // This ensures that we convert LDAP data into the strongly-typed values
