@@ -134,7 +134,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
             if (f.IsEmpty) return null;
 
             IEnumerable<IIdentityParameter> searchRoots = QConvert.ToArray(f.Value).Cast<IIdentityParameter>();
-            var foo = searchRoots.Select(
+            var rootDNs = searchRoots.Select(
                 searchRoot =>
                     {
                         string stringValue = resolver.GetDN(searchRoot.Identity);
@@ -149,7 +149,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
 
             // Materialized here so the resolving, the exceptions and the directory reads happen
             // once, during building, and not on each later enumeration.
-            return foo.ToArray();
+            return rootDNs.ToArray();
         }
 
         private SearchScope ResolveSearchScope(IParameterCollection parameters)
@@ -277,17 +277,17 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.GetObject
             // A null or empty control value becomes the text "null", so every control carries a
             // non-empty value; for example @{a=$null; b=''} gives two controls, each with value
             // "null".
-            var foo = from de in value.Cast<DictionaryEntry>()
-                      let controlValue = de.Value ?? "null"
-                      let strValue = controlValue.ToString()
-                      let finalValue = string.IsNullOrEmpty(strValue) ? "null" : strValue
-                      select new Directory.ControlImpl
-                      {
-                          Name = de.Key.ToString(),
-                          Value = finalValue
-                      };
+            var controls = from de in value.Cast<DictionaryEntry>()
+                           let controlValue = de.Value ?? "null"
+                           let strValue = controlValue.ToString()
+                           let finalValue = string.IsNullOrEmpty(strValue) ? "null" : strValue
+                           select new Directory.ControlImpl
+                           {
+                               Name = de.Key.ToString(),
+                               Value = finalValue
+                           };
 
-            return foo.ToArray();
+            return controls.ToArray();
         }
 
         private static T ResolveValue<T>(IParameterCollection parameters, ParameterId id, T defaultValue)
