@@ -378,12 +378,12 @@ namespace SybeTixServer
             XPathNavigator root = new XPathDocument(reader).CreateNavigator();
             // The absolute path requires APEList as the document element; an APEList nested
             // elsewhere is not found.
-            XPathNavigator apeLis2 = root.SelectSingleNode("/" + cAPEList);
-            if (apeLis2 is null)
+            XPathNavigator apeList = root.SelectSingleNode("/" + cAPEList);
+            if (apeList is null)
                 throw new InvalidDataException("'APEList' tag is expected");
 
             // check Version
-            if (apeLis2.GetAttribute(cVersion, string.Empty) != c10)
+            if (apeList.GetAttribute(cVersion, string.Empty) != c10)
             {
                 // Incorrect version/unavailable, break out with empty collection
                 return;
@@ -391,7 +391,7 @@ namespace SybeTixServer
 
             // Only APE elements that are direct children of APEList are read. Other children are
             // ignored.
-            foreach (XPathNavigator apeNav in apeLis2.Select(cAPE))
+            foreach (XPathNavigator apeNav in apeList.Select(cAPE))
             {
                 string _entryType = apeNav.GetAttribute(cName, string.Empty);
                 if (_entryType == string.Empty)
