@@ -116,8 +116,8 @@ namespace SybeTixServer.Common.Services
         /// </summary>
         public bool ApprovalByLinks
         {
-            get { return _aprovalByLinks; }
-            set { _aprovalByLinks = value; }
+            get { return _approvalByLinks; }
+            set { _approvalByLinks = value; }
             
         }
 
@@ -179,7 +179,7 @@ namespace SybeTixServer.Common.Services
         /// </summary>
         private string _type = NotificationTemplatePreviewType.ApprovalDefinition;
         private string _format;
-        private bool _aprovalByLinks;
+        private bool _approvalByLinks;
         /// <summary>
         /// A single title is rendered unless turned off, while multi-body is off by default.
         /// </summary>
