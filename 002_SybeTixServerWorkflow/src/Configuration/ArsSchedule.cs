@@ -31,18 +31,18 @@ namespace SybeTixServer.Common.Services.Configuration
 			if (scheduleDay.WeekDayInMonth >= ArsMonthWeekNumberEnum.First && scheduleDay.WeekDayInMonth <= ArsMonthWeekNumberEnum.Fourth)
 			{
 				// First day of this month
-				var date2 = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+				var firstOfMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 
 				// Days from the 1st to the first matching weekday, 0 to 6. A month starting on
 				// Wednesday with Monday wanted gives 1 - 3 = -2, then 5. So the first Monday is
 				// the 6th and the fourth is the 27th.
-				int day2 = (int)scheduleDay.WeekDay - (int)date2.DayOfWeek;
+				int day2 = (int)scheduleDay.WeekDay - (int)firstOfMonth.DayOfWeek;
 
 				if (day2 < 0)
 					day2 = 7 + day2;
 
 				// First target day of this month
-				var date3 = date2.AddDays(day2);
+				var date3 = firstOfMonth.AddDays(day2);
 
 				// n-th target day of this month
 				date3 = date3.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
@@ -54,10 +54,10 @@ namespace SybeTixServer.Common.Services.Configuration
 			else if (scheduleDay.WeekDayInMonth == ArsMonthWeekNumberEnum.Last)
 			{
 				// First day of this month
-				var date2 = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+				var firstOfMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 	
 				// First day of next month
-				var date3 = date2.AddMonths(1);
+				var date3 = firstOfMonth.AddMonths(1);
 
 				// Last day of current month
 				date3 = date3.AddDays(-1);
