@@ -42,14 +42,14 @@ namespace SybeTixServer.Common.Services.Configuration
 					day2 = 7 + day2;
 
 				// First target day of this month
-				var date3 = firstOfMonth.AddDays(day2);
+				var targetDate = firstOfMonth.AddDays(day2);
 
 				// n-th target day of this month
-				date3 = date3.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
+				targetDate = targetDate.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
 
 				// The week offset is the enum value minus one, so First must map to 1. A fourth
 				// occurrence falls on the 28th at most, so it never spills into the next month.
-				day = date3.Day;
+				day = targetDate.Day;
 			}
 			else if (scheduleDay.WeekDayInMonth == ArsMonthWeekNumberEnum.Last)
 			{
@@ -57,20 +57,20 @@ namespace SybeTixServer.Common.Services.Configuration
 				var firstOfMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 	
 				// First day of next month
-				var date3 = firstOfMonth.AddMonths(1);
+				var lastOfMonth = firstOfMonth.AddMonths(1);
 
 				// Last day of current month
-				date3 = date3.AddDays(-1);
+				lastOfMonth = lastOfMonth.AddDays(-1);
 
 				// Steps back 0 to 6 days from the last day. A 30-day month ending on Friday with
 				// Monday wanted gives 1 - 5 = -4, the 26th. Saturday gives 1, which becomes -6,
 				// the 24th.
-				int day2 = (int)scheduleDay.WeekDay - (int)date3.DayOfWeek;
+				int day2 = (int)scheduleDay.WeekDay - (int)lastOfMonth.DayOfWeek;
 
 				if (day2 > 0)
 					day2 = day2 - 7;
 
-				day = date3.AddDays(day2).Day;
+				day = lastOfMonth.AddDays(day2).Day;
 			}
 
 			return day;
