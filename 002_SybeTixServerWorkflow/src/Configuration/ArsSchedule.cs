@@ -36,13 +36,13 @@ namespace SybeTixServer.Common.Services.Configuration
 				// Days from the 1st to the first matching weekday, 0 to 6. A month starting on
 				// Wednesday with Monday wanted gives 1 - 3 = -2, then 5. So the first Monday is
 				// the 6th and the fourth is the 27th.
-				int day2 = (int)scheduleDay.WeekDay - (int)firstOfMonth.DayOfWeek;
+				int weekDayOffset = (int)scheduleDay.WeekDay - (int)firstOfMonth.DayOfWeek;
 
-				if (day2 < 0)
-					day2 = 7 + day2;
+				if (weekDayOffset < 0)
+					weekDayOffset = 7 + weekDayOffset;
 
 				// First target day of this month
-				var targetDate = firstOfMonth.AddDays(day2);
+				var targetDate = firstOfMonth.AddDays(weekDayOffset);
 
 				// n-th target day of this month
 				targetDate = targetDate.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
@@ -65,12 +65,12 @@ namespace SybeTixServer.Common.Services.Configuration
 				// Steps back 0 to 6 days from the last day. A 30-day month ending on Friday with
 				// Monday wanted gives 1 - 5 = -4, the 26th. Saturday gives 1, which becomes -6,
 				// the 24th.
-				int day2 = (int)scheduleDay.WeekDay - (int)lastOfMonth.DayOfWeek;
+				int weekDayOffset = (int)scheduleDay.WeekDay - (int)lastOfMonth.DayOfWeek;
 
-				if (day2 > 0)
-					day2 = day2 - 7;
+				if (weekDayOffset > 0)
+					weekDayOffset = weekDayOffset - 7;
 
-				day = lastOfMonth.AddDays(day2).Day;
+				day = lastOfMonth.AddDays(weekDayOffset).Day;
 			}
 
 			return day;
