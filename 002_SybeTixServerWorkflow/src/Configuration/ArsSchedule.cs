@@ -143,28 +143,28 @@ namespace SybeTixServer.Common.Services.Configuration
             month <<= (currentMonth - 1);
 
             // Get previous month of current month in database, month always stored in int, e.g. January--1, February--2, ...
-            int nextMonth = month;       
+            int previousMonth = month;       
 
             for (int i = currentMonth - 1; i >= 1; i--)
             {
-                nextMonth >>= 1;
+                previousMonth >>= 1;
 
-                if ((nextMonth & (int)monthNumbers) != 0)
+                if ((previousMonth & (int)monthNumbers) != 0)
                     return i;
             }
 
             previousYear = true;
             // December's bit (1 << 11). The wrap scan runs from December down to the month after
             // currentMonth.
-            nextMonth = 2048;
+            previousMonth = 2048;
 
             // [int]month is from 1 to 12, e.g. January--1, February--2, ...
             for (int i = 12; i > currentMonth; i--)
             {
-                if ((nextMonth & (int)monthNumbers) != 0)
+                if ((previousMonth & (int)monthNumbers) != 0)
                     return i;
                 else
-                    nextMonth >>= 1;
+                    previousMonth >>= 1;
             }
 
             return 0;
