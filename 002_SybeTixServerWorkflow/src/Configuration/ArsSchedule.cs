@@ -156,7 +156,7 @@ namespace SybeTixServer.Common.Services.Configuration
             previousYear = true;
             // December's bit (1 << 11). The wrap scan runs from December down to the month after
             // currentMonth.
-            previousMonth = 2048;
+            previousMonth = (int)ArsMonthEnum.December;
 
             // [int]month is from 1 to 12, e.g. January--1, February--2, ...
             for (int i = 12; i > currentMonth; i--)
