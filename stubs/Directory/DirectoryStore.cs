@@ -86,7 +86,7 @@ namespace SybeTix.Stubs.Directory
                 bool binary = line.Length > colon + 1 && line[colon + 1] == ':';
                 string text = line.Substring(colon + (binary ? 2 : 1)).Trim();
                 if (name == "dn") { current = new Entry(text); continue; }
-                object value = binary ? Convert.FromBase64String(text) : (object)text;
+                object value = binary ? Convert.FromBase64String(text) : text;
                 if (!current.Attributes.TryGetValue(name, out var list)) current.Attributes[name] = list = new List<object>();
                 list.Add(value);
             }
@@ -115,7 +115,7 @@ namespace SybeTix.Stubs.Directory
             {
                 // The service hands its rootDSE out typed: the time, the USN, its flags and the session's GUID.
                 root.Set("currentTime", DateTime.UtcNow);
-                root.Set("edsvaHighestCommittedUsn", (long)_usn);
+                root.Set("edsvaHighestCommittedUsn", _usn);
                 foreach (var flag in root.Attributes.Keys.Where(k => k.StartsWith("edsvaIs", StringComparison.OrdinalIgnoreCase)).ToList())
                     root.Set(flag, string.Equals(root.First(flag), "TRUE", StringComparison.OrdinalIgnoreCase));
                 if (root.First("edsvaClientContextGUID") is string session) root.Set("edsvaClientContextGUID", Guid.Parse(session).ToByteArray());
@@ -472,7 +472,7 @@ namespace SybeTix.Stubs.Directory
                 current = Checked(name, current);
                 if (name.Equals("sAMAccountName", StringComparison.OrdinalIgnoreCase) && current.Count == 1 && _entries.Any(e => e != entry && !e.IsDeleted && SameValue(name, e.First(name), current[0])))
                     throw DirectoryError.Exists((string)current[0]);
-                if (IsDnSyntax(name)) current = current.Select(v => (object)(Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v))).ToList();
+                if (IsDnSyntax(name)) current = current.Select(v => Find((string)v)?.DN ?? (IsLinked(name) ? throw DirectoryError.NoSuchObject((string)v) : v)).ToList();
                 entry.Set(name, current.ToArray());
                 if (name.Equals("nTSecurityDescriptor", StringComparison.OrdinalIgnoreCase)) Inherit(entry);
             }
