@@ -269,7 +269,7 @@ namespace SybeTix.Stubs.Directory
                 case "Enumeration": return int.Parse(s, CultureInfo.InvariantCulture);
                 case "INTEGER8":
                     long l = long.Parse(s, CultureInfo.InvariantCulture);
-                    return forSearcher ? l : (object)new LargeIntegerClass { HighPart = (int)(l >> 32), LowPart = (int)(l & 0xFFFFFFFF) };
+                    return forSearcher ? l : new LargeIntegerClass { HighPart = (int)(l >> 32), LowPart = (int)(l & 0xFFFFFFFF) };
                 case "GeneralizedTime":
                 case "UTCTime": return ParseTime(s);
                 default: return s;
@@ -292,7 +292,7 @@ namespace SybeTix.Stubs.Directory
             switch (Syntax(attribute))
             {
                 case "Boolean": return s == "0" ? "FALSE" : s == "1" || s == "-1" ? "TRUE" : s.ToUpperInvariant();
-                case "Sid": return s.StartsWith("S-", StringComparison.OrdinalIgnoreCase) ? ParseSid(s) : (object)s;
+                case "Sid": return s.StartsWith("S-", StringComparison.OrdinalIgnoreCase) ? ParseSid(s) : s;
                 case "OctetString" when attribute.Equals("objectGUID", StringComparison.OrdinalIgnoreCase) && Guid.TryParse(s, out var guid): return guid.ToByteArray();
                 default: return s;
             }
