@@ -209,7 +209,7 @@ namespace Microsoft.Practices.Unity.InterceptionExtension
             var invocation = new MethodInvocation(targetMethod, args ?? new object[0]);
             int next = 0;
             GetNextHandlerDelegate getNext = null;
-            getNext = () => next < handlers.Length ? handlers[next++].Invoke : (InvokeHandlerDelegate)((input, _) => CallTarget((MethodInvocation)input));
+            getNext = () => next < handlers.Length ? handlers[next++].Invoke : (input, _) => CallTarget((MethodInvocation)input);
             IMethodReturn result = getNext()(invocation, getNext);
             if (result.Exception != null)
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(result.Exception).Throw();
