@@ -218,10 +218,10 @@ namespace SybeTix.ArsPowerShellSnapIn.Interop
                 number == null ? 0 : number.Number,
                 delta == null ? CRLType.Base : CRLType.Delta,
                 thisUpdate, nextUpdate, entries, rawData,
-                nextPublish == null ? (DateTime?)null : nextPublish.NextPublish,
-                delta == null ? (Int32?)null : delta.Number,
-                caVersion == null ? (UInt32?)null : caVersion.CertificateIndex,
-                caVersion == null ? (UInt32?)null : caVersion.KeyIndex);
+                nextPublish == null ? null : nextPublish.NextPublish,
+                delta == null ? null : delta.Number,
+                caVersion == null ? null : caVersion.CertificateIndex,
+                caVersion == null ? null : caVersion.KeyIndex);
         }
 
         /// <summary>
