@@ -134,7 +134,7 @@ namespace SybeTix.Stubs.Directory
                 case 's': return values.Any(v => v is string s && MatchesSubstrings(s, f.Value));
                 case ':':
                     if (!long.TryParse(Filter.Unescape(f.Value), NumberStyles.Integer, CultureInfo.InvariantCulture, out long mask)) return false;
-                    return values.Any(v => long.TryParse(v as string, out long n) && (f.Rule == "1.2.840.113556.1.4.803" ? (n & mask) == mask : f.Rule == "1.2.840.113556.1.4.804" && (n & mask) != 0));
+                    return values.Any(v => long.TryParse(v as string, out long n) && (f.Rule == SybeTixServer.LdapFilterUtils.ldapMatchingRuleBitAND ? (n & mask) == mask : f.Rule == SybeTixServer.LdapFilterUtils.ldapMatchingRuleBitOR && (n & mask) != 0));
                 case '>': return values.Any(v => Compare(syntax, v, f.Value) >= 0);
                 case '<': return values.Any(v => Compare(syntax, v, f.Value) <= 0);
                 default: return values.Any(v => Compare(syntax, v, f.Value) == 0);
