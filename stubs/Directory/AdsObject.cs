@@ -177,10 +177,10 @@ namespace SybeTix.Stubs.Directory
             var current = Cached(bstrName)?.ToList() ?? new List<object>();
             switch (lnControlCode)
             {
-                case 1: current.Clear(); break;
-                case 2: current = values.ToList(); break;
-                case 3: current.AddRange(values); break;
-                case 4: current.RemoveAll(c => values.Any(v => Store.SameValue(bstrName, c, v))); break;
+                case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR: current.Clear(); break;
+                case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE: current = values.ToList(); break;
+                case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND: current.AddRange(values); break;
+                case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE: current.RemoveAll(c => values.Any(v => Store.SameValue(bstrName, c, v))); break;
                 default: throw new COMException("Invalid control code.", unchecked((int)0x80070057));
             }
             _cache[bstrName] = current;
@@ -191,7 +191,7 @@ namespace SybeTix.Stubs.Directory
         {
             if (Entry == null)
             {
-                var attributes = _cache.Where(c => c.Value.Count > 0).Select(c => (2, c.Key, c.Value)).ToList();
+                var attributes = _cache.Where(c => c.Value.Count > 0).Select(c => ((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE, c.Key, c.Value)).ToList();
                 string dn = _newDN;
                 Entry = DirectoryServer.Perform(this, "Create", dn, () => Store.Add(dn, attributes.ToDictionary(a => a.Key, a => a.Value, StringComparer.OrdinalIgnoreCase)), attributes);
                 if (Entry != null) Store.SchemaChanged(Entry.DN);
@@ -311,9 +311,9 @@ namespace SybeTix.Stubs.Directory
     {
         public AdsGroup(DirectoryStore store, AdsPathInfo where, Entry entry) : base(store, where, entry) { }
 
-        public void Add(string bstrNewItem) => ChangeMembers(3, bstrNewItem);
+        public void Add(string bstrNewItem) => ChangeMembers((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND, bstrNewItem);
 
-        public void Remove(string bstrItemToBeRemoved) => ChangeMembers(4, bstrItemToBeRemoved);
+        public void Remove(string bstrItemToBeRemoved) => ChangeMembers((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE, bstrItemToBeRemoved);
 
         private void ChangeMembers(int op, string path)
         {
@@ -332,7 +332,7 @@ namespace SybeTix.Stubs.Directory
         {
             var entry = Entry ?? throw DirectoryError.NoSuchObject(DN);
             DirectoryServer.Perform(this, "Modify", entry.DN, () => { Store.SetPassword(entry); return entry; },
-                new List<(int, string, List<object>)> { (2, "unicodePwd", new List<object>()) });
+                new List<(int, string, List<object>)> { ((int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE, "unicodePwd", new List<object>()) });
         }
 
         /// <summary>The remote-desktop settings (IADsTSUserEx, the ones the service names in DirectoryStore.ServiceRemoteDesktop): ADSI keeps
