@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using Interop.ActiveDs;
 
 namespace SybeTix.Stubs.Directory
 {
@@ -451,16 +452,16 @@ namespace SybeTix.Stubs.Directory
                 object resolved(object v) => IsDnSyntax(name) && v is string s && Find(s) is Entry e ? e.DN : v;
                 switch (op)
                 {
-                    case 1: current.Clear(); break;
-                    case 2: current = values.ToList(); break;
-                    case 3:
+                    case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR: current.Clear(); break;
+                    case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE: current = values.ToList(); break;
+                    case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND:
                         foreach (var v in values.Select(resolved))
                         {
                             if (current.Any(c => SameValue(name, c, v))) throw DirectoryError.ValueExists(name);
                             current.Add(v);
                         }
                         break;
-                    case 4:
+                    case (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_DELETE:
                         foreach (var v in values.Select(resolved))
                         {
                             int i = current.FindIndex(c => SameValue(name, c, v));
