@@ -162,8 +162,8 @@ namespace SybeTix.Stubs.Directory
                 case "edsamemberof": return Values(entry, "memberOf");
                 case "edsamemberindirect": return Indirect(entry, "member");
                 case "edsamemberofindirect": return Indirect(entry, "memberOf");
-                case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & 2) != 0 ? "TRUE" : "FALSE") : null;
-                case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & 0x10000) != 0 ? "TRUE" : "FALSE") : null;
+                case "edsaaccountisdisabled": return entry.Is("user") ? one((uac & (long)ADS_USER_FLAG.ADS_UF_ACCOUNTDISABLE) != 0 ? "TRUE" : "FALSE") : null;
+                case "edsapasswordneverexpires": return entry.Is("user") ? one((uac & (long)ADS_USER_FLAG.ADS_UF_DONT_EXPIRE_PASSWD) != 0 ? "TRUE" : "FALSE") : null;
                 case "edsaaccountlockedout": return entry.Is("user") ? one(LockedOut(entry) ? "TRUE" : "FALSE") : null;
                 case "edsva-msexch-applyemailaddresspolicy": return one(entry.Get("msExchPoliciesIncluded") != null ? "TRUE" : "FALSE");
                 case string ts when ServiceRemoteDesktop.TryGetValue(ts, out var setting):

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using Interop.ActiveDs;
 
 namespace SybeTix.Stubs.Directory
 {
@@ -191,8 +192,8 @@ namespace SybeTix.Stubs.Directory
             string to = on ? "msExchPoliciesIncluded" : "msExchPoliciesExcluded", from = on ? "msExchPoliciesExcluded" : "msExchPoliciesIncluded";
             switch (change.name.ToLowerInvariant())
             {
-                case "edsaaccountisdisabled": return new() { (2, "userAccountControl", one(bit(2))) };
-                case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit(0x10000))) };
+                case "edsaaccountisdisabled": return new() { (2, "userAccountControl", one(bit((long)ADS_USER_FLAG.ADS_UF_ACCOUNTDISABLE))) };
+                case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit((long)ADS_USER_FLAG.ADS_UF_DONT_EXPIRE_PASSWD))) };
                 case "edsaaccountlockedout": return on ? new() : new() { (2, "lockoutTime", one("0")) };
                 case "edsapassword": return new() { (2, "unicodePwd", new List<object>()) };
                 case string ts when DirectoryStore.ServiceRemoteDesktop.TryGetValue(ts, out var setting):
@@ -223,7 +224,7 @@ namespace SybeTix.Stubs.Directory
                 new XElement(Ns + "ACTION", new XAttribute("name", "DisableAccount"), new XAttribute("result", "Succeeded"))));
             _store.Modify(user, new List<(int, string, List<object>)>
             {
-                (2, "userAccountControl", new List<object> { (uac | 2).ToString(CultureInfo.InvariantCulture) }),
+                (2, "userAccountControl", new List<object> { (uac | (long)ADS_USER_FLAG.ADS_UF_ACCOUNTDISABLE).ToString(CultureInfo.InvariantCulture) }),
                 (2, "edsvaDeprovisionStatus", new List<object> { "1" }),
                 (2, "edsvaDeprovisionReportXML", new List<object> { report.ToString(SaveOptions.DisableFormatting) }),
             });
