@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using Interop.ActiveDs;
 using SybeTixServer;
 using SybeTixServer.Common.Services;
 using SybeTixServer.XmlObjects;
@@ -169,7 +170,7 @@ namespace SybeTix.Stubs.Directory
         private static XmlArsAttribute[] Attributes(OperationRecord o) => o.Changes.Select(c => new XmlArsAttribute
         {
             Name = c.name,
-            Operation = c.op == 3 ? ArsAttributeOperation.Add : c.op == 2 ? ArsAttributeOperation.Replace : ArsAttributeOperation.Delete,
+            Operation = c.op == (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_APPEND ? ArsAttributeOperation.Add : c.op == (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_UPDATE ? ArsAttributeOperation.Replace : ArsAttributeOperation.Delete,
             Values = c.values.Select(v => new XmlArsAttributeValue(Text(v)) { Base64 = v is byte[], Base64Specified = v is byte[] }).ToArray(),
         }).ToArray();
 

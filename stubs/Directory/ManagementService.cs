@@ -185,7 +185,7 @@ namespace SybeTix.Stubs.Directory
         /// setting is kept in userParameters as ADSI keeps it.</summary>
         private static List<(int, string, List<object>)> Applying(Entry entry, (int op, string name, List<object> values) change)
         {
-            bool on = change.op != 1 && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
+            bool on = change.op != (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
             long uac = long.Parse(entry.First("userAccountControl") ?? "0", CultureInfo.InvariantCulture);
             List<object> one(object v) => new List<object> { v };
             string bit(long flag) => (on ? uac | flag : uac & ~flag).ToString(CultureInfo.InvariantCulture);
@@ -198,7 +198,7 @@ namespace SybeTix.Stubs.Directory
                 case "edsapassword": return new() { (2, "unicodePwd", new List<object>()) };
                 case string ts when DirectoryStore.ServiceRemoteDesktop.TryGetValue(ts, out var setting):
                     var settings = DirectoryStore.RemoteDesktop(entry.First("userParameters"));
-                    string value = change.op == 1 || change.values.Count == 0 ? null : Convert.ToString(change.values[0], CultureInfo.InvariantCulture);
+                    string value = change.op == (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR || change.values.Count == 0 ? null : Convert.ToString(change.values[0], CultureInfo.InvariantCulture);
                     if (value == null) settings.Remove(setting.name);
                     else settings[setting.name] = setting.kind switch
                     {
