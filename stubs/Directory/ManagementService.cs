@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using Interop.ActiveDs;
 
 namespace SybeTix.Stubs.Directory
 {
@@ -184,20 +185,20 @@ namespace SybeTix.Stubs.Directory
         /// setting is kept in userParameters as ADSI keeps it.</summary>
         private static List<(int, string, List<object>)> Applying(Entry entry, (int op, string name, List<object> values) change)
         {
-            bool on = change.op != 1 && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
+            bool on = change.op != (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR && change.values.Count > 0 && string.Equals(change.values[0] as string, "TRUE", StringComparison.OrdinalIgnoreCase);
             long uac = long.Parse(entry.First("userAccountControl") ?? "0", CultureInfo.InvariantCulture);
             List<object> one(object v) => new List<object> { v };
             string bit(long flag) => (on ? uac | flag : uac & ~flag).ToString(CultureInfo.InvariantCulture);
             string to = on ? "msExchPoliciesIncluded" : "msExchPoliciesExcluded", from = on ? "msExchPoliciesExcluded" : "msExchPoliciesIncluded";
             switch (change.name.ToLowerInvariant())
             {
-                case "edsaaccountisdisabled": return new() { (2, "userAccountControl", one(bit(2))) };
-                case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit(0x10000))) };
+                case "edsaaccountisdisabled": return new() { (2, "userAccountControl", one(bit((long)ADS_USER_FLAG.ADS_UF_ACCOUNTDISABLE))) };
+                case "edsapasswordneverexpires": return new() { (2, "userAccountControl", one(bit((long)ADS_USER_FLAG.ADS_UF_DONT_EXPIRE_PASSWD))) };
                 case "edsaaccountlockedout": return on ? new() : new() { (2, "lockoutTime", one("0")) };
                 case "edsapassword": return new() { (2, "unicodePwd", new List<object>()) };
                 case string ts when DirectoryStore.ServiceRemoteDesktop.TryGetValue(ts, out var setting):
                     var settings = DirectoryStore.RemoteDesktop(entry.First("userParameters"));
-                    string value = change.op == 1 || change.values.Count == 0 ? null : Convert.ToString(change.values[0], CultureInfo.InvariantCulture);
+                    string value = change.op == (int)ADS_PROPERTY_OPERATION_ENUM.ADS_PROPERTY_CLEAR || change.values.Count == 0 ? null : Convert.ToString(change.values[0], CultureInfo.InvariantCulture);
                     if (value == null) settings.Remove(setting.name);
                     else settings[setting.name] = setting.kind switch
                     {
@@ -223,7 +224,7 @@ namespace SybeTix.Stubs.Directory
                 new XElement(Ns + "ACTION", new XAttribute("name", "DisableAccount"), new XAttribute("result", "Succeeded"))));
             _store.Modify(user, new List<(int, string, List<object>)>
             {
-                (2, "userAccountControl", new List<object> { (uac | 2).ToString(CultureInfo.InvariantCulture) }),
+                (2, "userAccountControl", new List<object> { (uac | (long)ADS_USER_FLAG.ADS_UF_ACCOUNTDISABLE).ToString(CultureInfo.InvariantCulture) }),
                 (2, "edsvaDeprovisionStatus", new List<object> { "1" }),
                 (2, "edsvaDeprovisionReportXML", new List<object> { report.ToString(SaveOptions.DisableFormatting) }),
             });

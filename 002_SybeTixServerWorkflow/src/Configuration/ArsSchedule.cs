@@ -31,46 +31,46 @@ namespace SybeTixServer.Common.Services.Configuration
 			if (scheduleDay.WeekDayInMonth >= ArsMonthWeekNumberEnum.First && scheduleDay.WeekDayInMonth <= ArsMonthWeekNumberEnum.Fourth)
 			{
 				// First day of this month
-				var date2 = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+				var firstOfMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 
 				// Days from the 1st to the first matching weekday, 0 to 6. A month starting on
 				// Wednesday with Monday wanted gives 1 - 3 = -2, then 5. So the first Monday is
 				// the 6th and the fourth is the 27th.
-				int day2 = (int)scheduleDay.WeekDay - (int)date2.DayOfWeek;
+				int weekDayOffset = (int)scheduleDay.WeekDay - (int)firstOfMonth.DayOfWeek;
 
-				if (day2 < 0)
-					day2 = 7 + day2;
+				if (weekDayOffset < 0)
+					weekDayOffset = 7 + weekDayOffset;
 
 				// First target day of this month
-				var date3 = date2.AddDays(day2);
+				var targetDate = firstOfMonth.AddDays(weekDayOffset);
 
 				// n-th target day of this month
-				date3 = date3.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
+				targetDate = targetDate.AddDays(7 * ((int)scheduleDay.WeekDayInMonth - 1));
 
 				// The week offset is the enum value minus one, so First must map to 1. A fourth
 				// occurrence falls on the 28th at most, so it never spills into the next month.
-				day = date3.Day;
+				day = targetDate.Day;
 			}
 			else if (scheduleDay.WeekDayInMonth == ArsMonthWeekNumberEnum.Last)
 			{
 				// First day of this month
-				var date2 = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
+				var firstOfMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0, DateTimeKind.Utc);
 	
 				// First day of next month
-				var date3 = date2.AddMonths(1);
+				var lastOfMonth = firstOfMonth.AddMonths(1);
 
 				// Last day of current month
-				date3 = date3.AddDays(-1);
+				lastOfMonth = lastOfMonth.AddDays(-1);
 
 				// Steps back 0 to 6 days from the last day. A 30-day month ending on Friday with
 				// Monday wanted gives 1 - 5 = -4, the 26th. Saturday gives 1, which becomes -6,
 				// the 24th.
-				int day2 = (int)scheduleDay.WeekDay - (int)date3.DayOfWeek;
+				int weekDayOffset = (int)scheduleDay.WeekDay - (int)lastOfMonth.DayOfWeek;
 
-				if (day2 > 0)
-					day2 = day2 - 7;
+				if (weekDayOffset > 0)
+					weekDayOffset = weekDayOffset - 7;
 
-				day = date3.AddDays(day2).Day;
+				day = lastOfMonth.AddDays(weekDayOffset).Day;
 			}
 
 			return day;
@@ -143,28 +143,28 @@ namespace SybeTixServer.Common.Services.Configuration
             month <<= (currentMonth - 1);
 
             // Get previous month of current month in database, month always stored in int, e.g. January--1, February--2, ...
-            int nextMonth = month;       
+            int previousMonth = month;       
 
             for (int i = currentMonth - 1; i >= 1; i--)
             {
-                nextMonth >>= 1;
+                previousMonth >>= 1;
 
-                if ((nextMonth & (int)monthNumbers) != 0)
+                if ((previousMonth & (int)monthNumbers) != 0)
                     return i;
             }
 
             previousYear = true;
             // December's bit (1 << 11). The wrap scan runs from December down to the month after
             // currentMonth.
-            nextMonth = 2048;
+            previousMonth = (int)ArsMonthEnum.December;
 
             // [int]month is from 1 to 12, e.g. January--1, February--2, ...
             for (int i = 12; i > currentMonth; i--)
             {
-                if ((nextMonth & (int)monthNumbers) != 0)
+                if ((previousMonth & (int)monthNumbers) != 0)
                     return i;
                 else
-                    nextMonth >>= 1;
+                    previousMonth >>= 1;
             }
 
             return 0;
