@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SybeTix.Tests
 {
-    /// <summary>The directory-access layer (part 004) and the Utility namespace it holds.</summary>
+    /// <summary>The directory-access layer (SybeTix.ArsPowerShellSnapIn.DirectoryAccess) and the Utility namespace it holds.</summary>
     public class DirectoryAccessTests
     {
         [Theory]

@@ -7,7 +7,7 @@ namespace SybeTixServer.Workflow
    using SybeTixServer.Common.Services;
    using SybeTixServer.Common.Services.Configuration;
 
-   // The attestation review search of the 002 generation; the other search types build from 005.
+   // The attestation review search of this older generation; the other search types build in SybeTixServer.
    /// <summary>
    /// Request for Attestation Reviews items
    /// </summary>

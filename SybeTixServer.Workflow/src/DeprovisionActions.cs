@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 namespace SybeTixServer.Common.Services
 {
-    // The deprovisioning report and its actions; the other report types build from 005.
+    // The deprovisioning report and its actions; the other report types build in SybeTixServer.
     [XmlRoot("REPORT", Namespace="urn:schemas-quest-com:ActiveRolesServer")]
     public class DeprovisionReport
     {

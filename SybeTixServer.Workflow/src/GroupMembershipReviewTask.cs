@@ -11,7 +11,7 @@ namespace SybeTixServer.Workflow
    using SybeTixServer.Common.Services;
    using SybeTixServer.XmlObjects;
 
-   // The review task of the 002 generation; Task and ScheduledLinkTask build from 005.
+   // The review task of this older generation; Task and ScheduledLinkTask build in SybeTixServer.
    /// <summary>
    /// Membership review task, converted to and from XmlGroupMembershipReviewTask.
    /// </summary>

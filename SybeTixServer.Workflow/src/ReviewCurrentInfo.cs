@@ -6,7 +6,7 @@ namespace SybeTixServer.Workflow
    using System.Xml;
    using System.Xml.Serialization;
 
-   // The review part of the current self-service information; SelfServiceCurrentInfo builds from 005.
+   // The review part of the current self-service information; SelfServiceCurrentInfo builds in SybeTixServer.
    public class ReviewCurrentInfo
    {
       [XmlAttribute("groupCount")]

@@ -1,6 +1,6 @@
 namespace SybeTixServer {
-    // The strings of the workflow and approval contracts (005, 002); the rest of the class is in
-    // 003's ErrorStrings.Designer.cs, and ErrorStrings.resx holds the texts of both.
+    // The strings of the workflow and approval contracts (here and in SybeTixServer.Workflow); the
+    // rest of the class is in ErrorStrings.Designer.cs, and ErrorStrings.resx holds the texts of both.
     internal partial class ErrorStrings {
 
         /// <summary>

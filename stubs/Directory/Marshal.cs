@@ -1,6 +1,6 @@
 // Stand-in for the COM calls of System.Runtime.InteropServices.Marshal (BindToMoniker, FinalReleaseComObject), which throw on Linux.
-// It is declared in the namespace that encloses part 004's calling files, so that C# finds it before the using-imported
-// System.Runtime.InteropServices.Marshal there; part 004 calls no other member of Marshal.
+// It is declared in the namespace that encloses the directory-access layer's calling files, so that C# finds it before the using-imported
+// System.Runtime.InteropServices.Marshal there; that layer calls no other member of Marshal.
 using SybeTix.Stubs;
 
 namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess

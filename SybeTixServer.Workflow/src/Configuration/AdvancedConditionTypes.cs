@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace SybeTixServer.Common.Services.Configuration
 {
-	// The conditions of an advanced condition tree; their base, AdvancedCondition, builds from 005.
+	// The conditions of an advanced condition tree; their base, AdvancedCondition, builds in SybeTixServer.
 	public class AndAdvancedCondition : AdvancedCondition
 	{
 	}

@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// The workflow contracts (002) share the argument checks and error strings of this assembly.
+// The older workflow contracts (SybeTixServer.Workflow) share the argument checks and error strings of this assembly.
 [assembly: InternalsVisibleTo("SybeTixServer.Workflow")]

@@ -7,8 +7,8 @@ using SybeTixServer.Common.Services.Configuration;
 
 namespace SybeTixServer.XmlObjects
 {
-	// The review (attestation) contracts of the workflow generation in 002; the other contracts of
-	// Structures.cs build from 005.
+	// The review (attestation) contracts of this older workflow generation; the other contracts of
+	// Structures.cs build in SybeTixServer.
 	/// <summary>
 	/// Wraps an "AttestationReviewSearch" raw XML request in an uniform <see cref="IXmlObjectRequestType"/> interface.
 	/// </summary>
