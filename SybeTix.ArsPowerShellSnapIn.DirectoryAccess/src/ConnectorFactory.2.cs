@@ -73,14 +73,14 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
             // overrides the default, and an unparsable port leaves the value at 0, because
             // TryParse sets it on failure.
             int port = type == ConnectorType.GC ? 3268 : ldapPort;
-            string serverDns = null;
+            string serverDns = serverName;
             if (!string.IsNullOrEmpty(serverName))
             {
                 var serverParts = serverName.Split(':');
                 if (serverParts.Length > 1)
                 {
                     var portString = serverParts[1];
-                    // serverDns is set only when a port is present. Otherwise it stays null.
+                    // With a port, serverDns is the host part. Otherwise it stays the whole name.
                     serverDns = serverParts[0];
                     Int32.TryParse(portString, out port);
                 }

@@ -101,10 +101,10 @@ namespace SybeTix.ArsPowerShellSnapIn.DirectoryAccess
 				rootDSE.GetInfo();
 				var dnsHostName = (string)rootDSE.GetAttributeValue("dNSHostName");
 
-				// An address the caller typed is kept as is; otherwise the host name reported by
-				// rootDSE is used.
+				// An address the caller typed is kept (for an ADAM instance without its ":port", which
+				// the port argument adds back); otherwise the host name reported by rootDSE is used.
 				if (IsADAM(rootDSE))
-					return isServerAddress ? CreateAdamConnector(serverName, port, user, password) : CreateAdamConnector(dnsHostName, port, user, password);
+					return isServerAddress ? CreateAdamConnector(serverName.Split(':')[0], port, user, password) : CreateAdamConnector(dnsHostName, port, user, password);
 
 				var domainPartition = (string)rootDSE.GetAttributeValue("defaultNamingContext");
 				var domainDN = new DistinguishedName(domainPartition);
