@@ -238,6 +238,16 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void AddressTypedWithAPrefixKeepsItsType()
+        {
+            using var host = Connected();
+            string dn = NewMailUser(host);
+
+            host.Run($"Get-MELLEZOUser '{dn}' | Add-MELLEZOProxyAddress -Address a@sybetix.test | Add-MELLEZOProxyAddress -Address 'X400:c=US;p=Org;s=Lee;' | Out-Null");
+            Assert.Equal(new[] { "SMTP:a@sybetix.test", "X400:c=US;p=Org;s=Lee;" }, Addresses(host, dn));
+        }
+
+        [Fact]
         public void AddressesAreRewrittenMadePrimaryAndRemovedByPattern()
         {
             using var host = Connected();

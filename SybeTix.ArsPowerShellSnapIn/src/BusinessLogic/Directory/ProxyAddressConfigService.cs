@@ -42,10 +42,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Directory
                 throw new ArgumentException("Missing mandatory parameter 'ProxyAddress'");
             }
 
+            // The typed prefix gives the type, smtp when there is none; an explicit type or custom
+            // type below overrides it, the custom type winning when both are given.
             var proxyAddress = this.parser.Parse(proxyAddressParam.Value as string);
-            // Defaults the type to smtp; an explicit type or custom type below overrides it, the
-            // custom type winning when both are given.
-            proxyAddress = proxyAddress.ChangeType("smtp");
 
             var primaryAddressParam = parameters.Get(ParameterId.PrimaryAddress);
             // The primary flag comes only from the parameter; uppercase in the typed prefix does
