@@ -48,7 +48,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
 		[Parameter]
 		public ProxyAddressType Type
 		{
-			// When Type is not given, the address is treated as SMTP.
+			// When Type is not given, the getter answers SMTP, the type of an address typed without a prefix.
 			get { return GetParamValue(ParameterId.ProxyAddressType, ProxyAddressType.SMTP); }
 			set { Parameters.Set(ParameterId.ProxyAddressType, value); }
 		}
