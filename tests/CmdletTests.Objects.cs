@@ -40,6 +40,15 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void LargeIntegerSearchedOnStaysANumberWhenAllPropertiesAreLoaded()
+        {
+            using var host = Connected();
+            object usn = host.Run($"(Get-MELLEZOObject '{John}' -IncludeAllProperties).uSNChanged").Single().BaseObject;
+            var read = host.Run($"Get-MELLEZOObject -SearchRoot '{John}' -SearchScope Base -SearchAttributes @{{uSNChanged={usn}}} -IncludeAllProperties -DontConvertValuesToFriendlyRepresentation").Single();
+            Assert.Equal(usn, read.Properties["uSNChanged"].Value);
+        }
+
+        [Fact]
         public void RootDseThroughTheServiceReadsTheSessionAndTheTime()
         {
             using var host = Connected(proxy: true);

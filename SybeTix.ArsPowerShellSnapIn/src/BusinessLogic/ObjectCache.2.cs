@@ -257,6 +257,10 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic
 				{
 					// An attribute without a value is not in the property cache, and reading it there throws.
 					var value = x.Contains(attributeName) ? x.GetAttributeValue(attributeName) : null;
+					// Large integers are cached as Int64, as in AddAttributeToCache, so they compare
+					// with the cached value and replace it in the same form.
+					if (value is global::Interop.ActiveDs.IADsLargeInteger)
+						value = LargeIntegerUtility.GetInt64FromIADsLargeInteger((global::Interop.ActiveDs.IADsLargeInteger)value);
 					if (attributeCache.Contains(attributeName))
 					{
 						if (!attributeCache.AttributeEquals(attributeName, value))
