@@ -197,8 +197,8 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
                         object val = p.Value;
                         // Imported values come back from their string form, converted through the
                         // attribute's schema syntax. Attributes unknown to the schema, or with no
-                        // syntax, keep the raw value.
-                        if (fromImport)
+                        // syntax, keep the raw value, and a null value stays null.
+                        if (fromImport && val != null)
                         {
                             IAttributeSchema attr =
                                 ((ISchemaCache) connection.Directory).GetAttributeSchema(p.Name);
@@ -237,7 +237,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
                     continue;
                 }
                 object val = e.Value;
-                if (fromImport)
+                if (fromImport && val != null)
                 {
                     IAttributeSchema attr =
                         ((ISchemaCache) connection.Directory).GetAttributeSchema((string) e.Key);

@@ -246,15 +246,13 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                     object value = property.Value;
                     // Imported values arrive as text, so each one is parsed back through the
                     // attribute's schema syntax. Attributes with no schema or syntax keep the raw
-                    // value.
-                    if (this.fromImport)
+                    // value, and a null value stays null, so it clears the attribute.
+                    if (this.fromImport && null != value)
                     {
                         IAttributeSchema schema = ((ISchemaCache)dc.Directory).GetAttributeSchema(property.Name);
                         if (null != schema && null != schema.Syntax)
                         {
                             var syntax = ArsAttributeSyntax.Create(schema.Syntax);
-                            // A null imported value would throw here, because ToString is called
-                            // without a null check.
                             value = syntax.Deserialize(value.ToString());
                         }
                     }
@@ -278,7 +276,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
                         continue;
 
                     object value = de.Value;
-                    if (this.fromImport)
+                    if (this.fromImport && null != value)
                     {
                         IAttributeSchema schema = ((ISchemaCache)dc.Directory).GetAttributeSchema((string)de.Key);
                         if (null != schema && null != schema.Syntax)
