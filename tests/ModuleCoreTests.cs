@@ -46,6 +46,8 @@ namespace SybeTix.Tests
             var big = LargeIntegerUtility.GetIADsLargeIntegerFromInt64(4294967295L);
             Assert.Equal(4294967295L, LargeIntegerUtility.GetInt64FromIADsLargeInteger(big));
             Assert.Equal(-1L, LargeIntegerUtility.GetInt64FromIADsLargeInteger(LargeIntegerUtility.GetIADsLargeIntegerFromInt64(-1L)));
+            // Pipeline values arrive wrapped; the wrapper is removed before the large integer is recognised.
+            Assert.Same(big, LargeIntegerUtility.GetIADsLargeIntegerFromObject(new System.Management.Automation.PSObject(big)));
 
             Assert.Null(LargeIntegerUtility.GetDateTimeFromLargeInteger(0L));
             Assert.Null(LargeIntegerUtility.GetDateTimeFromLargeInteger(long.MaxValue));

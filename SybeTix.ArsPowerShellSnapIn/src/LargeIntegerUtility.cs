@@ -262,8 +262,7 @@ namespace SybeTix.ArsPowerShellSnapIn
       }
       catch (InvalidCastException) {} // continue with other type checks
 
-      // Unrecognised types return null instead of throwing. This includes a boxed Int32 when the
-      // multiplier is 0.
+      // Unrecognised types return null instead of throwing.
       return null;
     }
 
