@@ -94,6 +94,18 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void RestoreChildrenSetToFalseRestoresOnlyTheObject()
+        {
+            using var host = Connected();
+            string name = Unique("t");
+            string parent = Value(host, $"(New-MELLEZOObject -Name '{name}' -Type container -ParentContainer {Domain}).DN");
+            NewContact(host, $"'{parent}'");
+            host.Run($"Remove-MELLEZOObject '{parent}' -DeleteTree -Force -Confirm:$false");
+
+            Assert.Equal(parent, Value(host, $"Get-MELLEZOObject -Tombstone -Name '{name}*' | Restore-MELLEZODeletedObject -RestoreChildren:$false | % DN"), ignoreCase: true);
+        }
+
+        [Fact]
         public void DeletedObjectIsRestoredThroughTheService()
         {
             using var host = Connected(proxy: true);

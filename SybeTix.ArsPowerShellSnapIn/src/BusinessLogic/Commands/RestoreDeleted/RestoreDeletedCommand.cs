@@ -33,9 +33,9 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Commands.RestoreDeleted
 
         private static bool Get_RestoreTree(IParameterCollection parameters)
         {
-            // RestoreChildren is a switch, so any supplied value, rather than its content, turns
-            // tree restore on.
-            return !parameters.Get(ParameterId.RestoreChildren).IsEmpty;
+            // RestoreChildren is a switch: -RestoreChildren:$false leaves tree restore off.
+            var restoreChildren = parameters.Get(ParameterId.RestoreChildren);
+            return !restoreChildren.IsEmpty && (System.Management.Automation.SwitchParameter)restoreChildren.Value;
         }
 
         private static IEnumerable<IControl> ResolveControls(IParameterCollection parameters)
