@@ -146,6 +146,16 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void PermissionAddedWithDenyFalseAllows()
+        {
+            using var host = Connected();
+            string dn = NewContact(host);
+
+            host.Run($"Add-MELLEZOPermission '{dn}' -Account '{John}' -Rights ReadProperty -Deny:$false | Out-Null");
+            Assert.Equal("Allow", Value(host, $"(Get-MELLEZOPermission '{dn}' -Account '{John}').AccessControlType"));
+        }
+
+        [Fact]
         public void PermissionOfAGroupIsListedForItsMemberOnlyThroughTokenGroups()
         {
             using var host = Connected();

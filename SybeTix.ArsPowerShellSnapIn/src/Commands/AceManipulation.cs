@@ -63,9 +63,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Commands
         public SwitchParameter Deny
         {
             get { return _parameters.Type == AccessControlType.Deny; }
-            // Any use of the switch, even -Deny:$false, sets the type to Deny, because the setter
-            // ignores the value it is given.
-            set { _parameters.Type = AccessControlType.Deny; } 
+            set { _parameters.Type = value ? AccessControlType.Deny : AccessControlType.Allow; } 
         }
 
         [Parameter(ParameterSetName = "Default")]
