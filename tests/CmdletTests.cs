@@ -165,6 +165,15 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void PasswordSettingsObjectMadeWithoutAMinimumAgeLetsThePasswordChangeAfterADay()
+        {
+            using var host = Connected();
+            string pso = (string)host.Run($"(New-MELLEZOPasswordSettingsObject -Name '{Unique("pso")}' -Precedence 9).DN").Single().BaseObject;
+
+            Assert.Equal(TimeSpan.FromDays(1), host.Run($"(Get-MELLEZOPasswordSettingsObject '{pso}').MinimumPasswordAge").Single().BaseObject);
+        }
+
+        [Fact]
         public void PasswordSettingsObjectWhoseLockoutLastsUntilUnlockedHasNoLockoutDuration()
         {
             using var host = Connected();

@@ -190,7 +190,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
             }
             else
             {
-                // Maximum age defaults to 42 and minimum age to 30, both multiplied by the same
+                // Maximum age defaults to 42 and minimum age to 1, both multiplied by the same
                 // factor.
                 SetPropertyValue("msDS-MaximumPasswordAge",
                                  LargeIntegerUtility.GetIADsLargeIntegerFromObject(42,
@@ -210,7 +210,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Cmdlets
             else
             {
                 SetPropertyValue("msDS-MinimumPasswordAge",
-                                 LargeIntegerUtility.GetIADsLargeIntegerFromObject(30,
+                                 LargeIntegerUtility.GetIADsLargeIntegerFromObject(1,
                                                                                    -864000000000L),
                                  false);
             }

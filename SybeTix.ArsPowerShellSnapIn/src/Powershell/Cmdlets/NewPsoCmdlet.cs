@@ -170,9 +170,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Powershell.Cmdlets
             SetDefaultValue(ParameterId.PasswordHistoryLength, 0);
             SetDefaultValue(ParameterId.PasswordComplexityEnabled, false);
             SetDefaultValue(ParameterId.MinimumPasswordLength, 0);
-            // The age defaults are given in days (30 and 42), while the lockout windows below are
+            // The age defaults are given in days (1 and 42), while the lockout windows below are
             // given in minutes (30 and 30).
-            SetDefaultValue(ParameterId.MinimumPasswordAge, new TimeSpanAndDaysParameter(30));
+            SetDefaultValue(ParameterId.MinimumPasswordAge, new TimeSpanAndDaysParameter(1));
             SetDefaultValue(ParameterId.MaximumPasswordAge, new TimeSpanAndDaysParameter(42));
             SetDefaultValue(ParameterId.LockoutTreshold, 5);
             SetDefaultValue(ParameterId.ResetLockoutCounterAfter, new TimeSpanAndMinutesParameter(30));
