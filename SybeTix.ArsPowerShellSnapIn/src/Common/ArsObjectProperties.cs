@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Management.Automation;
 
 namespace SybeTix.ArsPowerShellSnapIn.Common
@@ -57,10 +58,12 @@ namespace SybeTix.ArsPowerShellSnapIn.Common
 
         private ArsPropertyCollection(ArsPropertyCollection propertyCollection)
         {
-            // The copy shares the same ArsDirectoryAttribute instances, so changing an attribute
-            // in the clone also changes the original. The copy also compares keys by current
-            // culture, while the original uses invariant culture.
-            _attributeMap = new Dictionary<string, ArsDirectoryAttribute>(propertyCollection._attributeMap, StringComparer.CurrentCultureIgnoreCase);
+            // The copy has its own ArsDirectoryAttribute objects, so Set or SetExplicit on one
+            // collection does not change the other.
+            _attributeMap = propertyCollection._attributeMap.ToDictionary(
+                pair => pair.Key,
+                pair => new ArsDirectoryAttribute(pair.Value.Name, pair.Value.Value) { Explicit = pair.Value.Explicit },
+                StringComparer.InvariantCultureIgnoreCase);
         }
 
         /// <summary>
