@@ -2,7 +2,7 @@ namespace SybeTix.ArsPowerShellSnapIn.BusinessLogic.Filtering
 {
     public static class Condition
     {
-        static readonly ICondition _empty = new EmptyCondition();
+        static readonly ICondition _empty = ConditionFactory.Empty;
 
         /// <summary>
         /// Entry point of the builder, used as Attribute(name).EqualTo(v), or GreaterThen(a)
