@@ -53,8 +53,8 @@ namespace SybeTixServer.Workflow
 
       /// <summary>
       /// Direction of object search.
-      /// Use one of the constant values defined by ObjectSearchDirection.
-      /// Default is ObjectSearchDirection.Forward.
+      /// Use one of the constant values defined by WorkflowObjectSearchDirection.
+      /// Default is WorkflowObjectSearchDirection.NextPage.
       /// </summary>
       public WorkflowObjectSearchDirection Direction
       {
@@ -87,7 +87,7 @@ namespace SybeTixServer.Workflow
       /// <summary>
       /// Defaults: forward direction, no cookie, no test GUID, 100 objects per page.
       /// </summary>
-      WorkflowObjectSearchDirection _direction = WorkflowObjectSearchDirection.Forward;
+      WorkflowObjectSearchDirection _direction = WorkflowObjectSearchDirection.NextPage;
       string _cookie = null;
       Guid? _testGuid = null;
       string _viewName;
