@@ -98,7 +98,7 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
                             foreach (ArsDirectoryAttribute attr in _objectAttributes)
                             {
                                 // Attribute values are matched upper-cased.
-                                string val = attr.Value.ToString().ToUpper();
+                                string val = attr.Value != null ? attr.Value.ToString().ToUpper() : null;
 
                                 if (val != null)
                                 {
