@@ -80,6 +80,22 @@ namespace SybeTix.Tests
         }
 
         [Fact]
+        public void DomainOfAConnectionWhosePasswordsNeverExpireShowsMaximumPasswordAgeAsNotSet()
+        {
+            using var host = Connected();
+            long old = (long)host.Run($"(Get-MELLEZOObject {Domain} -IncludedProperties maxPwdAge -DontConvertValuesToFriendlyRepresentation).maxPwdAge").Single().BaseObject;
+            host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]::MinValue}} | Out-Null");
+            try
+            {
+                Assert.Equal("Not set", host.Run("(Connect-MELLEZOService -Service localhost).DefaultNamingContext.MaximumPasswordAge.DisplayName").Single()?.BaseObject);
+            }
+            finally
+            {
+                host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]{old}}} | Out-Null");
+            }
+        }
+
+        [Fact]
         public void SetUserChangesTheNamedAttribute()
         {
             using var host = Connected();

@@ -83,7 +83,8 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 
                 TimeSpan? maximumPasswordAge = LargeIntegerUtility.GetTimespanFromLargeInteger( value );
 
-                TimeSpan? wrappedPasswordAge = ( maximumPasswordAge != null ) ? (TimeSpan?)-maximumPasswordAge : null;
+                // long.MinValue (passwords never expire) has no positive counterpart, so it reads as not set.
+                TimeSpan? wrappedPasswordAge = ( maximumPasswordAge != null && maximumPasswordAge != TimeSpan.MinValue ) ? (TimeSpan?)-maximumPasswordAge : null;
 
                 var outputValue = (DisplayNameWrapper<TimeSpan?>)wrappedPasswordAge;
 
@@ -108,7 +109,8 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
 
                 TimeSpan? lockoutDuration = LargeIntegerUtility.GetTimespanFromLargeInteger( value );
 
-                TimeSpan? wrappedLockoutDuration = ( lockoutDuration != null ) ? (TimeSpan?)-lockoutDuration : null;
+                // long.MinValue (locked until an administrator unlocks) has no positive counterpart, so it reads as not set.
+                TimeSpan? wrappedLockoutDuration = ( lockoutDuration != null && lockoutDuration != TimeSpan.MinValue ) ? (TimeSpan?)-lockoutDuration : null;
 
                 var outputValue = (DisplayNameWrapper<TimeSpan?>)wrappedLockoutDuration;
 
