@@ -27,6 +27,9 @@ namespace SybeTix.ArsPowerShellSnapIn.Data
         {
             get
             {
+                // Domain is null on an AD LDS connection.
+                if( Domain == null )
+                    return DisplayName;
                 return Domain.DnsName + @"\" + SamAccountName;
             }
         }
