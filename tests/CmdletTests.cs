@@ -60,7 +60,7 @@ namespace SybeTix.Tests
         }
 
         [Fact]
-        public void PasswordOfAUserInADomainWhosePasswordsNeverExpireIsShownAsNeverExpiring()
+        public void DomainWhosePasswordsNeverExpireShowsUserPasswordsAsNeverExpiringAndMaximumPasswordAgeAsNotSet()
         {
             using var host = Connected();
             string name = Unique("ne");
@@ -72,21 +72,6 @@ namespace SybeTix.Tests
             try
             {
                 Assert.Equal("The password never expires.", host.Run($"(Get-MELLEZOUser '{dn}').PasswordStatus").Single()?.BaseObject);
-            }
-            finally
-            {
-                host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]{old}}} | Out-Null");
-            }
-        }
-
-        [Fact]
-        public void DomainOfAConnectionWhosePasswordsNeverExpireShowsMaximumPasswordAgeAsNotSet()
-        {
-            using var host = Connected();
-            long old = (long)host.Run($"(Get-MELLEZOObject {Domain} -IncludedProperties maxPwdAge -DontConvertValuesToFriendlyRepresentation).maxPwdAge").Single().BaseObject;
-            host.Run($"Set-MELLEZOObject {Domain} -ObjectAttributes @{{maxPwdAge=[long]::MinValue}} | Out-Null");
-            try
-            {
                 Assert.Equal("Not set", host.Run("(Connect-MELLEZOService -Service localhost).DefaultNamingContext.MaximumPasswordAge.DisplayName").Single()?.BaseObject);
             }
             finally
